@@ -1,0 +1,10 @@
+namespace VALNEVIK.Huxley.BusinessLayer.API
+{
+    /// <summary>
+    /// A finance line with an optional tax code.
+    /// </summary>
+    public interface IFinanceTaxCodeLine : IFinanceLine
+    {
+        int? TaxCodeId { get; set; }
+    }
+}

@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using System.Linq;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.BusinessLayer.API.Managers;
+using VALNEVIK.Huxley.BusinessLayer.Core;
+using VALNEVIK.Huxley.Services.API.Entities;
+
+namespace VALNEVIK.Huxley.BusinessLayer.Entities
+{
+    public class CardCustomFieldValueManager : BusinessObjectManager<ISAPICardCustomFieldValue, CardCustomFieldValue>, ICardCustomFieldValueManager
+    {
+        public CardCustomFieldValueManager(IUnitOfWork dataContext) : base(dataContext) { }
+
+        public override ISAPICardCustomFieldValue GetItemById(int id)
+        {
+            return Table.SingleOrDefault(x => x.RecordID == id);
+        }
+
+        /// <summary>
+        /// Filters on RecordID, so the card id is compared with the value row's own id and at most
+        /// one row is expected. The result is a lazy query.
+        /// </summary>
+        public IEnumerable<ISAPICardCustomFieldValue> GetCardCustomFieldValueTypes(int cardId)
+        {
+             return Table.Where(a => a.RecordID == cardId);
+            
+        }
+    }
+}

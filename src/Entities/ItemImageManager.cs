@@ -1,0 +1,33 @@
+using System.Data.Common;
+using System.Linq;
+using System.Linq.Expressions;
+
+using VALNEVIK.Huxley.Services.API.Entities;
+using VALNEVIK.Huxley.BusinessLayer.Core;
+using VALNEVIK.Huxley.BusinessLayer.API.Managers;
+using ValidationException = VALNEVIK.Huxley.BusinessLayer.ValidationFramework.ValidationException;
+using LPF=Huxley.DataAccessLayer.PersistenceFramework;
+
+namespace VALNEVIK.Huxley.BusinessLayer.Entities
+{
+	/// <summary>
+	/// Manager for item images, with lookups keyed on RecordID.
+	/// </summary>
+	public class ItemImageManager : Huxley.BusinessLayer.Core.BusinessObjectManager<ISAPIItemImage, ItemImage>, VALNEVIK.Huxley.BusinessLayer.API.Managers.IItemImageManager
+	{ 
+        public ItemImageManager(IUnitOfWork dc) : base(dc)
+        {
+		}
+
+        /// <summary>
+        /// Overrides the base lookup so the id is matched against RecordID.
+        /// </summary>
+        public override ISAPIItemImage GetItemById(int id)
+        {
+            // Returns null when no row matches; SingleOrDefault throws if two rows share the
+            // RecordID.
+            return Table.SingleOrDefault(x => x.RecordID == id);
+        }
+
+    }  
+}

@@ -1,0 +1,57 @@
+using System;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using VALNEVIK.Huxley.BusinessLayer.Core;
+using VALNEVIK.Huxley.Services.API.Entities;
+using VALNEVIK.Huxley.Utilities.Context;
+
+
+namespace VALNEVIK.Huxley.BusinessLayer.Entities
+{
+    [Serializable]
+	public class PromptUserToCreateGeneralAccountingEventFromTemplateAction : CreateGeneralAccountingEventFromTemplateAction, ISAPIPromptUserToCreateGeneralAccountingEventFromTemplateAction
+	{
+		/// <summary>
+		/// Exposes the action type code so callers can match stored actions to this class without
+		/// creating one.
+		/// </summary>
+		[NonSerialized]
+		public static int PromptUserToCreateGeneralAccountingEventFromTemplateAction_TypeId = (int)ActionTypes.PromptUserToCreateGeneralAccountingEventFromTemplateAction;
+		public PromptUserToCreateGeneralAccountingEventFromTemplateAction() : base()
+		{
+			// Overrides the type set by the base constructor so the stored record is read back as
+			// this prompting variant.
+			this._Type = (int)ActionTypes.PromptUserToCreateGeneralAccountingEventFromTemplateAction;
+		}
+		public PromptUserToCreateGeneralAccountingEventFromTemplateAction(ILazyLoader lazyLoader, ILoadInvoker loadInvoker) : this()
+		{
+			this._LazyLoader    = lazyLoader;
+			this._LoadInvoker   = loadInvoker;
+		}
+
+        #region Special PSL Code
+
+		/// <summary>
+		/// TemplateId and EventTemplateId are one value; setting either changes both.
+		/// </summary>
+		public override int TemplateId
+		{
+			get { return EventTemplateId; }
+			set { EventTemplateId = value; }
+		}
+
+		protected PromptUserToCreateGeneralAccountingEventFromTemplateAction(PromptUserToCreateGeneralAccountingEventFromTemplateAction source) : this()
+		{
+			this.CopyEntity(source);
+		}
+		/// <summary>
+		/// Hides the base Clone to return the prompting interface; a call through a base reference
+		/// still runs the base version, yielding the non-prompting type.
+		/// </summary>
+		public new ISAPIPromptUserToCreateGeneralAccountingEventFromTemplateAction Clone()
+		{
+			return new PromptUserToCreateGeneralAccountingEventFromTemplateAction(this);
+		}
+
+        #endregion
+	}
+}

@@ -1,0 +1,19 @@
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.BusinessLayer.API.Managers;
+using VALNEVIK.Huxley.BusinessLayer.Core;
+using VALNEVIK.Huxley.DataAccessLayer.ORMSupportClasses;
+using VALNEVIK.Huxley.ServiceModel.SaleEvent;
+using VALNEVIK.Huxley.Services.API.Entities;
+namespace VALNEVIK.Huxley.BusinessLayer.Entities
+{
+    /// <summary>
+    /// Manager for sale event header lines; all behaviour comes from BusinessLineManager.
+    /// </summary>
+    public class SaleEventHeaderLineManager : BusinessLineManager<ISAPISaleEventHeaderLine, SaleEventHeaderLine>, ISaleEventHeaderLineManager
+    {
+        public SaleEventHeaderLineManager(IUnitOfWork dc)
+            : base(dc)
+        {
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.BusinessLayer.API.Managers;
+using VALNEVIK.Huxley.BusinessLayer.Core;
+using VALNEVIK.Huxley.DataAccessLayer.ORMSupportClasses;
+using VALNEVIK.Huxley.ServiceModel.SaleEvent;
+using VALNEVIK.Huxley.Services.API.Entities;
+
+namespace VALNEVIK.Huxley.BusinessLayer.Entities
+{
+    /// <summary>
+    /// Manager for generic sale event lines; adds nothing to the base.
+    /// </summary>
+    public class SaleEventLineManager : BusinessLineManager<ISAPISaleEventLine, SaleEventLine>, ISaleEventLineManager
+    {
+        public SaleEventLineManager(IUnitOfWork dc)
+            : base(dc)
+        {
+        }
+    }
+}

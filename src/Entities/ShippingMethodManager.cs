@@ -1,0 +1,20 @@
+using System.Linq;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.BusinessLayer.Core;
+using VALNEVIK.Huxley.Services.API.Entities;
+
+namespace VALNEVIK.Huxley.BusinessLayer.Entities
+{
+    public class ShippingMethodManager : BusinessObjectManager<ISAPIShippingMethod, ShippingMethod>, IShippingMethodManager
+    {
+        public ShippingMethodManager(IUnitOfWork dataContext) : base(dataContext)
+        {
+        }
+        public override ISAPIShippingMethod GetItemById(int id)
+        {
+            // Returns null when no shipping method has this RecordID, and throws if more than one
+            // record shares it.
+            return Table.SingleOrDefault(x => x.RecordID == id);
+        }
+    }
+}

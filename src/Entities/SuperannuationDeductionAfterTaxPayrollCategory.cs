@@ -1,0 +1,148 @@
+using System;
+using System.Linq;
+using System.ComponentModel.DataAnnotations.Schema;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Newtonsoft.Json;
+using JsonIgnoreAttribute = Newtonsoft.Json.JsonIgnoreAttribute;
+using VALNEVIK.Huxley.API.Utilities.Exceptions;
+using VALNEVIK.Huxley.Utilities.Context;
+using VALNEVIK.Huxley.Utilities.Auditing;
+using VALNEVIK.Huxley.BusinessLayer;
+using VALNEVIK.Huxley.BusinessLayer.Entities;
+using BusinessLayerEntities = VALNEVIK.Huxley.BusinessLayer.Entities;
+using VALNEVIK.Huxley.Services.API;
+using VALNEVIK.Huxley.Services.API.Entities;
+using VALNEVIK.Huxley.Services.API.PayrollAU.Entities;
+using APIEntities = VALNEVIK.Huxley.API.Entities;
+using APIEnums = VALNEVIK.Huxley.API.Enums;
+using APISearch = VALNEVIK.Huxley.API.Utilities.Search;
+using SAPICommon = VALNEVIK.Huxley.Services.API.Common;
+using SAPIEntities = VALNEVIK.Huxley.Services.API.Entities;
+using SAPIPayrollAUEntities = VALNEVIK.Huxley.Services.API.PayrollAU.Entities;
+using VALNEVIK.Huxley.Services.API.PayrollAU;
+
+namespace VALNEVIK.Huxley.BusinessLayer.Entities
+{
+	/// <summary>
+	/// Entity for after-tax superannuation deduction categories; the discriminator value 9 set in
+	/// the constructor must match SuperannuationDeductionAfterTaxPayrollCategory_TypeId and the
+	/// base class's type id list.
+	/// </summary>
+	[Serializable]
+	public class SuperannuationDeductionAfterTaxPayrollCategory : SuperannuationDeductionPayrollCategory
+                                  , VALNEVIK.Huxley.Services.API.PayrollAU.Entities.ISAPISuperannuationDeductionAfterTaxPayrollCategory //SAPI
+	{
+		private Int32 _ContributionBasis;
+		
+		
+		#region OnCreated Callback
+
+		private void OnCreated()
+		{
+            // Adding PropertyChanged event handler: this is necessary when events are overridden from base class.
+            // => If event is not overridden, use of partial method OnPropertyChangedEvent for extendibility is possible.
+            // => If event is overridden, partial method will not be generated, leaving only the option to use the override
+
+			this.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(OnPropertyChangedEvent);
+		}
+
+		#endregion
+
+        #region Constructors
+
+		public SuperannuationDeductionAfterTaxPayrollCategory()
+		{
+			// Set before OnCreated so the type id is already in place when handlers are attached;
+			// keep equal to SuperannuationDeductionAfterTaxPayrollCategory_TypeId.
+			_Type = 9;
+			this.OnCreated();
+		}
+
+		/// <summary>
+		/// Runs the parameterless constructor first, so the type id and the PropertyChanged handler
+		/// are set before the loaders are stored.
+		/// </summary>
+		public SuperannuationDeductionAfterTaxPayrollCategory(ILazyLoader lazyLoader, ILoadInvoker loadInvoker) : this()
+		{
+			_LazyLoader = lazyLoader;
+			_LoadInvoker = loadInvoker;
+		}
+
+
+        #endregion
+
+        #region Database Fields
+
+
+        /// <summary>
+		/// Implementation of database field property: ContributionBasis.
+		/// </summary>
+		[Mapped]
+		[Column("ContributionBasis")]
+		public Int32 ContributionBasis
+		{
+			get { return _ContributionBasis; }
+			set
+			{
+				// Equal values return early, so no change notifications are raised and no change
+				// detection is forced.
+				if(_ContributionBasis != value)
+				{
+					// Changing must be raised before the field is written and Changed after, so
+					// listeners can see the old and new value in order.
+					SendPropertyChanging();
+					_ContributionBasis = value;
+
+					SendPropertyChanged("ContributionBasis");
+					((IEntityServices)this).ForceDetectChanges();
+				}
+			}
+		}
+
+        #endregion
+        #region Copy
+
+        protected SuperannuationDeductionAfterTaxPayrollCategory(SuperannuationDeductionAfterTaxPayrollCategory source) : this()
+        {
+             Copy(source);
+        }
+
+        /// <summary>
+        /// Holds no ContributionBasis assignment and only calls the base copy.
+        /// </summary>
+        protected void Copy(SuperannuationDeductionAfterTaxPayrollCategory other)
+        {
+            base.Copy(other);
+        }
+
+        #endregion
+
+        //CUSTOMCODE: Put your customisations here...
+
+        /// <summary>
+        /// Type id of SuperannuationDeductionAfterTaxPayrollCategory
+        /// </summary>
+        [NonSerialized]
+        public static Int32 SuperannuationDeductionAfterTaxPayrollCategory_TypeId = 9;
+
+        public override APIEntities.PayrollAU.PayrollCategoryType GetPayrollCategoryType()
+        {
+            return APIEntities.PayrollAU.PayrollCategoryType.SuperDeductionAfterTax;
+        }
+        public ISAPISuperannuationDeductionAfterTaxPayrollCategory Clone()
+        {
+            // Goes through the protected copy constructor, so the clone gets type id 9 and its own
+            // PropertyChanged handler before Copy runs.
+            return new SuperannuationDeductionAfterTaxPayrollCategory(this);
+        }
+
+        APIEnums.Payroll.SuperDeductionAfterTaxContributionBasis APIEntities.PayrollAU.ISuperannuationDeductionAfterTaxPayrollCategory.ContributionBasis
+        {
+            // Plain casts between the stored integer and the enum; a stored integer with no
+            // matching enum member passes through unchanged.
+            get { return (APIEnums.Payroll.SuperDeductionAfterTaxContributionBasis)ContributionBasis; }
+            set { ContributionBasis = (Int32)value; }
+        }
+
+    }
+}

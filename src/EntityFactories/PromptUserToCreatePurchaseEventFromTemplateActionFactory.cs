@@ -1,0 +1,27 @@
+using VALNEVIK.Huxley.Services.API.Entities;
+using VALNEVIK.Huxley.BusinessLayer.API;
+using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
+using VALNEVIK.Huxley.BusinessLayer.Entities;
+using VALNEVIK.Huxley.DataAccessLayer;
+using VALNEVIK.Huxley.GeneratorLogic;
+using VALNEVIK.Huxley.API.Configuration;
+using VALNEVIK.Huxley.API.Entities;
+
+namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
+{
+    /// <summary>
+    /// Factory for prompts that create purchases from templates. The base factory does the building
+    /// and copying; this class only registers the type.
+    /// </summary>
+    internal class PromptUserToCreatePurchaseEventFromTemplateActionFactory : AggregateFactory<ISAPIPromptUserToCreatePurchaseEventFromTemplateAction, PromptUserToCreatePurchaseEventFromTemplateAction>, IPromptUserToCreatePurchaseEventFromTemplateActionFactory
+    {
+        public PromptUserToCreatePurchaseEventFromTemplateActionFactory(IProductProfile profile) : base(profile)
+        {
+        }
+
+        static PromptUserToCreatePurchaseEventFromTemplateActionFactory()
+        {
+            AggregateFactoryBase.RegisterType(typeof (IPromptUserToCreatePurchaseEventFromTemplateAction), typeof (PromptUserToCreatePurchaseEventFromTemplateAction));
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using System.Linq;
+using System.Linq.Expressions;
+using VALNEVIK.Huxley.BusinessLayer.Entities;
+using VALNEVIK.Huxley.Services.API.Queries.BusinessEventTemplate;
+
+namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
+{
+    public class PurchaseEventTemplateItemIdCriterion : InvocationCriterion<PurchaseEventTemplate>, IPurchaseEventTemplateCriterion
+    {
+        public PurchaseEventTemplateItemIdCriterion(int id)
+        {
+            // OfType narrows to item lines before testing ItemId. Purchases made only of other
+            // line kinds fail Any and are never returned.
+            this._expression = (Expression<Func<PurchaseEventTemplate, bool>>)(c => c.BusinessEventLineTemplate.OfType<PurchaseEventItemLineTemplate>().Any<PurchaseEventItemLineTemplate>((Func<PurchaseEventItemLineTemplate, bool>)(l => l.ItemId == (int?)id)));
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using System.Linq;
+using System.Linq.Expressions;
+using VALNEVIK.Huxley.BusinessLayer.Entities;
+using VALNEVIK.Huxley.Services.API.Queries.BusinessEventTemplate;
+
+namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
+{
+    public class SaleEventTemplateAccountIdCriterion : InvocationCriterion<SaleEventTemplate>, ISaleEventTemplateCriterion
+    {
+        public SaleEventTemplateAccountIdCriterion(int id)
+        {
+            // Any runs over the base line type, so every kind of sale line is tested for the
+            // account. Lines with a null AccountId never match.
+            this._expression = (Expression<Func<SaleEventTemplate, bool>>)(c => c.BusinessEventLineTemplate.Any<SaleEventLineTemplateBase>((Func<SaleEventLineTemplateBase, bool>)(l => l.AccountId == (int?)id)));
+        }
+    }
+}

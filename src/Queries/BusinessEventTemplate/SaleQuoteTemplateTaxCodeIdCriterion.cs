@@ -1,0 +1,18 @@
+using System;
+using System.Linq;
+using System.Linq.Expressions;
+using VALNEVIK.Huxley.BusinessLayer.Entities;
+using VALNEVIK.Huxley.Services.API.Queries.BusinessEventTemplate;
+
+namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
+{
+    public class SaleQuoteTemplateTaxCodeIdCriterion : InvocationCriterion<SaleQuoteTemplate>, ISaleQuoteTemplateCriterion
+    {
+        public SaleQuoteTemplateTaxCodeIdCriterion(int id)
+        {
+            // OfType limits the tax code check to financial quote lines. A quote with none of
+            // these lines never matches.
+            this._expression = (Expression<Func<SaleQuoteTemplate, bool>>)(c => c.SaleQuoteLineTemplate.OfType<SaleQuoteFinancialLineTemplate>().Any<SaleQuoteFinancialLineTemplate>((Func<SaleQuoteFinancialLineTemplate, bool>)(l => l.TaxCodeId == (int?)id)));
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.BusinessLayer.Entities;
+
+namespace VALNEVIK.Huxley.BusinessLayer.Queries.Card
+{
+    public class EmployeeStartDateCriterion : InvocationCriterion<Entities.Card>, Services.API.Queries.Card.ICardCriterion
+    {
+        public EmployeeStartDateCriterion(DateTime id)
+        {
+        }
+    }
+}

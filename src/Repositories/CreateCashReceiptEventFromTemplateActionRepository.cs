@@ -1,0 +1,33 @@
+using VALNEVIK.Huxley.API.Configuration;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.Resources;
+using VALNEVIK.Huxley.API.Exceptions;
+using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
+using VALNEVIK.Huxley.BusinessLayer.Configuration;
+using VALNEVIK.Huxley.BusinessLayer.Core;
+using VALNEVIK.Huxley.BusinessLayer.Entities;
+using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
+using VALNEVIK.Huxley.Services.API.Entities;
+using VALNEVIK.Huxley.Services.API.Profiles;
+
+namespace VALNEVIK.Huxley.BusinessLayer.Repositories
+{
+    /// <summary>
+    /// Provides data access functionality for Actions.
+    /// </summary>
+    public class CreateCashReceiptEventFromTemplateActionRepository : ActionRepository<ISAPICreateCashReceiptEventFromTemplateAction>, ICreateCashReceiptEventFromTemplateActionRepository
+    {
+        #region **** Constructors and Destructors ****
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="CreateCashReceiptEventFromTemplateActionRepository" /> class.
+        /// </summary>
+        /// <param name="profile">The application profile.</param>
+        internal CreateCashReceiptEventFromTemplateActionRepository(IProductProfile profile)
+            : base(profile)
+        {
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,37 @@
+using System;
+using System.Linq;
+using VALNEVIK.Huxley.API;
+using VALNEVIK.Huxley.API.Configuration;
+using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
+using VALNEVIK.Huxley.BusinessLayer.Core;
+using VALNEVIK.Huxley.BusinessLayer.Entities;
+using VALNEVIK.Huxley.Utilities.Cryptography;
+
+namespace VALNEVIK.Huxley.BusinessLayer.Repositories
+{
+    public class FileProfileRepository : IFileProfileRepository
+    {
+        private const int FILE_KEY_LENGTH = 16;
+        
+        public void CreateCompanyFileKeyData(IUnitOfWork dc)
+        {
+            // The key is created only once per file. A second call throws instead of replacing the
+            // existing key.
+            if (dc.GetTable<FileData>().Any())
+            {
+                throw new HuxleyDataException(ExceptionCodes.CompanyFileDataExistsException_Message);
+            }
+            // The file key is 16 random values from the cryptography helper, paired with a fresh
+            // Guid as the file id.
+            var fileData = new FileData
+            {
+                FileId = Guid.NewGuid(),
+                FileNumber = 
+                    CryptographyHelper.GetRandomNumbersArray(FILE_KEY_LENGTH)
+            };
+            dc.GetTable<FileData>().InsertOnSubmit(fileData);
+            // Submitting here commits the new row at once, not with the caller's later changes.
+            dc.SubmitChanges();
+        }
+    }
+}
