@@ -4,10 +4,8 @@ using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.Utilities.General;
-using VALNEVIK.Huxley.Utilities.Validation;
-using VALNEVIK.Huxley.Utilities.ValueObject;
 
-namespace VALNEVIK.Huxley.BusinessLayer
+namespace VALNEVIK.Huxley.BusinessLayer.Utilities
 {
 	/// <summary>
 	/// The accessor delegates are not serialized, so a deserialized amount has zero value until

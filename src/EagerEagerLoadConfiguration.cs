@@ -4,7 +4,7 @@ using VALNEVIK.Huxley.BusinessLayer.Entities;
 
 
 
-namespace NonDefaultNamespace.
+namespace 
 VALNEVIK.Huxley.
 BusinessLayer.Core
 {
@@ -15,54 +15,54 @@ BusinessLayer.Core
         /// new tax code navigation should be added to each query here.
         /// </summary>
         private void 
-InstrumentationExtension(object[] args)
+RegisterPurchaseQuoteLineTemplateIncludes()
         {
             // TaxCode is included again before each ThenInclude because each chain starts from the
             // root, and one ThenInclude can follow only one path. Repeating TaxCode does not load
             // it twice.
-            PurchaseQuoteFinancialLineTemplate.Definition.Query = q => 
+            RegisterIncludes<PurchaseQuoteFinancialLineTemplate>(q => 
 #line hidden
             q.Include((l) => l.TaxCode).ThenInclude((e) => e.ConsoliDatedTaxCode_Owner_TaxCode).Include((l) => l.TaxCode).ThenInclude((e) => 
-e.TaxCodeCollectedAccount).Include((l) => l.TaxCode).ThenInclude((e) => e.TaxCodePaidAccount);
+e.TaxCodeCollectedAccount).Include((l) => l.TaxCode).ThenInclude((e) => e.TaxCodePaidAccount));
 
-            PurchaseQuoteFreightLineTemplate.Definition.Query = q => 
+            RegisterIncludes<PurchaseQuoteFreightLineTemplate>(q => 
 #line hidden
             q.Include((l) => l.TaxCode).ThenInclude((e) => e.ConsoliDatedTaxCode_Owner_TaxCode).Include((l) => l.TaxCode).ThenInclude((e) => 
 e.TaxCodeCollectedAccount).Include((l) => l.TaxCode).ThenInclude((e) => 
-e.TaxCodePaidAccount);
+e.TaxCodePaidAccount));
 
-            PurchaseQuoteItemLineTemplate.Definition.Query = q => 
+            RegisterIncludes<PurchaseQuoteItemLineTemplate>(q => 
 #line hidden
             
 q.Include((l) => l.TaxCode).ThenInclude((e) => e.ConsoliDatedTaxCode_Owner_TaxCode).Include((l) => l.TaxCode).ThenInclude((e) => 
 e.TaxCodeCollectedAccount).Include((l) => l.TaxCode).ThenInclude((e) => 
-e.TaxCodePaidAccount);
+e.TaxCodePaidAccount));
 
-            PurchaseQuoteLineTemplate.Definition.Query = q => 
+            RegisterIncludes<PurchaseQuoteLineTemplate>(q => 
 #line hidden
             q.Include((l) => l.TaxCode).ThenInclude((e) => e.ConsoliDatedTaxCode_Owner_TaxCode).Include((l) => 
 l.TaxCode).ThenInclude((e) => e.TaxCodeCollectedAccount).Include((l) => l.TaxCode).ThenInclude((e) => 
-e.TaxCodePaidAccount);
+e.TaxCodePaidAccount));
 
             // The cast is how an Include reaches a derived type's navigation, so a query over the
             // base type loads the tax code and its related data only for rows that are financial
             // line templates. Rows of any other kind come back without these navigations.
-            PurchaseQuoteLineTemplateBase.Definition.Query = q => 
+            RegisterIncludes<PurchaseQuoteLineTemplateBase>(q => 
 #line hidden
             q.Include((l) => ((PurchaseQuoteFinancialLineTemplate)l).TaxCode).ThenInclude((e) => e.ConsoliDatedTaxCode_Owner_TaxCode).Include((l) 
 => ((PurchaseQuoteFinancialLineTemplate)l).TaxCode).ThenInclude((e) => e.TaxCodeCollectedAccount).Include((l) => 
-((PurchaseQuoteFinancialLineTemplate)l).TaxCode).ThenInclude((e) => e.TaxCodePaidAccount);
+((PurchaseQuoteFinancialLineTemplate)l).TaxCode).ThenInclude((e) => e.TaxCodePaidAccount));
 
-            PurchaseQuoteMiscellaneousLineTemplate.Definition.Query = q => 
+            RegisterIncludes<PurchaseQuoteMiscellaneousLineTemplate>(q => 
 #line hidden
             q.Include((l) => l.TaxCode).ThenInclude((e) => e.ConsoliDatedTaxCode_Owner_TaxCode).Include((l) => l.TaxCode).ThenInclude((e) 
-=> e.TaxCodeCollectedAccount).Include((l) => l.TaxCode).ThenInclude((e) => e.TaxCodePaidAccount);
+=> e.TaxCodeCollectedAccount).Include((l) => l.TaxCode).ThenInclude((e) => e.TaxCodePaidAccount));
 
-            PurchaseQuoteProfessionalLineTemplate.Definition.Query = q => 
+            RegisterIncludes<PurchaseQuoteProfessionalLineTemplate>(q => 
 #line hidden
             
 q.Include((l) => l.TaxCode).ThenInclude((e) => e.ConsoliDatedTaxCode_Owner_TaxCode).Include((l) => l.TaxCode).ThenInclude((e) => 
-e.TaxCodeCollectedAccount).Include((l) => l.TaxCode).ThenInclude((e) => e.TaxCodePaidAccount);
+e.TaxCodeCollectedAccount).Include((l) => l.TaxCode).ThenInclude((e) => e.TaxCodePaidAccount));
         }
     }
 }

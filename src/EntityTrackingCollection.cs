@@ -6,7 +6,7 @@ using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.Utilities.Collections;
 
-namespace VALNEVIK.Huxley.BusinessLayer
+namespace VALNEVIK.Huxley.BusinessLayer.Utilities
 {
     /// <summary>
     /// 	Represents a collection of objects whose changes can be tracked.

@@ -6,7 +6,7 @@ using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.Utilities.Collections;
 
-namespace VALNEVIK.Huxley.BusinessLayer
+namespace VALNEVIK.Huxley.BusinessLayer.Utilities
 {
     [Serializable]
     [SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling", Justification = "Much of the coupling necessary to enable dictionary tracking")]

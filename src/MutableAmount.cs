@@ -1,9 +1,9 @@
 using System;
 using System.Linq.Expressions;
 using VALNEVIK.Huxley.Utilities;
-using VALNEVIK.Huxley.Utilities.ValueObject;
+using VALNEVIK.Huxley.API.Core;
 
-namespace VALNEVIK.Huxley.BusinessLayer
+namespace VALNEVIK.Huxley.BusinessLayer.Utilities
 {
 	[Serializable]
 	public class MutableAmount : Amount, IMutableAmount
@@ -53,9 +53,9 @@ namespace VALNEVIK.Huxley.BusinessLayer
 
 		#region Constructors
 
-		public MutableAmount(Func<decimal> localAmountAccessor, Action<decimal> localAmountMutator) : base(localAmountAccessor)
+		public MutableAmount(Func<decimal> getter, Action<decimal> setter) : base(getter)
 		{
-			this.LocalAmountMutator = localAmountMutator;
+			this.LocalAmountMutator = setter;
 		}
 
 		#endregion

@@ -1,6 +1,6 @@
 using System;
 
-namespace VALNEVIK.Huxley.BusinessLayer
+namespace VALNEVIK.Huxley.BusinessLayer.Utilities
 {
 	/// <summary>
 	/// Builds a mutable amount through InitialiseMutableAmountFuncs, so accessor and mutator are

@@ -8,7 +8,7 @@ using VALNEVIK.Huxley.BusinessLayer.API.Core;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 
-namespace VALNEVIK.Huxley.BusinessLayer
+namespace VALNEVIK.Huxley.BusinessLayer.Utilities
 {
     /// <summary>
     /// Wraps the one-to-one tax transaction of a line, writing it back to the owning entity through

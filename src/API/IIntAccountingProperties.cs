@@ -27,5 +27,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.API
         /// Nullable, so it holds no value until it is set.
         /// </summary>
         DateTime? RolloverReversalDate { get; set; }
+
+        Guid? UID { get; set; }
     }
 }

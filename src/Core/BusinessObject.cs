@@ -12,7 +12,7 @@ using Newtonsoft.Json;
 namespace VALNEVIK.Huxley.BusinessLayer.Core
 {
 	[Serializable]
-	public abstract class BusinessObject : DomainObjectBase, IBusinessObject, ILoadExecutor
+	public abstract class BusinessObject : DomainObjectBase, IBusinessObject, ILoadExecutor, IPersistable
 	{
 		/// <summary>
 		/// Both load flags are left out of serialization, so after deserializing, OnLoaded is

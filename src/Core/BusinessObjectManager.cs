@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
-using VALNEVIK.Huxley.API.Extensions;
-using VALNEVIK.Huxley.API.Validation;
 using VALNEVIK.Huxley.BusinessLayer.API.Managers;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
-using VALNEVIK.Huxley.ServiceModel.Core;
-using System.Linq.Dynamic;
+using System.Linq.Dynamic.Core;
 using VALNEVIK.Huxley.API.Services.Core;
 using VALNEVIK.Huxley.Utilities.Context;
 

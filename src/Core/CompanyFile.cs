@@ -27,7 +27,6 @@ using VALNEVIK.Huxley.Core.Configuration;
 using VALNEVIK.Huxley.Core.Security;
 using VALNEVIK.Huxley.DataAccessLayer;
 using VALNEVIK.Huxley.DataAccessLayer.Utilities;
-using VALNEVIK.Huxley.DataAccessLayer.Repositories;
 using VALNEVIK.Huxley.IdentityModel;
 using VALNEVIK.Huxley.Services.API.Core;
 using VALNEVIK.Huxley.Services.API.Entities;

@@ -4,17 +4,15 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using AR.Common.Database;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Services.Core;
 using VALNEVIK.Huxley.API.Services.Helpers;
 using VALNEVIK.Huxley.DataAccessLayer;
-using VALNEVIK.Huxley.DataAccessLayer.Upgrade;
-using VALNEVIK.Huxley.IAPI.Services;
 using VALNEVIK.Huxley.Services.API.Core;
 using VALNEVIK.Huxley.VersionIndependent.Utilities.SQL;
 using ICompanyFileManager = VALNEVIK.Huxley.API.Core.ICompanyFileManager;
 using INewCompanyFileSettings = VALNEVIK.Huxley.API.Services.Helpers.NewCompanyFileService.INewCompanyFileSettings;
+using NewCompanyFileService = VALNEVIK.Huxley.API.Services.Helpers.NewCompanyFileService;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Core
 {

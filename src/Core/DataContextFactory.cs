@@ -3,7 +3,6 @@ using System.Data;
 using Microsoft.EntityFrameworkCore;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.VersionIndependent.Utilities.SQL;
-using VALNEVIK.Huxley.API.Logging;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
 using VALNEVIK.Huxley.DataAccessLayer.Utilities;
 using VALNEVIK.Huxley.BusinessLayer.Entities;

@@ -5,8 +5,6 @@ using System.Linq;
 using System.Reflection;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
-using VALNEVIK.Huxley.API.General;
-using VALNEVIK.Huxley.API.Logging;
 using VALNEVIK.Huxley.BusinessLayer.Framework.Attributes;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.Utilities.General;

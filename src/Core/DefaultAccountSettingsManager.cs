@@ -20,6 +20,7 @@ using System;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Services.EventTemplates;
 using VALNEVIK.Huxley.Services.API.Templates;
+using Configuration = VALNEVIK.Huxley.API.Configuration;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Core
 {

@@ -11,7 +11,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Core
     using VALNEVIK.Huxley.API.Core.Validation;
     using VALNEVIK.Huxley.BusinessLayer.API.Managers;
     using VALNEVIK.Huxley.DataAccessLayer.Data;
-    using System.Linq.Dynamic;
+    using System.Linq.Dynamic.Core;
     using VALNEVIK.Huxley.API.Services.Core;
     using VALNEVIK.Huxley.ValidationFramework;
 

@@ -1,6 +1,5 @@
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
-using VALNEVIK.Huxley.BusinessLayer.Services.API.Core;
 using VALNEVIK.Huxley.Utilities;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Core

@@ -9,7 +9,6 @@ using VALNEVIK.Huxley.Services.API.TimeBilling;
 using VALNEVIK.Huxley.Services.API.Templates;
 using VALNEVIK.Huxley.Services.API.Events;
 using VALNEVIK.Huxley.Services.API.OrderQuotes;
-using VALNEVIK.Huxley.API.Events;
 using VALNEVIK.Huxley.Services.API.PayrollAU.Entities;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Core {

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.IO;
 using System.Threading;
-using AR.Common.Database;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Services.Helpers.NewCompanyFileService;
 using VALNEVIK.Huxley.DataAccessLayer;

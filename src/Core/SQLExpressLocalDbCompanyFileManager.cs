@@ -2,7 +2,6 @@ using System;
 using System.Data.SqlClient;
 using System.IO;
 using System.Threading;
-using AR.Common.Database;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.DataAccessLayer;
 using VALNEVIK.Huxley.DataUpgrader;

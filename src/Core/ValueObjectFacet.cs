@@ -1,4 +1,3 @@
-using VALNEVIK.Huxley.BusinessLayer.Factories;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Core
 {

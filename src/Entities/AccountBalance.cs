@@ -188,7 +188,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 					{
 						// Any conversion failure is rethrown as a range error, with the original
 						// exception kept as the inner exception.
-						throw new API.HuxleyDataException(API.ExceptionCodes.FrameworkDataParameterInvalidRange, ex);
+						throw new Huxley.API.HuxleyDataException(Huxley.API.ExceptionCodes.FrameworkDataParameterInvalidRange, ex);
 					}
 
 					this.SendPropertyChanging();
@@ -214,7 +214,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 					}
 					catch (Exception ex)
 					{
-						throw new API.HuxleyDataException(API.ExceptionCodes.FrameworkDataParameterInvalidRange, ex);
+						throw new Huxley.API.HuxleyDataException(Huxley.API.ExceptionCodes.FrameworkDataParameterInvalidRange, ex);
 					}
 
 					this.SendPropertyChanging();

@@ -24,7 +24,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 	/// </summary>
 	[Serializable()]
 	[Table("AccountBalanceForeign")]
-	public class AccountBalanceForeign : BusinessObject, ISAPIAccountBalanceForeign, IIntAccountBalanceForeign
+	public class AccountBalanceForeign : BusinessObject, IBusinessEntity, ISAPIAccountBalanceForeign, IIntAccountBalanceForeign
 	{
 
 		#region Private Fields

@@ -3,10 +3,7 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using VALNEVIK.Huxley.API.Core;
-using VALNEVIK.Huxley.BusinessLayer.Concepts;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.Entities.ObjectBody;
-using VALNEVIK.Huxley.Utilities.DataAccess;
 using System.Collections.Generic;
 using VALNEVIK.Huxley.Utilities.Context;
 

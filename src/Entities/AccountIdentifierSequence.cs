@@ -7,8 +7,6 @@ using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.API.Common;
-using VALNEVIK.Huxley.Utilities.ValidationFramework;
 using VALNEVIK.Huxley.ValidationFramework;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Utilities.Context;

@@ -4,10 +4,8 @@ using System.Linq;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.Services.API.Entities;
-using VALNEVIK.Huxley.Services.API.Services;
 using VALNEVIK.Huxley.BusinessLayer.API.Managers;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
-using VALNEVIK.Huxley.API.Utilities;
 using VALNEVIK.Huxley.DataAccessLayer;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities

@@ -59,7 +59,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         private void OnCreated()
         {
             _UID = Guid.NewGuid();
-            _LastModified = Utilities.DateUtility.NowForServices();
+            _LastModified = VALNEVIK.Huxley.Utilities.DateUtility.NowForServices();
             this.PropertyChanged += this.OnPropertyChangedEvent;
         }
 
@@ -541,7 +541,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             _register = new ValueObjects.DecimalRegisterVO(0, 0);
             _register13Period = new ValueObjects.DecimalRegisterVO(0, 0);
             _UID = Guid.NewGuid();
-            _LastModified = Utilities.DateUtility.NowForServices();
+            _LastModified = VALNEVIK.Huxley.Utilities.DateUtility.NowForServices();
 
         }
 

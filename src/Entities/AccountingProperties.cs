@@ -54,7 +54,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         private void OnCreated()
         {
             _UID = Guid.NewGuid();
-            _LastModified = Utilities.DateUtility.NowForServices();
+            _LastModified = VALNEVIK.Huxley.Utilities.DateUtility.NowForServices();
 
         }
 
@@ -436,7 +436,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             // change to either value immediately. Nothing is stored.
             get
             {
-                return Utilities.DateUtility.GetStartOfFinancialYear(CurrentFiscalYear, LastFiscalMonth);
+                return VALNEVIK.Huxley.Utilities.DateUtility.GetStartOfFinancialYear(CurrentFiscalYear, LastFiscalMonth);
             }
         }
         #endregion

@@ -21,10 +21,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities{
    	using VALNEVIK.Huxley.API;
    	using VALNEVIK.Huxley.API.Entities.TimeBilling;
    	using VALNEVIK.Huxley.BusinessLayer.API.Core;
-   	using VALNEVIK.Huxley.BusinessLayer.Conversions;
    	using VALNEVIK.Huxley.BusinessLayer.Core;
-   	using VALNEVIK.Huxley.BusinessLayer.LiveServices.MatchingAdviceService;
-   	using VALNEVIK.Huxley.BusinessLayer.TopazMatchingService;
    	using VALNEVIK.Huxley.Utilities;
    	using VALNEVIK.Huxley.Utilities.General;
    	/// <summary>

@@ -1,12 +1,10 @@
 using System;
 using System.Linq;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.Resources.Alure;
 using VALNEVIK.Huxley.BusinessLayer.API.Managers;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
 using VALNEVIK.Huxley.BusinessLayer.Queries;
 using VALNEVIK.Huxley.DataAccessLayer.Schema;
-using System.Data.Entity;
 using VALNEVIK.Huxley.Services.API.TimeBilling;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Entities.TimeBilling;
 using VALNEVIK.Huxley.BusinessLayer.API.Managers;
-using VALNEVIK.Huxley.BusinessLayer.API.Serialisers;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.Services.API.TimeBilling;
-using Sword.BusinessLogic.ReferenceTypes;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {

@@ -20,7 +20,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 	/// </summary>
 	[System.Serializable]
 	[Table("Address")]
-	public class Address: DatabaseEntityBase, IBusinessEntity, IEntity, INotifyPropertyChanging, INotifyPropertyChanged, IEntityServices, ICloneable<Address>
+	public class Address: DatabaseEntityBase, IBusinessEntity, VALNEVIK.Huxley.Utilities.Context.IEntity, INotifyPropertyChanging, INotifyPropertyChanged, IEntityServices, ICloneable<Address>
 	{
 		private int _RecordID;
 		private byte[] _ChangeCtr;

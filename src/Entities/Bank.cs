@@ -44,7 +44,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// HasDefaultValue: False.
         /// Maps to Physical Column: RecordID Type: System.Int32
         /// </summary>		
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute]
+        [MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.Key]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("RecordID")]
         public int RecordID
@@ -71,7 +71,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// HasDefaultValue: False.
         /// Maps to Physical Column: ChangeCtr Type: System.Byte[]
         /// </summary>		
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute]
+        [MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.Timestamp]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("ChangeCtr")]
         public byte[] ChangeCtr
@@ -94,7 +94,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// HasDefaultValue: False.
         /// Maps to Physical Column: Code Type: System.String
         /// </summary>		
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute]
+        [MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.StringLength(10)]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("Code")]
         public string Code
@@ -115,7 +115,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// HasDefaultValue: False.
         /// Maps to Physical Column: Name Type: System.String
         /// </summary>		
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute]
+        [MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.StringLength(255)]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("Name")]
         public string Name
@@ -136,7 +136,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// HasDefaultValue: False.
         /// Maps to Physical Column: IsActive Type: System.Boolean
         /// </summary>		
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute]
+        [MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("IsActive")]
         public bool IsActive
         {

@@ -79,7 +79,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// HasDefaultValue: False.
         /// Maps to Physical Column: RecordID Type: System.Int32
         /// </summary>		
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute]
+        [MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.Key]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("RecordID")]
         public int RecordID
@@ -100,7 +100,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// HasDefaultValue: False.
         /// Maps to Physical Column: ChangeCtr Type: System.Byte[]
         /// </summary>		
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute]
+        [MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.Timestamp]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("ChangeCtr")]
         public byte[] ChangeCtr
@@ -123,7 +123,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// HasDefaultValue: False.
         /// Maps to Physical Column: AccountId Type: System.Nullable<System.Int32>
         /// </summary> 
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute]
+        [MappedAttribute]
         [global::System.ComponentModel.DataAnnotations.Schema.Column("AccountId")]
         public Nullable<int> AccountId
         {
@@ -145,7 +145,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// HasDefaultValue: False.
         /// Maps to Physical Column: BankId Type: System.Nullable<System.Int32>
         /// </summary> 
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute]
+        [MappedAttribute]
         [global::System.ComponentModel.DataAnnotations.Schema.Column("BankId")]
         public Nullable<int> BankId
         {
@@ -165,7 +165,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// HasDefaultValue: False.
         /// Maps to Physical Column: TranslatorAccountId Type: System.String
         /// </summary>		
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute]
+        [MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.StringLength(255)]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("TranslatorAccountId")]
         public string TranslatorAccountId
@@ -186,7 +186,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// HasDefaultValue: False.
         /// Maps to Physical Column: BankAccountName Type: System.String
         /// </summary>		
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute]
+        [MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.StringLength(255)]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("BankAccountName")]
         public string BankAccountName
@@ -207,7 +207,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// HasDefaultValue: False.
         /// Maps to Physical Column: BankNumber Type: System.String
         /// </summary>		
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute]
+        [MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.StringLength(255)]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("BankNumber")]
         public string BankNumber
@@ -228,7 +228,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// HasDefaultValue: False.
         /// Maps to Physical Column: BankAccountNumber Type: System.String
         /// </summary>		
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute]
+        [MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.StringLength(255)]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("BankAccountNumber")]
         public string BankAccountNumber
@@ -249,7 +249,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// HasDefaultValue: False.
         /// Maps to Physical Column: BankAccountType Type: System.String
         /// </summary>		
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute]
+        [MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.StringLength(255)]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("BankAccountType")]
         public string BankAccountType
@@ -270,7 +270,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// HasDefaultValue: False.
         /// Maps to Physical Column: BankCurrencyCode Type: System.String
         /// </summary>		
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute]
+        [MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.StringLength(255)]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("BankCurrencyCode")]
         public string BankCurrencyCode
@@ -291,7 +291,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// HasDefaultValue: False.
         /// Maps to Physical Column: CountryCode Type: System.String
         /// </summary>		
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute]
+        [MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.StringLength(3)]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("CountryCode")]
         public string CountryCode
@@ -312,7 +312,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// HasDefaultValue: False.
         /// Maps to Physical Column: BankAccountFieldPartiallyHeld Type: System.Nullable<System.Boolean>
         /// </summary> 
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute]
+        [MappedAttribute]
         [global::System.ComponentModel.DataAnnotations.Schema.Column("BankAccountFieldPartiallyHeld")]
         public Nullable<bool> BankAccountFieldPartiallyHeld
         {
@@ -332,7 +332,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// HasDefaultValue: False.
         /// Maps to Physical Column: RegistrationStatus Type: System.String
         /// </summary>		
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute]
+        [MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.StringLength(255)]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("RegistrationStatus")]
         public string RegistrationStatus
@@ -353,7 +353,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// HasDefaultValue: False.
         /// Maps to Physical Column: RegistrationStatusLastUpdate Type: System.Nullable<System.DateTime>
         /// </summary> 
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute]
+        [MappedAttribute]
         [global::System.ComponentModel.DataAnnotations.Schema.Column("RegistrationStatusLastUpdate", TypeName="datetime")]
         public Nullable<global::System.DateTime> RegistrationStatusLastUpdate
         {
@@ -385,7 +385,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// HasDefaultValue: False.
         /// Maps to Physical Column: UID Type: System.Nullable<System.Guid>
         /// </summary> 
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute]
+        [MappedAttribute]
         [global::System.ComponentModel.DataAnnotations.Schema.Column("UID")]
         public Nullable<global::System.Guid> UID
         {
@@ -405,7 +405,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// HasDefaultValue: False.
         /// Maps to Physical Column: LastModified Type: System.DateTime
         /// </summary>		
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute]
+        [MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("LastModified", TypeName="datetime")]
         public global::System.DateTime LastModified
         {
@@ -435,7 +435,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// HasDefaultValue: False.
         /// Maps to Physical Column: IsLinkedAccountAutoCreated Type: System.Boolean
         /// </summary>		
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute]
+        [MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("IsLinkedAccountAutoCreated")]
         public bool IsLinkedAccountAutoCreated
         {
@@ -453,7 +453,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         }	/// <summary>
         /// Virtual values, loadable at a later time.
         /// </summary>
-    [global::VALNEVIK.Huxley.Utilities.MappedAttribute]
+    [MappedAttribute]
         private global::VALNEVIK.Huxley.BusinessLayer.Entities.Account Account
         {
             // Each read first asks the lazy loader to fill Account and then hands the result,
@@ -492,7 +492,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
 
-    [global::VALNEVIK.Huxley.Utilities.MappedAttribute]
+    [MappedAttribute]
         private global::VALNEVIK.Huxley.BusinessLayer.Entities.Bank Bank
         {
             // Bank follows the same load sequence as Account: loader first, then invoker, then the

@@ -56,7 +56,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// HasDefaultValue: False.
         /// Maps to Physical Column: RecordID Type: System.Int32
         /// </summary>		
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute]
+        [MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.Key]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("RecordID")]
         public int RecordID
@@ -77,7 +77,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// HasDefaultValue: False.
         /// Maps to Physical Column: ChangeCtr Type: System.Byte[]
         /// </summary>		
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute]
+        [MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.Timestamp]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("ChangeCtr")]
         public byte[] ChangeCtr
@@ -98,7 +98,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// HasDefaultValue: False.
         /// Maps to Physical Column: BankFeedTransactionId Type: System.Int32
         /// </summary>		
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute]
+        [MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("BankFeedTransactionId")]
         public int BankFeedTransactionId
         {
@@ -118,7 +118,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// HasDefaultValue: False.
         /// Maps to Physical Column: AccountId Type: System.Int32
         /// </summary>		
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute]
+        [MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("AccountId")]
         public int AccountId
         {
@@ -138,7 +138,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// HasDefaultValue: False.
         /// Maps to Physical Column: DismissedAtUtc Type: System.DateTime
         /// </summary>		
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute]
+        [MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("DismissedAtUtc", TypeName="datetime")]
         public global::System.DateTime DismissedAtUtc
         {
@@ -164,7 +164,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         }	/// <summary>
     /// Virtual values, loadable at a later time.
     /// </summary>
-    [global::VALNEVIK.Huxley.Utilities.MappedAttribute]
+    [MappedAttribute]
         public global::VALNEVIK.Huxley.BusinessLayer.Entities.BankFeedTransaction BankFeedTransaction
         {
             get 
@@ -211,7 +211,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
 
-    [global::VALNEVIK.Huxley.Utilities.MappedAttribute]
+    [MappedAttribute]
         public global::VALNEVIK.Huxley.BusinessLayer.Entities.Account Account
         {
             get

@@ -6,15 +6,12 @@ using System.ComponentModel.DataAnnotations.Schema;
 using System.Data.SqlTypes;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
-using VALNEVIK.Huxley.Utilities.Types;
 using VALNEVIK.Huxley.Utilities.Context;
 using VALNEVIK.Huxley.Services.API;
-using VALNEVIK.Huxley.Utilities.DatabaseHealth;
 using VALNEVIK.Huxley.API;
 using DateTime = System.DateTime;
 using Guid = System.Guid;
 using Decimal = System.Decimal;
-using VALNEVIK.Huxley.BusinessLayer.EntityCaches;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {

@@ -15,7 +15,6 @@ using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.Utilities.Collections;
 using VALNEVIK.Huxley.Utilities.Context;
-using VALNEVIK.Huxley.Utilities.Helpers;
 using System.Runtime.CompilerServices;
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {

@@ -4,7 +4,6 @@ using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Core;
 
-using VALNEVIK.Huxley.BusinessLayer.API.MessageInfo;
 using Microsoft.EntityFrameworkCore;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities

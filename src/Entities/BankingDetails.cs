@@ -9,22 +9,15 @@ using Microsoft.EntityFrameworkCore.Metadata;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.Implementation;
-using VALNEVIK.Huxley.BusinessLayer.Infrastructure;
-using VALNEVIK.Huxley.BusinessLayer.Internal;
-using VALNEVIK.Huxley.BusinessLayer.MetaModel;
-using VALNEVIK.Huxley.IAPI;
 using VALNEVIK.Huxley.Services.API;
 using VALNEVIK.Huxley.Utilities.Collections;
 using VALNEVIK.Huxley.Utilities.Context;
-using VALNEVIK.Huxley.Utilities.Ddl;
-using VALNEVIK.Huxley.Utilities.MetaModel;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {
     [Table("BankingDetails")]
     [Serializable]
-    public class BankingDetails : DatabaseEntityBase, IBusinessEntity, IEntity, INotifyPropertyChanging, INotifyPropertyChanged, IEntityServices, ICloneable<BankingDetails>
+    public class BankingDetails : DatabaseEntityBase, IBusinessEntity, VALNEVIK.Huxley.Utilities.Context.IEntity, INotifyPropertyChanging, INotifyPropertyChanged, IEntityServices, ICloneable<BankingDetails>
     {
         
         

@@ -57,7 +57,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             _Card = null;
             // Defaults the type to a transfer journal; derived types are expected to set their own
             // type after this.
-            _Type = (int)BusinessEventType.TransferJournal;
+            _Type = (int)VALNEVIK.Huxley.Services.API.Enums.BusinessEventType.TransferJournal;
 
             // Builds the Amount wrapper; it only captures GetAmount, so no derived override runs
             // during construction.
@@ -406,21 +406,21 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         [NonSerialized]
         public static IEnumerable<int> BaseTransferEvent_TypeIds = new List<int>()
         {
-            (int)BusinessEventType.TransferJournal,
-            (int)BusinessEventType.SaleInvoice,
-            (int)BusinessEventType.PurchaseOrder,
-            (int)BusinessEventType.SaleQuote,
-            (int)BusinessEventType.SaleOrder,
-            (int)BusinessEventType.PurchaseInvoice,
-            (int)BusinessEventType.PointOfSale,
-            (int)BusinessEventType.ConsumptionEntry,
-            (int)BusinessEventType.PaymentReceived,
-            (int)BusinessEventType.PaymentReceivedDebitNote,
-            (int)BusinessEventType.PaymentMade,
-            (int)BusinessEventType.PaymentMadeDebitNote,
-            (int)BusinessEventType.CustomerRefund,
-            (int)BusinessEventType.SupplierRefund,
-            (int)BusinessEventType.ReportPackagePayment,
+            (int)VALNEVIK.Huxley.Services.API.Enums.BusinessEventType.TransferJournal,
+            (int)VALNEVIK.Huxley.Services.API.Enums.BusinessEventType.SaleInvoice,
+            (int)VALNEVIK.Huxley.Services.API.Enums.BusinessEventType.PurchaseOrder,
+            (int)VALNEVIK.Huxley.Services.API.Enums.BusinessEventType.SaleQuote,
+            (int)VALNEVIK.Huxley.Services.API.Enums.BusinessEventType.SaleOrder,
+            (int)VALNEVIK.Huxley.Services.API.Enums.BusinessEventType.PurchaseInvoice,
+            (int)VALNEVIK.Huxley.Services.API.Enums.BusinessEventType.PointOfSale,
+            (int)VALNEVIK.Huxley.Services.API.Enums.BusinessEventType.ConsumptionEntry,
+            (int)VALNEVIK.Huxley.Services.API.Enums.BusinessEventType.PaymentReceived,
+            (int)VALNEVIK.Huxley.Services.API.Enums.BusinessEventType.PaymentReceivedDebitNote,
+            (int)VALNEVIK.Huxley.Services.API.Enums.BusinessEventType.PaymentMade,
+            (int)VALNEVIK.Huxley.Services.API.Enums.BusinessEventType.PaymentMadeDebitNote,
+            (int)VALNEVIK.Huxley.Services.API.Enums.BusinessEventType.CustomerRefund,
+            (int)VALNEVIK.Huxley.Services.API.Enums.BusinessEventType.SupplierRefund,
+            (int)VALNEVIK.Huxley.Services.API.Enums.BusinessEventType.ReportPackagePayment,
         };
 
         /// <summary>

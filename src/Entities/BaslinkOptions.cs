@@ -1152,11 +1152,13 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         #endregion
 
         /// <summary>
-        /// Satisfies the typed clone interface by delegating to the inherited Clone.
+        /// Satisfies the typed clone interface with a copy of the column values and dirty set.
         /// </summary>
         ISAPIBASLinkOptions ICloneable<ISAPIBASLinkOptions>.Clone()
         {
-            return Clone();
+            var clone = new BaslinkOptions();
+            clone.CopyEntity(this);
+            return clone;
         }
     }
 }

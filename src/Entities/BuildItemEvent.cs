@@ -14,7 +14,6 @@ using VALNEVIK.Huxley.Utilities.Context;
 using BStringType=System.String;
 using BInt32Type=System.Int32;
 using BDateTimeType=System.DateTime;
-using VALNEVIK.Huxley.API.Util;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using VALNEVIK.Huxley.Services.API.Events;
@@ -152,7 +151,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
         #region Implementation of IEntity
 
-        int IEntity.Id => RecordID;
+        int VALNEVIK.Huxley.API.Core.IEntity.Id => RecordID;
 
         #region Implementation of IBaseInventoryBasedEvent
 

@@ -2,25 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlTypes;
 using System.Linq;
-using VALNEVIK.Huxley.Entities.Mapped;
-using VALNEVIK.Huxley.LiveServices.Repositories.Core;
-using VALNEVIK.Huxley.Services.API.SubModels;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.Services.API.Entities;
-using VALNEVIK.Huxley.Services.API.Specs;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
-using VALNEVIK.Huxley.LiveServices.Construction;
-using VALNEVIK.Huxley.LiveServices.Repositories;
-using VALNEVIK.Huxley.API.Entities.Enums;
-using VALNEVIK.Huxley.API.Spec.FromMappings;
-using VALNEVIK.Huxley.BusinessLayer.Spec.FromStrings;
-using VALNEVIK.Huxley.ServiceModel.Entities;
-using VALNEVIK.Huxley.Services.API.DataObjects;
-using VALNEVIK.Huxley.BusinessLayer.Spec.FromMappings;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using VALNEVIK.Huxley.Utilities.Context;
@@ -31,7 +19,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 	/// Only _amount and the navigation fields are skipped; _amount is rebuilt in OnDeserialized.
 	/// </summary>
 	[Serializable]
-	public class BuildItemEventLine : BusinessEventLine, ISAPIBuildItemEventLine, IBuildItemEventLine, IFinancialInventoryEventLine, ILine<BuildItemEvent>, ICloneable<BuildItemEventLine>, IOrderedLine
+	public class BuildItemEventLine : BusinessEventLine, ISAPIBuildItemEventLine, IBuildItemEventLine, IFinancialInventoryEventLine, IInventoryAmountEventLine, IInventoryBasedEventLine, IAmountsLine, ILine<BuildItemEvent>, ICloneable<BuildItemEventLine>, IOrderedLine
 	{
 		[NonSerialized]
 		public static int BuildItemEventLine_TypeId = 25;

@@ -3,25 +3,15 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using VALNEVIK.Huxley.BusinessLayer.API.Managers;
-using VALNEVIK.Huxley.BusinessLayer.API.Serialisers;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.Entities.ORMs.Dapper;
-using VALNEVIK.Huxley.BusinessLayer.Extensions.Dapper;
+using Dapper;
+using Dapper;
 using VALNEVIK.Huxley.BusinessLayer.Resources;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
-using VALNEVIK.Huxley.DataAccessLayer.Extensions;
-using VALNEVIK.Huxley.DataAccessLayer.Session;
-using VALNEVIK.Huxley.DataAccessLayer.Transaction;
-using VALNEVIK.Huxley.DataAccessLayer.TypeConverter;
-using VALNEVIK.Huxley.Domain.Data;
-using VALNEVIK.Huxley.Domain.Entity;
-using VALNEVIK.Huxley.Domain.Filtering;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Services.API.Enums;
 using VALNEVIK.Huxley.Utilities.Collections;
 using VALNEVIK.Huxley.Utilities.General;
-using Sword.BusinessLogic.Queryables;
-using VALNEVIK.Huxley.Domain.Interface;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {
@@ -71,7 +61,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
 			// Only the header row is read at this point. The lines and properties are loaded
 			// further down, and only when the cache does not already hold a current copy.
-			var record = connection.Query<dynamic>(SqlQueries.Init(connection).BusinessEvent_SelectByRecordId, new { id, eventType }).FirstOrDefault();
+			var record = connection.Query<dynamic>(SqlQueries.Init(connection).BusinessEvent_SelectByRecordId, new { Id = id, TemplateType = eventType }).FirstOrDefault();
 			// A missing header means no build item event has this id, so null is returned and no
 			// lines are queried.
 			if (record == null)

@@ -6,13 +6,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 	using System.Data.SqlTypes;
 	using System.Diagnostics.CodeAnalysis;
 	using System.Linq.Expressions;
-	using Infrastructure;
 	using Microsoft.EntityFrameworkCore;
 	using Microsoft.EntityFrameworkCore.ChangeTracking;
 	using Microsoft.EntityFrameworkCore.Infrastructure;
 	using API;
 	using Utilities;
-	using Utilities.Context;
+	using VALNEVIK.Huxley.Utilities.Context;
 
 
 	[Serializable()]

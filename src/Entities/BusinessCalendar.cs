@@ -10,10 +10,9 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 	using Microsoft.EntityFrameworkCore.ChangeTracking;
 	using Microsoft.EntityFrameworkCore.Infrastructure;
 	using Microsoft.EntityFrameworkCore.Metadata;
-	using Infrastructure;
 	using API;
 	using Utilities;
-	using Utilities.Context;
+	using VALNEVIK.Huxley.Utilities.Context;
 
 	[Serializable()]
 	[System.ComponentModel.DataAnnotations.Schema.Table("BusinessCalendar")]

@@ -8,7 +8,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
     public abstract partial class BusinessEventManager<TInterface, TEntity>
         : HierarchicalBusinessObjectManager<TInterface, TEntity, BusinessEvent>,
           IBusinessEventManager<TInterface>
-        where TInterface : IBusinessEventBase
+        where TInterface : IBusinessEventBase, VALNEVIK.Huxley.API.Core.IBusinessObject
         where TEntity : BusinessEvent, TInterface, new()
     {
     }

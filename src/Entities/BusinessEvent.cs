@@ -22,18 +22,10 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
     using VALNEVIK.Huxley.BusinessLayer;
     using VALNEVIK.Huxley.BusinessLayer.API;
     using VALNEVIK.Huxley.BusinessLayer.API.Core;
-    using VALNEVIK.Huxley.BusinessLayer.API.Entities;
-    using VALNEVIK.Huxley.BusinessLayer.API.Factories;
     using VALNEVIK.Huxley.BusinessLayer.API.Utilities;
     using VALNEVIK.Huxley.BusinessLayer.Core;
-    using VALNEVIK.Huxley.BusinessLayer.DataServices;
     using VALNEVIK.Huxley.BusinessLayer.Entities;
-    using VALNEVIK.Huxley.BusinessLayer.Factories;
-    using VALNEVIK.Huxley.BusinessLayer.Fields;
-    using VALNEVIK.Huxley.BusinessLayer.Partials;
-    using VALNEVIK.Huxley.BusinessLayer.QueryExtensions;
     using VALNEVIK.Huxley.BusinessLayer.Utilities;
-    using VALNEVIK.Huxley.BusinessLayer.Utilities.Exceptions;
     using VALNEVIK.Huxley.Services.API;
     using VALNEVIK.Huxley.Services.API.Events;
     using VALNEVIK.Huxley.Services.API.Templates;
@@ -41,7 +33,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
     using VALNEVIK.Huxley.Utilities;
     using VALNEVIK.Huxley.Utilities.Collections;
     using VALNEVIK.Huxley.Utilities.Context;
-    using VALNEVIK.Huxley.Utilities.Extensions;
 
     [Serializable, Table("BusinessEvent")]
     public class BusinessEvent : BusinessObject, IBusinessEntity, VALNEVIK.Huxley.Utilities.Context.IEntity, INotifyPropertyChanging, INotifyPropertyChanged, IEntityServices, ISAPIBusinessEvent, IBusinessEventBase, IBusinessDocument, IForeignCurrencyDetails, IAggregateRoot, IBusinessObject, IDomainObject, IEquatable<IDomainObject>, INotifyObjectPropertyChanged, VALNEVIK.Huxley.API.Core.IEntity, IRowVersion, IFinanciallyChangeableEvent, IOccurredEvent, IEventRoot, IEntityUidSupport, ILoadable, ILoadExecutor, IEntityTimeStampSupport
@@ -1505,6 +1496,11 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             // This does nothing while no detector has been supplied, e.g. for an instance built
             // without services.
             this._ForceDetectChanges?.ForceDetectChanges();
+		}
+
+		protected void ForceDetectChanges()
+		{
+			((IEntityServices)this).ForceDetectChanges();
 		}
 
 		void IEntityServices.ResetEntityId()

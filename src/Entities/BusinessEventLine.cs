@@ -533,6 +533,11 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
 
+        protected void ForceDetectChanges()
+        {
+            ((IEntityServices)this).ForceDetectChanges();
+        }
+
         void IEntityServices.ResetEntityId()
         {
             // Clears the key without change events, so the entity can be saved as a new record.

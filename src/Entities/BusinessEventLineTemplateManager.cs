@@ -3,8 +3,6 @@ using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.Managers;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.ServiceModel.Core.Exceptions;
-using VALNEVIK.Huxley.ServiceModel.Core.Exceptions.Reasons;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {

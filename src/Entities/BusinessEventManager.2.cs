@@ -5,14 +5,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
     using VALNEVIK.Huxley.API;
     using VALNEVIK.Huxley.API.Core;
     using VALNEVIK.Huxley.API.Entities;
-    using VALNEVIK.Huxley.API.HomePageManagement;
     using VALNEVIK.Huxley.BusinessLayer.API.Managers;
-    using VALNEVIK.Huxley.BusinessLayer.CashReceiptBankingIntegration;
     using VALNEVIK.Huxley.BusinessLayer.Core;
-    using VALNEVIK.Huxley.BusinessLayer.EmployeeCheckBooks;
-    using VALNEVIK.Huxley.BusinessLayer.ManageBank;
-    using VALNEVIK.Huxley.DomainLayer.API;
-    using SD.LLBLGen.Pro.ORMSupportClasses;
 
     /// <summary>
     /// Business Event Manager

@@ -1,7 +1,7 @@
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.Entities.ORMs.Dapper;
+using Dapper;
 using VALNEVIK.Huxley.BusinessLayer.Resources;
 using VALNEVIK.Huxley.Utilities;
 using System.Collections;
@@ -27,15 +27,15 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                 default:
                     return new TaxTransactionComponent();
                 case 2:
-                    return CreateFromDynamic(typeof(ClaimableComponent), taxTransactionComponent);
+                    return ClaimableComponent.CreateFromDynamic(taxTransactionComponent);
                 case 3:
-                    return CreateFromDynamic(typeof(WithheldComponent), taxTransactionComponent);
+                    return WithheldComponent.CreateFromDynamic(taxTransactionComponent);
                 case 4:
-                    return CreateFromDynamic(typeof(ExpensedComponent), taxTransactionComponent);
+                    return ExpensedComponent.CreateFromDynamic(taxTransactionComponent);
                 case 5:
-                    return CreateFromDynamic(typeof(PostEventComponent), taxTransactionComponent);
+                    return PostEventComponent.CreateFromDynamic(taxTransactionComponent);
                 case 6:
-                    return CreateFromDynamic(typeof(NonPostableComponent), taxTransactionComponent);
+                    return NonPostableComponent.CreateFromDynamic(taxTransactionComponent);
             }
         }
 

@@ -1,23 +1,14 @@
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Linq;
-using VALNEVIK.Huxley.API.Attributes;
 using VALNEVIK.Huxley.API.Core;
-using VALNEVIK.Huxley.API.DataAccess;
 using VALNEVIK.Huxley.API.Entities;
-using VALNEVIK.Huxley.API.ValidationFramework;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.BusinessLayer.API.Managers;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.Entities.ORMs;
-using VALNEVIK.Huxley.BusinessLayer.Entities.ORMs.Dapper;
+using Dapper;
 using VALNEVIK.Huxley.BusinessLayer.Resources;
-using VALNEVIK.Huxley.BusinessLayer.Validations;
 using VALNEVIK.Huxley.DataAccessLayer;
-using VALNEVIK.Huxley.DataAccessLayer.API;
-using VALNEVIK.Huxley.DataAccessLayer.Connection;
-using VALNEVIK.Huxley.DataAccessLayer.DatabaseAccess;
-using VALNEVIK.Huxley.DataAccessLayer.DatabaseAccess.Helpers;
 using VALNEVIK.Huxley.Utilities.Collections;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities

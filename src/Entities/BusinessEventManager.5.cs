@@ -3,8 +3,6 @@ using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.Managers;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
-using VALNEVIK.Huxley.DataAccessLayer.DataObjects;
-using VALNEVIK.Huxley.Services.API.ViewParameters;
 using Newtonsoft.Json;
 using System.Linq.Expressions;
 using Microsoft.EntityFrameworkCore;
@@ -34,31 +32,31 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             // and time property. Reordering the checks changes which type is chosen.
             if (eventProperty.ValueString != null)
             {
-                returnValue = EventProperty.CreateFromDynamic(typeof(EventPropertyString), eventProperty);
+                returnValue = EventPropertyString.CreateFromDynamic(eventProperty);
             }
             if (eventProperty.ValueInt != null)
             {
-                returnValue = EventProperty.CreateFromDynamic(typeof(EventPropertyInt), eventProperty);
+                returnValue = EventPropertyInt.CreateFromDynamic(eventProperty);
             }
             if (eventProperty.ValueBool != null)
             {
-                returnValue = EventProperty.CreateFromDynamic(typeof(EventPropertyBool), eventProperty);
+                returnValue = EventPropertyBool.CreateFromDynamic(eventProperty);
             }
             if (eventProperty.ValueFloat != null)
             {
-                returnValue = EventProperty.CreateFromDynamic(typeof(EventPropertyFloat), eventProperty);
+                returnValue = EventPropertyFloat.CreateFromDynamic(eventProperty);
             }
             if (eventProperty.ValueInt != null)
             {
-                returnValue = EventProperty.CreateFromDynamic(typeof (EventPropertyInt), eventProperty);
+                returnValue = EventPropertyInt.CreateFromDynamic(eventProperty);
             }
             if (eventProperty.ValueLong != null)
             {
-                returnValue = EventProperty.CreateFromDynamic(typeof(EventProperty), eventProperty);
+                returnValue = EventProperty.CreateFromDynamic(eventProperty);
             }
             if (eventProperty.ValueDateTime != null)
             {
-                returnValue = EventProperty.CreateFromDynamic(typeof(EventPropertyDateTime), eventProperty);
+                returnValue = EventPropertyDateTime.CreateFromDynamic(eventProperty);
             }
             // Attaching happens only after the final type is known, so only the winning instance
             // reaches the context.

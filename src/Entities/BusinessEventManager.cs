@@ -4,9 +4,8 @@ using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.Managers;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.LLBLGen.Entities;
 using VALNEVIK.Huxley.BusinessLayer.Resources;
-using VALNEVIK.Huxley.BusinessLayer.Entities.ORMs.Dapper;
+using Dapper;
 using VALNEVIK.Huxley.Services.API.Events;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
@@ -46,7 +45,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         public override TInterface GetItemById(int id)
         {
             // Returns the type default, null for reference types, when no event has this RecordID.
-            return BaseEvents.FirstOrDefault(x => x.RecordID == id);
+            return Table.OfType<TEntity>().FirstOrDefault(x => x.RecordID == id);
         }
 
         public override bool ItemExists(int id)

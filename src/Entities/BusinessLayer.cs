@@ -4,7 +4,7 @@ using VALNEVIK.Huxley.Utilities.General;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
 using VALNEVIK.Huxley.Services.API.Events;
 using VALNEVIK.Huxley.Utilities.Collections;
-using VALNEVIK.Huxley.BusinessLayer.Entities.ORMs.Dapper;
+using Dapper;
 using VALNEVIK.Huxley.BusinessLayer.Resources;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities

@@ -10,9 +10,7 @@ using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.Utilities;
-using VALNEVIK.Huxley.Utilities.ApiSupport;
 using VALNEVIK.Huxley.Utilities.Context;
-using VALNEVIK.Huxley.Utilities.Extensions;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {

@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.BusinessLayer.API.Managers;
-using VALNEVIK.Huxley.BusinessLayer.API.Serialisers;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
 using VALNEVIK.Huxley.DataAccessLayer.Utilities;
-using VALNEVIK.Huxley.Domain.Interface;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {

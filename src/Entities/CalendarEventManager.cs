@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.BusinessLayer.API.Managers;
-using VALNEVIK.Huxley.BusinessLayer.API.Serialisers;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.DataAccessLayer.Utilities;
 using VALNEVIK.Huxley.Services.API.Entities;

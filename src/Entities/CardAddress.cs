@@ -23,7 +23,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
     /// </summary>
     [Serializable]
     [Table("CardAddress")]
-    public class CardAddress : DatabaseEntityBase, IBusinessEntity, IEntity, INotifyPropertyChanging, INotifyPropertyChanged, IEntityServices, ICloneable<CardAddress>
+    public class CardAddress : DatabaseEntityBase, IBusinessEntity, VALNEVIK.Huxley.Utilities.Context.IEntity, INotifyPropertyChanging, INotifyPropertyChanged, IEntityServices, ICloneable<CardAddress>
     {
         static readonly PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(String.Empty); 
 

@@ -7,7 +7,6 @@
 ///////////////////////////////////////////////////////////////
 using System;
 using System.Data.SqlTypes;
-using SD.LLBLGen.Pro.ORMSupportClasses;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.ComponentModel.DataAnnotations;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using System;
 using System.Data.SqlTypes;
-using SD.LLBLGen.Pro.ORMSupportClasses;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.Utilities.Context;
@@ -11,7 +10,6 @@ using VALNEVIK.Huxley.API.Entities;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {
-	[Serializable]
 	public partial class CardBalanceAndHistory : BusinessObject, IBusinessEntity
 	{
 		#region Contract Members

@@ -1,9 +1,7 @@
 using System.Linq;
 using VALNEVIK.Huxley.BusinessLayer.API.Managers;
-using VALNEVIK.Huxley.BusinessLayer.API.Serialisers;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.Services.API.Entities;
-using VALNEVIK.Huxley.Domain.Interface;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {

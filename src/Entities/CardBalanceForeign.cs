@@ -1,6 +1,5 @@
 using System;
 using System.Data.SqlTypes;
-using SD.LLBLGen.Pro.ORMSupportClasses;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.Utilities.Context;
@@ -8,7 +7,6 @@ using System.Xml.Serialization;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {
-	[Serializable]
 	public partial class CardBalanceForeign : BusinessObject, IBusinessEntity
 	{
 		#region Contract Members

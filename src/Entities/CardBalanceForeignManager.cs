@@ -1,4 +1,3 @@
-using System.Data.Entity;
 using System.Linq;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.API.Managers;

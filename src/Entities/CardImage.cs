@@ -1,4 +1,3 @@
-using VALNEVIK.HuxleyProductV2.DataAccessLayer.Core;
 using System;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;

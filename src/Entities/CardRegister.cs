@@ -15,7 +15,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
     using System.ComponentModel;
 
     [Serializable, Table("CardRegister")]
-    public class CardRegister : BusinessObject, IBusinessEntity, INotifyPropertyChanging, INotifyPropertyChanged, IEntityServices, ISAPICardRegister, API.Entities.ICardRegister
+    public class CardRegister : BusinessObject, IBusinessEntity, INotifyPropertyChanging, INotifyPropertyChanged, IEntityServices, ISAPICardRegister, Huxley.API.Entities.ICardRegister
     {
         /// <summary>
         /// Wires the record to its own PropertyChanged event; every constructor reaches this
@@ -407,12 +407,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// The key is built once and cached. Changing CardId, Year or Month later does not refresh
         /// it.
         /// </summary>
-        public API.Services.Entities.CardRegisterKey GetKey()
+        public Huxley.API.Services.Entities.CardRegisterKey GetKey()
         {
             if (_registerKey != null)
                 return _registerKey;
 
-            _registerKey = new API.Services.Entities.CardRegisterKey(this.CardId, this.Year, (MonthsOfYear)this.Month);
+            _registerKey = new Huxley.API.Services.Entities.CardRegisterKey(this.CardId, this.Year, (MonthsOfYear)this.Month);
             return _registerKey;
         }
 
@@ -422,7 +422,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             set { this.CardId = value; }
         }
 
-        MonthsOfYear API.Entities.ICardRegister.Month
+        MonthsOfYear Huxley.API.Entities.ICardRegister.Month
         {
             get { return ((MonthsOfYear)this.Month); }
         }

@@ -5,7 +5,6 @@ using System.Runtime.Serialization;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using Microsoft.EntityFrameworkCore.Infrastructure;
-using VALNEVIK.Huxley.API.ConstantsEnums.QueryParameters;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Lines;
@@ -13,11 +12,8 @@ using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.BusinessLayer.API.Core;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.Entities.PaymentDetail;
-using VALNEVIK.Huxley.BusinessLayer.Entities.Purchase;
 using VALNEVIK.Huxley.BusinessLayer.Entities.TaxCode;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
-using VALNEVIK.Huxley.BusinessLayer.Utilities.RefundMatchingCondition;
 using VALNEVIK.Huxley.Services.API.Events;
 using VALNEVIK.Huxley.Services.API.Validation;
 using VALNEVIK.Huxley.Utilities.Collections;
@@ -26,7 +22,7 @@ using VALNEVIK.Huxley.Utilities.Context;
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {
     [System.Serializable()]
-    public class CashPaymentEvent : BaseTransferEvent, ISAPICashPaymentEvent, ICashPaymentEvent, IShipping,
+    public class CashPaymentEvent : BaseTransferEvent, ISAPICashPaymentEvent, ICashPaymentEvent, IShipping, ISAPIBusinessEventHasEventProperties, IMultiCurrencyEnabled,
         ILineCollection<ICashPaymentEventLineBase, ISAPICashPaymentEventLineBase, CashPaymentEventLineBase>, ILineCollection
     {
         private bool _ChequeAlreadyPrinted;

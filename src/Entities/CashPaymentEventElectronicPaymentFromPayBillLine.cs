@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Runtime.Serialization.Formatters.Binary;
 
 using APIType = VALNEVIK.Huxley.API.Entities.Lines.ICashPaymentEventElectronicPaymentFromPayBillLine;
-using VALNEVIK.Huxley.API.Core.Model;
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {
     /// <summary>

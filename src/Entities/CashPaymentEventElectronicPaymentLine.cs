@@ -6,7 +6,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 using ISAPIType = VALNEVIK.Huxley.Services.API.Events.ISAPICashPaymentEventElectronicPaymentLine;
 
 using APIType = VALNEVIK.Huxley.API.Entities.Lines.ICashPaymentEventElectronicPaymentLine;
-using VALNEVIK.Huxley.API.Core.Model;
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {
     /// <summary>

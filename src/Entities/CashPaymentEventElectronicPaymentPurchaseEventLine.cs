@@ -2,7 +2,6 @@ using System.Xml.Serialization;
 using System;
 using System.Runtime.Serialization.Formatters.Binary;
 
-using VALNEVIK.Huxley.API.Core.Model;
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {
     /// <summary>

@@ -3,8 +3,7 @@ using System;
 using System.Runtime.Serialization.Formatters.Binary;
 using ISAPIType = VALNEVIK.Huxley.Services.API.Events.ISAPICashPaymentEventFinanceChargeLine;
 
-using APIType = VALNEVIK.Huxley.API.Entities.ICashPaymentEventFinanceChargeLine;
-using VALNEVIK.Huxley.API.Core.Model;
+using APIType = VALNEVIK.Huxley.API.Entities.Lines.ICashPaymentEventFinanceChargeLine;
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {
     /// <summary>

@@ -39,7 +39,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         }
         #endregion constructors
         #region properties
-		[global::VALNEVIK.Huxley.API.Mapped()]
+		[Mapped()]
 		[Column("UnitCount")]
 		public System.Nullable<global::System.Decimal> UnitCount
 		{

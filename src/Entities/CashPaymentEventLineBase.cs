@@ -57,7 +57,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         }
         #endregion constructors
         #region properties
-		[global::VALNEVIK.Huxley.API.Mapped()]
+		[Mapped()]
 		[Column("IsReimbursed")]
 		public bool IsReimbursed
 		{
@@ -77,7 +77,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			}
 		}
 
-		[global::VALNEVIK.Huxley.API.Mapped()]
+		[Mapped()]
 		[Column("ParentBusinessEventId")]
 		public global::System.Nullable<int> ParentBusinessEventId
 		{
@@ -97,7 +97,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			}
 		}
 
-		[global::VALNEVIK.Huxley.API.Mapped()]
+		[Mapped()]
 		public global::VALNEVIK.Huxley.BusinessLayer.Entities.CashPaymentEvent BusinessEvent
 		{
 			get

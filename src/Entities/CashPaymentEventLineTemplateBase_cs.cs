@@ -17,7 +17,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
     using VALNEVIK.Huxley.BusinessLayer.Utilities;
     using VALNEVIK.Huxley.BusinessLayer.API;
     using VALNEVIK.Huxley.BusinessLayer.Core;    
-    using AR.Common.Utilities;
     using VALNEVIK.Huxley.Services.API.Templates;
     using VALNEVIK.Huxley.Services.API.Entities;
     using VALNEVIK.Huxley.BusinessLayer.API.Core;
@@ -232,6 +231,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             Amount = 0m;
             OnCreatedPartial();
         }
+
+        partial void OnCreatedPartial();
         
         /// <summary>
         /// Initializes a new instance of the <see cref="CashPaymentEventLineTemplateBase" /> class.

@@ -4,7 +4,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
     using VALNEVIK.Huxley.API.Entities;
     using API.Managers;
     using Core;
-    using ORMs.Dapper;
+    using Dapper;
     using Resources;
     using VALNEVIK.Huxley.DataAccessLayer.Data;
     using VALNEVIK.Huxley.Services.API.Events;

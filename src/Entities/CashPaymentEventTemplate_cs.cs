@@ -20,7 +20,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
     using VALNEVIK.Huxley.BusinessLayer.Utilities;
     using VALNEVIK.Huxley.BusinessLayer.API;
     using VALNEVIK.Huxley.BusinessLayer.Core;    
-    using AR.Common.Utilities;
     using VALNEVIK.Huxley.Services.API.Templates;
     using VALNEVIK.Huxley.Services.API.Entities;
     using VALNEVIK.Huxley.Services.API.Validation;
@@ -350,6 +349,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             Amount = 0;
             OnCreatedPartial();
         }
+
+        partial void OnCreatedPartial();
         
         /// <summary>
         /// Initializes a new instance of the <see cref="CashPaymentEventTemplate" /> class.

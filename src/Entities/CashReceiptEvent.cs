@@ -14,7 +14,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
     using VALNEVIK.Huxley.BusinessLayer.API;
     using VALNEVIK.Huxley.BusinessLayer.API.Core;
     using VALNEVIK.Huxley.BusinessLayer.Core;
-    using VALNEVIK.Huxley.BusinessLayer.Entities.FinancialEvents;
     using VALNEVIK.Huxley.BusinessLayer.Utilities;
     using VALNEVIK.Huxley.BusinessLayer.ValueObjects;
     using VALNEVIK.Huxley.Services.API.Events;

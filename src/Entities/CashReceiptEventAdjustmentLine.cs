@@ -3,13 +3,11 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 	using System;
 
 	using VALNEVIK.Huxley.API.Entities.Lines;
-	using VALNEVIK.Huxley.API.Entities.DynamicMaps;
 	using VALNEVIK.Huxley.API.Core;
 	using VALNEVIK.Huxley.API;
 	using VALNEVIK.Huxley.BusinessLayer.Core;
 	using VALNEVIK.Huxley.Services.API.Events;
 
-	using VALNEVIK.Huxley.Utilities.ExtensionMethods;
 	using Microsoft.CSharp.RuntimeBinder;
 
 	/// <summary>

@@ -4,7 +4,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 	using System.Linq;
 
 	using VALNEVIK.Huxley.API.Entities.Lines;
-	using VALNEVIK.Huxley.API.Entities.DynamicMaps;
 	using VALNEVIK.Huxley.API.Core;
 	using VALNEVIK.Huxley.API;
 	using VALNEVIK.Huxley.BusinessLayer.Core;

@@ -1,24 +1,16 @@
 using System;
 
 using VALNEVIK.Huxley.API;
-using VALNEVIK.Huxley.API.BusinessRules;
-using VALNEVIK.Huxley.API.CustomLib.EquationParsing;
 using VALNEVIK.Huxley.API.Entities.Lines;
-using VALNEVIK.Huxley.API.Entities.Payments;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 
 using VALNEVIK.Huxley.BusinessLayer.Validation;
 
-using VALNEVIK.Huxley.Core.ReportDesigner;
 
-using VALNEVIK.Huxley.Domain;
 using VALNEVIK.Huxley.Services.API;
 using VALNEVIK.Huxley.Services.API.Events;
 
-using VALNEVIK.Huxley.Utilities.Constants;
-using VALNEVIK.Huxley.Utilities.Culture;
 using VALNEVIK.Huxley.Utilities.Context;
-using VALNEVIK.Huxley.Common;
 using VALNEVIK.Huxley.API.Core;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities {
@@ -140,7 +132,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 
 			// Shared line fields are filled after the link, through the base type, from the same
 			// dynamic input.
-			CreateFromDynamic(typeof(CashReceiptEventLineBase), newCashReceiptEventBankDepositFromInventoryAdjustmentLine, newDynamicObject, taxTransaction);
+			CashReceiptEventLineBase.CreateFromDynamic(newCashReceiptEventBankDepositFromInventoryAdjustmentLine, newDynamicObject, taxTransaction);
             return newCashReceiptEventBankDepositFromInventoryAdjustmentLine;
 		}
 

@@ -137,7 +137,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			// Writes the field directly, skipping change notification, since the object is still
 			// being built.
 			newCashReceiptEventBankDepositFromPayBillLine._OriginalEventId = newDynamicObject.OriginalEventId;
-			CashReceiptEventBankDepositFromPayBillLine.CreateFromDynamic(typeof(CashReceiptEventLineBase), newCashReceiptEventBankDepositFromPayBillLine, newDynamicObject, taxTransaction);
+			CashReceiptEventLineBase.CreateFromDynamic(newCashReceiptEventBankDepositFromPayBillLine, newDynamicObject, taxTransaction);
 			return newCashReceiptEventBankDepositFromPayBillLine;
 		}
 		

@@ -137,7 +137,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			// Writes the field directly, skipping change notification, since the object is still
 			// being built.
 			newCashReceiptEventBankDepositFromPayRefundLine._OriginalEventId = newDynamicObject.OriginalEventId;
-			CashReceiptEventBankDepositFromPayRefundLine.CreateFromDynamic(typeof(CashReceiptEventLineBase), newCashReceiptEventBankDepositFromPayRefundLine, newDynamicObject, taxTransaction);
+			CashReceiptEventLineBase.CreateFromDynamic(newCashReceiptEventBankDepositFromPayRefundLine, newDynamicObject, taxTransaction);
 			return newCashReceiptEventBankDepositFromPayRefundLine;
 		}
 		

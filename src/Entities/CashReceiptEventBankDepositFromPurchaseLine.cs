@@ -137,7 +137,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			// Writes the field directly, skipping change notification, since the object is still
 			// being built.
 			newCashReceiptEventBankDepositFromPurchaseLine._OriginalEventId = newDynamicObject.OriginalEventId;
-			CashReceiptEventBankDepositFromPurchaseLine.CreateFromDynamic(typeof(CashReceiptEventLineBase), newCashReceiptEventBankDepositFromPurchaseLine, newDynamicObject, taxTransaction);
+			CashReceiptEventLineBase.CreateFromDynamic(newCashReceiptEventBankDepositFromPurchaseLine, newDynamicObject, taxTransaction);
 			return newCashReceiptEventBankDepositFromPurchaseLine;
 		}
 		

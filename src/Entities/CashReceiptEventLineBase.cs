@@ -11,7 +11,6 @@ using VALNEVIK.Huxley.BusinessLayer.API.Core;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
 using VALNEVIK.Huxley.Services.API.Events;
 using VALNEVIK.Huxley.Utilities.Context;
-using VALNEVIK.Utilities;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {
@@ -316,6 +315,14 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         }
 
         /// <summary>
+        /// Clones this line; the derived line classes override it to keep their own type.
+        /// </summary>
+        public virtual ISAPICashReceiptEventLineBase Clone()
+        {
+            return new CashReceiptEventLineBase(this);
+        }
+
+        /// <summary>
         /// Creates the tracked tax transaction.
         /// </summary>
         protected override void CreateTrackedTaxTransaction()
@@ -376,7 +383,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             // base-type members.
             eventLineBase._ParentBusinessEventId = businessEventLine.ParentBusinessEventId;
 
-            CreateFromDynamic(typeof(BusinessEventLine), eventLineBase, businessEventLine, taxTransaction);
+            BusinessEventLine.CreateFromDynamic(eventLineBase, businessEventLine, taxTransaction);
         }
 
 

@@ -170,6 +170,20 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         }
         // ReSharper restore AnnotationNotChainable
 
+        protected CashReceiptEventLineTemplateBase(CashReceiptEventLineTemplateBase other)
+            : this()
+        {
+            Copy(other);
+        }
+
+        /// <summary>
+        /// Clones the template line; the derived line templates override it to keep their own type.
+        /// </summary>
+        public virtual ISAPICashReceiptEventLineTemplateBase Clone()
+        {
+            return new CashReceiptEventLineTemplateBase(this);
+        }
+
         #region ICashReceiptEventLineBase Members
 
         int? ICashReceiptEventLineTemplateBase.AccountId

@@ -3,7 +3,7 @@ using System.Linq;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.Managers;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.Entities.ORMs.Dapper;
+using Dapper;
 using VALNEVIK.Huxley.BusinessLayer.Resources;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Services.API.Events;
@@ -47,7 +47,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             var lines = new List<CashReceiptEventLineBase>();
             // Lines must exist before the event is built, because the event takes them as its line
             // set.
-            lines = CreateBusinessEventLines(id, connection, lines);
+            lines = (List<CashReceiptEventLineBase>)CreateBusinessEventLines(id, connection, lines);
 
             CashReceiptEvent businessEvent = CashReceiptEvent.CreateFromDynamic(connectionResult, new NotifyingHashSet<CashReceiptEventLineBase>(lines));
             //we need to attach the event before attempting to process taxCode.TK-116468

@@ -255,7 +255,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         private void detach_BusinessEventLineTemplate(CashReceiptEventLineTemplateBase entity)
         {
             this.SendPropertyChanging();
-            entity.BusinessEventTemplate = default(BusinessEventTemplate);
+            entity.BusinessEventTemplate = default(CashReceiptEventTemplate);
         }
 
         #endregion Mapped Properties
@@ -508,7 +508,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                     itemsToInsert.Add(this.PaymentDetails);
                 }
             }
-            return base.GetChangeListForUpdate().MergeWith(new ChangeList<IPersistable>(itemsToInsert, itemsToDelete));
+            return base.GetChangeListForUpdate().MergeWith(new Core.ChangeList<IPersistable>(itemsToInsert, itemsToDelete));
         }
 
         /// <summary>
@@ -552,7 +552,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                 }
             }
 
-            return base.GetChangeListForDelete().MergeWith(new ChangeList<IPersistable>(itemsToInsert, itemsToDelete));
+            return base.GetChangeListForDelete().MergeWith(new Core.ChangeList<IPersistable>(itemsToInsert, itemsToDelete));
         }
 
 

@@ -6,7 +6,6 @@ using System.ComponentModel.DataAnnotations.Schema;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using System.Data.SqlTypes;
-using SD.LLBLGen.Pro.ORMSupportClasses;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.DataAccessLayer;
 using VALNEVIK.Huxley.API;
@@ -14,9 +13,6 @@ using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.Utilities.Context;
 using VALNEVIK.Huxley.ValidationFramework;
-using VALNEVIK.Huxley.BusinessLayer.Services;
-using VALNEVIK.BrightSword.DataCore;
-using VALNEVIK.Huxley.API.SecurityControl;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Services.Entities;
@@ -475,7 +471,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 				    // Anything outside the SQL datetime range is rejected before any event. This
 				    // includes default(DateTime), which lies below SqlDateTime.MinValue.
 				    if (value < SqlDateTime.MinValue || value > SqlDateTime.MaxValue)
-				        throw new HuxleyDataException(API.ExceptionCodes.DataConflictException, "Invalid Date", value);
+				        throw new HuxleyDataException(Huxley.API.ExceptionCodes.DataConflictException, "Invalid Date", value);
 				    this.SendPropertyChanging();
 					_LastModified = value;
 					this.SendPropertyChanged("LastModified");

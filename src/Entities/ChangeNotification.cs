@@ -6,17 +6,12 @@ using System.ComponentModel.DataAnnotations.Schema;
 using System.Data.SqlTypes;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
-using SD.LLBLGen.Pro.ORMSupportClasses;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.DataAccessLayer;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.ValidationFramework;
-using VALNEVIK.Huxley.BusinessLayer.Services;
-using VALNEVIK.BrightSword.DataCore;
-using VALNEVIK.Huxley.API.SecurityControl;
-using VALNEVIK.Huxley.API.Framework.Security;
 using VALNEVIK.Huxley.API.Services.Entities;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.Services.API.Entities;
@@ -78,7 +73,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                     // Values outside the SQL datetime range, including default(DateTime), throw
                     // before any event is raised.
                     if (value < SqlDateTime.MinValue || value > SqlDateTime.MaxValue)
-						throw new HuxleyDataException(API.ExceptionCodes.DataConflictException, "Invalid Date", value);
+						throw new HuxleyDataException(Huxley.API.ExceptionCodes.DataConflictException, "Invalid Date", value);
     				this.SendPropertyChanging();
 					_Timestamp = value;
 					this.SendPropertyChanged("Timestamp");

@@ -1,5 +1,4 @@
 using System;
-using SD.LLBLGen.Pro.ORMSupportClasses;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.ComponentModel.DataAnnotations;

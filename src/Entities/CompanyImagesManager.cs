@@ -1,16 +1,12 @@
 using System.Drawing.Imaging;
 using Microsoft.EntityFrameworkCore;
 using VALNEVIK.Huxley.BusinessLayer.API;
-using AccountRight.Common;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.VersionIndependent.Utilities;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.ValidationFramework;
 using VALNEVIK.Huxley.BusinessLayer.Helpers;
-using VALNEVIK.Huxley.BusinessLayer.API.Lists;
 using VALNEVIK.Huxley.BusinessLayer.API.Managers;
-using VALNEVIK.Huxley.DataAccessLayer.Daos;
-using VALNEVIK.Huxley.BusinessLayer.MappedCompositeEntities;
 using VALNEVIK.Huxley.Services.API.Entities;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities

@@ -80,7 +80,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		}
 		
 
-		[global::MappedAttribute]
+		[MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.Key]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column(@"RecordID")]
 		public int RecordID
@@ -101,7 +101,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			}
 		}
 
-		[global::MappedAttribute]
+		[MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.Timestamp]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column(@"ChangeCtr")]
 		public byte[] ChangeCtr
@@ -121,7 +121,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			}
 		}
 
-		[global::MappedAttribute]
+		[MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.StringLength(256)]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column(@"Address")]
 		public string Address
@@ -139,7 +139,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			}
 		}
 
-		[global::MappedAttribute]
+		[MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.StringLength(256)]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column(@"Phone")]
 		public string Phone
@@ -157,7 +157,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			}
 		}
 
-		[global::MappedAttribute]
+		[MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.StringLength(256)]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column(@"CompanyNumber")]
 		public string CompanyNumber
@@ -175,7 +175,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			}
 		}
 
-		[global::MappedAttribute]
+		[MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.StringLength(256)]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column(@"TaxNumber")]
 		public string TaxNumber
@@ -193,7 +193,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			}
 		}
 
-		[global::MappedAttribute]
+		[MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.StringLength(256)]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column(@"ABN")]
 		public string ABN
@@ -211,7 +211,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			}
 		}
 
-		[global::MappedAttribute]
+		[MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.StringLength(256)]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column(@"ABNBranch")]
 		public string ABNBranch
@@ -229,7 +229,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			}
 		}
 
-		[global::MappedAttribute]
+		[MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.StringLength(256)]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column(@"Fax")]
 		public string Fax
@@ -247,7 +247,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			}
 		}
 
-		[global::MappedAttribute]
+		[MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.StringLength(320)]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column(@"Email")]
 		public string Email
@@ -265,7 +265,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			}
 		}
 
-		[global::MappedAttribute]
+		[MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.StringLength(256)]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column(@"MPSPayeeNumber")]public string MPSPayeeNumber
 		{
@@ -282,7 +282,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			}
 		}
 
-		[global::MappedAttribute]
+		[MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.StringLength(256)]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column(@"CompanyName")]
 		public string CompanyName
@@ -300,7 +300,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			}
 		}
 
-		[global::MappedAttribute]
+		[MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.StringLength(256)]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column(@"TradingName")]
 		public string TradingName
@@ -318,7 +318,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			}
 		}
 		
-		[global::MappedAttribute]
+		[MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.StringLength(2000)]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column(@"Website")]
 		public string Website
@@ -336,7 +336,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			}
 		}
 
-		[global::MappedAttribute]
+		[MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.StringLength(256)]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column(@"ClientCode")]
 		public string ClientCode
@@ -354,7 +354,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			}
 		}
 
-		[global::MappedAttribute]
+		[MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.StringLength(5)]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column(@"ANZSICCode")]public string ANZSICCode
 		{
@@ -371,7 +371,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			}
 		}
 
-		[global::MappedAttribute]
+		[MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.StringLength(256)]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column(@"PostalAddress")]
 		public string PostalAddress
@@ -389,7 +389,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			}
 		}
 
-		[global::MappedAttribute]
+		[MappedAttribute]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column(@"BusinessEntityType")]
 		public global::System.Int32? BusinessEntityType
 		{

@@ -9,10 +9,6 @@ using VALNEVIK.Huxley.Utilities.Context;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using System.Data.SqlTypes;
 using VALNEVIK.Huxley.Services.API.Entities;
-using VALNEVIK.Huxley.Services.Utilities.Extensions;
-using VALNEVIK.Huxley.Services.ComponentMapper.Entities;
-using VALNEVIK.Huxley.Services.ComponentMapper;
-using VALNEVIK.Huxley.Services.API.Utilities;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {

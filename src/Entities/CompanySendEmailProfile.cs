@@ -7,8 +7,6 @@ using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.Utilities.Context;
-using VALNEVIK.Huxley.BusinessRepository.Entities;
-using VALNEVIK.Huxley.BusinessRepository;
 using VALNEVIK.Huxley.Services.API.Entities;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 

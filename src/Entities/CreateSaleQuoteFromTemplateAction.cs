@@ -1,6 +1,4 @@
 using VALNEVIK.Huxley.Services.API.Entities;
-using VALNEVIK.HuxleyConsts;
-using VALNEVIK.Huxley.Services.API.Entities.DynamicColumns;
 using System;
 using System.Collections;
 using System.Collections.Generic;

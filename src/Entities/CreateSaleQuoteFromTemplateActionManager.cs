@@ -4,7 +4,6 @@ using System.Linq.Expressions;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.API.Managers;
-using ValidationException = VALNEVIK.Huxley.BusinessLayer.ValidationFramework.ValidationException;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {

@@ -1,5 +1,4 @@
 using System;
-using AccountRight.Common;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;

@@ -6,14 +6,12 @@ using System.Linq;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
-using VALNEVIK.Huxley.API.ORMs;
 using VALNEVIK.Huxley.BusinessLayer.API;
-using VALNEVIK.Huxley.BusinessLayer.APIIAPIConversions;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Resources;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
 using VALNEVIK.Huxley.Utilities.Collections;
-using VALNEVIK.Huxley.BusinessLayer.Entities.ORMs.Dapper;
+using Dapper;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {

@@ -2,8 +2,6 @@ using System;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.Utilities;
-using VALNEVIK.Huxley.Domain.LLBLGen.EntityClasses;
-using VALNEVIK.Huxley.Services.API.Models;
 
 using System.ComponentModel.DataAnnotations.Schema;
 

@@ -1,12 +1,9 @@
 using VALNEVIK.Huxley.API.Core;
-using VALNEVIK.Huxley.API.Entities.Constants;
 using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.BusinessLayer.API.Core;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
 using VALNEVIK.Huxley.Services.API.Entities;
-using VALNEVIK.Huxley.Services.Repositories.Api.Converters.FromDomainToEntity;
-using VALNEVIK.Huxley.Services.Repositories.Api.Converters.FromEntityToDomain;
 using VALNEVIK.Huxley.Utilities.Context;
 using System;
 using System.Collections.Generic;

@@ -1,18 +1,12 @@
 using System;
 
-using VALNEVIK.Huxley.DataAccessLayer.Entities;
-using VALNEVIK.Huxley.Utilities.Resources;
-using VALNEVIK.Huxley.Utilities.Resources.ValidationConstants;
-using VALNEVIK.Huxley.Utilities.Utility;
 using VALNEVIK.Huxley.Utilities.Context;
-using VALNEVIK.Huxley.Utilities.PropertyChanges;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.ValidationFramework;
 using VALNEVIK.Huxley.Services.API.Entities;
 
 using Microsoft.EntityFrameworkCore.Infrastructure;
-using AR.Common.Utils;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {
@@ -29,7 +23,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         IDomainObject,
         IEquatable<IDomainObject>,
         INotifyObjectPropertyChanged,
-        IEntity,
+        VALNEVIK.Huxley.API.Core.IEntity,
         IRowVersion,
         ISAPIDraftSaleEventFinancialLine,
         ISAPIDraftSaleEventLineBase,

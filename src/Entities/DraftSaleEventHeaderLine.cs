@@ -1,4 +1,3 @@
-using VALNEVIK.Huxley.API.Entities.Constants;
 using VALNEVIK.Huxley.Services.API.Entities;
 using System;
 
@@ -40,7 +39,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
     internal static DraftSaleEventHeaderLine CreateFromDynamic(dynamic draftEntityLine)
     {
       DraftSaleEventHeaderLine newSaleEventHeaderLine = new DraftSaleEventHeaderLine();
-      CreateFromDynamic(typeof(DraftSaleEventLineBase), newSaleEventHeaderLine, draftEntityLine);
+      DraftSaleEventLineBase.CreateFromDynamic(newSaleEventHeaderLine, draftEntityLine);
       return newSaleEventHeaderLine;
     }
 

@@ -198,7 +198,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
             // Fills the members declared by DraftSaleEventLineBase after the item-specific fields
             // have been set.
-            CreateFromDynamic(typeof(DraftSaleEventLineBase), result, draftEntityLine);
+            DraftSaleEventLineBase.CreateFromDynamic(result, draftEntityLine);
 
             return result;
         }

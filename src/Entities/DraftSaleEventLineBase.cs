@@ -2,10 +2,7 @@ using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.BusinessLayer.API.Core;
-using VALNEVIK.Huxley.BusinessLayer.SharedExecutor;
 using VALNEVIK.Huxley.Services.API.Entities;
-using VALNEVIK.Huxley.Services.Repositories.Api.Converters.FromDomainToEntity;
-using VALNEVIK.Huxley.Services.Repositories.Api.Converters.FromEntityToDomain;
 using VALNEVIK.Huxley.Utilities.Context;
 using System;
 using System.Collections.Generic;
@@ -138,7 +135,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
     protected static void CreateFromDynamic(DraftSaleEventLineBase newSaleEventLineBase, dynamic draftSaleEventLine)
     {
       newSaleEventLineBase._ParentDraftEntityId = draftSaleEventLine.ParentDraftEntityId;
-      CreateFromDynamic(typeof(DraftEntityLine), newSaleEventLineBase, draftSaleEventLine);
+      DraftEntityLine.CreateFromDynamic(newSaleEventLineBase, draftSaleEventLine);
     }
 
     public virtual void Reverse()

@@ -2,20 +2,13 @@ using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.BusinessLayer.API.Managers;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.Entities.DataObject;
-using VALNEVIK.Huxley.BusinessLayer.Entities.ExchangeRates;
-using VALNEVIK.Huxley.BusinessLayer.Entities.ORMs.Dapper;
+using Dapper;
 using VALNEVIK.Huxley.BusinessLayer.Resources;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
-using SD.LLBLGen.Pro.ORMSupportClasses;
-using VALNEVIK.Huxley.Domain.LLBLGen;
-using VALNEVIK.Huxley.Domain.LLBLGen.EntityClasses;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Utilities.Collections;
 using VALNEVIK.Huxley.Utilities.General;
-using VALNEVIK.Huxley.Version1;
-using VALNEVIK.Huxley.Version1.API;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {

@@ -1,5 +1,4 @@
 using VALNEVIK.Huxley.API.Core;
-using VALNEVIK.Huxley.API.Entities.Constants;
 using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
@@ -103,7 +102,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
     internal static DraftSaleEventSubTotalLine CreateFromDynamic(dynamic draftEntityLine)
     {
       DraftSaleEventSubTotalLine newSaleEventSubTotalLine = new DraftSaleEventSubTotalLine();
-      CreateFromDynamic(typeof(DraftSaleEventLineBase), newSaleEventSubTotalLine, draftEntityLine);
+      DraftSaleEventLineBase.CreateFromDynamic(newSaleEventSubTotalLine, draftEntityLine);
       return newSaleEventSubTotalLine;
     }
 

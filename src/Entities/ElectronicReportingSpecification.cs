@@ -1,12 +1,8 @@
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities.PayrollAU;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.DataAccessLayer.Identity;
 using VALNEVIK.Huxley.API;
-using VALNEVIK.Huxley.Domain.DataUpgrader;
-using VALNEVIK.Huxley.Resources.Common;
 using VALNEVIK.Huxley.Services.API.PayrollAU.Entities;
-using VALNEVIK.Huxley.Utilities.Common;
 using VALNEVIK.Huxley.Utilities.Context;
 using System;
 using System.ComponentModel.DataAnnotations;

@@ -2,7 +2,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {
     #region Using Directives
 
-    using VALNEVIK.Huxley.BusinessLayer.Core.Interfaces;
     using VALNEVIK.Huxley.DataAccessLayer;
     using VALNEVIK.Huxley.Utilities.Context;
 

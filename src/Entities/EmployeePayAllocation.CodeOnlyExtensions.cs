@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// Kept apart from the BankingDetails entity navigation; the interface member below reads
         /// and writes only this value object.
         /// </summary>
-        private API.ValueObjects.IBankingDetails _bankingDetailsVO = new BankingDetailsVO();
+        private Huxley.API.ValueObjects.IBankingDetails _bankingDetailsVO = new BankingDetailsVO();
 
         public override int Id
         {
@@ -36,7 +36,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
         #region IEmployeePayAllocation Members
 
-        API.ValueObjects.IBankingDetails IEmployeePayAllocation.BankingDetails
+        Huxley.API.ValueObjects.IBankingDetails IEmployeePayAllocation.BankingDetails
         {
             get
             {
@@ -48,11 +48,11 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
 
-        API.Entities.AllocationType IEmployeePayAllocation.AllocationType
+        Huxley.API.Entities.AllocationType IEmployeePayAllocation.AllocationType
         {
             // Casts with no range check; an int that matches no AllocationType member still comes
             // back as that enum type.
-            get { return (API.Entities.AllocationType)this.AllocationType; }
+            get { return (Huxley.API.Entities.AllocationType)this.AllocationType; }
             // Goes through the public setter, so change notifications still fire.
             set { this.AllocationType = (int)value; }
         }

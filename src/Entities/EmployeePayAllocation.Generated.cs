@@ -16,18 +16,12 @@ using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.Core.Interfaces;
 using VALNEVIK.Huxley.BusinessLayer.Repositories;
 using VALNEVIK.Huxley.BusinessLayer.ValueObjects;
-using VALNEVIK.Huxley.Common;
-using VALNEVIK.Huxley.Common.Tracing;
-using VALNEVIK.Huxley.Core.ExceptionManagement.API;
 using VALNEVIK.Huxley.DataAccessLayer;
-using VALNEVIK.Huxley.ServiceModel.Globalization;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Utilities.Context;
 using VALNEVIK.Huxley.ValidationFramework;
-using SD.LLBLGen.Pro.ORMSupportClasses;
 
 #endregion
 

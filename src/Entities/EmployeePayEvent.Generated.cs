@@ -6,42 +6,21 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 	using System.ComponentModel.DataAnnotations;
 	using System.ComponentModel.DataAnnotations.Schema;
 	using System.Security.Cryptography;
-	using AccountRight.Common;
-	using BrightSword.Security.Configuration;
 	using Microsoft.EntityFrameworkCore;
 	using Microsoft.EntityFrameworkCore.Infrastructure;
 	using Microsoft.EntityFrameworkCore.Metadata;
 	using Microsoft.EntityFrameworkCore.Storage;
 	using Microsoft.EntityFrameworkCore.ValueGeneration;
 	using Newtonsoft.Json;
-	using SD.LLBLGen.Pro.DQE.SqlServer;
-	using SD.LLBLGen.Pro.ORMSupportClasses;
-	using SD.LLBLGen.Pro.ORMSupportClasses.FactoryClasses;
-	using SD.LLBLGen.Pro.QuerySpec;
-	using SD.LLBLGen.Pro.QuerySpec.SelfServicing;
-	using SD.LLBLGen.Pro.QuerySpec.SelfServicing.Linq;
 	using VALNEVIK.Huxley.API;
 	
 	using VALNEVIK.Huxley.API.Core;
 	using VALNEVIK.Huxley.API.Entities.PayrollAU;
-	using VALNEVIK.Huxley.API.Fluent;
-	using VALNEVIK.Huxley.API.Framework;
-	using VALNEVIK.Huxley.API.Framework.Validation;
-	using VALNEVIK.Huxley.API.Performance;
 	using VALNEVIK.Huxley.BusinessLayer;
-	using VALNEVIK.Huxley.Contract.Framework.Attributes;
 	using VALNEVIK.Huxley.DataAccessLayer;
-	using VALNEVIK.Huxley.DataAccessLayer.Converters;
-	using VALNEVIK.Huxley.DataAccessLayer.DataFactories;
-	using VALNEVIK.Huxley.DataAccessLayer.DaoClasses;
-	using VALNEVIK.Huxley.DataAccessLayer.EntityClasses;
-	using VALNEVIK.Huxley.DataAccessLayer.HelperClasses;
-	using VALNEVIK.Huxley.Domain.LLBLGen;
 	using VALNEVIK.Huxley.Services.API.PayrollAU.Entities;
 	using VALNEVIK.Huxley.Utilities;
 	using VALNEVIK.Huxley.Utilities.Context;
-	using DatumSearchInfo=VALNEVIK.Huxley.ValidationFramework.Validation.DatumSearchInfo;
-	using EntityType=VALNEVIK.Huxley.API.Entities.PayrollAU.EntityType;
 
 	/// <summary>
 	/// Entity class which represents the entity 'EmployeePayEvent'.<br/><br/>

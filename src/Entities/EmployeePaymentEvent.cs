@@ -639,7 +639,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 			_EmployeePayEvent = new NotifyingHashSet<EmployeePayEvent>(this, this.attach_EmployeePayEvent, this.detach_EmployeePayEvent);
 			// The transaction type is fixed at construction, so every instance is tagged as an
 			// employee payment event.
-			this._Type = (int)VALNEVIK.Huxley.API.TransactionType.TXTYPE_PAYROLL_EMPLOYEEPAYMENTEVENT;
+			this._Type = (int)VALNEVIK.Huxley.API.Entities.TransactionType.TXTYPE_PAYROLL_EMPLOYEEPAYMENTEVENT;
 			OnCreated();
 		}
 		
@@ -1099,7 +1099,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 		/// <inheritdoc />
 		public bool AreThesePropertiesDirty(List<string> properties)
 		{
-			return base.AreThesePropertiesDirty(properties);
+			return DirtyPropertyNames.Any(properties.Contains);
 		}
 	}
 }

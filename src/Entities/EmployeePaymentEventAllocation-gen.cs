@@ -1,14 +1,13 @@
 using System;
 using System.ComponentModel.DataAnnotations.Schema;
 using BusinessObject = VALNEVIK.Huxley.BusinessLayer.Core.BusinessObject;
-using EntityType = VALNEVIK.Huxley.Utilities.Context.EntityType;
 using IBusinessEntity = VALNEVIK.Huxley.Utilities.Context.IBusinessEntity;
 using IEquatable = System.IEquatable<VALNEVIK.Huxley.API.Core.IDomainObject>;
 using IEntityServices = VALNEVIK.Huxley.Utilities.Context.IEntityServices;
 using ILoadInvoker = VALNEVIK.Huxley.Utilities.Context.ILoadInvoker;
 using IForceDetectChanges = VALNEVIK.Huxley.Utilities.Context.IForceDetectChanges;
 using ExceptionCodes = VALNEVIK.Huxley.API.ExceptionCodes;
-using MappedAttribute = VALNEVIK.Huxley.BusinessLayer.Core.MappedAttribute;
+using MappedAttribute = VALNEVIK.Huxley.BusinessLayer.Entities.MappedAttribute;
 using IBankingDetails = VALNEVIK.Huxley.API.ValueObjects.IBankingDetails;
 using SAPIValueObjectBankingDetails = VALNEVIK.Huxley.Services.API.ValueObjects.ISAPIBankingDetails;
 using VALNEVIK.Huxley.BusinessLayer.Core;
@@ -306,7 +305,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
                 // the loaded value to the load invoker; both are skipped when services are
                 // cleared, and the getter then returns whatever the field already holds.
                 if (_LazyLoader != null) _LazyLoader.Load(this, "BankingDetails");
-                if(_LoadInvoker != null) _LoadInvoker(_BankingDetails);
+                if(_LoadInvoker != null) _LoadInvoker.Invoke(_BankingDetails);
                 return _BankingDetails; 
             }
 			
@@ -358,7 +357,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         public EmployeePaymentEvent EmployeePaymentEvent{
             get { 
                 if (_LazyLoader != null) _LazyLoader.Load(this, "EmployeePaymentEvent");
-                if(_LoadInvoker != null) _LoadInvoker(_EmployeePaymentEvent);
+                if(_LoadInvoker != null) _LoadInvoker.Invoke(_EmployeePaymentEvent);
                 return _EmployeePaymentEvent; 
             }
 			
@@ -689,7 +688,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         private PayrollCategory PayrollCategory{
             get { 
                 if (_LazyLoader != null) _LazyLoader.Load(this, "PayrollCategory");
-                if(_LoadInvoker != null) _LoadInvoker(_PayrollCategory);
+                if(_LoadInvoker != null) _LoadInvoker.Invoke(_PayrollCategory);
                 return _PayrollCategory; 
             }
 			
@@ -859,7 +858,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         private PayrollCategory PayrollCategory{
             get { 
                 if (_LazyLoader != null) _LazyLoader.Load(this, "PayrollCategory");
-                if(_LoadInvoker != null) _LoadInvoker(_PayrollCategory);
+                if(_LoadInvoker != null) _LoadInvoker.Invoke(_PayrollCategory);
                 return _PayrollCategory; 
             }
 			
@@ -1073,7 +1072,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         private Account ExpenseAccount{
             get { 
                 if (_LazyLoader != null) _LazyLoader.Load(this, "ExpenseAccount");
-                if(_LoadInvoker != null) _LoadInvoker(_ExpenseAccount);
+                if(_LoadInvoker != null) _LoadInvoker.Invoke(_ExpenseAccount);
                 return _ExpenseAccount; 
             }
 			
@@ -1108,7 +1107,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         private PayrollCategory PayrollCategory{
             get { 
                 if (_LazyLoader != null) _LazyLoader.Load(this, "PayrollCategory");
-                if(_LoadInvoker != null) _LoadInvoker(_PayrollCategory);
+                if(_LoadInvoker != null) _LoadInvoker.Invoke(_PayrollCategory);
                 return _PayrollCategory; 
             }
 			

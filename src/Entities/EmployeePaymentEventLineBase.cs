@@ -432,5 +432,21 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         }
 
         #endregion
+
+        /// <summary>
+        /// A copy that keeps the key; the line kinds override it to keep their own type.
+        /// </summary>
+        public virtual ISAPIEmployeePaymentEventLineBase Clone()
+        {
+            return new EmployeePaymentEventLineBase(this);
+        }
+
+        /// <summary>
+        /// A new unsaved copy (RecordID 0); the line kinds override it to keep their own type.
+        /// </summary>
+        public virtual ISAPIEmployeePaymentEventLineBase DuplicateItem()
+        {
+            return new EmployeePaymentEventLineBase(this, true);
+        }
     }
 }

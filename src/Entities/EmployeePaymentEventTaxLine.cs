@@ -3,12 +3,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 	using System;
 	using System.Linq;
 	using Microsoft.EntityFrameworkCore.Infrastructure;
-	using VALNEVIK.AccountRight.Differentiator;
 	using VALNEVIK.Huxley.Services.API.PayrollAU;
-	using VALNEVIK.Huxley.BusinessLayer.Support;
 	using VALNEVIK.Huxley.Services.API.PayrollAU.Entities;
-	using VALNEVIK.Huxley.BusinessLayer.CommonSetup;
-	using VALNEVIK.Huxley.BusinessLayer.PayrollAU;
 	using VALNEVIK.Huxley.API.Entities.PayrollAU;
 	using VALNEVIK.Huxley.BusinessLayer.Core;
 	using VALNEVIK.Huxley.API.Core;
@@ -99,7 +95,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		///<br />Mapped to foreign key on column 'EmployeePaymentEventTaxLine.PayrollCategoryId'
 		/// </summary>
 		[MappedAttribute]
-		private global::VALNEVIK.Huxley.BusinessLayer.CommonSetup.PayrollCategory PayrollCategory
+		private global::VALNEVIK.Huxley.BusinessLayer.Entities.PayrollCategory PayrollCategory
 		{
 			// The lazy loader runs first so the invoker sees the loaded category; if both are
 			// null, as with the parameterless constructor, the field is returned as it stands,

@@ -5,9 +5,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 	using System.Collections.Generic;
 	using System.ComponentModel;
 	using Microsoft.EntityFrameworkCore.Infrastructure;
-	using VALNEVIK.AccountRight.Differentiator;
-	using VALNEVIK.Huxley.BusinessLayer.Support;
-	using VALNEVIK.Huxley.BusinessLayer.PayrollAU;
 	using VALNEVIK.Huxley.API;
 	using VALNEVIK.Huxley.BusinessLayer.Core;
 	using VALNEVIK.Huxley.API.Core;
@@ -208,7 +205,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		///<br />Mapped to foreign key on column 'EmployeePaymentEventTimeAllocation.ActivitySlipId'
 		/// </summary>
 		[MappedAttribute]
-		private global::VALNEVIK.Huxley.BusinessLayer.PayrollAU.ActivitySlip ActivitySlip
+		private global::VALNEVIK.Huxley.BusinessLayer.Entities.ActivitySlip ActivitySlip
 		{
 			get { _LazyLoader?.Load(this, "ActivitySlip"); _LoadInvoker?.Invoke(_ActivitySlip); return _ActivitySlip; }
 			set { if (!ReferenceEquals(_ActivitySlip, value))
@@ -230,14 +227,14 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		///<br />Mapped to foreign key on column 'EmployeePaymentEventTimeAllocation.EmployeePaymentEventId'
 		/// </summary>
 		[MappedAttribute]
-		public global::VALNEVIK.Huxley.BusinessLayer.PayrollAU.EmployeePaymentEvent BusinessEvent
+		public global::VALNEVIK.Huxley.BusinessLayer.Entities.EmployeePaymentEvent BusinessEvent
 		{
 			get { _LazyLoader?.Load(this, "BusinessEvent"); _LoadInvoker?.Invoke(_BusinessEvent); return _BusinessEvent; }
 			set { if (!ReferenceEquals(_BusinessEvent, value))
 			{
 				// The old parent is captured so this allocation can be removed from its collection
 				// before the new parent is attached.
-				global::VALNEVIK.Huxley.BusinessLayer.PayrollAU.EmployeePaymentEvent old = _BusinessEvent;
+				global::VALNEVIK.Huxley.BusinessLayer.Entities.EmployeePaymentEvent old = _BusinessEvent;
 
 				SendPropertyChanging();
 				if (old != null)
@@ -271,7 +268,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		///<br />Mapped to foreign key on column 'EmployeePaymentEventTimeAllocation.TimeSheetId'
 		/// </summary>
 		[MappedAttribute]
-		private global::VALNEVIK.Huxley.BusinessLayer.PayrollAU.TimesheetEntry TimesheetEntry
+		private global::VALNEVIK.Huxley.BusinessLayer.Entities.TimesheetEntry TimesheetEntry
 		{
 			get { _LazyLoader?.Load(this, "TimesheetEntry"); _LoadInvoker?.Invoke(_TimesheetEntry); return _TimesheetEntry; }
 			set { if (!ReferenceEquals(_TimesheetEntry, value))

@@ -8,7 +8,6 @@ using Microsoft.EntityFrameworkCore.Infrastructure;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {
-	using VALNEVIK.Huxley.BusinessLayer.Attributes;
 
 	using System;
 	using System.ComponentModel;
@@ -93,7 +92,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		/// <summary>
 		/// <para>Maps to column 'RecordID'.</para> 
 		/// </summary>
-		[global::VALNEVIK.Huxley.BusinessLayer.Attributes.MappedAttribute]
+		[MappedAttribute]
 		[System.ComponentModel.DataAnnotations.Key]
 		[System.ComponentModel.DataAnnotations.Schema.Column("RecordID")]
 		public int RecordID
@@ -116,7 +115,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		/// <summary>
 		/// <para>Maps to column 'ChangeCtr'.</para> 
 		/// </summary>
-		[global::VALNEVIK.Huxley.BusinessLayer.Attributes.MappedAttribute]
+		[MappedAttribute]
 		[System.ComponentModel.DataAnnotations.Timestamp]
 		[System.ComponentModel.DataAnnotations.Schema.Column("ChangeCtr")]
 		public byte[] ChangeCtr
@@ -139,7 +138,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		/// <summary>
 		/// <para>Maps to column 'PaymentSummarySessionId'.</para> 
 		/// </summary>
-		[global::VALNEVIK.Huxley.BusinessLayer.Attributes.MappedAttribute]
+		[MappedAttribute]
 		[System.ComponentModel.DataAnnotations.Schema.Column("PaymentSummarySessionId")]
 		public int PaymentSummarySessionId
 		{
@@ -159,7 +158,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		/// <summary>
 		/// <para>Maps to column 'EmployeePayrollDetailsId'.</para> 
 		/// </summary>
-		[global::VALNEVIK.Huxley.BusinessLayer.Attributes.MappedAttribute]
+		[MappedAttribute]
 		[System.ComponentModel.DataAnnotations.Schema.Column("EmployeePayrollDetailsId")]
 		public int EmployeePayrollDetailsId
 		{
@@ -179,7 +178,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		/// <summary>
 		/// <para>Maps to column 'EtpDetailsId'.</para> 
 		/// </summary>
-		[global::VALNEVIK.Huxley.BusinessLayer.Attributes.MappedAttribute]
+		[MappedAttribute]
 		[System.ComponentModel.DataAnnotations.Schema.Column("EtpDetailsId")]
 		public Nullable<int> EtpDetailsId
 		{
@@ -199,7 +198,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		/// <summary>
 		/// <para>Maps to column 'IsOriginalSubmission'.</para> 
 		/// </summary>
-		[global::VALNEVIK.Huxley.BusinessLayer.Attributes.MappedAttribute]
+		[MappedAttribute]
 		[System.ComponentModel.DataAnnotations.Schema.Column("IsOriginalSubmission")]
 		public bool IsOriginalSubmission
 		{
@@ -219,7 +218,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		/// <summary>
 		/// <para>Maps to column 'UID'.</para> 
 		/// </summary>
-		[global::VALNEVIK.Huxley.BusinessLayer.Attributes.MappedAttribute]
+		[MappedAttribute]
 		[System.ComponentModel.DataAnnotations.Schema.Column("UID")]
 		public Nullable<System.Guid> UID
 		{
@@ -240,7 +239,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		/// <summary>
 		/// <para>Entity which is represented by a foreign key - foreign key values etc.</para>
 		/// </summary>
-		[global::VALNEVIK.Huxley.BusinessLayer.Attributes.MappedAttribute]
+		[MappedAttribute]
 		public EmployeePayrollDetails EmployeePayrollDetails
 		{
 			get
@@ -283,7 +282,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			}
 		}
 	
-		[global::VALNEVIK.Huxley.BusinessLayer.Attributes.MappedAttribute]
+		[MappedAttribute]
 		public EtpDetails EtpDetails
 		{
 			get
@@ -316,7 +315,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			}
 		}
 	
-		[global::VALNEVIK.Huxley.BusinessLayer.Attributes.MappedAttribute]
+		[MappedAttribute]
 		public PaymentSummarySession PaymentSummarySession
 		{
 			get
@@ -355,7 +354,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			}
 		}
 	
-		[global::VALNEVIK.Huxley.BusinessLayer.Attributes.MappedAttribute]
+		[MappedAttribute]
 		public ICollection<ReportableEmployeePaymentSummaryField> ReportableEmployeePaymentSummaryField
 		{
 			get

@@ -12,7 +12,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
     using VALNEVIK.Huxley.BusinessLayer.Core;
     using VALNEVIK.Huxley.BusinessLayer.ValueObjects;
     using VALNEVIK.Huxley.Services.API.PayrollAU.Entities;
-    using VALNEVIK.Huxley.Tokens;
     using VALNEVIK.Huxley.Utilities.Context;
     using System.ComponentModel.DataAnnotations.Schema;
     using System.ComponentModel.DataAnnotations;

@@ -1,8 +1,6 @@
 using System;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 
-using VALNEVIK.Huxley.BusinessLayer.Core.MappingAttributes;
-using VALNEVIK.Huxley.BusinessLayer.Rules.EmployeePaymentTemplateLine;
 using VALNEVIK.Huxley.Utilities.Context;
 using VALNEVIK.Huxley.API.ValueObjects;
 using VALNEVIK.Huxley.Services.API.PayrollAU.Entities;

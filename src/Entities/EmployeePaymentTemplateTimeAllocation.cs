@@ -8,7 +8,6 @@ using Microsoft.EntityFrameworkCore.Infrastructure;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
 using VALNEVIK.Huxley.Utilities.Context;
-using VALNEVIK.Huxley.Utilities.Context.Metadata;
 using VALNEVIK.Huxley.API.Core;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
@@ -209,7 +208,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 					}
 					catch (Exception innerException)
 					{
-						throw new API.HuxleyDataException(API.ExceptionCodes.OverflowInInflateDecimal, innerException);
+						throw new Huxley.API.HuxleyDataException(Huxley.API.ExceptionCodes.OverflowInInflateDecimal, innerException);
 					}
 					SendPropertyChanging();
 					_HoursPaid = value;

@@ -8,9 +8,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 	using VALNEVIK.Huxley.BusinessLayer.API;
 	using VALNEVIK.Huxley.BusinessLayer.API.Core;
 	using VALNEVIK.Huxley.BusinessLayer.Core;
-	using VALNEVIK.Huxley.BusinessLayer.Core.Tools;
 	using VALNEVIK.Huxley.BusinessLayer.ValueObjects;
-	using VALNEVIK.Huxley.Domain.LLBLGen;
 	using VALNEVIK.Huxley.Services.API.Entities;
 	using VALNEVIK.Huxley.Services.API.PayrollAU.Entities;
 	using VALNEVIK.Huxley.Utilities;
@@ -1239,7 +1237,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 	using VALNEVIK.Huxley.Services.API.Entities;
 	using VALNEVIK.Huxley.Services.API.PayrollAU.Entities;
 	using VALNEVIK.Huxley.Utilities;
-	using VALNEVIK.Huxley.Utilities.ExceptionManagement;
 	using System.Data;
 	using global::System.Collections;
 	using global::System.Collections.ObjectModel;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.DataManagement.PayrollCategoryMapping;
 using VALNEVIK.Huxley.BusinessLayer.Enums;
 using VALNEVIK.Huxley.Services.API.PayrollAU.Entities;
 using VALNEVIK.Huxley.Utilities.Context;

@@ -1,6 +1,5 @@
 using System;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.DataManagement.PayrollCategoryMapping;
 using VALNEVIK.Huxley.BusinessLayer.Enums;
 using VALNEVIK.Huxley.Services.API.PayrollAU.Entities;
 using VALNEVIK.Huxley.Utilities.Context;

@@ -6,20 +6,15 @@ using System.Linq.Expressions;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.PayrollAU;
-using VALNEVIK.Huxley.LiveServices.API.ValidationFramework;
-using VALNEVIK.Huxley.LiveServices.Filtering;
 using VALNEVIK.Huxley.ValidationFramework;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.Utilities.Context;
-using LookupConvert = VALNEVIK.Huxley.Utilities.LookupGroups.LookupConvert;
-using BrightSword.Packages.ExtensionMethods;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.Utilities.Collections;
-using ListReference = VALNEVIK.Huxley.Utilities.LookupGroups.ListReference;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {
@@ -232,10 +227,10 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			}
 			set
 			{
-				// Replaces the whole collection. A set that is not a NotifyingHashSetBase gets no
+				// Replaces the whole collection. A set that is not a NotifyingHashSet gets no
 				// attach/detach hooks, so its children's back-references are not kept up to date.
 				_EmployeePayrollDetails = value;
-				(value as NotifyingHashSetBase<EmployeePayrollDetails>)?.InjectEntityServices(this);
+				(value as NotifyingHashSet<EmployeePayrollDetails>)?.InjectEntityServices(this);
 				((IEntityServices)this).ForceDetectChanges(); // Force a PropertyChanged event, as we are using internal entity changing that does not trigger the IEntityServices methods.
 			}
 		}

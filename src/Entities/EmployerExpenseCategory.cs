@@ -4,18 +4,13 @@ using global::System.Data.SqlTypes;
 using global::System.ComponentModel;
 using global::System.Linq.Expressions;
 using global::VALNEVIK.Huxley.API.Entities;
-using global::VALNEVIK.Huxley.LiveServices.API.ValidationFramework;
-using global::VALNEVIK.Huxley.LiveServices.Filtering;
 using global::VALNEVIK.Huxley.ValidationFramework;
 using global::VALNEVIK.Huxley.Utilities;
 using global::VALNEVIK.Huxley.Utilities.Context;
-using LookupConvert = global::VALNEVIK.Huxley.Utilities.LookupGroups.LookupConvert;
-using global::BrightSword.Packages.ExtensionMethods;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
-using ListReference = global::VALNEVIK.Huxley.Utilities.LookupGroups.ListReference;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {

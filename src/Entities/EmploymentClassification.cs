@@ -8,26 +8,20 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
     using System.Data.SqlTypes;
     using Newtonsoft.Json;
 
-    using BrightSword.Packages;
 
     using VALNEVIK.Huxley.API;
     using VALNEVIK.Huxley.API.Entities;
     using VALNEVIK.Huxley.API.Entities.PayrollAU;
-    using VALNEVIK.Huxley.API.Exceptions;
     using VALNEVIK.Huxley.Utilities;
     using VALNEVIK.Huxley.Utilities.Collections;
     using VALNEVIK.Huxley.Utilities.Context;
     using VALNEVIK.Huxley.BusinessLayer;
     using VALNEVIK.Huxley.BusinessLayer.Core;
     using VALNEVIK.Huxley.BusinessLayer.API.Core;
-    using VALNEVIK.Huxley.BusinessLayer.API.Entities;
-    using VALNEVIK.Huxley.Services.API.PayrollAU.Queries;
 
-    using VALNEVIK.Huxley.BusinessLayer.Services;
     using Microsoft.EntityFrameworkCore.Infrastructure;
     using Microsoft.EntityFrameworkCore;
 
-    using LLBLGen = VALNEVIK.Huxley.Domain.LLBLGen;
 
     using ISAPIEntity = VALNEVIK.Huxley.Services.API.PayrollAU.Entities.ISAPIEmploymentClassification;
 

@@ -14,7 +14,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
     using VALNEVIK.Huxley.BusinessLayer;
     using VALNEVIK.Huxley.BusinessLayer.API;
     using VALNEVIK.Huxley.BusinessLayer.Core;
-    using VALNEVIK.Huxley.BusinessLayer.Services;
     using VALNEVIK.Huxley.BusinessLayer.Entities;
 
     using VALNEVIK.Huxley.Utilities.Context;

@@ -3,16 +3,7 @@ using System.ComponentModel.DataAnnotations.Schema;
 using System.Data.SqlClient;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
-using VALNEVIK.Huxley.API.Core.Extensions;
-using VALNEVIK.Huxley.API.Security.Model;
-using VALNEVIK.Huxley.API.Validation;
-using VALNEVIK.Huxley.API.Vsi.Platform.DataExchange;
-using VALNEVIK.Huxley.Bll;
-using VALNEVIK.Huxley.Bll.Context;
-using VALNEVIK.Huxley.Bll.Repository;
 using VALNEVIK.Huxley.BusinessLayer.API;
-using VALNEVIK.Huxley.Dal.Core;
-using VALNEVIK.Huxley.Dal.Datasets;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.Utilities.Context;
 

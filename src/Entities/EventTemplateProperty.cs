@@ -7,7 +7,6 @@ using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.Utilities.Context;
-using VALNEVIK.Huxley.Utilities.Security;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities

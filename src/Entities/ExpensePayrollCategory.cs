@@ -12,7 +12,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 	using VALNEVIK.Huxley.API;
 	using VALNEVIK.Huxley.API.Core;
 	using VALNEVIK.Huxley.API.Entities.PayrollAU;
-	using VALNEVIK.Huxley.API.Entities.PayslipAU;
 	using VALNEVIK.Huxley.API.Enums;
 	using VALNEVIK.Huxley.API.Enums.Payroll;
 	using VALNEVIK.Huxley.API.ValueObjects;

@@ -6,7 +6,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
     using VALNEVIK.Huxley.BusinessLayer.Core;
     using VALNEVIK.Huxley.DataAccessLayer.Utilities;
     using VALNEVIK.Huxley.Services.API.Entities;
-    using VALNEVIK.BrightSword;
     using Microsoft.EntityFrameworkCore;
 
     /// <summary>

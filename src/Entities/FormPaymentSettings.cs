@@ -1,7 +1,6 @@
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {
     using System;
-    using VALNEVIK.BrightSword;
     using System.ComponentModel;
     using VALNEVIK.Huxley.API.Core;
     using VALNEVIK.Huxley.API.Forms;

@@ -1,11 +1,8 @@
 using Microsoft.EntityFrameworkCore;
 using VALNEVIK.Huxley.BusinessLayer.API;
-using AccountRight.Common;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.API.Lists;
 using VALNEVIK.Huxley.BusinessLayer.API.Managers;
-using VALNEVIK.Huxley.DataAccessLayer.Daos;
 using VALNEVIK.Huxley.Services.API.Entities;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities

@@ -8,12 +8,11 @@ using VALNEVIK.Huxley.BusinessLayer.Utilities;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Runtime.Serialization;
 using VALNEVIK.Huxley.Utilities.Attributes;
-using VALNEVIK.Huxley.BusinessLayer.Attributes;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {
     [Serializable]
-    public class GeneralAccountingEvent : BusinessEvent, VALNEVIK.Huxley.Services.API.Events.ISAPIGeneralAccountingEvent, IGeneralAccountingEvent, VALNEVIK.Huxley.API.Core.ICloneable<ISAPIGeneralAccountingEvent>, ILineCollection<IGeneralAccountingEventLine, VALNEVIK.Huxley.Services.API.Entities.ISAPIGeneralAccountingEventLine, GeneralAccountingEventLine>, ILineCollection
+    public class GeneralAccountingEvent : BusinessEvent, VALNEVIK.Huxley.Services.API.Events.ISAPIGeneralAccountingEvent, IGeneralAccountingEvent, VALNEVIK.Huxley.API.Core.ICloneable<ISAPIGeneralAccountingEvent>, ILineCollection<IGeneralAccountingEventLine, VALNEVIK.Huxley.Services.API.Entities.ISAPIGeneralAccountingEventLine, GeneralAccountingEventLine>, ILineCollection, ISAPIBusinessEventHasEventProperties
     {
         private bool? _IsDeposited;
         private System.Collections.Generic.ICollection<GeneralAccountingEventLine> _BusinessEventLine;
@@ -99,7 +98,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                 // A replacement collection gets entity services only when it is a
                 // NotifyingHashSet. Any other collection type is stored as it is.
                 _BusinessEventLine = value;
-                ((value as VALNEVIK.Huxley.Utilities.Collections.NotifyingHashSet<GeneralAccountingEventLine>)?.InjectEntityServices(this));
+                (value as VALNEVIK.Huxley.Utilities.Collections.NotifyingHashSet<GeneralAccountingEventLine>)?.InjectEntityServices(this);
                 ((VALNEVIK.Huxley.Utilities.Context.IEntityServices)this).ForceDetectChanges();
             }
         }

@@ -419,7 +419,7 @@ public class GeneralAccountingEventLine : VALNEVIK.Huxley.BusinessLayer.Entities
     {
         GeneralAccountingEventLine gaeLine = new GeneralAccountingEventLine();
 
-        GeneralAccountingEventLine.CreateFromDynamic(typeof(BusinessEventLine), gaeLine, eventLineDynamic, taxTransaction);
+        BusinessEventLine.CreateFromDynamic(gaeLine, eventLineDynamic, taxTransaction);
         
         gaeLine._UnitCount = eventLineDynamic.UnitCount;
         gaeLine._IsCredit = eventLineDynamic.IsCredit;

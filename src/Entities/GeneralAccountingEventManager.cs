@@ -5,9 +5,10 @@ using VALNEVIK.Huxley.BusinessLayer.API.Managers;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.Services.API.Entities;
 using System.Data;
+using System.Data.Common;
 using VALNEVIK.Huxley.BusinessLayer.Resources;
 using VALNEVIK.Huxley.Services.API.Events;
-using VALNEVIK.Huxley.BusinessLayer.Entities.ORMs.Dapper;
+using Dapper;
 using VALNEVIK.Huxley.Utilities.Collections;
 using VALNEVIK.Huxley.Utilities.General;
 
@@ -25,10 +26,10 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
         public override ISAPIGeneralAccountingEvent GetItemById(int id)
         {
-            IDbConnection connection = UnitOfWork.Connection;
+            DbConnection connection = UnitOfWork.Connection;
             const int tranCode = 2;
             // Only rows with transaction code 2 match, so an id of another event type yields null.
-            var connectionResult = connection.Query(SqlQueries.Init(connection).BusinessEvent_SelectByRecordId, new { id, tranCode = tranCode }).FirstOrDefault();
+            var connectionResult = connection.Query(SqlQueries.Init(connection).BusinessEvent_SelectByRecordId, new { Id = id, TemplateType = tranCode }).FirstOrDefault();
 
             // Get a timestamp for the immuteable fields so that we can detect whether those fields have changed.
             if (connectionResult == null)
@@ -45,7 +46,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             var lines = new List<GeneralAccountingEventLine>();
             // Lines are read before the event is created because the event is constructed around
             // them.
-            lines = CreateBusinessEventLines(id, connection, lines);
+            lines = (List<GeneralAccountingEventLine>)CreateBusinessEventLines(id, connection, lines);
 
             GeneralAccountingEvent businessEvent = GeneralAccountingEvent.CreateFromDynamic(connectionResult, new NotifyingHashSet<GeneralAccountingEventLine>(lines));
             //we need to attach the event before attempting to process taxCode.TK-116468

@@ -9,7 +9,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
     [Serializable()]
     [global::System.ComponentModel.DataAnnotations.Schema.Table(@"DraftEntityProperty")]
     #pragma warning disable 1591
-    public class DraftEntityProperty : DatabaseEntityBase, ICloneable<DraftEntityProperty>, VALNEVIK.Huxley.BusinessLayer.API.IDataPropertyBase, ICloneable<VALNEVIK.Huxley.BusinessLayer.API.IDataPropertyBase>, VALNEVIK.Huxley.API.Entities.IDraftEntityProperty, IBusinessEntity, IEntity, global::System.ComponentModel.INotifyPropertyChanging, global::System.ComponentModel.INotifyPropertyChanged, IEntityServices
+    public class DraftEntityProperty : DatabaseEntityBase, ICloneable<DraftEntityProperty>, VALNEVIK.Huxley.BusinessLayer.API.IDataPropertyBase, ICloneable<VALNEVIK.Huxley.BusinessLayer.API.IDataPropertyBase>, VALNEVIK.Huxley.API.Entities.IDraftEntityProperty, IBusinessEntity, VALNEVIK.Huxley.Utilities.Context.IEntity, global::System.ComponentModel.INotifyPropertyChanging, global::System.ComponentModel.INotifyPropertyChanged, IEntityServices
     #pragma warning restore 1591
     {
     	#region Properties

@@ -1,14 +1,9 @@
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.Library;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.BusinessLayer.API.Core;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
-using VALNEVIK.Huxley.Infrastructure.LiveServices.Repositories.HuxleyLiveServices;
-using VALNEVIK.Huxley.Utilities.Cache.Types;
-using VALNEVIK.Huxley.Utilities.Cache.Configuration;
 using VALNEVIK.Huxley.Utilities.Caching;
-using VALNEVIK.Huxley.Utilities.ConnectionManagement;
 using VALNEVIK.Huxley.Utilities.Context;
 using System;
 using System.Collections.Generic;
@@ -21,12 +16,10 @@ using System.Diagnostics;
 using System.Linq;
 using Microsoft.EntityFrameworkCore;
 using System.Collections.Concurrent;
-using VALNEVIK.Huxley.Utilities.Caching.TimedCache;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Internal;
-using VALNEVIK.Huxley.BusinessLayer.Entities.ORMs.Dapper;
-using VALNEVIK.Huxley.DataAccessLayer.Inspect;
+using Dapper;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {
@@ -373,8 +366,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         {
         }
 
-        public Memoizer Memoizer => _memoizer.Value;
-
         public bool IsDisposed => _contextIsDisposed;
 
         /// <summary>
@@ -420,7 +411,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             return 0;
         }
 
-        private void OnCreated()
+        partial void OnCreated()
         {
             ChangeTracker.Tracked += ChangeTracker_Tracked;
             ChangeTracker.Tracked += EntityEntriesCache_Handler;
@@ -479,7 +470,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         private DbSet<AccountBudget> AccountBudget { get; set; }
         private DbSet<AccountRegister> AccountRegister { get; set; }
         private DbSet<AccountingProperties> AccountingProperties { get; set; }
-        private DbSet<Action> Action { get; set; }
         private DbSet<Activity> Activity { get; set; }
         private DbSet<ActivitySlip> ActivitySlip { get; set; }
         private DbSet<ActivitySlipTransaction> ActivitySlipTransaction { get; set; }

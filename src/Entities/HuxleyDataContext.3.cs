@@ -1,6 +1,4 @@
 using VALNEVIK.Huxley.API.Core;
-using VALNEVIK.Huxley.BusinessLayer.BusinessObjects;
-using VALNEVIK.Huxley.BusinessLayer.Cache;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
@@ -16,6 +14,7 @@ using System.Linq;
 using System.Reflection;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
+using Microsoft.EntityFrameworkCore.Metadata;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {
@@ -257,6 +256,121 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			// Runs after the base DbContext constructor has taken the options. If no other part of
 			// this partial class implements OnCreated, the call does nothing.
 			OnCreated();
+		}
+
+		/// <summary>
+		/// Builds the model from the entities' attributes plus what they cannot say themselves: the
+		/// classes that share their base's table through its Type column, the opt-in mapping of
+		/// Mapped members (private ones included), the relationships and the column types the
+		/// SQLite company file needs. Backing fields are mapped last, over the whole model.
+		/// </summary>
+		protected override void OnModelCreating(ModelBuilder modelBuilder)
+		{
+			base.OnModelCreating(modelBuilder);
+
+			RegisterTableHierarchies(modelBuilder);
+			RegisterRelationships(modelBuilder);
+
+			// Only the entity types named so far (sets, hierarchies, relationships): the types EF Core
+			// found by itself through members that are not Mapped drop out with those members. A
+			// table's class also answers for the members of the classes it derives from (such as
+			// BusinessObject); a class stored in its base's table answers for its own only.
+			var registerUnmappedProperties = typeof(HuxleyDataContext).GetMethod(nameof(RegisterUnmappedProperties), BindingFlags.Instance | BindingFlags.NonPublic);
+			var entityTypes = modelBuilder.Model.GetEntityTypes()
+				.Where(e => ((IConventionEntityType)e).GetConfigurationSource() != ConfigurationSource.Convention)
+				.ToList();
+			foreach (var entityType in entityTypes)
+			{
+				registerUnmappedProperties.MakeGenericMethod(entityType.ClrType).Invoke(this, new object[] { modelBuilder, entityType.BaseType == null });
+				RegisterNonPublicMappedProperties(modelBuilder, entityType.ClrType);
+			}
+
+			RegisterSqliteColumnTypes(modelBuilder);
+			RegisterPropertyFieldMappings(modelBuilder);
+		}
+
+		/// <summary>
+		/// A class of this namespace that derives from a class carrying TableAttribute is stored in
+		/// that table, told apart by the base's Type column. Each class's value is the one its
+		/// constructor gives Type, which the Type setter then refuses to change.
+		/// </summary>
+		private static void RegisterTableHierarchies(ModelBuilder modelBuilder)
+		{
+			var entityClasses = typeof(HuxleyDataContext).Assembly.GetTypes()
+				.Where(t => t.IsClass && !t.IsGenericTypeDefinition && t.Namespace == typeof(HuxleyDataContext).Namespace)
+				.ToList();
+
+			foreach (var root in modelBuilder.Model.GetEntityTypes().Select(e => e.ClrType).Where(t => t.IsDefined(typeof(TableAttribute), false)).ToList())
+			{
+				var derived = entityClasses.Where(t => t != root && root.IsAssignableFrom(t)).ToList();
+				var typeProperty = root.GetProperty("Type", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+				if (!derived.Any() || typeProperty == null)
+					continue;
+
+				var discriminator = modelBuilder.Entity(root).HasDiscriminator(typeProperty.Name, typeProperty.PropertyType);
+				foreach (var type in derived.Prepend(root))
+				{
+					modelBuilder.Entity(type);
+					if (!type.IsAbstract)
+						discriminator.HasValue(type, typeProperty.GetValue(Activator.CreateInstance(type, true)));
+				}
+			}
+		}
+
+		/// <summary>
+		/// EF Core maps only public properties by itself. A non-public scalar marked Mapped is added
+		/// here; non-public navigations are added by RegisterRelationships.
+		/// </summary>
+		private static void RegisterNonPublicMappedProperties(ModelBuilder modelBuilder, Type type)
+		{
+			var properties = type.GetProperties(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+				.Where(p => Attribute.IsDefined(p, typeof(MappedAttribute)))
+				.Where(p => p.PropertyType.IsValueType || p.PropertyType == typeof(string) || p.PropertyType == typeof(byte[]));
+
+			foreach (var property in properties)
+			{
+				modelBuilder.Entity(type).Property(property.PropertyType, property.Name);
+			}
+		}
+
+		/// <summary>
+		/// SQLite stands in for SQL Server. A decimal column with no type of its own is declared
+		/// NUMERIC, so the SQL texts compare and add its values as numbers (EF Core's default is
+		/// TEXT). SQLite has no rowversion: a row version column gets a fresh 8-byte value from the
+		/// database when the row is inserted, and from SaveChanges when it is updated.
+		/// </summary>
+		private static void RegisterSqliteColumnTypes(ModelBuilder modelBuilder)
+		{
+			foreach (var property in modelBuilder.Model.GetEntityTypes().SelectMany(e => e.GetDeclaredProperties()))
+			{
+				if ((property.ClrType == typeof(decimal) || property.ClrType == typeof(decimal?)) && property.GetColumnType() == null)
+					property.SetColumnType("NUMERIC");
+
+				if (IsRowVersion(property))
+				{
+					property.SetDefaultValueSql("randomblob(8)");
+					property.SetAfterSaveBehavior(PropertySaveBehavior.Save);
+				}
+			}
+		}
+
+		private static bool IsRowVersion(IReadOnlyProperty property)
+		{
+			return property.ClrType == typeof(byte[]) && property.IsConcurrencyToken && property.ValueGenerated == ValueGenerated.OnAddOrUpdate;
+		}
+
+		/// <summary>
+		/// Gives every changed row a new row version, as SQL Server does by itself; the update
+		/// still checks the version the row was read with.
+		/// </summary>
+		public override int SaveChanges(bool acceptAllChangesOnSuccess)
+		{
+			foreach (var entry in ChangeTracker.Entries().Where(e => e.State == EntityState.Modified))
+			{
+				foreach (var property in entry.Properties.Where(p => IsRowVersion(p.Metadata)))
+					property.CurrentValue = System.Security.Cryptography.RandomNumberGenerator.GetBytes(8);
+			}
+			return base.SaveChanges(acceptAllChangesOnSuccess);
 		}
 
 		/// <summary>

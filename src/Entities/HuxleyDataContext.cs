@@ -1,19 +1,13 @@
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
-using VALNEVIK.Huxley.API.Mining;
 using VALNEVIK.Huxley.BusinessLayer.API.Core;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.HistoryTables;
-using VALNEVIK.Huxley.BusinessLayer.Mining;
 using VALNEVIK.Huxley.BusinessLayer.Queries;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
-using VALNEVIK.Huxley.Domain.MasterData;
 using VALNEVIK.Huxley.Services.API.Core;
 using VALNEVIK.Huxley.Utilities.Collections;
 using VALNEVIK.Huxley.Utilities.Compare;
 using VALNEVIK.Huxley.Utilities.Context;
-using VALNEVIK.Suite.ServiceModel.Common;
-using SD.LLBLGen.Pro.ORMSupportClasses;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
@@ -28,8 +22,6 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Internal;
 using Microsoft.EntityFrameworkCore.Metadata;
-using VALNEVIK.Huxley.BusinessLayer.API.Items;
-using VALNEVIK.Huxley.Utilities.Extensions;
 using VALNEVIK.Huxley.VersionIndependent.Utilities.SQL;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
@@ -162,7 +154,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                 var trackingEntity = entry.Entity;
 
                 if (((IEntityServices)trackingEntity).RealId == ((IEntityServices)entity).RealId
-                    && entry.IsKeySet
+                    && entry.IsKeySet.IsSet
                     && tphBase.IsAssignableFrom(trackingEntity.GetType())
                     )
                     return entry;
@@ -199,7 +191,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         private readonly ISAPIConnection _cxn;
         private readonly bool _mustDisposeConnection;
         private readonly DbContextOptions _dbContextOptions;
-        internal static Action AfterDisposed;
+        internal static System.Action AfterDisposed;
         private readonly EagerLoadConfiguration _eagerLoadConfiguration;
         private bool _shouldForceDetectChanges;
 
@@ -255,7 +247,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             var entity = entry.Entity;
 
             InjectEntityServices(entity);
-            (entity as IEntityTrackedNotification)?.OnTrackedByContext();
+            (entity as VALNEVIK.Huxley.API.Entities.IEntityTrackedNotification)?.OnTrackedByContext();
             ForceAddedEntitiesBackToUnchangedIfNecessary(entry, entity);
         }
 
@@ -375,7 +367,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
                 if (primaryEntry != null)
                 {
-                    var primaryEntity = primaryEntry.Entity as IEntity;
+                    var primaryEntity = primaryEntry.Entity as VALNEVIK.Huxley.API.Core.IEntity;
 
                     // The entity changed in both contexts. The merge fails only if a property
                     // modified in both ends with different current values. Equal results and edits

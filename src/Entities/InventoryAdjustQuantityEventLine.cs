@@ -1,6 +1,5 @@
 using System;
 using VALNEVIK.Huxley.API;
-using SD.LLBLGen.Pro.ORMSupportClasses;
 using VALNEVIK.Huxley.Services.API.Entities;
 using System.ComponentModel.DataAnnotations.Schema;
 using Microsoft.EntityFrameworkCore.Infrastructure;
@@ -8,10 +7,6 @@ using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.BusinessLayer.API.Core;
-using VALNEVIK.Huxley.BusinessLayer.API.Entities;
-using VALNEVIK.Huxley.BusinessLayer.API.Entities.Lines;
-using VALNEVIK.Huxley.DataAccessLayer.API;
-using VALNEVIK.Huxley.Services.API.Entities.Lines;
 using VALNEVIK.Huxley.Utilities.Collections;
 using VALNEVIK.Huxley.Utilities.Context;
 namespace VALNEVIK.Huxley.BusinessLayer.Entities

@@ -1,6 +1,5 @@
 using System;
 using VALNEVIK.Huxley.API;
-using SD.LLBLGen.Pro.ORMSupportClasses;
 using VALNEVIK.Huxley.Services.API.Entities;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Collections.Generic;
@@ -12,11 +11,7 @@ using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.BusinessLayer.API.Core;
-using VALNEVIK.Huxley.BusinessLayer.API.Entities;
-using VALNEVIK.Huxley.BusinessLayer.API.Entities.Lines;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
-using VALNEVIK.Huxley.DataAccessLayer.API;
-using VALNEVIK.Huxley.Services.API.Entities.Lines;
 using VALNEVIK.Huxley.Utilities.Collections;
 using VALNEVIK.Huxley.Utilities.Context;
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
@@ -178,7 +173,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		{
 			return _lineCollectionFacet.GetChangeListForDelete().MergeWith(base.GetChangeListForDelete());
 		}
-		int IEntity.Id => RecordID;
+		int VALNEVIK.Huxley.API.Core.IEntity.Id => RecordID;
 		int? IBaseInventoryBasedEvent.InventoryCategoryId
 		{
 			get

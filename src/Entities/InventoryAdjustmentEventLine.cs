@@ -1,6 +1,5 @@
 using System;
 using VALNEVIK.Huxley.API;
-using SD.LLBLGen.Pro.ORMSupportClasses;
 using VALNEVIK.Huxley.Services.API.Entities;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Collections.Generic;
@@ -12,11 +11,7 @@ using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.BusinessLayer.API.Core;
-using VALNEVIK.Huxley.BusinessLayer.API.Entities;
-using VALNEVIK.Huxley.BusinessLayer.API.Entities.Lines;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
-using VALNEVIK.Huxley.DataAccessLayer.API;
-using VALNEVIK.Huxley.Services.API.Entities.Lines;
 using VALNEVIK.Huxley.Utilities.Context;
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {

@@ -6,7 +6,6 @@ using VALNEVIK.Huxley.BusinessLayer.Core;
 using System.ComponentModel.DataAnnotations.Schema;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Lines;
-using VALNEVIK.Huxley.API.Enumerations;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.Utilities.Context;
 namespace VALNEVIK.Huxley.BusinessLayer.Entities

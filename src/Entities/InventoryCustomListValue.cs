@@ -1,8 +1,6 @@
 using System;
 using VALNEVIK.Huxley.API;
-using VALNEVIK.Huxley.API.Annotations;
 using System.Collections.Generic;
-using VALNEVIK.Huxley.API.Constants;
 using VALNEVIK.Huxley.Utilities;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel;
@@ -12,8 +10,6 @@ using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.Core;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.Utilities.Context;
-using VALNEVIK.Huxley.BusinessLayer.Rules;
-using VALNEVIK.Huxley.BusinessLayer.Rules.Business.Inventory;
 using VALNEVIK.Huxley.ValidationFramework;
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {

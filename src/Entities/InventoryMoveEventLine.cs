@@ -3,8 +3,8 @@ using VALNEVIK.Huxley.API;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Entities.Common;
 using VALNEVIK.Huxley.API.Entities.Lines;
-using VALNEVIK.Huxley.API.Enumerations;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.Utilities.Context;
 namespace VALNEVIK.Huxley.BusinessLayer.Entities

@@ -4,9 +4,7 @@ using System.Linq.Expressions;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.API.Managers;
-using Huxley.DataAccessLayer;
-using Huxley.DataAccessLayer.Linq;
-using ValidationException = VALNEVIK.Huxley.BusinessLayer.ValidationFramework.ValidationException;
+using VALNEVIK.Huxley.DataAccessLayer;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {

@@ -5,8 +5,6 @@ using System.Linq.Expressions;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.API.Managers;
-using ValidationException = VALNEVIK.Huxley.BusinessLayer.ValidationFramework.ValidationException;
-using LPF=Huxley.DataAccessLayer.PersistenceFramework;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {

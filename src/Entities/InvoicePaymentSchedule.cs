@@ -11,8 +11,6 @@ using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.API.Entities;
-using VALNEVIK.Huxley.API.Classes;
-using VALNEVIK.Huxley.API.Querying;
 using VALNEVIK.Huxley.API.Enums;
 
 

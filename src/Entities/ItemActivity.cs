@@ -7,16 +7,12 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.Relationships;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.Services.API;
 using VALNEVIK.Huxley.API;
 using S = VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.API.Core;
-using VALNEVIK.Huxley.API.Exceptions;
 using VALNEVIK.Huxley.Services.API.Entities;
-using VALNEVIK.Huxley.Services.API.Constants;
-using VALNEVIK.Huxley.Services.API.Services;
 using VALNEVIK.Huxley.Utilities.Context;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
@@ -117,7 +113,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
 		
 
-		[Serialization.MappedAttribute()]
+		[MappedAttribute()]
         [System.ComponentModel.DataAnnotations.Key]
         [System.ComponentModel.DataAnnotations.Schema.Column(@"RecordID")]
 		public int RecordID
@@ -137,7 +133,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
       
-      		[Serialization.MappedAttribute()]
+      		[MappedAttribute()]
         [System.ComponentModel.DataAnnotations.Schema.Column(@"ItemId")]
 		public int ItemId
 		{
@@ -154,7 +150,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
       
-		[Serialization.MappedAttribute()]
+		[MappedAttribute()]
         [System.ComponentModel.DataAnnotations.Timestamp]
 		[System.ComponentModel.DataAnnotations.Schema.Column(@"ChangeCtr")]
 		public byte[] ChangeCtr
@@ -174,7 +170,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
       
-		[Serialization.MappedAttribute()]
+		[MappedAttribute()]
         [System.ComponentModel.DataAnnotations.Schema.Column(@"YearIndex")]
 		public Int16 YearIndex
 		{
@@ -191,7 +187,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
       
-		[Serialization.MappedAttribute()]
+		[MappedAttribute()]
         [System.ComponentModel.DataAnnotations.Schema.Column(@"Balance")]
 		public Decimal Balance
 		{
@@ -224,7 +220,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
       
-		[Serialization.MappedAttribute()]
+		[MappedAttribute()]
         [System.ComponentModel.DataAnnotations.Schema.Column(@"QtyBalance")]
 		public Decimal QtyBalance
 		{
@@ -249,7 +245,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
       
-		[Serialization.MappedAttribute()]
+		[MappedAttribute()]
         [System.ComponentModel.DataAnnotations.Schema.Column(@"Period1")]
 		public Decimal Period1
 		{
@@ -274,7 +270,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
       
-		[Serialization.MappedAttribute()]
+		[MappedAttribute()]
         [System.ComponentModel.DataAnnotations.Schema.Column(@"Period2")]
 		public Decimal Period2
 		{
@@ -299,7 +295,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
       
-		[Serialization.MappedAttribute()]
+		[MappedAttribute()]
         [System.ComponentModel.DataAnnotations.Schema.Column(@"Period3")]
 		public Decimal Period3
 		{
@@ -324,7 +320,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
       
-		[Serialization.MappedAttribute()]
+		[MappedAttribute()]
         [System.ComponentModel.DataAnnotations.Schema.Column(@"Period4")]
 		public Decimal Period4
 		{
@@ -349,7 +345,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
       
-		[Serialization.MappedAttribute()]
+		[MappedAttribute()]
         [System.ComponentModel.DataAnnotations.Schema.Column(@"Period5")]
 		public Decimal Period5
 		{
@@ -374,7 +370,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
       
-		[Serialization.MappedAttribute()]
+		[MappedAttribute()]
         [System.ComponentModel.DataAnnotations.Schema.Column(@"Period6")]
 		public Decimal Period6
 		{
@@ -399,7 +395,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
       
-		[Serialization.MappedAttribute()]
+		[MappedAttribute()]
         [System.ComponentModel.DataAnnotations.Schema.Column(@"Period7")]
 		public Decimal Period7
 		{
@@ -424,7 +420,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
       
-		[Serialization.MappedAttribute()]
+		[MappedAttribute()]
         [System.ComponentModel.DataAnnotations.Schema.Column(@"Period8")]
 		public Decimal Period8
 		{
@@ -449,7 +445,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
       
-		[Serialization.MappedAttribute()]
+		[MappedAttribute()]
         [System.ComponentModel.DataAnnotations.Schema.Column(@"Period9")]
 		public Decimal Period9
 		{
@@ -474,7 +470,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
       
-		[Serialization.MappedAttribute()]
+		[MappedAttribute()]
         [System.ComponentModel.DataAnnotations.Schema.Column(@"Period10")]
 		public Decimal Period10
 		{
@@ -499,7 +495,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
       
-		[Serialization.MappedAttribute()]
+		[MappedAttribute()]
         [System.ComponentModel.DataAnnotations.Schema.Column(@"Period11")]
 		public Decimal Period11
 		{
@@ -524,7 +520,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
       
-		[Serialization.MappedAttribute()]
+		[MappedAttribute()]
         [System.ComponentModel.DataAnnotations.Schema.Column(@"Period12")]
 		public Decimal Period12
 		{
@@ -549,7 +545,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
       
-		[Serialization.MappedAttribute()]
+		[MappedAttribute()]
         [System.ComponentModel.DataAnnotations.Schema.Column(@"Period13")]
 		public Decimal Period13
 		{
@@ -574,7 +570,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
       
-		[Serialization.MappedAttribute()]
+		[MappedAttribute()]
         [System.ComponentModel.DataAnnotations.Schema.Column(@"Period1Qty")]
 		public Decimal Period1Qty
 		{
@@ -599,7 +595,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
       
-		[Serialization.MappedAttribute()]
+		[MappedAttribute()]
         [System.ComponentModel.DataAnnotations.Schema.Column(@"Period2Qty")]
 		public Decimal Period2Qty
 		{
@@ -624,7 +620,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
       
-		[Serialization.MappedAttribute()]
+		[MappedAttribute()]
         [System.ComponentModel.DataAnnotations.Schema.Column(@"Period3Qty")]
 		public Decimal Period3Qty
 		{
@@ -649,7 +645,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
       
-		[Serialization.MappedAttribute()]
+		[MappedAttribute()]
         [System.ComponentModel.DataAnnotations.Schema.Column(@"Period4Qty")]
 		public Decimal Period4Qty
 		{
@@ -674,7 +670,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
       
-		[Serialization.MappedAttribute()]
+		[MappedAttribute()]
         [System.ComponentModel.DataAnnotations.Schema.Column(@"Period5Qty")]
 		public Decimal Period5Qty
 		{
@@ -699,7 +695,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
       
-		[Serialization.MappedAttribute()]
+		[MappedAttribute()]
         [System.ComponentModel.DataAnnotations.Schema.Column(@"Period6Qty")]
 		public Decimal Period6Qty
 		{
@@ -724,7 +720,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
       
-		[Serialization.MappedAttribute()]
+		[MappedAttribute()]
         [System.ComponentModel.DataAnnotations.Schema.Column(@"Period7Qty")]
 		public Decimal Period7Qty
 		{
@@ -749,7 +745,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
       
-		[Serialization.MappedAttribute()]
+		[MappedAttribute()]
         [System.ComponentModel.DataAnnotations.Schema.Column(@"Period8Qty")]
 		public Decimal Period8Qty
 		{
@@ -774,7 +770,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
       
-		[Serialization.MappedAttribute()]
+		[MappedAttribute()]
         [System.ComponentModel.DataAnnotations.Schema.Column(@"Period9Qty")]
 		public Decimal Period9Qty
 		{
@@ -799,7 +795,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
       
-		[Serialization.MappedAttribute()]
+		[MappedAttribute()]
         [System.ComponentModel.DataAnnotations.Schema.Column(@"Period10Qty")]
 		public Decimal Period10Qty
 		{
@@ -824,7 +820,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
       
-		[Serialization.MappedAttribute()]
+		[MappedAttribute()]
         [System.ComponentModel.DataAnnotations.Schema.Column(@"Period11Qty")]
 		public Decimal Period11Qty
 		{
@@ -849,7 +845,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
       
-		[Serialization.MappedAttribute()]
+		[MappedAttribute()]
         [System.ComponentModel.DataAnnotations.Schema.Column(@"Period12Qty")]
 		public Decimal Period12Qty
 		{
@@ -874,7 +870,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
       
-		[Serialization.MappedAttribute()]
+		[MappedAttribute()]
         [System.ComponentModel.DataAnnotations.Schema.Column(@"Period13Qty")]
 		public Decimal Period13Qty
 		{
@@ -899,7 +895,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
       
-       		[Serialization.MappedAttribute()]
+       		[MappedAttribute()]
 		public Item Item
 		{
             get

@@ -2,14 +2,11 @@ using System.Data.Common;
 using System.Linq;
 using VALNEVIK.Huxley.BusinessLayer.API.Managers;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.DataNodes;
-using VALNEVIK.Huxley.BusinessLayer.Entities.ORMs.Dapper;
-using VALNEVIK.Huxley.BusinessLayer.Providers;
+using Dapper;
 using VALNEVIK.Huxley.BusinessLayer.Resources;
 using VALNEVIK.Huxley.DataAccessLayer;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
 using VALNEVIK.Huxley.Services.API.Entities;
-using VALNEVIK.Huxley.Services.API.Enumeration;
 using VALNEVIK.Huxley.Utilities.General;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities

@@ -186,7 +186,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 		#region Mapped properties
 
 		
-		[global::VALNEVIK.Huxley.BusinessLayer.Core.MappedAttribute()]
+		[MappedAttribute()]
 		[global::System.ComponentModel.DataAnnotations.Key]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("RecordID")]
 		public Int32 RecordID
@@ -214,7 +214,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 /// </summary>
 override public int Id { get { return RecordID;}}
 		
-		[global::VALNEVIK.Huxley.BusinessLayer.Core.MappedAttribute()]
+		[MappedAttribute()]
 		[global::System.ComponentModel.DataAnnotations.Timestamp]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("ChangeCtr")]
 		public Byte[] ChangeCtr
@@ -237,7 +237,7 @@ override public int Id { get { return RecordID;}}
 			}
 		}
 		
-		[global::VALNEVIK.Huxley.BusinessLayer.Core.MappedAttribute()]
+		[MappedAttribute()]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("OpenIncome")]
 		public decimal OpenIncome
 		{
@@ -266,7 +266,7 @@ override public int Id { get { return RecordID;}}
 			}
 		}
 		
-		[global::VALNEVIK.Huxley.BusinessLayer.Core.MappedAttribute()]
+		[MappedAttribute()]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("OpenCosts")]
 		public decimal OpenCosts
 		{
@@ -292,7 +292,7 @@ override public int Id { get { return RecordID;}}
 			}
 		}
 		
-		[global::VALNEVIK.Huxley.BusinessLayer.Core.MappedAttribute()]
+		[MappedAttribute()]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("OpenExpenses")]
 		public decimal OpenExpenses
 		{
@@ -318,7 +318,7 @@ override public int Id { get { return RecordID;}}
 			}
 		}
 		
-		[global::VALNEVIK.Huxley.BusinessLayer.Core.MappedAttribute()]
+		[MappedAttribute()]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("PercentCompleted")]
 		public double PercentCompleted
 		{
@@ -338,7 +338,7 @@ override public int Id { get { return RecordID;}}
 			}
 		}
 		
-		[global::VALNEVIK.Huxley.BusinessLayer.Core.MappedAttribute()]
+		[MappedAttribute()]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("StartDate", TypeName="datetime")]
 		public Nullable<System.DateTime> StartDate
 		{
@@ -368,7 +368,7 @@ override public int Id { get { return RecordID;}}
 			}
 		}
 		
-		[global::VALNEVIK.Huxley.BusinessLayer.Core.MappedAttribute()]
+		[MappedAttribute()]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("EndDate", TypeName="datetime")]
 		public Nullable<System.DateTime> EndDate
 		{
@@ -395,7 +395,7 @@ override public int Id { get { return RecordID;}}
 			}
 		}
 		
-		[global::VALNEVIK.Huxley.BusinessLayer.Core.MappedAttribute()]
+		[MappedAttribute()]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("ParentPtr")]
 		public Nullable<Int32> ParentPtr
 		{
@@ -415,7 +415,7 @@ override public int Id { get { return RecordID;}}
 			}
 		}
 		
-		[global::VALNEVIK.Huxley.BusinessLayer.Core.MappedAttribute()]
+		[MappedAttribute()]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("CustomerCardId")]
 		public Nullable<Int32> CustomerCardId
 		{
@@ -435,7 +435,7 @@ override public int Id { get { return RecordID;}}
 			}
 		}
 		
-		[global::VALNEVIK.Huxley.BusinessLayer.Core.MappedAttribute()]
+		[MappedAttribute()]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("IsTrackReimbursements")]
 		public Boolean IsTrackReimbursements
 		{
@@ -455,7 +455,7 @@ override public int Id { get { return RecordID;}}
 			}
 		}
 		
-		[global::VALNEVIK.Huxley.BusinessLayer.Core.MappedAttribute()]
+		[MappedAttribute()]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("IsHeader")]
 		public Boolean IsHeader
 		{
@@ -491,7 +491,7 @@ override public int Id { get { return RecordID;}}
 			}
 		}
 		
-		[global::VALNEVIK.Huxley.BusinessLayer.Core.MappedAttribute()]
+		[MappedAttribute()]
 		[global::System.ComponentModel.DataAnnotations.StringLength(255)]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("Identifier")]
 		public String Identifier
@@ -512,7 +512,7 @@ override public int Id { get { return RecordID;}}
 			}
 		}
 		
-		[global::VALNEVIK.Huxley.BusinessLayer.Core.MappedAttribute()]
+		[MappedAttribute()]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("IsActive")]
 		public Boolean IsActive
 		{
@@ -532,7 +532,7 @@ override public int Id { get { return RecordID;}}
 			}
 		}
 		
-		[global::VALNEVIK.Huxley.BusinessLayer.Core.MappedAttribute()]
+		[MappedAttribute()]
 		[global::System.ComponentModel.DataAnnotations.StringLength(255)]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("Name")]
 		public String Name
@@ -553,7 +553,7 @@ override public int Id { get { return RecordID;}}
 			}
 		}
 		
-		[global::VALNEVIK.Huxley.BusinessLayer.Core.MappedAttribute()]
+		[MappedAttribute()]
 		[global::System.ComponentModel.DataAnnotations.StringLength(255)]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("Description")]
 		public String Description
@@ -574,7 +574,7 @@ override public int Id { get { return RecordID;}}
 			}
 		}
 		
-		[global::VALNEVIK.Huxley.BusinessLayer.Core.MappedAttribute()]
+		[MappedAttribute()]
 		[global::System.ComponentModel.DataAnnotations.StringLength(255)]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("Contact")]
 		public String Contact
@@ -595,7 +595,7 @@ override public int Id { get { return RecordID;}}
 			}
 		}
 		
-		[global::VALNEVIK.Huxley.BusinessLayer.Core.MappedAttribute()]
+		[MappedAttribute()]
 		[global::System.ComponentModel.DataAnnotations.StringLength(255)]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("Manager")]
 		public String Manager
@@ -616,7 +616,7 @@ override public int Id { get { return RecordID;}}
 			}
 		}
 		
-		[global::VALNEVIK.Huxley.BusinessLayer.Core.MappedAttribute()]
+		[MappedAttribute()]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("CachedTotalBudget")]
 		public decimal CachedTotalBudget
 		{
@@ -642,7 +642,7 @@ override public int Id { get { return RecordID;}}
 			}
 		}
 		
-		[global::VALNEVIK.Huxley.BusinessLayer.Core.MappedAttribute()]
+		[MappedAttribute()]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("CachedBudgetedAmountCompleted")]
 		public decimal CachedBudgetedAmountCompleted
 		{
@@ -668,7 +668,7 @@ override public int Id { get { return RecordID;}}
 			}
 		}
 		
-		[global::VALNEVIK.Huxley.BusinessLayer.Core.MappedAttribute()]
+		[MappedAttribute()]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("UID")]
 		public Nullable<global::System.Guid> UID
 		{
@@ -688,7 +688,7 @@ override public int Id { get { return RecordID;}}
 			}
 		}
 		
-		[global::VALNEVIK.Huxley.BusinessLayer.Core.MappedAttribute()]
+		[MappedAttribute()]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("LastModified", TypeName="datetime")]
 		public System.DateTime LastModified
 		{
@@ -714,7 +714,7 @@ override public int Id { get { return RecordID;}}
 			}
 		}
 
-		[global::VALNEVIK.Huxley.BusinessLayer.Core.MappedAttribute()]
+		[MappedAttribute()]
 		public Card Card
 		{
 			get
@@ -754,7 +754,7 @@ override public int Id { get { return RecordID;}}
 			}
 		}
 		
-		[global::VALNEVIK.Huxley.BusinessLayer.Core.MappedAttribute()]
+		[MappedAttribute()]
 		public Job ParentPtrJob
 		{
 			get
@@ -787,7 +787,7 @@ override public int Id { get { return RecordID;}}
 			}
 		}
 		
-		[global::VALNEVIK.Huxley.BusinessLayer.Core.MappedAttribute()]
+		[MappedAttribute()]
 		public ICollection<EmployeePaymentEventFinancialLineJobAllocation> EmployeePaymentEventFinancialLineJobAllocation
 		{
 			get
@@ -809,7 +809,7 @@ override public int Id { get { return RecordID;}}
 			}
 		}
 		
-		[global::VALNEVIK.Huxley.BusinessLayer.Core.MappedAttribute()]
+		[MappedAttribute()]
 		public ICollection<EmployeePayrollDetailsFinancialLine> EmployeePayrollDetailsLine
 		{
 			get
@@ -828,7 +828,7 @@ override public int Id { get { return RecordID;}}
 			}
 		}
 		
-		[global::VALNEVIK.Huxley.BusinessLayer.Core.MappedAttribute()]
+		[MappedAttribute()]
 		public ICollection<Job> Record
 		{
 			get
@@ -847,7 +847,7 @@ override public int Id { get { return RecordID;}}
 			}
 		}
 		
-		[global::VALNEVIK.Huxley.BusinessLayer.Core.MappedAttribute()]
+		[MappedAttribute()]
 		public ICollection<JobBalance> JobBalance
 		{
 			get
@@ -866,7 +866,7 @@ override public int Id { get { return RecordID;}}
 			}
 		}
 		
-		[global::VALNEVIK.Huxley.BusinessLayer.Core.MappedAttribute()]
+		[MappedAttribute()]
 		public ICollection<JobBudget> JobBudget
 		{
 			get
@@ -885,7 +885,7 @@ override public int Id { get { return RecordID;}}
 			}
 		}
 		
-		[global::VALNEVIK.Huxley.BusinessLayer.Core.MappedAttribute()]
+		[MappedAttribute()]
 		public JobCache JobCache
 		{
 			get
@@ -915,7 +915,7 @@ override public int Id { get { return RecordID;}}
 			}
 		}
 		
-		[global::VALNEVIK.Huxley.BusinessLayer.Core.MappedAttribute()]
+		[MappedAttribute()]
 		public ICollection<JobRegister> JobRegister
 		{
 			get

@@ -6,20 +6,13 @@ using System.Data.SqlTypes;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
-using VALNEVIK.Huxley.API.LiveServices.Entities;
-using VALNEVIK.Huxley.API.LiveServices.Interfaces;
 using VALNEVIK.Huxley.API.Services.Entities;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Utilities.Context;
 using VALNEVIK.Huxley.Utilities.General;
-using VALNEVIK.Huxley.Utilities.GeneratedStuff;
-using VALNEVIK.Huxley.Utilities.ProjectCompilationConstants;
 using Microsoft.EntityFrameworkCore.Infrastructure;
-using VALNEVIK.Huxley.DataAccessLayer.Replication.ArchiveMetadata;
-using VALNEVIK.Huxley.DataAccessLayer.Replication.Archiving;
-using VALNEVIK.Huxley.DataAccessLayer.AccountBase;
 
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
@@ -31,7 +24,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
   /// </summary>
   [Serializable]
   [Table("JobBudget")]
-  public class JobBudget : BusinessObject, IJobBudget, ISAPIJobBudget, ILoadable
+  public class JobBudget : BusinessObject, IBusinessEntity, IJobBudget, ISAPIJobBudget, ILoadable
   {
     private static System.ComponentModel.PropertyChangingEventArgs emptyChangingEventArgs = new System.ComponentModel.PropertyChangingEventArgs(String.Empty);
 

@@ -172,7 +172,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 					{
 						// The field is left unchanged and no change event is raised when the value
 						// is rejected.
-						throw new HuxleyDataException(API.ExceptionCodes.StandardException_PropertyNumericPrecisionInvalid, inner);
+						throw new HuxleyDataException(Huxley.API.ExceptionCodes.StandardException_PropertyNumericPrecisionInvalid, inner);
 					}
 					SendPropertyChanging();
 					_Income = value;
@@ -200,7 +200,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 					}
 					catch (Exception inner)
 					{
-						throw new HuxleyDataException(API.ExceptionCodes.StandardException_PropertyNumericPrecisionInvalid, inner);
+						throw new HuxleyDataException(Huxley.API.ExceptionCodes.StandardException_PropertyNumericPrecisionInvalid, inner);
 					}
 					SendPropertyChanging();
 					_Expense = value;
@@ -228,7 +228,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 					}
 					catch (Exception inner)
 					{
-						throw new HuxleyDataException(API.ExceptionCodes.StandardException_PropertyNumericPrecisionInvalid, inner);
+						throw new HuxleyDataException(Huxley.API.ExceptionCodes.StandardException_PropertyNumericPrecisionInvalid, inner);
 					}
 					SendPropertyChanging();
 					_Cost = value;
@@ -256,7 +256,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 					}
 					catch (Exception inner)
 					{
-						throw new HuxleyDataException(API.ExceptionCodes.StandardException_PropertyNumericPrecisionInvalid, inner);
+						throw new HuxleyDataException(Huxley.API.ExceptionCodes.StandardException_PropertyNumericPrecisionInvalid, inner);
 					}
 					SendPropertyChanging();
 					_Income13Period = value;
@@ -284,7 +284,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 					}
 					catch (Exception inner)
 					{
-						throw new HuxleyDataException(API.ExceptionCodes.StandardException_PropertyNumericPrecisionInvalid, inner);
+						throw new HuxleyDataException(Huxley.API.ExceptionCodes.StandardException_PropertyNumericPrecisionInvalid, inner);
 					}
 					SendPropertyChanging();
 					_Expense13Period = value;
@@ -312,7 +312,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 					}
 					catch (Exception inner)
 					{
-						throw new HuxleyDataException(API.ExceptionCodes.StandardException_PropertyNumericPrecisionInvalid, inner);
+						throw new HuxleyDataException(Huxley.API.ExceptionCodes.StandardException_PropertyNumericPrecisionInvalid, inner);
 					}
 					SendPropertyChanging();
 					_Cost13Period = value;

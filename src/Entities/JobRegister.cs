@@ -241,7 +241,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 					}
 					catch (Exception inner)
 					{
-						throw new HuxleyDataException(API.ExceptionCodes.StandardException_PropertyNumericPrecisionInvalid, inner);
+						throw new HuxleyDataException(Huxley.API.ExceptionCodes.StandardException_PropertyNumericPrecisionInvalid, inner);
 					}
 					SendPropertyChanging();
 					_Income = value;
@@ -269,7 +269,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 					}
 					catch (Exception inner)
 					{
-						throw new HuxleyDataException(API.ExceptionCodes.StandardException_PropertyNumericPrecisionInvalid, inner);
+						throw new HuxleyDataException(Huxley.API.ExceptionCodes.StandardException_PropertyNumericPrecisionInvalid, inner);
 					}
 					SendPropertyChanging();
 					_Cost = value;
@@ -297,7 +297,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 					}
 					catch (Exception inner)
 					{
-						throw new HuxleyDataException(API.ExceptionCodes.StandardException_PropertyNumericPrecisionInvalid, inner);
+						throw new HuxleyDataException(Huxley.API.ExceptionCodes.StandardException_PropertyNumericPrecisionInvalid, inner);
 					}
 					SendPropertyChanging();
 					_Expense = value;
@@ -325,7 +325,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 					}
 					catch (Exception inner)
 					{
-						throw new HuxleyDataException(API.ExceptionCodes.StandardException_PropertyNumericPrecisionInvalid, inner);
+						throw new HuxleyDataException(Huxley.API.ExceptionCodes.StandardException_PropertyNumericPrecisionInvalid, inner);
 					}
 					SendPropertyChanging();
 					_Income13Period = value;
@@ -353,7 +353,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 					}
 					catch (Exception inner)
 					{
-						throw new HuxleyDataException(API.ExceptionCodes.StandardException_PropertyNumericPrecisionInvalid, inner);
+						throw new HuxleyDataException(Huxley.API.ExceptionCodes.StandardException_PropertyNumericPrecisionInvalid, inner);
 					}
 					SendPropertyChanging();
 					_Cost13Period = value;
@@ -381,7 +381,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 					}
 					catch (Exception inner)
 					{
-						throw new HuxleyDataException(API.ExceptionCodes.StandardException_PropertyNumericPrecisionInvalid, inner);
+						throw new HuxleyDataException(Huxley.API.ExceptionCodes.StandardException_PropertyNumericPrecisionInvalid, inner);
 					}
 					SendPropertyChanging();
 					_Expense13Period = value;
@@ -428,7 +428,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 					if (((value < (DateTime)System.Data.SqlTypes.SqlDateTime.MinValue)
 								|| (value > (DateTime)System.Data.SqlTypes.SqlDateTime.MaxValue)))
 					{
-						throw new HuxleyDataException(API.ExceptionCodes.StandardException_PropertyNumericPrecisionInvalid, "Invalid Date", value);
+						throw new HuxleyDataException(Huxley.API.ExceptionCodes.StandardException_PropertyNumericPrecisionInvalid, "Invalid Date", value);
 					}
 					SendPropertyChanging();
 					_LastModified = value;

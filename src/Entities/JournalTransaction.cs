@@ -12,7 +12,6 @@ using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.Core;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
-using VALNEVIK.Huxley.BusinessLayer.Utilities.ObjectsHelper.Vendor;
 using VALNEVIK.Huxley.Services.API;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Utilities;
@@ -1010,7 +1009,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
             items.AddRange(JournalLines.Cast<IPersistable>());
 
-            return new ChangeList<IPersistable>(items: items);
+            return new ChangeList<IPersistable>(null, items);
         }
 
         /// <summary>

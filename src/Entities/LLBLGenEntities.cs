@@ -21,7 +21,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 			// The parameterless constructor fixes the type tag, and every other constructor chains
 			// to it. A property created by any of these constructors always carries the DateTime
 			// tag.
-			this._Type = (global::VALNEVIK.Huxley.BusinessLayer.QuoteModel.QuotePropertyType)((global::VALNEVIK.Huxley.BusinessLayer.QuoteModel.QuotePropertyType.DateTime));
+			this._Type = (int)((global::VALNEVIK.Huxley.BusinessLayer.QuoteModel.QuotePropertyType.DateTime));
         }
 
 		/// <summary>
@@ -170,7 +170,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         public PurchaseQuotePropertyFloat()
             : base()
         {
-			this._Type = (global::VALNEVIK.Huxley.BusinessLayer.QuoteModel.QuotePropertyType)((global::VALNEVIK.Huxley.BusinessLayer.QuoteModel.QuotePropertyType.Float));
+			this._Type = (int)((global::VALNEVIK.Huxley.BusinessLayer.QuoteModel.QuotePropertyType.Float));
         }
 
 		/// <summary>
@@ -293,7 +293,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         public PurchaseQuotePropertyInt()
             : base()
         {
-			this._Type = (global::VALNEVIK.Huxley.BusinessLayer.QuoteModel.QuotePropertyType)((global::VALNEVIK.Huxley.BusinessLayer.QuoteModel.QuotePropertyType.Int));
+			this._Type = (int)((global::VALNEVIK.Huxley.BusinessLayer.QuoteModel.QuotePropertyType.Int));
         }
 
 		/// <summary>
@@ -413,7 +413,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         public PurchaseQuotePropertyString()
             : base()
         {
-			this._Type = (global::VALNEVIK.Huxley.BusinessLayer.QuoteModel.QuotePropertyType)((global::VALNEVIK.Huxley.BusinessLayer.QuoteModel.QuotePropertyType.String));
+			this._Type = (int)((global::VALNEVIK.Huxley.BusinessLayer.QuoteModel.QuotePropertyType.String));
         }
 
 		/// <summary>
@@ -538,7 +538,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         {
 			// This rounding line sets its type tag from the QuotePropertyType enum, even though it
 			// derives from PurchaseQuoteFinancialLine.
-			this._Type = (global::VALNEVIK.Huxley.BusinessLayer.QuoteModel.QuotePropertyType)((global::VALNEVIK.Huxley.BusinessLayer.QuoteModel.QuotePropertyType.Rounding));
+			this._Type = (int)((global::VALNEVIK.Huxley.BusinessLayer.QuoteModel.QuotePropertyType.Rounding));
         }
 
 		/// <summary>

@@ -21,7 +21,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         /// </summary>
         [global::System.ComponentModel.DataAnnotations.KeyAttribute()]
         [global::System.ComponentModel.DataAnnotations.Schema.Column(@"RecordID")]
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute()]
+        [MappedAttribute()]
         public int RecordID 
         {
             get { return _RecordID; }
@@ -45,7 +45,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         /// </summary>
         byte[] _ChangeCtr;
         [global::System.ComponentModel.DataAnnotations.Schema.Column(@"ChangeCtr")]
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute()]
+        [MappedAttribute()]
         [global::System.ComponentModel.DataAnnotations.TimestampAttribute()]
         public byte[] ChangeCtr 
         {
@@ -70,7 +70,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         string _SerialNumber;
         [global::System.ComponentModel.DataAnnotations.Schema.Column(@"SerialNumber")]
         [global::System.ComponentModel.DataAnnotations.StringLengthAttribute(256)]
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute()]
+        [MappedAttribute()]
         public string SerialNumber 
         {
             get { return _SerialNumber; }
@@ -88,7 +88,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         
         int _ProductCode;
         [global::System.ComponentModel.DataAnnotations.Schema.Column(@"ProductCode")]
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute()]
+        [MappedAttribute()]
         public int ProductCode 
         {
             get { return _ProductCode; }
@@ -106,7 +106,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         
         int _ComplianceRegion;
         [global::System.ComponentModel.DataAnnotations.Schema.Column(@"ComplianceRegion")]
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute()]
+        [MappedAttribute()]
         public int ComplianceRegion 
         {
             get { return _ComplianceRegion; }
@@ -124,7 +124,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         
         int _VersionMajor;
         [global::System.ComponentModel.DataAnnotations.Schema.Column(@"VersionMajor")]
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute()]
+        [MappedAttribute()]
         public int VersionMajor 
         {
             get { return _VersionMajor; }
@@ -142,7 +142,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         
         int _VersionMinor;
         [global::System.ComponentModel.DataAnnotations.Schema.Column(@"VersionMinor")]
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute()]
+        [MappedAttribute()]
         public int VersionMinor 
         {
             get { return _VersionMinor; }
@@ -160,7 +160,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         
         int _DataFileId;
         [global::System.ComponentModel.DataAnnotations.Schema.Column(@"DataFileId")]
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute()]
+        [MappedAttribute()]
         public int DataFileId 
         {
             get { return _DataFileId; }
@@ -181,7 +181,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         /// </summary>
         System.DateTime _NextCheckDate;
         [global::System.ComponentModel.DataAnnotations.Schema.Column(@"NextCheckDate", TypeName = @"datetime")]
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute()]
+        [MappedAttribute()]
         public System.DateTime NextCheckDate 
         {
             get { return _NextCheckDate; }
@@ -206,7 +206,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         
         int _MaxConcurrentUsers;
         [global::System.ComponentModel.DataAnnotations.Schema.Column(@"MaxConcurrentUsers")]
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute()]
+        [MappedAttribute()]
         public int MaxConcurrentUsers 
         {
             get { return _MaxConcurrentUsers; }
@@ -224,7 +224,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         
         bool _IsEducation;
         [global::System.ComponentModel.DataAnnotations.Schema.Column(@"IsEducation")]
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute()]
+        [MappedAttribute()]
         public bool IsEducation 
         {
             get { return _IsEducation; }
@@ -245,7 +245,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         /// </summary>
         System.Nullable<global::System.Guid> _DataFileGuid;
         [global::System.ComponentModel.DataAnnotations.Schema.Column(@"DataFileGuid")]
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute()]
+        [MappedAttribute()]
         public System.Nullable<System.Guid> DataFileGuid 
         {
             get { return _DataFileGuid; }
@@ -267,7 +267,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         string _Loken;
         [global::System.ComponentModel.DataAnnotations.Schema.Column(@"Loken")]
         [global::System.ComponentModel.DataAnnotations.StringLengthAttribute(4000)]
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute()]
+        [MappedAttribute()]
         public string Loken 
         {
             get { return _Loken; }
@@ -285,7 +285,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         
         bool _UserActivatedReadOnly;
         [global::System.ComponentModel.DataAnnotations.Schema.Column(@"UserActivatedReadOnly")]
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute()]
+        [MappedAttribute()]
         public bool UserActivatedReadOnly 
         {
             get { return _UserActivatedReadOnly; }
@@ -304,7 +304,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         string _LastResponseId;
         [global::System.ComponentModel.DataAnnotations.Schema.Column(@"LastResponseId")]
         [global::System.ComponentModel.DataAnnotations.StringLengthAttribute(256)]
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute()]
+        [MappedAttribute()]
         public string LastResponseId 
         {
             get { return _LastResponseId; }
@@ -323,7 +323,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         string _ConfirmationCode;
         [global::System.ComponentModel.DataAnnotations.Schema.Column(@"ConfirmationCode")]
         [global::System.ComponentModel.DataAnnotations.StringLengthAttribute(256)]
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute()]
+        [MappedAttribute()]
         public string ConfirmationCode 
         {
             get { return _ConfirmationCode; }
@@ -344,7 +344,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         /// </summary>
         System.Nullable<System.DateTime> _LastCheckDate;
         [global::System.ComponentModel.DataAnnotations.Schema.Column(@"LastCheckDate", TypeName = @"datetime")]
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute()]
+        [MappedAttribute()]
         public System.Nullable<System.DateTime> LastCheckDate 
         {
             get { return _LastCheckDate; }
@@ -368,7 +368,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         
         bool _CheckedInOutReadOnly;
         [global::System.ComponentModel.DataAnnotations.Schema.Column(@"CheckedInOutReadOnly")]
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute()]
+        [MappedAttribute()]
         public bool CheckedInOutReadOnly 
         {
             get { return _CheckedInOutReadOnly; }

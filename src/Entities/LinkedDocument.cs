@@ -17,7 +17,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         int _RecordID;
         [global::System.ComponentModel.DataAnnotations.KeyAttribute()]
         [global::System.ComponentModel.DataAnnotations.Schema.Column(@"RecordID")]
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute()]
+        [MappedAttribute()]
         public int RecordID 
         {
             get { return _RecordID; }
@@ -39,7 +39,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         /// </summary>
         byte[] _ChangeCtr;
         [global::System.ComponentModel.DataAnnotations.Schema.Column(@"ChangeCtr")]
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute()]
+        [MappedAttribute()]
         [global::System.ComponentModel.DataAnnotations.TimestampAttribute()]
         public byte[] ChangeCtr 
         {
@@ -61,7 +61,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         /// </summary>
         System.Guid _BusinessEventLifecycleUID;
         [global::System.ComponentModel.DataAnnotations.Schema.Column(@"BusinessEventLifecycleUID")]
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute()]
+        [MappedAttribute()]
         public System.Guid BusinessEventLifecycleUID 
         {
             get { return _BusinessEventLifecycleUID; }
@@ -79,7 +79,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         
         System.Guid _DocumentID;
         [global::System.ComponentModel.DataAnnotations.Schema.Column(@"DocumentID")]
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute()]
+        [MappedAttribute()]
         public System.Guid DocumentID 
         {
             get { return _DocumentID; }
@@ -100,7 +100,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         /// </summary>
         System.Nullable<System.Guid> _UID;
         [global::System.ComponentModel.DataAnnotations.Schema.Column(@"UID")]
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute()]
+        [MappedAttribute()]
         public System.Nullable<System.Guid> UID 
         {
             get { return _UID; }
@@ -122,7 +122,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         /// </summary>
         System.DateTime _LastModified;
         [global::System.ComponentModel.DataAnnotations.Schema.Column(@"LastModified", TypeName = @"datetime")]
-        [global::VALNEVIK.Huxley.Utilities.MappedAttribute()]
+        [MappedAttribute()]
         public System.DateTime LastModified 
         {
             get { return _LastModified; }

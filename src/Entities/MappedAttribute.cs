@@ -5,8 +5,6 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using VALNEVIK.Huxley.BusinessLayer.API.Managers;
 using VALNEVIK.Huxley.API;
-using VALNEVIK.Huxley.BusinessLayer.API.MessageInfo;
-using VALNEVIK.Huxley.API.Previewable;
 using VALNEVIK.Huxley.Utilities.Context;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
@@ -14,8 +12,7 @@ using Microsoft.EntityFrameworkCore.Infrastructure;
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {
     /// <summary>
-    /// Marks a property as persisted to the database; only one instance is allowed per property,
-    /// and it carries no data of its own.
+    /// Marks a property as persisted to the database; only one instance is allowed per property.
     /// </summary>
     [AttributeUsage(AttributeTargets.Property, AllowMultiple = false)]
 
@@ -25,6 +22,21 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         {
 
         }
+
+        public MappedAttribute(bool idColumn) : this()
+        {
+            IdColumn = idColumn;
+        }
+
+        /// <summary>
+        /// The property holds the id of a related entity.
+        /// </summary>
+        public bool IdColumn { get; }
+
+        /// <summary>
+        /// The property is a reference to a related entity rather than a column.
+        /// </summary>
+        public bool NavigationProperty { get; set; }
 
     }
 }

@@ -5,7 +5,6 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
-using VALNEVIK.Huxley.BusinessLayer.Common;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Utilities.Collections;
@@ -519,6 +518,17 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// change notification.
         /// </summary>
         public int? InventoryReversalBusinessEventId { get; set; }
+
+        /// <summary>
+        /// Reverses each mapped line.
+        /// </summary>
+        public virtual void Reverse()
+        {
+            foreach (var line in NonFinancialInventoryEventLine)
+            {
+                line.Reverse();
+            }
+        }
 
 
         /// <summary>

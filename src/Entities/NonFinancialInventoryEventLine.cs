@@ -8,9 +8,7 @@ using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities.Common;
 using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.BusinessLayer.API;
-using VALNEVIK.Huxley.BusinessLayer.Common;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.Entities.EntityExtensions;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Utilities.Context;
 using Microsoft.CSharp.RuntimeBinder;
@@ -574,6 +572,20 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             get { return new int?(ItemId); }
             // As with the other ItemId mapping, a null value throws InvalidOperationException.
             set { ItemId = value.Value; }
+        }
+
+        decimal IInventoryBasedEventLine.UnitCount
+        {
+            get { return ((INonFinancialInventoryEventLine)this).UnitCount; }
+            set { UnitCount = value; }
+        }
+
+        /// <summary>
+        /// Negates the unit count; a null count stays null.
+        /// </summary>
+        public virtual void Reverse()
+        {
+            UnitCount = -UnitCount;
         }
 
         [NonSerialized]

@@ -2,7 +2,6 @@ using System;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.Utilities.Context;
-using VALNEVIK.Huxley.Utilities.Framework.Cloning;
 using Microsoft.CSharp.RuntimeBinder;
 using System.Runtime.CompilerServices;
 

@@ -14,22 +14,12 @@ using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.API.Enums;
-using VALNEVIK.Huxley.API.Extensions.Core;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.BusinessLayer.API.Core;
-using VALNEVIK.Huxley.BusinessLayer.BusinessLogic.Rules.BusinessRules;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
 using VALNEVIK.Huxley.BusinessLayer.Validation;
-using VALNEVIK.Huxley.DataAccessLayer.Queries.Loaders;
-using VALNEVIK.Huxley.Services.API.Core.Validation;
-using VALNEVIK.Huxley.Services.API.Entities.Lines;
-using VALNEVIK.Huxley.Services.API.Entities.QueryProcessing;
 using VALNEVIK.Huxley.Services.API.Events;
-using VALNEVIK.Huxley.Services.Entities.Lines;
-using VALNEVIK.Huxley.Utilities.Business;
 using VALNEVIK.Huxley.Utilities.Context;
-using VALNEVIK.Huxley.Utilities.DateTimeHandling;
-using VALNEVIK.Huxley.Utilities.Extensions;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
@@ -44,7 +34,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
     [Serializable]
     public class PayBillEvent : BaseTransferEvent,
-        ISAPIPayBillEvent
+        ISAPIPayBillEvent, ILineCollection<IPayBillEventLineBase, ISAPIPayBillEventLineBase, PayBillEventLineBase>, ILineCollection
     {
 
         [NonSerialized]
@@ -532,7 +522,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
     [Serializable]
     [SuppressMessage("Microsoft.StyleCop.CSharp.OrderingRules", "SA1201:MembersMustAppearBeforeMethods", Justification = "Reviewed. Suppression is OK here.")]
     public partial class PayBillEventLineBase : BusinessEventLine,
-        ISAPIPayBillEventLineBase
+        ISAPIPayBillEventLineBase, ILine<PayBillEvent>, ICloneable<PayBillEventLineBase>
     {
 
 
@@ -836,6 +826,11 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         #endregion
 
         PayBillEventLineBase ICloneable<PayBillEventLineBase>.Clone()
+        {
+            return new PayBillEventLineBase(this);
+        }
+
+        public virtual ISAPIPayBillEventLineBase Clone()
         {
             return new PayBillEventLineBase(this);
         }

@@ -39,7 +39,7 @@ public class PayBillToPurchaseEventLine : global::VALNEVIK.Huxley.BusinessLayer.
         this._LazyLoader = lazyLoader;
         this._LoadInvoker = loadInvoker;
     }
-    [global::VALNEVIK.Huxley.BusinessLayer.Core.Mapped()]
+    [Mapped()]
     [global::System.ComponentModel.DataAnnotations.Schema.Column("PurchaseEventId")]
     public global::System.Nullable<int> PurchaseEventId
     {
@@ -62,7 +62,7 @@ public class PayBillToPurchaseEventLine : global::VALNEVIK.Huxley.BusinessLayer.
         }
     }
 
-    [global::VALNEVIK.Huxley.BusinessLayer.Core.Mapped()]
+    [Mapped()]
     private global::VALNEVIK.Huxley.BusinessLayer.Entities.PurchaseEvent PurchaseEvent
     {
         get

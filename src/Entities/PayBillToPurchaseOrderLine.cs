@@ -32,7 +32,7 @@ public class PayBillToPurchaseOrderLine : global::VALNEVIK.Huxley.BusinessLayer.
         this._LazyLoader = lazyLoader;
         this._LoadInvoker = loadInvoker;
     }
-    [global::VALNEVIK.Huxley.BusinessLayer.Core.Mapped()]
+    [Mapped()]
     [global::System.ComponentModel.DataAnnotations.Schema.Column("PurchaseOrderId")]
     public global::System.Nullable<int> PurchaseOrderId
     {
@@ -53,7 +53,7 @@ public class PayBillToPurchaseOrderLine : global::VALNEVIK.Huxley.BusinessLayer.
         }
     }
 
-    [global::VALNEVIK.Huxley.BusinessLayer.Core.Mapped()]
+    [Mapped()]
     private global::VALNEVIK.Huxley.BusinessLayer.Entities.PurchaseOrder PurchaseOrder
     {
         get

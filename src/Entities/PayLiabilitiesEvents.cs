@@ -2,9 +2,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {
 	#region Using
 
-	using BrightSword.Packages;
 	using Enums;
-	using Interfaces;
 	using VALNEVIK.Huxley.Core;
 	using VALNEVIK.Huxley.API.Core;
 	using VALNEVIK.Huxley.API.Entities.PayrollAU;
@@ -13,7 +11,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 	using VALNEVIK.Huxley.Utilities;
 	using VALNEVIK.Huxley.Utilities.Collections;
 	using VALNEVIK.Huxley.Utilities.Context;
-	using VALNEVIK.Huxley.Utilities.Core;
 	using System;
 	using System.Collections.Generic;
 	using System.ComponentModel.DataAnnotations.Schema;

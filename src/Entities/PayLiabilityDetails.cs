@@ -77,7 +77,7 @@ public class PayLiabilityDetails : global::VALNEVIK.Huxley.BusinessLayer.Core.Bu
         this._LoadInvoker = loadInvoker;
     }
 
-    [global::VALNEVIK.Huxley.BusinessLayer.Core.Mapped()]
+    [Mapped()]
     [global::System.ComponentModel.DataAnnotations.Key()]
     [global::System.ComponentModel.DataAnnotations.Schema.Column("RecordID")]
     public int RecordID
@@ -97,7 +97,7 @@ public class PayLiabilityDetails : global::VALNEVIK.Huxley.BusinessLayer.Core.Bu
         }
     }
 
-    [global::VALNEVIK.Huxley.BusinessLayer.Core.Mapped()]
+    [Mapped()]
     [global::System.ComponentModel.DataAnnotations.Timestamp()]
     [global::System.ComponentModel.DataAnnotations.Schema.Column("ChangeCtr")]
     public byte[] ChangeCtr
@@ -117,7 +117,7 @@ public class PayLiabilityDetails : global::VALNEVIK.Huxley.BusinessLayer.Core.Bu
         }
     }
 
-    [global::VALNEVIK.Huxley.BusinessLayer.Core.Mapped()]
+    [Mapped()]
     [global::System.ComponentModel.DataAnnotations.Schema.Column("EmployeePaymentEventId")]
     public int EmployeePaymentEventId
     {
@@ -134,7 +134,7 @@ public class PayLiabilityDetails : global::VALNEVIK.Huxley.BusinessLayer.Core.Bu
         }
     }
 
-    [global::VALNEVIK.Huxley.BusinessLayer.Core.Mapped()]
+    [Mapped()]
     [global::System.ComponentModel.DataAnnotations.Schema.Column("EmployeePaymentEventLineId")]
     public int EmployeePaymentEventLineId
     {
@@ -151,7 +151,7 @@ public class PayLiabilityDetails : global::VALNEVIK.Huxley.BusinessLayer.Core.Bu
         }
     }
 
-    [global::VALNEVIK.Huxley.BusinessLayer.Core.Mapped()]
+    [Mapped()]
     [global::System.ComponentModel.DataAnnotations.Schema.Column("ParentBusinessEventLineId")]
     public int ParentBusinessEventLineId
     {
@@ -168,7 +168,7 @@ public class PayLiabilityDetails : global::VALNEVIK.Huxley.BusinessLayer.Core.Bu
         }
     }
 
-    [global::VALNEVIK.Huxley.BusinessLayer.Core.Mapped()]
+    [Mapped()]
     [global::System.ComponentModel.DataAnnotations.Schema.Column("Amount")]
     public decimal Amount
     {
@@ -197,7 +197,7 @@ public class PayLiabilityDetails : global::VALNEVIK.Huxley.BusinessLayer.Core.Bu
         }
     }
 
-    [global::VALNEVIK.Huxley.BusinessLayer.Core.Mapped()]
+    [Mapped()]
     private global::VALNEVIK.Huxley.BusinessLayer.Entities.EmployeePaymentEvent EmployeePaymentEvent
     {
         get
@@ -229,7 +229,7 @@ public class PayLiabilityDetails : global::VALNEVIK.Huxley.BusinessLayer.Core.Bu
         }
     }
 
-    [global::VALNEVIK.Huxley.BusinessLayer.Core.Mapped()]
+    [Mapped()]
     private global::VALNEVIK.Huxley.BusinessLayer.Entities.EmployeePaymentEventLineBase EmployeePaymentEventLine
     {
         get
@@ -261,7 +261,7 @@ public class PayLiabilityDetails : global::VALNEVIK.Huxley.BusinessLayer.Core.Bu
         }
     }
 
-    [global::VALNEVIK.Huxley.BusinessLayer.Core.Mapped()]
+    [Mapped()]
     public global::VALNEVIK.Huxley.BusinessLayer.Entities.PayLiabilityEventLineBase ParentBusinessEventLine
     {
         get

@@ -14,35 +14,13 @@ using Microsoft.EntityFrameworkCore.Infrastructure;
 using VALNEVIK.Huxley.API.Entities.PayrollAU;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.BusinessLayer.API.Core;
-using VALNEVIK.Huxley.BusinessLayer.Core.Repositories;
-using VALNEVIK.Huxley.BusinessLayer.Persistence.EntityFramework;
-using VALNEVIK.Huxley.BusinessLayer.PersistentDataAccess.LLBLGen;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
 using VALNEVIK.Huxley.Services.API.PayrollAU.Entities;
-using VALNEVIK.Huxley.Services.API.PayrollAU.Requests.Entities;
-using VALNEVIK.Huxley.ServicesLayer.API.Payroll;
-using VALNEVIK.Huxley.ServicesLayer.API.Payroll.GovernmentPayments;
 using VALNEVIK.Huxley.ValidationFramework;
 using System.Linq;
-using VALNEVIK.Huxley.ApplicationLayer.Utilities;
-using VALNEVIK.Huxley.BusinessLayer.API.Core.Helpers;
-using VALNEVIK.Huxley.BusinessLayer.API.Exceptions;
-using VALNEVIK.Huxley.BusinessLayer.Core.Aggregates;
-using VALNEVIK.Huxley.BusinessLayer.PayrollAU;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.Core.Linq;
-using VALNEVIK.Huxley.BusinessLayer.Core.Repositories;
-using VALNEVIK.Huxley.BusinessLayer.Core.Repositories.Helpers;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
-using VALNEVIK.Huxley.Core.EncodingUtilities;
-using VALNEVIK.Huxley.Core.Repository;
-using VALNEVIK.Huxley.Core.Repository.Helpers;
-using VALNEVIK.Huxley.DataAccess.Core.Helpers;
-using VALNEVIK.Huxley.DataAccess.Utilities;
 using VALNEVIK.Huxley.DataAccessLayer;
-using VALNEVIK.Huxley.Domain.LLBLGen;
-using SD.LLBLGen.Pro.ORMSupportClasses;
-using VALNEVIK.Huxley.BusinessLayer.Utilities.PayrollAU;
 using VALNEVIK.Huxley.Utilities.Collections;
 using VALNEVIK.Huxley.Utilities.Context;
 
@@ -476,7 +454,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// <remarks>The correct name of this member is ReversalBusinessEventId, because it belongs to CompanyFileBusinessEvent LLBLGen entity.
         /// This member is different from ReversalBusinessEventId (in the base class) because
         /// it adds pay liability semantics (this ReversedPayLiabilityEventId)</remarks>
-        [VALNEVIK.Huxley.Utilities.Attributes.MapPropertyFromAttribute("ReversalBusinessEventId")]
+        [MapPropertyFrom("ReversalBusinessEventId")]
         public int? ReversedPayLiabilityEventId
         {
             get { return this.ReversalBusinessEventId; }

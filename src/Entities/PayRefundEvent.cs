@@ -11,8 +11,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 	using Microsoft.EntityFrameworkCore.Infrastructure;
 
 	using VALNEVIK.Huxley.BusinessLayer.API;
-	using VALNEVIK.Huxley.BusinessLayer.Attributes;
-	using VALNEVIK.Huxley.BusinessLayer.Enumerators;
 	using VALNEVIK.Huxley.BusinessLayer.Helpers;
 	using VALNEVIK.Huxley.BusinessLayer.Utilities;
 	using VALNEVIK.Huxley.API.Core;
@@ -20,8 +18,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 	using VALNEVIK.Huxley.API.Entities.Lines;
 	using VALNEVIK.Huxley.API.Enums;
 	using VALNEVIK.Huxley.API.Entities.Events;
-	using VALNEVIK.Huxley.API.Notifications;
-	using VALNEVIK.Huxley.BusinessLayer.Notifications;
 	using VALNEVIK.Huxley.Services.API.Events;
 	using VALNEVIK.Huxley.Utilities.Collections;
 	using VALNEVIK.Huxley.Utilities.Context;
@@ -231,7 +227,7 @@ _lineCollectionFacet = new LineCollectionFacet<IPayRefundForSaleEventLine, ISAPI
 		private void detach_BusinessEventLine(PayRefundForSaleEventLine entity)
 		{
             SendPropertyChanging();
-            entity.BusinessEvent = (BusinessEvent) null;
+            entity.BusinessEvent = null;
 		}
         #endregion
         

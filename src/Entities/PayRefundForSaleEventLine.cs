@@ -9,22 +9,15 @@ using System.Collections.Generic;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
 using Microsoft.EntityFrameworkCore.Infrastructure;
-using AR.Data;
 using VALNEVIK.Huxley.BusinessLayer.API.Core;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.Utilities;
-using VALNEVIK.Huxley.API.Utilities;
 using VALNEVIK.Huxley.Utilities.Context;
-using VALNEVIK.Huxley.DataAccessLayer.Context.Entities;
-using VALNEVIK.Huxley.Domain.LLBLGen.Repositories;
 using VALNEVIK.Huxley.DataAccessLayer;
 using VALNEVIK.Huxley.DataAccessLayer.Utilities;
-using VALNEVIK.Huxley.Domain.LLBLGen.Validate;
 using VALNEVIK.Huxley.API;
-using VALNEVIK.Huxley.API.Domain;
 using VALNEVIK.Huxley.API.Entities.Lines;
 using API = VALNEVIK.Huxley.BusinessLayer.API;
-using VALNEVIK.Huxley.BusinessLayer.API.Services;
 using VALNEVIK.Huxley.Services.API.Events;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API;
@@ -419,9 +412,9 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         internal static PayRefundForSaleEventLine CreateFromDynamic(dynamic businessEventLine, TaxTransaction taxTransaction)
         {
             var p = new PayRefundForSaleEventLine();
-            // The line is filled through the shared dynamic factory, with SaleEventLineBase passed
-            // as the type to read from.
-            PayRefundForSaleEventLine.CreateFromDynamic(typeof(SaleEventLineBase), p, businessEventLine, taxTransaction);
+            // Filled as a sale line is: the parent event id, then the shared line fields.
+            p._ParentBusinessEventId = businessEventLine.ParentBusinessEventId;
+            BusinessEventLine.CreateFromDynamic(p, businessEventLine, taxTransaction);
             return p;
         }
 

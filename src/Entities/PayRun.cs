@@ -8,7 +8,6 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 
 using VALNEVIK.Huxley.API;
-using VALNEVIK.Huxley.API.ExtensionMethods;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities.PayrollAU;
 using VALNEVIK.Huxley.Services.API.PayrollAU.Entities;

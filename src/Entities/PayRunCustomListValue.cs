@@ -13,7 +13,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 	using System.ComponentModel.DataAnnotations;
 	using System.ComponentModel.DataAnnotations.Schema;
 	using Microsoft.EntityFrameworkCore.ChangeTracking;
-	using VALNEVIK.Huxley.Utilities.Expressions.Specifications;
 
 	using IDomainObject = VALNEVIK.Huxley.API.Core.IDomainObject;
 	using INotifyObjectPropertyChanged = VALNEVIK.Huxley.API.Core.INotifyObjectPropertyChanged;

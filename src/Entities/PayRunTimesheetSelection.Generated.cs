@@ -15,7 +15,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 	using VALNEVIK.Huxley.BusinessLayer.Core;
 	using VALNEVIK.Huxley.Utilities.Attributes;
 	using VALNEVIK.Huxley.Utilities.Context;
-	using VALNEVIK.Huxley.Utilities.Logging;
 	using VALNEVIK.Huxley.Services.API.PayrollAU.Entities;
 	using VALNEVIK.Huxley.BusinessLayer.API.Core;
 

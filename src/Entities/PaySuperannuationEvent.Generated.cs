@@ -14,9 +14,9 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 	using System.Runtime.Serialization;
 	using VALNEVIK.Huxley.Utilities.Attributes;
 	using VALNEVIK.Huxley.Utilities.Context;
-	using VALNEVIK.Huxley.Utilities.Logging;
 	using VALNEVIK.Huxley.Services.API.PayrollAU.Entities;
 	using VALNEVIK.Huxley.BusinessLayer.API.Core;
+	using VALNEVIK.Huxley.BusinessLayer.Core;
 	using VALNEVIK.Huxley.Utilities.Collections;
 	using VALNEVIK.Huxley.BusinessLayer.Utilities;
 	using VALNEVIK.Huxley.BusinessLayer.API;

@@ -4,14 +4,12 @@ using System.Linq;
 using System.ComponentModel.DataAnnotations;
 using System.Runtime.Serialization;
 using VALNEVIK.Huxley.BusinessLayer.API;
+using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.Services.API.PayrollAU.Entities;
 using VALNEVIK.Huxley.Utilities.Attributes;
 using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.API.Core;
-using VALNEVIK.Huxley.BusinessLayer.Base;
 using System.Data.SqlClient;
-using VALNEVIK.Huxley.Common;
-using VALNEVIK.Huxley.DataAccess;
 using VALNEVIK.Huxley.Utilities.Context;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
@@ -93,7 +91,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             _LoadInvoker = loadInvoker;
         }
 
-        [VALNEVIK.Huxley.Utilities.Attributes.Mapped]
+        [Mapped]
         [Column("ParentBusinessEventId")]
         public int? ParentBusinessEventId
         {
@@ -115,7 +113,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
 
-        [VALNEVIK.Huxley.Utilities.Attributes.Mapped]
+        [Mapped]
         [Column("SuperannuationFundId")]
         public int SuperannuationFundId
         {
@@ -132,7 +130,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
 
-        [VALNEVIK.Huxley.Utilities.Attributes.Mapped]
+        [Mapped]
         [Column("EmployeePaymentEventId")]
         public int EmployeePaymentEventId
         {
@@ -150,7 +148,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
 
-        [VALNEVIK.Huxley.Utilities.Attributes.Mapped]
+        [Mapped]
         [Column("EmployeePaymentEventLineId")]
         public int EmployeePaymentEventLineId
         {
@@ -168,7 +166,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
 
-        [VALNEVIK.Huxley.Utilities.Attributes.Mapped]
+        [Mapped]
         private EmployeePaymentEvent EmployeePaymentEvent
         {
             // Getters load lazily and then pass the loaded value to the invoker before returning
@@ -198,7 +196,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
 
-        [VALNEVIK.Huxley.Utilities.Attributes.Mapped]
+        [Mapped]
         private SuperannuationFund SuperannuationFund
         {
             get
@@ -228,7 +226,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
             }
         }
-        [VALNEVIK.Huxley.Utilities.Attributes.Mapped]
+        [Mapped]
         private EmployeePaymentEventLineBase EmployeePaymentEventLine
         {
             get
@@ -259,7 +257,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
 
-        [VALNEVIK.Huxley.Utilities.Attributes.Mapped]
+        [Mapped]
         public PaySuperannuationEvent PaySuperannuationEvent
         {
             get { this._LazyLoader?.Load((object)this, "PaySuperannuationEvent"); _LoadInvoker?.Invoke(_PaySuperannuationEvent); return _PaySuperannuationEvent; }

@@ -74,7 +74,7 @@ public partial class PayrollCategoryBase : global::VALNEVIK.Huxley.BusinessLayer
     /// <summary>
 	/// Default Value: 0
     /// </summary>
-    [global::VALNEVIK.Huxley.API.MappedAttribute]
+    [MappedAttribute]
     [global::System.ComponentModel.DataAnnotations.Key]
 	[global::System.ComponentModel.DataAnnotations.Schema.Column("RecordID")]
 	public global::System.Int32 RecordID
@@ -95,7 +95,7 @@ public partial class PayrollCategoryBase : global::VALNEVIK.Huxley.BusinessLayer
 		}
 	}
 
-    [global::VALNEVIK.Huxley.API.MappedAttribute]
+    [MappedAttribute]
     [global::System.ComponentModel.DataAnnotations.Timestamp]
 	[global::System.ComponentModel.DataAnnotations.Schema.Column("ChangeCtr")]
 	public byte[] ChangeCtr
@@ -121,7 +121,7 @@ public partial class PayrollCategoryBase : global::VALNEVIK.Huxley.BusinessLayer
 	/// <summary>
 	/// Default Value: 12
     /// </summary>
-    [global::VALNEVIK.Huxley.API.MappedAttribute]
+    [MappedAttribute]
     [global::System.ComponentModel.DataAnnotations.Schema.Column("Type")]
 	public int Type
 	{
@@ -134,14 +134,14 @@ public partial class PayrollCategoryBase : global::VALNEVIK.Huxley.BusinessLayer
 			// The discriminator is fixed after construction: setting the same value does nothing
 			// and any other value throws.
 			if(_Type != value)
-				throw new global::VALNEVIK.Huxley.API.HuxleyDataException(API.ExceptionCodes.EntityDiscriminatorValueChangeAttempted, "Invalid Discriminator Value", value);
+				throw new global::VALNEVIK.Huxley.API.HuxleyDataException(Huxley.API.ExceptionCodes.EntityDiscriminatorValueChangeAttempted, "Invalid Discriminator Value", value);
 		}
 	}
 
 	/// <summary>
 	/// Default Value: null
     /// </summary>
-    [global::VALNEVIK.Huxley.API.MappedAttribute]
+    [MappedAttribute]
     [global::System.ComponentModel.DataAnnotations.StringLength(255)]
 	[global::System.ComponentModel.DataAnnotations.Schema.Column("Description")]
 	public global::System.String Description
@@ -165,7 +165,7 @@ public partial class PayrollCategoryBase : global::VALNEVIK.Huxley.BusinessLayer
 	/// <summary>
 	/// Default Value: false
     /// </summary>
-    [global::VALNEVIK.Huxley.API.MappedAttribute]
+    [MappedAttribute]
     [global::System.ComponentModel.DataAnnotations.Schema.Column("IsSystem")]
 	public global::System.Boolean IsSystem
 	{
@@ -189,7 +189,7 @@ public partial class PayrollCategoryBase : global::VALNEVIK.Huxley.BusinessLayer
 	/// This uniquely identifies the entity outside of the local context.
 	/// Default Value: null
     /// </summary>
-    [global::VALNEVIK.Huxley.API.MappedAttribute]
+    [MappedAttribute]
 	[global::System.ComponentModel.DataAnnotations.Schema.Column("UID")]
 	public global::System.Nullable<global::System.Guid> UID
 	{
@@ -213,7 +213,7 @@ public partial class PayrollCategoryBase : global::VALNEVIK.Huxley.BusinessLayer
 	/// Records the date and time the entity was last modified.
 	/// Default Value: 1/1/0001 12:00:00 AM
     /// </summary>
-    [global::VALNEVIK.Huxley.API.MappedAttribute]
+    [MappedAttribute]
     [global::System.ComponentModel.DataAnnotations.Schema.Column("LastModified", TypeName="datetime")]
 	public global::System.DateTime LastModified
 	{
@@ -229,7 +229,7 @@ public partial class PayrollCategoryBase : global::VALNEVIK.Huxley.BusinessLayer
 				// untouched; this keeps values inside the SQL datetime range, which starts in
 				// 1753, so DateTime.MinValue is rejected.
 				if (value < (global::System.DateTime)global::System.Data.SqlTypes.SqlDateTime.MinValue || value > (global::System.DateTime)global::System.Data.SqlTypes.SqlDateTime.MaxValue)
-					throw new global::VALNEVIK.Huxley.API.HuxleyDataException(API.ExceptionCodes.EntityColumnDateOutOfRange, "Invalid Date", value);
+					throw new global::VALNEVIK.Huxley.API.HuxleyDataException(Huxley.API.ExceptionCodes.EntityColumnDateOutOfRange, "Invalid Date", value);
 				SendPropertyChanging();
 				_LastModified = value;
 				this.SendPropertyChanged("LastModified");
@@ -241,7 +241,7 @@ public partial class PayrollCategoryBase : global::VALNEVIK.Huxley.BusinessLayer
 	/// <summary>
 	/// Default Value: 0
     /// </summary>
-    [global::VALNEVIK.Huxley.API.MappedAttribute]
+    [MappedAttribute]
     [global::System.ComponentModel.DataAnnotations.Schema.Column("StpCategory")]
 	public global::System.Int32 StpCategory
 	{
@@ -264,7 +264,7 @@ public partial class PayrollCategoryBase : global::VALNEVIK.Huxley.BusinessLayer
 	/// <summary>
 	/// Default Value: 0
     /// </summary>
-    [global::VALNEVIK.Huxley.API.MappedAttribute]
+    [MappedAttribute]
     [global::System.ComponentModel.DataAnnotations.Schema.Column("Stp2Category")]
 	public global::System.Int32 Stp2Category
 	{
@@ -287,7 +287,7 @@ public partial class PayrollCategoryBase : global::VALNEVIK.Huxley.BusinessLayer
     #endregion
     #region Navigation Properties
     
-    [global::VALNEVIK.Huxley.API.MappedAttribute]
+    [MappedAttribute]
     public global::System.Collections.Generic.ICollection<global::VALNEVIK.Huxley.BusinessLayer.Entities.ExemptPayrollCategoryMap> ExemptPayrollCategoryMap
     {
         get
@@ -306,7 +306,7 @@ public partial class PayrollCategoryBase : global::VALNEVIK.Huxley.BusinessLayer
         }
     }
 
-    [global::VALNEVIK.Huxley.API.MappedAttribute]
+    [MappedAttribute]
     public global::System.Collections.Generic.ICollection<global::VALNEVIK.Huxley.BusinessLayer.Entities.EmployeePayrollHistoryPayrollCategory> EmployeePayrollHistoryPayrollCategory
     {
         get
@@ -323,7 +323,7 @@ public partial class PayrollCategoryBase : global::VALNEVIK.Huxley.BusinessLayer
         }
     }
 
-    [global::VALNEVIK.Huxley.API.MappedAttribute]
+    [MappedAttribute]
     public global::System.Collections.Generic.ICollection<global::VALNEVIK.Huxley.BusinessLayer.Entities.ExemptPayrollCategoryMap> ExemptPayrollCategoryMap_ExemptPayrollCategoryId
     {
         get

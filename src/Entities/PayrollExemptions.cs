@@ -138,6 +138,53 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		}
 
 		/// <summary>
+		/// Each line added since the list was built becomes a map row attached to the parent and
+		/// prepared with it. A list never read has no added lines.
+		/// </summary>
+		public void PrepareForInsert()
+		{
+			if (object.Equals(_lines, null))
+			{
+				return;
+			}
+			foreach (TInterface addedLine in _lines.Added)
+			{
+				var newMap = new ExemptPayrollCategoryMap(addedLine.PayrollCategoryId, addedLine.PayrollCategoryTypeEnumAsInt);
+				ExemptPayrollCategoryMapSet.Add(newMap);
+				newMap.PrepareForInsert();
+			}
+		}
+
+		/// <summary>
+		/// Added lines become new map rows linked to the parent by id; the map rows of removed lines
+		/// are deleted. A list never read has no changes.
+		/// </summary>
+		public IChangeList<IPersistable> GetChangeListForUpdate()
+		{
+			var itemsToInsert = new List<IPersistable>();
+			var itemsToDelete = new List<IPersistable>();
+			if (!object.Equals(_lines, null))
+			{
+				foreach (TInterface addedLine in _lines.Added)
+				{
+					var newMap = new ExemptPayrollCategoryMap(addedLine.PayrollCategoryId, addedLine.PayrollCategoryTypeEnumAsInt);
+					newMap.SourcePayrollCategoryId = _parentPayrollCategory.RecordID;
+					itemsToInsert.AddRange(newMap.GetChangeListForInsert().ItemsToInsert);
+				}
+				foreach (TInterface removedLine in _lines.Removed)
+				{
+					foreach (ExemptPayrollCategoryMap map in ExemptPayrollCategoryMapSet.Where(m =>
+						m.ExemptPayrollCategoryId == removedLine.PayrollCategoryId
+						&& m.ExemptPayrollCategoryType == removedLine.PayrollCategoryTypeEnumAsInt))
+					{
+						itemsToDelete.AddRange(map.GetChangeListForDelete().ItemsToDelete);
+					}
+				}
+			}
+			return new ChangeList<IPersistable>(itemsToInsert, itemsToDelete);
+		}
+
+		/// <summary>
 		/// Only the map rows are prepared for update. Changes held in the tracking list are not
 		/// written back to them here.
 		/// </summary>

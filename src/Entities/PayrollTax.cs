@@ -6,7 +6,6 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Internal;
 using VALNEVIK.Huxley.Utilities.Context;
 using Microsoft.EntityFrameworkCore.Infrastructure;
-using VALNEVIK.Huxley.BusinessLayer.Entities.Helper;
 
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities

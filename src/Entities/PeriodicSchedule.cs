@@ -2,14 +2,12 @@ using System;
 using System.Collections.Generic;
 using VALNEVIK.Huxley.DataAccessLayer.Utilities;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.SystemInfo;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Entities;
 using System.Data.SqlTypes;
 using VALNEVIK.Huxley.Utilities.Context;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using System.ComponentModel.DataAnnotations.Schema;
-using VALNEVIK.Huxley.Services.CSVInterfaces;
 using VALNEVIK.Huxley.Services.API.Entities;
 using System.ComponentModel.DataAnnotations;
 

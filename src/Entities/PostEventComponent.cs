@@ -2,13 +2,11 @@ using System;
 using VALNEVIK.Huxley.DataAccessLayer;
 using VALNEVIK.Huxley.DataAccessLayer.Utilities;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.SystemInfo;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.Utilities.Context;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using System.ComponentModel.DataAnnotations.Schema;
-using VALNEVIK.Huxley.Services.CSVInterfaces;
 using VALNEVIK.Huxley.Services.API.Entities;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
@@ -106,7 +104,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         {
             var duplicate = new PostEventComponent();
 
-			duplicate.CopyValueTypes(this);
+			LinqEntityCopier.CopyValueTypes(duplicate, this, false);
 
             return duplicate;
 		}
@@ -117,7 +115,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			// Set through the field so building from dynamic data raises no change events; a
 			// missing or non-integer AccountId member throws at runtime.
 			entity._AccountId = taxTransactionComponent.AccountId;
-			CreateFromDynamic( typeof ( TaxTransactionComponent ), entity , taxTransactionComponent );
+			TaxTransactionComponent.CreateFromDynamic( entity , taxTransactionComponent );
 			return entity;
 		}
 		#endregion

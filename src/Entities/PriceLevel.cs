@@ -5,7 +5,6 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using VALNEVIK.Huxley.BusinessLayer.API.Core;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.Exceptions;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.Utilities.Context;

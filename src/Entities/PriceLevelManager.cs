@@ -2,7 +2,6 @@ using System.Linq;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.Managers;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using SD.LLBLGen.Pro.ORMSupportClasses;
 using System.Linq.Expressions;
 using VALNEVIK.Huxley.Services.API.Entities;
 

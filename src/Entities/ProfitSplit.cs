@@ -6,14 +6,11 @@ using System.ComponentModel.DataAnnotations.Schema;
 using System.Data.SqlTypes;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using VALNEVIK.Huxley.API;
-using VALNEVIK.Huxley.API.Core.MappingInformationCore;
 using VALNEVIK.Huxley.API.Entities.ProfitSplit;
 using VALNEVIK.Huxley.Utilities.Collections;
 using VALNEVIK.Huxley.Utilities.Context;
 using System.Linq;
-using VALNEVIK.Huxley.UnityWrapper;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using BrightSword.Packages;
 
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities

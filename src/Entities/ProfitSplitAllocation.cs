@@ -5,12 +5,9 @@ using System.ComponentModel.DataAnnotations.Schema;
 using System.Data.SqlTypes;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using VALNEVIK.Huxley.API;
-using VALNEVIK.Huxley.API.Core.MappingInformationCore;
 using VALNEVIK.Huxley.API.Entities.ProfitSplit;
-using VALNEVIK.Huxley.UnityWrapper;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.Utilities.Context;
-using BrightSword.Packages;
 
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities

@@ -1,8 +1,6 @@
 using VALNEVIK.Huxley.BusinessLayer.API.Managers;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.DataNodes;
 using VALNEVIK.Huxley.Services.API.Entities;
-using VALNEVIK.Huxley.Services.API.Enumeration;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {

@@ -12,7 +12,6 @@ using VALNEVIK.Huxley.BusinessLayer.ValueObjects;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Core;
-using VALNEVIK.Huxley.API.Utilities;
 using VALNEVIK.Huxley.API.ValueObjects;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.Utilities;
@@ -284,7 +283,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         {
             get
             {
-                IPurchaseEvent item = this;
+                IBaseTransferEventBase item = this;
                 return item.AmountForeign.GetValueOrDefault() + ((IVoucher)this).EffectiveTaxAmountForeign;
             }
         }

@@ -4,14 +4,8 @@ using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.BusinessLayer.API.Core;
-using VALNEVIK.Huxley.Domain.Domain;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
-using AccountRight_2014.Serialization;
-using VALNEVIK.Huxley.BusinessLayer.Events;
-using VALNEVIK.Huxley.BusinessLayer.Miscellaneous;
 using VALNEVIK.Huxley.BusinessLayer.Validation;
-using VALNEVIK.Huxley.BusinessLayer.Validation.Context;
-using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {

@@ -3,8 +3,6 @@ using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.BusinessLayer.API.Core;
-using VALNEVIK.Huxley.Domain.Domain;
-using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {

@@ -6,10 +6,7 @@ using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.BusinessLayer.API.Core;
-using VALNEVIK.Huxley.Domain.Domain;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
-using SD.LLBLGen.Pro.ORMSupportClasses;
-using AccountRight_2014.Serialization;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {

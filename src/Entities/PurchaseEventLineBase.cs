@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Core;
-using VALNEVIK.Huxley.API.DomainObjects;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {
@@ -45,7 +44,7 @@ public PurchaseEventLineBase(Microsoft.EntityFrameworkCore.Infrastructure.ILazyL
 
 #region Properties
 
-		[VALNEVIK.Huxley.BusinessLayer.Maps.MappedAttribute()]
+		[MappedAttribute()]
 		[System.ComponentModel.DataAnnotations.Schema.Column("ParentBusinessEventId")]
 		public int? ParentBusinessEventId
 		{
@@ -67,7 +66,7 @@ public PurchaseEventLineBase(Microsoft.EntityFrameworkCore.Infrastructure.ILazyL
 			}
 		}
 	
-		[VALNEVIK.Huxley.BusinessLayer.Maps.MappedAttribute()]
+		[MappedAttribute()]
 		public VALNEVIK.Huxley.BusinessLayer.Entities.PurchaseEvent BusinessEvent
 		{
 			// Loads the parent before it is read, so an unloaded link reads as loaded rather than

@@ -4,7 +4,6 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using VALNEVIK.Huxley.API.Core;
-using VALNEVIK.Huxley.API.DomainObjects;
 using VALNEVIK.Huxley.API.Entities;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
@@ -33,7 +32,7 @@ public PurchaseEventLineTemplate(Microsoft.EntityFrameworkCore.Infrastructure.IL
 
 #region Properties
 
-		[VALNEVIK.Huxley.BusinessLayer.Maps.MappedAttribute()]
+		[MappedAttribute()]
 		[System.ComponentModel.DataAnnotations.Schema.Column("UnitCount")]
 		public decimal? UnitCount
 		{
@@ -71,7 +70,7 @@ public PurchaseEventLineTemplate(Microsoft.EntityFrameworkCore.Infrastructure.IL
 		/// <summary>
 		/// The StringLength of 5 is a data annotation and is not checked in this setter.
 		/// </summary>
-		[VALNEVIK.Huxley.BusinessLayer.Maps.MappedAttribute()]
+		[MappedAttribute()]
 		[System.ComponentModel.DataAnnotations.Schema.Column("UnitOfMeasure")]
 		[StringLength(5)]
 		public string UnitOfMeasure

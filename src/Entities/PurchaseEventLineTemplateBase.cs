@@ -40,7 +40,7 @@ public PurchaseEventLineTemplateBase(Microsoft.EntityFrameworkCore.Infrastructur
 
 #region Properties
 
-		[VALNEVIK.Huxley.BusinessLayer.Maps.MappedAttribute()]
+		[MappedAttribute()]
 		[System.ComponentModel.DataAnnotations.Schema.Column("BusinessEventTemplateId")]
 		public int? BusinessEventTemplateId
 		{
@@ -60,7 +60,7 @@ public PurchaseEventLineTemplateBase(Microsoft.EntityFrameworkCore.Infrastructur
 			}
 		}
 	
-		[VALNEVIK.Huxley.BusinessLayer.Maps.MappedAttribute()]
+		[MappedAttribute()]
 		public VALNEVIK.Huxley.BusinessLayer.Entities.PurchaseEventTemplate BusinessEventTemplate
 		{
 			// Loads the template on demand before it is returned.

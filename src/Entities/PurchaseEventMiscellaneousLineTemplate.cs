@@ -4,7 +4,6 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using VALNEVIK.Huxley.API.Core;
-using VALNEVIK.Huxley.API.DomainObjects;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.Services.API.Events;
 using VALNEVIK.Huxley.Services.API.Templates;

@@ -18,7 +18,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
     /// SetLines has supplied the document's line list.
     /// </summary>
     [System.Serializable()]
-    public class PurchaseEventSubTotalLine : PurchaseEventLineBase, VALNEVIK.Huxley.Services.API.Entities.ISAPIPurchaseEventSubTotalLine {
+    public class PurchaseEventSubTotalLine : PurchaseEventLineBase, VALNEVIK.Huxley.Services.API.Entities.ISAPIPurchaseEventSubTotalLine, ISubTotalLine<IPurchaseEventLineBase> {
         
         [System.NonSerialized()]
         public static int PurchaseEventSubTotalLine_TypeId = 15;

@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
     /// Template subtotal line with discriminator 15, the same number as PurchaseEventSubTotalLine.
     /// </summary>
     [System.Serializable()]
-    public class PurchaseEventSubTotalLineTemplate : PurchaseEventLineTemplateBase, VALNEVIK.Huxley.Services.API.Events.ISAPIPurchaseEventSubTotalLineTemplate {
+    public class PurchaseEventSubTotalLineTemplate : PurchaseEventLineTemplateBase, VALNEVIK.Huxley.Services.API.Events.ISAPIPurchaseEventSubTotalLineTemplate, ISubTotalLine<IPurchaseEventLineTemplateBase> {
 
         [System.NonSerialized()]
         public static int PurchaseEventSubTotalLineTemplate_TypeId = 15;

@@ -21,7 +21,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		public PurchaseOrderAdjustmentLine()
             : base()
         {
-          _Type = API.Entities.Type.PurchaseOrderAdjustment;
+          _Type = PurchaseOrderAdjustmentLine_TypeId;
         }
         public PurchaseOrderAdjustmentLine(ILazyLoader lazyLoader, ILoadInvoker loadInvoker)
             : this()

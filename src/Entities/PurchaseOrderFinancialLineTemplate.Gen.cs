@@ -7,7 +7,6 @@ using Microsoft.EntityFrameworkCore.Infrastructure;
 using System.Runtime.Serialization;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
-using VALNEVIK.Huxley.API.DataAccess;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.Core;
 using VALNEVIK.Huxley.DataAccessLayer;
@@ -15,15 +14,11 @@ using VALNEVIK.Huxley.Services.API.Events;
 using VALNEVIK.Huxley.Services.API.Templates;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.Utilities.Context;
-using VALNEVIK.Huxley.VersionIndependent.Repository;
-using VALNEVIK.Huxley.Utilities.Aspects;
-using VALNEVIK.Huxley.Utilities.Debug;
 using VALNEVIK.Huxley.API.Entities.Lines;
 
 
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
-using VALNEVIK.Huxley.ValidationBinders.Attributes;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {

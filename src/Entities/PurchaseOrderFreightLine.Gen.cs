@@ -2,26 +2,17 @@ using System;
 using System.Data.SqlTypes;
 using DateTime = System.DateTime;
 using System.ComponentModel.DataAnnotations;
-using VALNEVIK.Huxley.API.DataAccess;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.DataAccessLayer;
 using VALNEVIK.Huxley.Core;
 using VALNEVIK.Huxley.Services.API.Events;
 using VALNEVIK.Huxley.Services.API.OrderQuotes;
-using VALNEVIK.Huxley.VersionIndependent.Repository;
-using VALNEVIK.Huxley.Utilities.Aspects;
-using VALNEVIK.Huxley.Utilities.Debug;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.Utilities.Context;
-using LazyLoadingEnabled = VALNEVIK.Huxley.DataAccessLayer.LazyLoadingEnabled;
-using LazyLoadingDisabled = VALNEVIK.Huxley.Utilities.Aspects.LazyLoadingDisabled;
-using SuppressNotification = VALNEVIK.Huxley.Utilities.Aspects.SuppressNotification;
 
-using SessionManager = VALNEVIK.Huxley.DataAccessLayer.SessionManager;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
-using VALNEVIK.Huxley.ValidationBinders.Attributes;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.Services.API.Templates;

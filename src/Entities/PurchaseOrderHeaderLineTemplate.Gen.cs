@@ -4,7 +4,6 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
-using VALNEVIK.Huxley.API.DataAccess;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.Core;
 using VALNEVIK.Huxley.DataAccessLayer;
@@ -12,15 +11,11 @@ using VALNEVIK.Huxley.Services.API.Events;
 using VALNEVIK.Huxley.Services.API.Templates;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.Utilities.Context;
-using VALNEVIK.Huxley.VersionIndependent.Repository;
-using VALNEVIK.Huxley.Utilities.Aspects;
-using VALNEVIK.Huxley.Utilities.Debug;
 using VALNEVIK.Huxley.API.Entities.Lines;
 
 
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
-using VALNEVIK.Huxley.ValidationBinders.Attributes;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {

@@ -1,10 +1,8 @@
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities.Lines;
-using VALNEVIK.Huxley.BusinessLayer.Attributes;
 using VALNEVIK.Huxley.BusinessLayer.Extensions;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
-using VALNEVIK.Huxley.ServiceModel.OrderQuotes;
 using VALNEVIK.Huxley.Services.API.OrderQuotes;
 using System;
 using System.Collections.Generic;

@@ -9,12 +9,8 @@ using Microsoft.EntityFrameworkCore.Infrastructure;
 using VALNEVIK.Huxley.Services.API.Templates;
 using VALNEVIK.Huxley.Services.API.Events;
 using VALNEVIK.Huxley.API.Entities.Lines;
-using Region = SD.LLBLGen.Pro.ORMSupportClasses.Region;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
-using VALNEVIK.Huxley.BusinessLayer.Entities.Resources;
-using VALNEVIK.Huxley.API.Entities.Builders;
 using VALNEVIK.Huxley.API.Core;
-using VALNEVIK.Huxley.DataAccessLayer.StaticDataValues;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
 using VALNEVIK.Huxley.API;
 

@@ -7,8 +7,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 	using VALNEVIK.Huxley.API;
 	using VALNEVIK.Huxley.API.Core;
 	using VALNEVIK.Huxley.API.Entities.Lines;
-	using VALNEVIK.Huxley.API.Entities.Accounts;
-	using VALNEVIK.Huxley.Services.API.Vouchers;
 	using VALNEVIK.Huxley.Services.API.OrderQuotes;
 	using VALNEVIK.Huxley.Utilities.Context;
 

@@ -9,10 +9,7 @@ using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.BusinessLayer.API;
-using VALNEVIK.Huxley.BusinessLayer.API.Rules;
-using VALNEVIK.Huxley.BusinessLayer.AutoCode;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.Lines;
 using VALNEVIK.Huxley.Core;
 using VALNEVIK.Huxley.DataAccessLayer;
 using VALNEVIK.Huxley.Services.API.OrderQuotes;
@@ -346,6 +343,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         _ForceDetectChanges.ForceDetectChanges();
       }
     }
+
+    protected void ForceDetectChanges()
+    {
+      ((IEntityServices)this).ForceDetectChanges();
+    }
+
     /// <summary>
     /// Resets the key to 0 without raising change notifications or forcing change detection. This
     /// lets the entity be treated as new, for example after cloning.

@@ -3,7 +3,7 @@ using System.Linq;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.BusinessLayer.API.Managers;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.Entities.ORMs.Dapper;
+using Dapper;
 using VALNEVIK.Huxley.BusinessLayer.Resources;
 using VALNEVIK.Huxley.Services.API.OrderQuotes;
 using VALNEVIK.Huxley.Utilities.Collections;
@@ -14,6 +14,23 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
     public class PurchaseOrderManager :
         BusinessObjectManager<ISAPIPurchaseOrder, PurchaseOrder>, IPurchaseOrderManager
     {
+        /// <summary>
+        /// Stored Type of the purchase order lines. Each value is the _TypeId of the class its case
+        /// in CreateDynamicOrderLineTypes builds (the names do not follow the classes).
+        /// </summary>
+        private enum Lines
+        {
+            Rounding = 2,
+            Subtotal = 3,
+            Financial = 4,
+            Item = 5,
+            Header = 6,
+            Freight = 7,
+            StandardRounding = 8,
+            Misc = 10,
+            Job = 11
+        }
+
         public PurchaseOrderManager(IUnitOfWork dc) : base(dc)
         {
         }
@@ -56,7 +73,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
             // We need to join to a different DTO to save on the handling in 
             // Dapper to get at the Rowversion field on Terms
-            dynamic term = dbConnection.Query(SqlQueries.Init(dbConnection).Term_Select, new {Id = (int) po.TermsId}).FirstOrDefault();
+            dynamic term = dbConnection.Query(SqlQueries.Init(dbConnection).Term_Select, new { id = (int) po.TermsId }).FirstOrDefault();
             var loadedTemr = Term.CreateFromDynamic(term);
 
             PurchaseOrder order = PurchaseOrder.CreateFromDynamic(po, lines, loadedTemr);

@@ -1,10 +1,7 @@
 using System;
 using System.Data.Common;
 using System.ServiceModel;
-using VALNEVIK.Huxley.Utilities.Conversion;
 using VALNEVIK.Huxley.Utilities.Cryptography;
-using VALNEVIK.Huxley.Utilities.SQLInjection;
-using VALNEVIK.Huxley.Utilities.Validation;
 using VALNEVIK.Huxley.Utilities.Context;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;

@@ -10,7 +10,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 	using VALNEVIK.Huxley.API;
 	using VALNEVIK.Huxley.Utilities;
 
-	using Assert = VALNEVIK.Huxley.Utilities.EnvAssert;
 	using VALNEVIK.Huxley.API.Core;
 	using VALNEVIK.Huxley.Utilities.Context;
 

@@ -9,7 +9,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 	using VALNEVIK.Huxley.BusinessLayer.API;
 	using VALNEVIK.Huxley.Utilities;
 
-	using Assert = VALNEVIK.Huxley.Utilities.EnvAssert;
 	using VALNEVIK.Huxley.API.Core;
 	using VALNEVIK.Huxley.Utilities.Context;
 

@@ -9,7 +9,6 @@ using System.Data.SqlTypes;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
-using VALNEVIK.Huxley.API.Core.ValueObjects;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.API.Entities;
 

@@ -12,7 +12,6 @@ using VALNEVIK.Huxley.BusinessLayer.Utilities;
 using VALNEVIK.Huxley.Services.API.Templates;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.Utilities.Context;
-using VALNEVIK.Huxley.Utilities.Logging;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {
@@ -22,7 +21,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 	/// </summary>
 	[Serializable]
 	public class PurchaseQuoteFinancialLineTemplate
-		: PurchaseQuoteLineTemplateBase, ISAPIPurchaseQuoteFinancialLineTemplate, IPurchaseQuoteFinancialLineTemplate, IBusinessObject, IEquatable<IDomainObject>, INotifyObjectPropertyChanged, IEntity, ICloneable<ISAPIPurchaseQuoteLineTemplateBase>, IFinanceTaxCodeLine, IFinanceLine, IDescriptionLine, IAmountsLine
+		: PurchaseQuoteLineTemplateBase, ISAPIPurchaseQuoteFinancialLineTemplate, IPurchaseQuoteFinancialLineTemplate, IBusinessObject, IEquatable<IDomainObject>, INotifyObjectPropertyChanged, VALNEVIK.Huxley.API.Core.IEntity, ICloneable<ISAPIPurchaseQuoteLineTemplateBase>, IFinanceTaxCodeLine, IFinanceLine, IDescriptionLine, IAmountsLine
 	{
 		private int? _AccountId;
 		private decimal _Amount;

@@ -7,7 +7,6 @@ using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.Services.API.Templates;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.Utilities.Context;
-using VALNEVIK.Huxley.Utilities.Logging;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {

@@ -5,7 +5,6 @@ using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.Services.API.Templates;
 using VALNEVIK.Huxley.Utilities.Context;
-using VALNEVIK.Huxley.Utilities.Logging;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {

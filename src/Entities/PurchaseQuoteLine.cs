@@ -11,7 +11,6 @@ using VALNEVIK.Huxley.Services.API.OrderQuotes;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.API;
-using VALNEVIK.Huxley.Utilities.Type;
 using VALNEVIK.Huxley.BusinessLayer;
 using System.Dynamic;
 

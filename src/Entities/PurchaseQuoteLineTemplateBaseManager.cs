@@ -2,7 +2,6 @@ using System.Linq;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Lines;
-using VALNEVIK.Huxley.API.Lines;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities

@@ -3,8 +3,6 @@ using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.Managers;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
-using VALNEVIK.Huxley.DataAccessLayer.ORMSupportClasses;
-using VALNEVIK.Huxley.Domain;
 using VALNEVIK.Huxley.Services.API.OrderQuotes;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities

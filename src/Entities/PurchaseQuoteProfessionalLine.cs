@@ -1,12 +1,10 @@
 using System;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
-using VALNEVIK.Huxley.Domain.LLBLGen;
 using VALNEVIK.Huxley.Utilities.Context;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.Services.API.OrderQuotes;
-using VALNEVIK.Huxley.API.Constants;
 using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.API.Core;
 

@@ -17,7 +17,7 @@ using VALNEVIK.Huxley.Utilities.Context;
 namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 	[Serializable]
 	[Table("PurchaseQuoteProperty")]
-	public class PurchaseQuoteProperty : DatabaseEntityBase, IBusinessEntity, IEntity, INotifyPropertyChanging, INotifyPropertyChanged, IEntityServices, ICloneable<PurchaseQuoteProperty>, IDataPropertyBase, ICloneable<IDataPropertyBase>  {
+	public class PurchaseQuoteProperty : DatabaseEntityBase, IBusinessEntity, VALNEVIK.Huxley.Utilities.Context.IEntity, INotifyPropertyChanging, INotifyPropertyChanged, IEntityServices, ICloneable<PurchaseQuoteProperty>, IDataPropertyBase, ICloneable<IDataPropertyBase>  {
 
 		[NonSerialized]
 		public static IEnumerable<int> PurchaseQuoteProperty_TypeIds = new List<int>{1,2,3,4,5,6};

@@ -7,15 +7,9 @@ using System.Runtime.Serialization;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.Services.API.OrderQuotes;
 using VALNEVIK.Huxley.BusinessLayer.API;
-using VALNEVIK.Huxley.BusinessLayer.Entities.Clone;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
 using VALNEVIK.Huxley.API.Entities.Lines;
-using VALNEVIK.Huxley.Utilities.Rounding;
-using VALNEVIK.Huxley.BusinessLayer.Controllers;
-using VALNEVIK.Huxley.API.Controllers;
 using VALNEVIK.Huxley.Utilities.Context;
-using VALNEVIK.Huxley.Domain.FiscalYear;
-using BsonExtensions = VALNEVIK.Huxley.BusinessLayer.Utilities.BsonExtensions;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 	[Serializable()]

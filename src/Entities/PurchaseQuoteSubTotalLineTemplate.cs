@@ -8,12 +8,7 @@ using VALNEVIK.Huxley.Services.API.Templates;
 using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
-using VALNEVIK.Huxley.API.Entities.General;
-using VALNEVIK.Huxley.BusinessLayer.Entities.Clone;
-using VALNEVIK.Huxley.Domain.FiscalYear;
 using VALNEVIK.Huxley.Utilities.Context;
-using VALNEVIK.Huxley.Utilities.ExtensionMethods;
-using BsonExtensions = VALNEVIK.Huxley.BusinessLayer.Utilities.BsonExtensions;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 	[Serializable()]

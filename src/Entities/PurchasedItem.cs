@@ -293,7 +293,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 						// example, 1E14 needs 15 integer digits but only 13 are allowed.
 						System.Data.SqlTypes.SqlDecimal.ConvertToPrecScale(new System.Data.SqlTypes.SqlDecimal(value), 19, 6);
 					} catch (Exception ex) {
-						throw new API.HuxleyDataException(API.ExceptionCodes.NumericOverflow, ex);
+						throw new Huxley.API.HuxleyDataException(Huxley.API.ExceptionCodes.NumericOverflow, ex);
 					}
 					this.SendPropertyChanging();
 					this._StandardCost = value;
@@ -379,7 +379,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 						// field and subscribers untouched.
 						System.Data.SqlTypes.SqlDecimal.ConvertToPrecScale(new System.Data.SqlTypes.SqlDecimal(value), 19, 6);
 					} catch (Exception ex) {
-						throw new API.HuxleyDataException(API.ExceptionCodes.NumericOverflow, ex);
+						throw new Huxley.API.HuxleyDataException(Huxley.API.ExceptionCodes.NumericOverflow, ex);
 					}
 					this.SendPropertyChanging();
 					this._LastPurchasedPrice = value;
@@ -588,7 +588,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 			get { return _trackedNumberItemsPerBuyingUnit; }
 		}
 
-		decimal API.Entities.IPurchasedItem.LastPurchasedPrice
+		decimal Huxley.API.Entities.IPurchasedItem.LastPurchasedPrice
 		{
 			// Passes through to the ISAPIPurchasedItem member, which reads the public property, so
 			// every route returns the same value.

@@ -9,14 +9,9 @@ using VALNEVIK.Huxley.Utilities.Context;
 using VALNEVIK.Huxley.Utilities.Collections;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.BusinessLayer.API.Core;
-using VALNEVIK.Huxley.BusinessLayer.EntityNames;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
 using VALNEVIK.Huxley.Services.API.Entities;
-using VALNEVIK.Huxley.BusinessLayer.DTO.Lookup;
 using VALNEVIK.Huxley.Services.API.Events;
-using VALNEVIK.Huxley.BusinessLayer.Rule.Utilities;
-using VALNEVIK.Huxley.Data;
-using VALNEVIK.Huxley.BusinessLayer.Identity;
 using VALNEVIK.Huxley.API.Entities.Lines;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities

@@ -8,18 +8,11 @@ using VALNEVIK.Huxley.API.Entities.Events;
 using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.BusinessLayer.API.Core;
-using VALNEVIK.Huxley.BusinessLayer.API.Finance;
-using VALNEVIK.Huxley.BusinessLayer.API.Shared.Distribution;
-using VALNEVIK.Huxley.BusinessLayer.EntityNames;
-using VALNEVIK.Huxley.BusinessLayer.Financial;
-using VALNEVIK.Huxley.BusinessLayer.Tax;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Services.API.Events;
 using VALNEVIK.Huxley.Utilities.Collections;
 using VALNEVIK.Huxley.Utilities.Context;
-using VALNEVIK.Huxley.BusinessLayer.DTO.Lookup;
-using VALNEVIK.Huxley.BusinessLayer.Identity;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {
@@ -28,7 +21,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         [NonSerialized]
         public static int ReceiveItemEvent_TypeId = 8; // Static to eliminate enum calls at runtime.
 
-        int IEntity.Id
+        int VALNEVIK.Huxley.API.Core.IEntity.Id
         {
             get { return RecordID; }
         }

@@ -7,7 +7,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 	using System.Runtime.Serialization;
 	using System.ComponentModel.DataAnnotations;
 	using System.ComponentModel.DataAnnotations.Schema;
-	using global::Huxley.DataAccessLayer.Entities.ORM;
 	using VALNEVIK.Huxley.Services.API.Events;
 	using VALNEVIK.Huxley.API.Entities;
 	using VALNEVIK.Huxley.API.Enums;

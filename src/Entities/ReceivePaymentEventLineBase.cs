@@ -1,10 +1,8 @@
 namespace VALNEVIK.Huxley.BusinessLayer.Entities;
 
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.Utilities.Core;
 using VALNEVIK.Huxley.Utilities.Context;
 using VALNEVIK.Huxley.BusinessLayer.API.Core;
-using VALNEVIK.Huxley.BusinessLayer.Services;
 using VALNEVIK.Huxley.API;
 using System;
 using System.Collections.Generic;
@@ -374,8 +372,8 @@ OnCreated();
 			var priorityChangeList = new List<IPersistable>();
 			// This type adds no entities of its own to the update list; only the base list is
 			// merged in.
-			return new ChangeList<IPersistable>(toBeChanged: changeList, toBePrioritized: priorityChangeList)
-				.MergeWith(toBeMerged: base.GetChangeListForUpdate());
+			return new ChangeList<IPersistable>(changeList, priorityChangeList)
+				.MergeWith(base.GetChangeListForUpdate());
 		}
 		public virtual ISAPIReceivePaymentEventLineBase CreateDuplicate()
 		{

@@ -167,7 +167,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 					if(value != null) 
 					{
 						value.ReceiveRefundEvent.Add(this);
-						_PaymentDetailsId = value.RealId;
+						_PaymentDetailsId = ((VALNEVIK.Huxley.Utilities.Context.IEntityServices)value).RealId;
 					}
 					else
 					{

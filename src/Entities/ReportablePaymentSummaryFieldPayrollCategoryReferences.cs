@@ -7,6 +7,7 @@ using VALNEVIK.Huxley.API.ValueObjects;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.BusinessLayer.API.Core;
 using VALNEVIK.Huxley.BusinessLayer.API;
+using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
@@ -130,6 +131,63 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             {
                 currentLine.PrepareForUpdate();
             }
+        }
+
+        /// <summary>
+        /// Adds a map row for every listed category that has none yet.
+        /// </summary>
+        public void PrepareForInsert()
+        {
+            foreach (var category in PayrollCategoriesList)
+            {
+                if (FindMap(category) == null)
+                {
+                    AddMap(category);
+                }
+            }
+            foreach (var currentLine in ReportablePaymentSummaryFieldPayrollCategoryMapSet)
+            {
+                currentLine.PrepareForInsert();
+            }
+        }
+
+        /// <summary>
+        /// Inserts map rows for the categories added to the list and deletes those of the
+        /// categories removed from it.
+        /// </summary>
+        public IChangeList<IPersistable> GetChangeListForUpdate()
+        {
+            IChangeList<IPersistable> changes = new ChangeList<IPersistable>();
+            foreach (var category in TrackingLines.Removed)
+            {
+                var map = FindMap(category);
+                if (map == null)
+                    continue;
+                ReportablePaymentSummaryFieldPayrollCategoryMapSet.Remove(map);
+                changes = changes.MergeWith(map.GetChangeListForDelete());
+            }
+            foreach (var category in TrackingLines.Added)
+            {
+                if (FindMap(category) != null)
+                    continue;
+                var map = AddMap(category);
+                map.PrepareForInsert();
+                changes = changes.MergeWith(map.GetChangeListForInsert());
+            }
+            return changes;
+        }
+
+        private ReportablePaymentSummaryFieldPayrollCategoryMap FindMap(TInterface category)
+        {
+            return ReportablePaymentSummaryFieldPayrollCategoryMapSet.FirstOrDefault(m =>
+                m.PayrollCategoryId == category.PayrollCategoryId && m.PayrollCategoryType == category.PayrollCategoryTypeEnumAsInt);
+        }
+
+        private ReportablePaymentSummaryFieldPayrollCategoryMap AddMap(TInterface category)
+        {
+            var map = new ReportablePaymentSummaryFieldPayrollCategoryMap(category.PayrollCategoryId, category.PayrollCategoryTypeEnumAsInt);
+            ReportablePaymentSummaryFieldPayrollCategoryMapSet.Add(map);
+            return map;
         }
     }
 }

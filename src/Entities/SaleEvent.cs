@@ -1270,12 +1270,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             // Open whenever tax-inclusive total and paid amount differ in either direction, so an
             // overpaid sale is also open. Example: 100 + 10 tax with 110 paid is closed; 120 paid
             // is open and overpaid.
-            get { return Amount.Value + EffectiveTaxAmount.Value != PaidToDate.Value; }
+            get { return ((IBaseTransferEventBase)this).Amount.Value + EffectiveTaxAmount.Value != PaidToDate.Value; }
         }
 
         public bool IsOverpaid
         {
-            get { return Amount.Value + EffectiveTaxAmount.Value < PaidToDate.Value; }
+            get { return ((IBaseTransferEventBase)this).Amount.Value + EffectiveTaxAmount.Value < PaidToDate.Value; }
         }
 
         /// <summary>
@@ -1393,7 +1393,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
         private void InitializeInclusiveAmount()
         {
-            _inclusiveAmount = new Utilities.Amount(() => Amount.Value + EffectiveTaxAmount.ValueInLocalCurrency);
+            _inclusiveAmount = new Utilities.Amount(() => ((IBaseTransferEventBase)this).Amount.Value + EffectiveTaxAmount.ValueInLocalCurrency);
         }
 
         /// <summary>
@@ -1402,7 +1402,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// </summary>
         public void Reverse()
         {
-            CachedAmount = -Amount.Value;
+            CachedAmount = -((IBaseTransferEventBase)this).Amount.Value;
             CachedAmountForeign = -AmountForeign.GetValueOrDefault();
             foreach (var line in Lines)
             {

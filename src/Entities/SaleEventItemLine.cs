@@ -79,7 +79,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		{
 			this._Item = null;
 			this._Location = null;
-			this._Type = LineType.SaleEventItemLine;
+			this._Type = (int)LineType.SaleEventItemLine;
 			this.OnCreated();
 		}
 

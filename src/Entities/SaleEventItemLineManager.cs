@@ -1,8 +1,6 @@
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.Managers;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.DataAccessLayer.ORMSupportClasses;
-using VALNEVIK.Huxley.ServiceModel.SaleEvent;
 using VALNEVIK.Huxley.Services.API.Entities;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities

@@ -8,17 +8,11 @@ using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Lines;
-using VALNEVIK.Huxley.API.Helpers;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
 using VALNEVIK.Huxley.DataAccessLayer.Utilities;
 using VALNEVIK.Huxley.Services.API.Events;
 using VALNEVIK.Huxley.Services.API.Templates;
-using VALNEVIK.Huxley.Utilities.ChangeLogging;
 using VALNEVIK.Huxley.Utilities.Context;
-using VALNEVIK.Huxley.Utilities.EnumAttributes;
-using VALNEVIK.Huxley.Utilities.Extension;
-using VALNEVIK.Huxley.Utilities.Helpers;
-using VALNEVIK.Huxley.Utilities.Payroll;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities;
 
@@ -84,7 +78,7 @@ public class SaleEventItemLineTemplate : SaleEventFinancialLineTemplate, ISAPISa
 				}
 				SendPropertyChanging();
 				_UnitCount = value;
-				SendPropertyChanged();
+				SendPropertyChanged("UnitCount");
 				((IEntityServices)this).ForceDetectChanges();
 			}
 		}
@@ -119,7 +113,7 @@ public class SaleEventItemLineTemplate : SaleEventFinancialLineTemplate, ISAPISa
 			{
 				SendPropertyChanging();
 				_UnitOfMeasure = value;
-				SendPropertyChanged();
+				SendPropertyChanged("UnitOfMeasure");
 				((IEntityServices)this).ForceDetectChanges();
 			}
 		}
@@ -149,7 +143,7 @@ public class SaleEventItemLineTemplate : SaleEventFinancialLineTemplate, ISAPISa
 				}
 				SendPropertyChanging();
 				_UnitAmount = value;
-				SendPropertyChanged();
+				SendPropertyChanged("UnitAmount");
 				((IEntityServices)this).ForceDetectChanges();
 			}
 		}
@@ -202,7 +196,7 @@ public class SaleEventItemLineTemplate : SaleEventFinancialLineTemplate, ISAPISa
 				}
 				SendPropertyChanging();
 				_UnitAmountForeign = value;
-				SendPropertyChanged();
+				SendPropertyChanged("UnitAmountForeign");
 				((IEntityServices)this).ForceDetectChanges();
 			}
 		}
@@ -230,7 +224,7 @@ public class SaleEventItemLineTemplate : SaleEventFinancialLineTemplate, ISAPISa
 				}
 				SendPropertyChanging();
 				_PercentDiscount = value;
-				SendPropertyChanged();
+				SendPropertyChanged("PercentDiscount");
 				((IEntityServices)this).ForceDetectChanges();
 			}
 		}
@@ -249,7 +243,7 @@ public class SaleEventItemLineTemplate : SaleEventFinancialLineTemplate, ISAPISa
 			{
 				SendPropertyChanging();
 				_ItemId = value;
-				SendPropertyChanged();
+				SendPropertyChanged("ItemId");
 				((IEntityServices)this).ForceDetectChanges();
 			}
 		}
@@ -268,7 +262,7 @@ public class SaleEventItemLineTemplate : SaleEventFinancialLineTemplate, ISAPISa
 			{
 				SendPropertyChanging();
 				_LocationId = value;
-				SendPropertyChanged();
+				SendPropertyChanged("LocationId");
 				((IEntityServices)this).ForceDetectChanges();
 			}
 		}
@@ -294,7 +288,7 @@ public class SaleEventItemLineTemplate : SaleEventFinancialLineTemplate, ISAPISa
 			{
 				SendPropertyChanging();
 				_Location = value;
-				SendPropertyChanged();
+				SendPropertyChanged("Location");
 				// The foreign key is kept in step with the navigation, using the related entity's
 				// RealId, and cleared when the location is set to null.
 				if (value != null)
@@ -345,7 +339,7 @@ public class SaleEventItemLineTemplate : SaleEventFinancialLineTemplate, ISAPISa
 					_ItemId = null;
 				}
 				
-				SendPropertyChanged();
+				SendPropertyChanged("Item");
 				((IEntityServices)this).ForceDetectChanges();
 			}
 		}

@@ -1,7 +1,5 @@
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.DataAccessLayer.ORMSupportClasses;
-using VALNEVIK.Huxley.ServiceModel.SaleEvent;
 using VALNEVIK.Huxley.Services.API.Events;
 
 

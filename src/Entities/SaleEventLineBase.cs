@@ -6,7 +6,6 @@ using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.ServiceModel;
-using VALNEVIK.Huxley.ServiceModel.Events;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API;
 
@@ -161,6 +160,11 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         #region Methods
 
         SaleEventLineBase ICloneable<SaleEventLineBase>.Clone()
+        {
+            return new SaleEventLineBase(this);
+        }
+
+        public virtual ISAPISaleEventLineBase Clone()
         {
             return new SaleEventLineBase(this);
         }

@@ -4,12 +4,8 @@ using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.ServiceModel;
-using VALNEVIK.Huxley.ServiceModel.Events;
-using VALNEVIK.Huxley.ServiceModel.Validation.EventValidators;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Services.API.Events;
-using VALNEVIK.Huxley.Services.API.Policies;
-using VALNEVIK.Huxley.Services.API.Structures;
 using VALNEVIK.Huxley.Services.API.Templates;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities

@@ -3,9 +3,7 @@ using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.ServiceModel;
-using VALNEVIK.Huxley.ServiceModel.Events;
 using VALNEVIK.Huxley.Services.API.Entities;
-using VALNEVIK.Huxley.Services.API.Policies;
 using VALNEVIK.Huxley.Services.API.Templates;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using System.Collections.Generic;
@@ -140,6 +138,11 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         }
 
         SaleEventLineTemplateBase ICloneable<SaleEventLineTemplateBase>.Clone()
+        {
+            return new SaleEventLineTemplateBase(this);
+        }
+
+        public virtual ISAPISaleEventLineTemplateBase Clone()
         {
             return new SaleEventLineTemplateBase(this);
         }

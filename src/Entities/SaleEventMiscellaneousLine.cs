@@ -2,8 +2,6 @@ using System;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.ServiceModel;
-using VALNEVIK.Huxley.ServiceModel.Events;
-using VALNEVIK.Huxley.ServiceModel.Localization;
 using VALNEVIK.Huxley.Services.API.Entities;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities

@@ -2,10 +2,8 @@ using System;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.ServiceModel;
-using VALNEVIK.Huxley.ServiceModel.Events;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Services.API.Events;
-using VALNEVIK.Huxley.Services.API.Policies;
 using VALNEVIK.Huxley.Services.API.Templates;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities

@@ -3,12 +3,10 @@ using System;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.Utilities.Context;
 
-using VALNEVIK.Huxley.Domain.LLBLGen;
 
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Lines;
-using VALNEVIK.Huxley.API.Entities.TaxCodes;
 
 using Microsoft.EntityFrameworkCore.Infrastructure;
 

@@ -4,9 +4,7 @@ using Microsoft.EntityFrameworkCore.Infrastructure;
 
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Lines;
-using VALNEVIK.Huxley.API.Entities.TaxCodes;
 
-using VALNEVIK.Huxley.Domain.LLBLGen;
 using VALNEVIK.Huxley.Utilities.Context;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities

@@ -8,19 +8,16 @@ using Microsoft.EntityFrameworkCore.Infrastructure;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Lines;
-using VALNEVIK.Huxley.API.Entities.TaxCodes;
 
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
 
-using VALNEVIK.Huxley.Domain.LLBLGen;
 
 using VALNEVIK.Huxley.Utilities.Context;
 using System.Runtime.Serialization;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {
-	using API.Entities.Lines;
-	using AttributeValues;
+	using Huxley.API.Entities.Lines;
 	using BusinessLayer.API;
 
 

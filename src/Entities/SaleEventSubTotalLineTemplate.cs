@@ -5,14 +5,14 @@ using System.Linq;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.BusinessLayer.Utilities;
 
-using VALNEVIK.Huxley.Domain.LLBLGen;
 using VALNEVIK.Huxley.Utilities.Context;
 using System.Runtime.Serialization;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {
-	using API.Entities.Lines;
+	using Huxley.API.Entities.Lines;
 	using BusinessLayer.API;
 	using Services.API.Events;
 

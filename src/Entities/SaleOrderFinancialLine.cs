@@ -17,7 +17,6 @@ using Microsoft.EntityFrameworkCore.Infrastructure.Internal;
 using Microsoft.EntityFrameworkCore.Metadata.Conventions;
 using System.Reflection.Emit;
 using System.Transactions;
-using CN = VALNEVIK.Huxley.Utilities.CoreNamespace;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.Utilities.Context;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
@@ -26,10 +25,8 @@ using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.API.Configuration;
-using VALNEVIK.Huxley.Utilities.Localization;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.BusinessLayer.API.Core;
-using VALNEVIK.Huxley.DataAccessLayer.Filters;
 using VALNEVIK.Huxley.Services.API.OrderQuotes;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities

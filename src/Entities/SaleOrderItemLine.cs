@@ -6,7 +6,6 @@ using System.Runtime.Serialization;
 using Microsoft.EntityFrameworkCore;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
-using VALNEVIK.Huxley.API.Entities.Aggregates;
 using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
 using VALNEVIK.Huxley.Services.API.OrderQuotes;

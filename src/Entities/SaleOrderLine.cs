@@ -4,28 +4,13 @@ using System.ComponentModel.DataAnnotations.Schema;
 using System.Data.SqlTypes;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
-using VALNEVIK.Huxley.API.Core.Resources;
 using VALNEVIK.Huxley.API.Core.Validation;
-using VALNEVIK.Huxley.API.Entities.Collections;
 using VALNEVIK.Huxley.API.Entities.Lines;
-using VALNEVIK.Huxley.API.Entities.Vouchers;
-using VALNEVIK.Huxley.API.Entities.Vouchers.Enumerations;
 using VALNEVIK.Huxley.API.Extensions;
-using VALNEVIK.Huxley.API.Integration.Export.EntityDataRows;
-using VALNEVIK.Huxley.API.ReportEngine.DataModels;
-using VALNEVIK.Huxley.BusinessLayer.BusinessLogic.TakeActions;
-using VALNEVIK.Huxley.BusinessLayer.BusinessLogic.AdjustTransactionBindingResult;
-using VALNEVIK.Huxley.BusinessLayer.Collections;
-using VALNEVIK.Huxley.BusinessLayer.Collections.Extensions;
-using VALNEVIK.Huxley.BusinessLayer.ReportEngine.DataModels;
-using VALNEVIK.Huxley.Data.DataAccessLayerAdapter;
-using Huxley.DataAccessLayer.InterBoundary;
-using VALNEVIK.Huxley.Entity.Dynamic;
-using VALNEVIK.Huxley.Entity.Static;
 using VALNEVIK.Huxley.Services.API.OrderQuotes;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.Utilities.Context;
-using Huxley.ValidationFramework;
+using VALNEVIK.Huxley.ValidationFramework;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {

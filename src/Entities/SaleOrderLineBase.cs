@@ -10,11 +10,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
     using VALNEVIK.Huxley.API.Core;
     using VALNEVIK.Huxley.API.Entities;
     using VALNEVIK.Huxley.API.Entities.Lines;
-    using VALNEVIK.Huxley.API.Policies;
     using VALNEVIK.Huxley.BusinessLayer.API;
-    using VALNEVIK.Huxley.BusinessLayer.API.ClientEntities.Extensions;
     using VALNEVIK.Huxley.BusinessLayer.Core;
-    using VALNEVIK.Huxley.BusinessLayer.DomainServices.OrderQuote;
     using VALNEVIK.Huxley.Services.API.OrderQuotes;
     using VALNEVIK.Huxley.Utilities.Context;
 

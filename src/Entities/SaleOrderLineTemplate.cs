@@ -7,7 +7,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
     using VALNEVIK.Huxley.API;
     using VALNEVIK.Huxley.API.Core;
-    using VALNEVIK.Huxley.BusinessLayer.DomainServices.OrderQuote;
     using VALNEVIK.Huxley.Services.API.Templates;
     using VALNEVIK.Huxley.Utilities.Context;
 

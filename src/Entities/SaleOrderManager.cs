@@ -3,20 +3,16 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Linq;
 using VALNEVIK.Huxley.API;
-using VALNEVIK.Huxley.API.EmailDelivery;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
-using VALNEVIK.Huxley.Services.API.Taxes;
 using VALNEVIK.Huxley.ValidationFramework;
 
 using VALNEVIK.Huxley.Utilities.Collections;
-using VALNEVIK.Huxley.BusinessLayer.Entities.ORMs.Dapper;
+using Dapper;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Helpers;
 using VALNEVIK.Huxley.BusinessLayer.Resources;
-using VALNEVIK.Huxley.DataAccessLayer.Data.Converters.Storm;
 using VALNEVIK.Huxley.Services.API.OrderQuotes;
-using VALNEVIK.Huxley.Services.API.Customers;
 using VALNEVIK.Huxley.Utilities.General;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
@@ -61,7 +57,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             int termsId = bobby.TermsId;
             // Only the first matching terms row is used; when none is found, null is passed to the
             // terms factory.
-            dynamic terms = connection.Query<dynamic>(SqlQueries.Init(connection).Term_Select, new { termsId }).FirstOrDefault();
+            dynamic terms = connection.Query<dynamic>(SqlQueries.Init(connection).Term_Select, new { id = termsId }).FirstOrDefault();
             
             var orderTerms = Term.CreateFromDynamic(terms);
 

@@ -2,7 +2,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {
     using System;
     using System.ComponentModel.DataAnnotations.Schema;
-	using Compare = VALNEVIK.Huxley.BusinessLayer.Entities.Comparers;
     using Core;
     using VALNEVIK.Huxley.API.Entities;
 	using VALNEVIK.Huxley.BusinessLayer.API;

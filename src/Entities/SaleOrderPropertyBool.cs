@@ -8,12 +8,9 @@ using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.Utilities.Context;
-using VALNEVIK.Huxley.Domain.DataAccess;
-using VALNEVIK.Huxley.Domain.Attributes;
 using VALNEVIK.Huxley.Utilities.Attributes;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.API;
-using VALNEVIK.Huxley.LiveServices.Repositories;
 using Microsoft.CSharp.RuntimeBinder;
 using System.Runtime.CompilerServices;
 

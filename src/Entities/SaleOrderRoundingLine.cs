@@ -41,7 +41,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		{
 			// Every constructor chains to this one, so the line type is always Rounding; this line
 			// adds no columns of its own beyond the financial line.
-			_Type = SaleOrderLineType.Rounding;
+			_Type = (int)SaleOrderLineType.Rounding;
 		}
 
 		/// <summary>

@@ -1,12 +1,10 @@
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities.Lines;
-using VALNEVIK.Huxley.BusinessLayer.DataMapping;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
 using VALNEVIK.Huxley.DataAccessLayer;
 using VALNEVIK.Huxley.ServiceModel;
-using VALNEVIK.Huxley.ServiceModel.Constants;
 using VALNEVIK.Huxley.Services.API.OrderQuotes;
 using VALNEVIK.Huxley.Utilities.Context;
 using VALNEVIK.Huxley.ValidationFramework;

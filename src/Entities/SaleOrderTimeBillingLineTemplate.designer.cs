@@ -3,16 +3,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 	using VALNEVIK.Huxley.API;
 	using VALNEVIK.Huxley.API.Core;
 	using VALNEVIK.Huxley.API.Entities.Lines;
-	using VALNEVIK.Huxley.API.EntityManagerServices;
-	using VALNEVIK.Huxley.API.Filtering;
-	using VALNEVIK.Huxley.API.Ordering;
 	using VALNEVIK.Huxley.BusinessLayer;
 	using VALNEVIK.Huxley.BusinessLayer.Entities;
 	using VALNEVIK.Huxley.BusinessLayer.Utilities;
 	using VALNEVIK.Huxley.ServiceModel;
 	using VALNEVIK.Huxley.Services.API.Templates;
 	using VALNEVIK.Huxley.Utilities.Context;
-	using VALNEVIK.Huxley.Utilities.ORMBackports;
 	using Microsoft.EntityFrameworkCore;
 	using System;
 	using System.Collections.Generic;

@@ -3,12 +3,13 @@ using System.Collections.Generic;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {
+	using Utilities = VALNEVIK.Huxley.Utilities;
 	/// <summary>
 	/// Template for money lines on a sales quote; type 4 by default, with subclasses such as
 	/// freight setting their own type.
 	/// </summary>
 	[Serializable]
-	public class SaleQuoteFinancialLineTemplate : SaleQuoteLineTemplateBase, Services.API.Templates.ISAPISaleQuoteFinancialLineTemplate, API.Entities.Lines.ISaleQuoteFinancialLineTemplate, BusinessLayer.API.IFinanceTaxCodeLine, API.Entities.Lines.IAmountsLine
+	public class SaleQuoteFinancialLineTemplate : SaleQuoteLineTemplateBase, Services.API.Templates.ISAPISaleQuoteFinancialLineTemplate, Huxley.API.Entities.Lines.ISaleQuoteFinancialLineTemplate, BusinessLayer.API.IFinanceTaxCodeLine, Huxley.API.Entities.Lines.IAmountsLine
 	{
 		#region Fields
 		private int? _AccountId;
@@ -29,7 +30,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		/// </summary>
 		private TaxCode _TaxCode;
 		[NonSerialized]
-		private API.Core.IMutableAmount _amount;
+		private Huxley.API.Core.IMutableAmount _amount;
 		#endregion
 		#region Construction and Lifetime
 
@@ -105,7 +106,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 					{
 						// Any conversion failure, whether from overflow or from too many decimals,
 						// is rethrown as a data exception that wraps the original.
-						throw new API.HuxleyDataException(API.ExceptionCodes.LocalizedDefaultTextId, ex);
+						throw new Huxley.API.HuxleyDataException(Huxley.API.ExceptionCodes.LocalizedDefaultTextId, ex);
 					}
 					SendPropertyChanging();
 					_Amount = value;
@@ -131,7 +132,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 					}
 					catch (Exception ex)
 					{
-						throw new API.HuxleyDataException(API.ExceptionCodes.LocalizedDefaultTextId, ex);
+						throw new Huxley.API.HuxleyDataException(Huxley.API.ExceptionCodes.LocalizedDefaultTextId, ex);
 					}
 					SendPropertyChanging();
 					_AmountForeign = value;
@@ -193,7 +194,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 						// are rejected. Null skips the check and clears the date.
 						var dt = (DateTime)System.Data.SqlTypes.SqlDateTime.MinValue;
 						var dt1 = (DateTime)System.Data.SqlTypes.SqlDateTime.MaxValue;
-						if (value < dt || value > dt1) throw new API.HuxleyDataException(API.ExceptionCodes.LocalizedDefaultTextId, "Invalid Date", value);
+						if (value < dt || value > dt1) throw new Huxley.API.HuxleyDataException(Huxley.API.ExceptionCodes.LocalizedDefaultTextId, "Invalid Date", value);
 					}
 					SendPropertyChanging();
 					_Date = value;
@@ -329,8 +330,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		/// The mutable amount wrapper is created on first use and reads and writes through the
 		/// Amount property, so its writes are still range checked.
 		/// </summary>
-		API.Core.IMutableAmount API.Entities.Lines.ISaleQuoteFinancialLineTemplate.Amount => _amount ?? InitializeAmount();
-		decimal? API.Entities.Lines.ISaleQuoteFinancialLineTemplate.AmountForeign
+		Huxley.API.Core.IMutableAmount Huxley.API.Entities.Lines.ISaleQuoteFinancialLineTemplate.Amount => _amount ?? InitializeAmount();
+		decimal? Huxley.API.Entities.Lines.ISaleQuoteFinancialLineTemplate.AmountForeign
 		{
 			get => AmountForeign;
 			// A null from the interface is stored as zero, because the column is not nullable.
@@ -341,7 +342,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
 		#region IAmountsLine
 
-		private API.Core.IMutableAmount InitializeAmount()
+		private Huxley.API.Core.IMutableAmount InitializeAmount()
 		{
 			_amount = new BusinessLayer.Utilities.MutableAmount(() => Amount, _v => Amount = _v);
 			return _amount;
@@ -357,8 +358,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			InitializeAmount();
 		}
 
-		API.Core.IMutableAmount API.Entities.Lines.IAmountsLine.Amount => ((API.Entities.Lines.ISaleQuoteFinancialLineTemplate)this).Amount;
-		decimal? API.Entities.Lines.IAmountsLine.AmountForeign
+		Huxley.API.Core.IMutableAmount Huxley.API.Entities.Lines.IAmountsLine.Amount => ((Huxley.API.Entities.Lines.ISaleQuoteFinancialLineTemplate)this).Amount;
+		decimal? Huxley.API.Entities.Lines.IAmountsLine.AmountForeign
 		{
 			get => AmountForeign;
 			set => AmountForeign = value.GetValueOrDefault();

@@ -6,7 +6,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 	/// Freight line on a sales quote, identified by type 6.
 	/// </summary>
 	[Serializable]
-	public class SaleQuoteFreightLine : SaleQuoteFinancialLine, Services.API.OrderQuotes.ISAPISaleQuoteFreightLine, API.Entities.Lines.ISaleQuoteFreightLine, API.Entities.Lines.IQuoteVoucherFreightLine
+	public class SaleQuoteFreightLine : SaleQuoteFinancialLine, Services.API.OrderQuotes.ISAPISaleQuoteFreightLine, Huxley.API.Entities.Lines.ISaleQuoteFreightLine, Huxley.API.Entities.Lines.IQuoteVoucherFreightLine
 	{
 		#region Construction and Lifetime
 
@@ -21,7 +21,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			OnCreated();
 		}
 
-		public SaleQuoteFreightLine(Microsoft.EntityFrameworkCore.Infrastructure.ILazyLoader lazyLoader, Utilities.Context.ILoadInvoker loadInvoker)
+		public SaleQuoteFreightLine(Microsoft.EntityFrameworkCore.Infrastructure.ILazyLoader lazyLoader, VALNEVIK.Huxley.Utilities.Context.ILoadInvoker loadInvoker)
 			: this()
 		{
 			_LazyLoader = lazyLoader;

@@ -7,7 +7,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 	/// be matched by type.
 	/// </summary>
 	[Serializable]
-	public class SaleQuoteFreightLineTemplate : SaleQuoteFinancialLineTemplate, Services.API.Templates.ISAPISaleQuoteFreightLineTemplate, API.Entities.ISaleQuoteFreightLineTemplate
+	public class SaleQuoteFreightLineTemplate : SaleQuoteFinancialLineTemplate, Services.API.Templates.ISAPISaleQuoteFreightLineTemplate, Huxley.API.Entities.ISaleQuoteFreightLineTemplate
 	{
 		#region Construction and Lifetime
 
@@ -23,7 +23,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			OnCreated();
 		}
 
-		public SaleQuoteFreightLineTemplate(Microsoft.EntityFrameworkCore.Infrastructure.ILazyLoader lazyLoader, Utilities.Context.ILoadInvoker loadInvoker)
+		public SaleQuoteFreightLineTemplate(Microsoft.EntityFrameworkCore.Infrastructure.ILazyLoader lazyLoader, VALNEVIK.Huxley.Utilities.Context.ILoadInvoker loadInvoker)
 			: this()
 		{
 			_LazyLoader = lazyLoader;

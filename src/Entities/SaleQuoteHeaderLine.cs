@@ -6,7 +6,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 	/// Plain heading line on a sales quote, type 2, with no account or amount fields.
 	/// </summary>
 	[Serializable]
-	public class SaleQuoteHeaderLine : SaleQuoteLineBase, Services.API.OrderQuotes.ISAPISaleQuoteHeaderLine, API.Entities.Lines.ISaleQuoteHeaderLine, API.Entities.Lines.IQuoteVoucherHeaderLine
+	public class SaleQuoteHeaderLine : SaleQuoteLineBase, Services.API.OrderQuotes.ISAPISaleQuoteHeaderLine, Huxley.API.Entities.Lines.ISaleQuoteHeaderLine, Huxley.API.Entities.Lines.IQuoteVoucherHeaderLine
 	{
 		#region Construction and Lifetime
 
@@ -21,7 +21,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			OnCreated();
 		}
 
-		public SaleQuoteHeaderLine(Microsoft.EntityFrameworkCore.Infrastructure.ILazyLoader lazyLoader, Utilities.Context.ILoadInvoker loadInvoker)
+		public SaleQuoteHeaderLine(Microsoft.EntityFrameworkCore.Infrastructure.ILazyLoader lazyLoader, VALNEVIK.Huxley.Utilities.Context.ILoadInvoker loadInvoker)
 			: this()
 		{
 			_LazyLoader = lazyLoader;

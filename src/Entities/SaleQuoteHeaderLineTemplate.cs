@@ -6,7 +6,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 	/// Heading line template, type 2, the same id as the quote heading line.
 	/// </summary>
 	[Serializable]
-	public class SaleQuoteHeaderLineTemplate : SaleQuoteLineTemplateBase, Services.API.Templates.ISAPISaleQuoteHeaderLineTemplate, API.Entities.ISaleQuoteHeaderLineTemplate
+	public class SaleQuoteHeaderLineTemplate : SaleQuoteLineTemplateBase, Services.API.Templates.ISAPISaleQuoteHeaderLineTemplate, Huxley.API.Entities.ISaleQuoteHeaderLineTemplate
 	{
 		#region Construction and Lifetime
 
@@ -21,7 +21,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			OnCreated();
 		}
 
-		public SaleQuoteHeaderLineTemplate(Microsoft.EntityFrameworkCore.Infrastructure.ILazyLoader lazyLoader, Utilities.Context.ILoadInvoker loadInvoker)
+		public SaleQuoteHeaderLineTemplate(Microsoft.EntityFrameworkCore.Infrastructure.ILazyLoader lazyLoader, VALNEVIK.Huxley.Utilities.Context.ILoadInvoker loadInvoker)
 			: this()
 		{
 			_LazyLoader = lazyLoader;

@@ -14,10 +14,7 @@ using System.ComponentModel.DataAnnotations;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
-using VALNEVIK.Huxley.API.EntityFrameworkCore;
 using VALNEVIK.Huxley.Utilities.Context;
-using VALNEVIK.Huxley.BusinessLayer.Entities.HelperClasses;
-using VALNEVIK.Huxley.BusinessLayer.Entities.Internal;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
 
 

@@ -8,7 +8,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 	using System.ComponentModel.DataAnnotations.Schema;
 	using VALNEVIK.Huxley.Services.API.Templates;
 	using VALNEVIK.Huxley.BusinessLayer.API;
-	using VALNEVIK.Huxley.BusinessLayer.API.Entities;
 	using Microsoft.EntityFrameworkCore.Infrastructure;
 	using System.Collections.Generic;
 	using VALNEVIK.Huxley.API.Entities;

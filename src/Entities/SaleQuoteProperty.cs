@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 
 	[Serializable]
     [Table("SaleQuoteProperty")]
-    public class SaleQuoteProperty : VALNEVIK.Huxley.BusinessLayer.Core.DatabaseEntityBase, IBusinessEntity, IEntity, INotifyPropertyChanging, INotifyPropertyChanged, IEntityServices, ICloneable<SaleQuoteProperty>, VALNEVIK.Huxley.BusinessLayer.API.IDataPropertyBase, ICloneable<IDataPropertyBase> {
+    public class SaleQuoteProperty : VALNEVIK.Huxley.BusinessLayer.Core.DatabaseEntityBase, IBusinessEntity, VALNEVIK.Huxley.Utilities.Context.IEntity, INotifyPropertyChanging, INotifyPropertyChanged, IEntityServices, ICloneable<SaleQuoteProperty>, VALNEVIK.Huxley.BusinessLayer.API.IDataPropertyBase, ICloneable<IDataPropertyBase> {
 
         protected int _RecordID;
         private Byte[] _ChangeCtr;

@@ -1,9 +1,8 @@
 using System;
 using System.ComponentModel.DataAnnotations.Schema;
-using Huxley.ValidationFramework;
+using VALNEVIK.Huxley.ValidationFramework;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using VALNEVIK.Huxley.API;
-using VALNEVIK.Huxley.Business;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.Utilities.Context;
 

@@ -21,9 +21,9 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
     using VALNEVIK.Huxley.BusinessLayer.ValueObjects;
     using VALNEVIK.Huxley.Services.API.Templates;
     using VALNEVIK.Huxley.Services.API.Validation;
+    using VALNEVIK.Huxley.Utilities;
     using VALNEVIK.Huxley.Utilities.Collections;
     using VALNEVIK.Huxley.Utilities.Context;
-    using VALNEVIK.Huxley.Utilities.ValidationFramework;
     
     
     [Serializable()]

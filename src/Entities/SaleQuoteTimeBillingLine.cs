@@ -4,17 +4,14 @@ using System.Data.SqlTypes;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities.Lines;
-using VALNEVIK.Huxley.Entities;
 using VALNEVIK.Huxley.Services.API.OrderQuotes;
 using VALNEVIK.Huxley.Utilities.Context;
-using VALNEVIK.Huxley.LowLevel;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.ComponentModel.DataAnnotations;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
-using VALNEVIK.Huxley.Entities.Constants;
 
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities

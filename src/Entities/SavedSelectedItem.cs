@@ -2,7 +2,6 @@ using Microsoft.EntityFrameworkCore.Infrastructure;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.Objects;
 using VALNEVIK.Huxley.Utilities.Context;
 using VALNEVIK.Huxley.Services.API.Entities;
 using System;

@@ -10,7 +10,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 	using System.ComponentModel.DataAnnotations;
 	using VALNEVIK.Huxley.Utilities.Collections;
 	using VALNEVIK.Huxley.Utilities.Context;
-	using VALNEVIK.Huxley.BusinessLayer.PrimitiveTypes;
 	using VALNEVIK.Huxley.BusinessLayer.Core;
 	using Microsoft.EntityFrameworkCore;
 	using Microsoft.EntityFrameworkCore.ChangeTracking;
@@ -22,7 +21,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		/// </summary>
 		[Serializable()]
 		[Table("ScheduleAction")]
-		public class ScheduleAction : DatabaseEntityBase, IBusinessEntity, INotifyPropertyChanging, INotifyPropertyChanged, IEntityServices, API.Core.ICloneable<ScheduleAction>
+		public class ScheduleAction : DatabaseEntityBase, IBusinessEntity, INotifyPropertyChanging, INotifyPropertyChanged, IEntityServices, Huxley.API.Core.ICloneable<ScheduleAction>
 		{
 		    /// <summary>
 		    /// A single shared instance with an empty property name is passed for every changing

@@ -10,7 +10,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 	using System.ComponentModel.DataAnnotations;
 	using VALNEVIK.Huxley.Utilities.Collections;
 	using VALNEVIK.Huxley.Utilities.Context;
-	using VALNEVIK.Huxley.BusinessLayer.PrimitiveTypes;
 	using VALNEVIK.Huxley.BusinessLayer.Core;
 	using Microsoft.EntityFrameworkCore;
 	using Microsoft.EntityFrameworkCore.ChangeTracking;

@@ -4,7 +4,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
     using System.Collections.Generic;
     using System.Linq;
 
-    using AR.Framework.Collections;
     using VALNEVIK.Huxley.API;
     using VALNEVIK.Huxley.API.Core;
     using VALNEVIK.Huxley.API.Entities;
@@ -117,7 +116,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                     if ((value == null))
                         this._PurchaseEventId = (new Nullable<int>());
                     else
-                        this._PurchaseEventId = value.RealId;
+                        this._PurchaseEventId = ((IEntityServices)value).RealId;
                     this.ForceDetectChanges();
                 }
             }

@@ -4,7 +4,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
     using System.Collections.Generic;
     using System.Data.SqlTypes;
 
-    using AR.Framework.Collections;
 	using VALNEVIK.Huxley.API;
     using VALNEVIK.Huxley.API.Core;
     using VALNEVIK.Huxley.API.Entities;
@@ -184,7 +183,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                         // which assigns this same event again; because the field already holds it,
                         // the equality check stops the loop.
                         value.BusinessEventLine.Add(this);
-                        this._ParentBusinessEventId = value.RealId;
+                        this._ParentBusinessEventId = ((IEntityServices)value).RealId;
                     }
                     else
                         this._ParentBusinessEventId = (new Nullable<int>());
@@ -215,7 +214,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                     if ((value == null))
                         this._GainLossAccountId = (new Nullable<int>());
                     else
-                        this._GainLossAccountId = value.RealId;
+                        this._GainLossAccountId = ((IEntityServices)value).RealId;
                     this.ForceDetectChanges();
                 }
             }

@@ -8,32 +8,19 @@ using System.Xml.Serialization;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Lines;
-using VALNEVIK.Huxley.API.Entities.TaxInfo;
 using VALNEVIK.Huxley.API.Core;
-using VALNEVIK.Huxley.Core.BusinessObjects;
-using VALNEVIK.Huxley.Domain.Repository;
 using VALNEVIK.Huxley.Services.API;
-using SD.LLBLGen.Pro.ORMSupportClasses;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Services.API.Events;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.BusinessLayer.API.Core;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
-using VALNEVIK.Huxley.DataAccessLayer.EntityBase;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.Utilities.Context;
-using VALNEVIK.Huxley.Utilities.ContractUtilities;
 using VALNEVIK.Huxley.DataAccessLayer.Utilities;
-using VALNEVIK.Huxley.DataAccessLayer.Utilities.Info;
-using VALNEVIK.Huxley.DataAccessLayer.BulkCopyManager;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
-using VALNEVIK.Huxley.API.Entities.Mapping;
-using VALNEVIK.Huxley.API.Versioning;
-using VALNEVIK.Huxley.Services.Client.Contracts.Features.Events;
-using EntityState = VALNEVIK.Huxley.API.Core.EntityState;
-using IAccountInfo = VALNEVIK.Huxley.API.Entities.TaxInfo.IAccountInfo;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities {
   /// <summary>
@@ -192,7 +179,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
                 var sqlDecimal = new System.Data.SqlTypes.SqlDecimal((decimal)value);
                 System.Data.SqlTypes.SqlDecimal.ConvertToPrecScale(sqlDecimal, 19, 6);
               } catch(Exception e) {
-            throw new HuxleyDataException(API.ExceptionCodes.DataAccessDataConversion, e);
+            throw new HuxleyDataException(Huxley.API.ExceptionCodes.DataAccessDataConversion, e);
               }
             }
             SendPropertyChanging();
@@ -214,7 +201,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         if(_LazyLoader!=null)
           _LazyLoader.Load(this, "BusinessEvent");
         if(_LoadInvoker!=null)
-          _LoadInvoker( _BusinessEvent);
+          _LoadInvoker.Invoke( _BusinessEvent);
         return _BusinessEvent;
       }
       set {
@@ -261,7 +248,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         if(_LazyLoader!=null)
           _LazyLoader.Load(this, "GainLossAccount");
         if(_LoadInvoker!=null)
-          _LoadInvoker( _GainLossAccount);
+          _LoadInvoker.Invoke( _GainLossAccount);
         return _GainLossAccount;
       }
       set {

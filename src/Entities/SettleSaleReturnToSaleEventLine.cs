@@ -6,16 +6,9 @@ using System.Xml.Serialization;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Lines;
-using VALNEVIK.Huxley.API.Entities.TaxInfo;
 using VALNEVIK.Huxley.API.Core;
-using VALNEVIK.Huxley.API.SystemInfo;
 using VALNEVIK.Huxley.ServiceModel;
-using VALNEVIK.Huxley.Core.BusinessSharedServices;
-using VALNEVIK.Huxley.Core.BusinessEvents;
-using VALNEVIK.Huxley.Core.BusinessObjects;
-using VALNEVIK.Huxley.Domain.Repository;
 using VALNEVIK.Huxley.Services.API;
-using SD.LLBLGen.Pro.ORMSupportClasses;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Services.API.Events;
 using VALNEVIK.Huxley.BusinessLayer;
@@ -23,21 +16,13 @@ using VALNEVIK.Huxley.BusinessLayer.Utilities;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.BusinessLayer.API.Core;
-using VALNEVIK.Huxley.BusinessLayer.Rule;
-using VALNEVIK.Huxley.BusinessLayer.Versioning;
-using VALNEVIK.Huxley.BusinessLayer.Entities.BusinessEventLineProcessor;
 using VALNEVIK.Huxley.BusinessLayer.API.Utilities;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.Utilities.Context;
-using VALNEVIK.Huxley.Utilities.ContractUtilities;
 using VALNEVIK.Huxley.DataAccessLayer.Utilities;
-using VALNEVIK.Huxley.DataAccessLayer.Utilities.Info;
-using VALNEVIK.Huxley.DataAccessLayer.BulkCopyManager;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
-using VALNEVIK.Huxley.API.Versioning;
-using EntityState = VALNEVIK.Huxley.API.Core.EntityState;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities {
   /// <summary>
@@ -137,7 +122,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
           if(_LazyLoader!=null)
 						_LazyLoader.Load(this, "SaleEvent");
           if(_LoadInvoker!=null)
-          	_LoadInvoker( _SaleEvent);
+          	_LoadInvoker.Invoke( _SaleEvent);
           return _SaleEvent;
         }
         set {
@@ -206,7 +191,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         if(SaleEventId.HasValue) {
           return SaleEventId.Value;
         }
-        throw new HuxleyApplicationException(API.ExceptionCodes.HServiceRequestIncomplete,
+        throw new HuxleyApplicationException(Huxley.API.ExceptionCodes.HServiceRequestIncomplete,
           GetType()+ ": ISettleSaleReturnToSaleEventLine.SaleEventId Property");
       }
       set {

@@ -7,16 +7,9 @@ using System.Xml.Serialization;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Lines;
-using VALNEVIK.Huxley.API.Entities.TaxInfo;
 using VALNEVIK.Huxley.API.Core;
-using VALNEVIK.Huxley.API.SystemInfo;
 using VALNEVIK.Huxley.ServiceModel;
-using VALNEVIK.Huxley.Core.BusinessSharedServices;
-using VALNEVIK.Huxley.Core.BusinessEvents;
-using VALNEVIK.Huxley.Core.BusinessObjects;
-using VALNEVIK.Huxley.Domain.Repository;
 using VALNEVIK.Huxley.Services.API;
-using SD.LLBLGen.Pro.ORMSupportClasses;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Services.API.Events;
 using VALNEVIK.Huxley.BusinessLayer;
@@ -24,23 +17,13 @@ using VALNEVIK.Huxley.BusinessLayer.Utilities;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.BusinessLayer.API.Core;
-using VALNEVIK.Huxley.BusinessLayer.Rule;
-using VALNEVIK.Huxley.BusinessLayer.Versioning;
-using VALNEVIK.Huxley.BusinessLayer.Entities.BusinessEventLineProcessor;
 using VALNEVIK.Huxley.BusinessLayer.API.Utilities;
-using VALNEVIK.Huxley.BusinessLayer.Utilities.Mapper;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.Utilities.Context;
-using VALNEVIK.Huxley.Utilities.ContractUtilities;
 using VALNEVIK.Huxley.DataAccessLayer.Utilities;
-using VALNEVIK.Huxley.DataAccessLayer.Utilities.Info;
-using VALNEVIK.Huxley.DataAccessLayer.BulkCopyManager;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
-using VALNEVIK.Huxley.Services.Client.Contracts.Features.Sales;
-using VALNEVIK.Huxley.Services.Rules.SAPIMapperUtilities.StampingUtilities;
-using EntityState = VALNEVIK.Huxley.API.Core.EntityState;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities {
   /// <summary>
@@ -133,7 +116,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
           if(_LazyLoader!=null)
 						_LazyLoader.Load(this, "SaleOrder");
           if(_LoadInvoker!=null)
-          	_LoadInvoker( _SaleOrder);
+          	_LoadInvoker.Invoke( _SaleOrder);
           return _SaleOrder;
         }
         set {
@@ -198,7 +181,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         if(SaleOrderId.HasValue) {
           return SaleOrderId.Value;
         }
-        throw new HuxleyApplicationException(API.ExceptionCodes.HServiceRequestIncomplete,
+        throw new HuxleyApplicationException(Huxley.API.ExceptionCodes.HServiceRequestIncomplete,
           GetType()+ ": ISettleSaleReturnToSaleOrderLine.SaleOrderId Property");
       }
       set {

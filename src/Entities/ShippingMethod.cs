@@ -12,7 +12,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
     using VALNEVIK.Huxley.Services.API.Entities;
     using VALNEVIK.Huxley.Utilities.Context;
     using VALNEVIK.Huxley.Utilities.General;
-    using VALNEVIK.Huxley.Utilities.General.Encryption;
     
 	[System.SerializableAttribute]
 	[Table("ShippingMethod")]

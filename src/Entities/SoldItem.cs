@@ -7,7 +7,6 @@ using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
 using System.Data.SqlTypes;
-using VALNEVIK.Huxley.DataLayer.ComponentAdapters;
 using VALNEVIK.Huxley.Utilities.Context;
 using VALNEVIK.Huxley.Utilities.Collections;
 using VALNEVIK.Huxley.Utilities.General;
@@ -20,8 +19,6 @@ using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.Services.API.Entities;
 
 
-using VALNEVIK.Huxley.Utilities.Error;
-using VALNEVIK.Huxley.ServiceModel.Entities;
 
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities

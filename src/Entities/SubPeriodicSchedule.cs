@@ -3,7 +3,6 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.Query;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Core;

@@ -6,14 +6,13 @@ using System.ComponentModel.DataAnnotations.Schema;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.PayrollAU;
-using VALNEVIK.Huxley.API.Entities.SuperFunds;
-using VALNEVIK.Huxley.API.Enums.PayrollAU;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 
 using VALNEVIK.Huxley.Services.API.PayrollAU.Entities;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {
+   using Utilities = VALNEVIK.Huxley.Utilities;
    /// <summary>
    /// Entity mapped to the SuperannuationFund table. Each mapped setter follows one pattern: skip
    /// when the value is unchanged, raise PropertyChanging, store the field, raise PropertyChanged,

@@ -68,7 +68,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		/// <summary>
 		/// Gets or sets the value for property 'TaxCodeId'.<br/><br/>
 		/// </summary>
-		[global::VALNEVIK.Huxley.DataAccessLayer.MappedAttribute()]
+		[MappedAttribute()]
 		[global::System.ComponentModel.DataAnnotations.Key()]
 		[global::System.ComponentModel.DataAnnotations.Schema.DatabaseGenerated(global::System.ComponentModel.DataAnnotations.Schema.DatabaseGeneratedOption.None)]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("TaxCodeId")]
@@ -93,7 +93,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		/// <summary>
 		/// Gets or sets the value for property 'AccountRecordId'.<br/><br/>
 		/// </summary>
-		[global::VALNEVIK.Huxley.DataAccessLayer.MappedAttribute()]
+		[MappedAttribute()]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("AccountRecordId")]
 		public int? AccountRecordId
 		{
@@ -115,7 +115,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		/// <summary>
 		/// Gets or sets the value for property 'ChangeCtr'.<br/><br/>
 		/// </summary>
-		[global::VALNEVIK.Huxley.DataAccessLayer.MappedAttribute()]
+		[MappedAttribute()]
 		[global::System.ComponentModel.DataAnnotations.Timestamp()]
 		[global::System.ComponentModel.DataAnnotations.Schema.Column("ChangeCtr")]
 		public byte[] ChangeCtr
@@ -140,7 +140,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		/// <summary>
 		/// Gets or sets the value for property 'Account'.<br/><br/>
 		/// </summary>
-		[global::VALNEVIK.Huxley.DataAccessLayer.MappedAttribute()]
+		[MappedAttribute()]
 		public global::VALNEVIK.Huxley.BusinessLayer.Entities.Account Account
 		{
 			get
@@ -195,7 +195,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		/// <summary>
 		/// Gets or sets the value for property 'TaxCode'.<br/><br/>
 		/// </summary>
-		[global::VALNEVIK.Huxley.DataAccessLayer.MappedAttribute()]
+		[MappedAttribute()]
 		public global::VALNEVIK.Huxley.BusinessLayer.Entities.TaxCode TaxCode
 		{
 			get

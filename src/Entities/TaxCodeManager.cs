@@ -1,6 +1,6 @@
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.Entities.ORMs.Dapper;
+using Dapper;
 using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.Services.API.Entities;

@@ -19,6 +19,7 @@ using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
 using VALNEVIK.Huxley.Utilities.Context;
+using VALNEVIK.Huxley.DataAccessLayer.Utilities;
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {
 	[Serializable]
@@ -696,6 +697,21 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		protected TaxTransactionComponent(TaxTransactionComponent other): this()
 		{
 			this.Copy(other);
+		}
+
+		public virtual ISAPITaxTransactionComponent Clone()
+		{
+			return new TaxTransactionComponent(this);
+		}
+
+		/// <summary>
+		/// Unlike Clone, copies only the value-type fields into a new instance.
+		/// </summary>
+		public virtual ISAPITaxTransactionComponent Duplicate()
+		{
+			var instance = new TaxTransactionComponent();
+			LinqEntityCopier.CopyValueTypes(instance, this, false);
+			return instance;
 		}
 
 		#region IAPI

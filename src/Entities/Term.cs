@@ -15,21 +15,11 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
     using VALNEVIK.Huxley.API.ValueObjects;
     using VALNEVIK.Huxley.BusinessLayer.Core;
     using VALNEVIK.Huxley.BusinessLayer.ValueObjects;
-    using VALNEVIK.Huxley.BusinessLayer.ValueObjects.Internal;
-    using VALNEVIK.Huxley.BusinessLayer.Collections;
-    using VALNEVIK.Huxley.DataAccessLayer.DalUtilities;
-    using VALNEVIK.Huxley.DataAccessLayer.EntityMapping;
-    using VALNEVIK.Huxley.DataAccessLayer.EntityMapping.Attributes;
     using VALNEVIK.Huxley.DataAccessLayer.Queries;
-	using VALNEVIK.Huxley.DataAccessLayer.Search;
     using VALNEVIK.Huxley.ServiceModel;
-    using VALNEVIK.Huxley.ServiceModel.DataContracts;
     using VALNEVIK.Huxley.Utilities.Context ;
     using VALNEVIK.Huxley.Utilities.Collections ;
     using VALNEVIK.Huxley.ValidationFramework;
-    using VALNEVIK.Huxley.Utilities.Logging;
-	using VALNEVIK.Huxley.Utilities.RuleFramework;
-    using VALNEVIK.Huxley.Utilities.UnitOfWork;
     using VALNEVIK.Huxley.API.Core;
 
     #endregion

@@ -1,6 +1,4 @@
 using VALNEVIK.Huxley.API.Enums;
-using VALNEVIK.Huxley.API.Enums.TimeBilling;
-using VALNEVIK.Huxley.API.Misc;
 using VALNEVIK.Huxley.API.ValueObjects;
 using VALNEVIK.Huxley.BusinessLayer.ValueObjects;
 using VALNEVIK.Huxley.Utilities.General;

@@ -11,7 +11,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
 #nullable enable
 
-    [Serializable]
     public partial class TimeSheetEntryTransaction
     {
         /// <summary>

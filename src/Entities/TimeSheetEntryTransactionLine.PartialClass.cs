@@ -8,7 +8,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
 #nullable enable
 
-    [Serializable]
     public partial class TimeSheetEntryTransactionLine
     {
         /// <summary>

@@ -6,20 +6,15 @@ using System.ComponentModel.DataAnnotations.Schema;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using VALNEVIK.Huxley.API.Entities;
-using VALNEVIK.Huxley.BusinessLayer.Core.Cloning;
-using VALNEVIK.Huxley.BusinessLayer.Core.Values;
-using VALNEVIK.Huxley.LiveServices.Repositories;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Services.API.Events;
 using VALNEVIK.Huxley.Utilities.Collections;
-using VALNEVIK.Huxley.Utilities.Constants;
 using VALNEVIK.Huxley.Utilities.Context;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.BusinessLayer.API.Core;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.Services.API;
 using VALNEVIK.Huxley.Utilities;
-using VALNEVIK.Huxley.Infrastructure.API;
 using VALNEVIK.Huxley.Services.API.Core;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
@@ -89,7 +84,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 						// Rejects values that do not fit decimal(19,6) before any change
 						// notification, so an out-of-range amount leaves the field untouched and
 						// surfaces as HuxleyDataException with OutOfRange.
-						new System.Data.SqlTypes.SqlDecimal(value).ConvertToPrecScale(19,6);
+						System.Data.SqlTypes.SqlDecimal.ConvertToPrecScale(new System.Data.SqlTypes.SqlDecimal(value), 19, 6);
 					}
 					catch (Exception ex)
 					{
@@ -113,7 +108,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 				{
 					try
 					{
-						new System.Data.SqlTypes.SqlDecimal(value).ConvertToPrecScale(19,6);
+						System.Data.SqlTypes.SqlDecimal.ConvertToPrecScale(new System.Data.SqlTypes.SqlDecimal(value), 19, 6);
 					}
 					catch (Exception ex)
 					{
@@ -170,7 +165,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
 				    if (value != null)
 				    {
-				        _AccountId = value.RealId;
+				        _AccountId = ((IEntityServices)value).RealId;
 
 				    }
 				    else

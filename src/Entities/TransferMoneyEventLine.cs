@@ -5,11 +5,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
   using System.ComponentModel.DataAnnotations.Schema;
   using Microsoft.EntityFrameworkCore.Infrastructure;
   using VALNEVIK.Huxley.Utilities.Context;
-  using VALNEVIK.Huxley.Utilities.ExtensionMethods;
   
-  using VALNEVIK.Huxley.Domain.Transactions.API.Entities;
-  using VALNEVIK.Huxley.Domain.Utilities.API.Entities;
-  using VALNEVIK.Huxley.Services.API.BusinessEvents;
 
   /// <summary>
   /// Posted transfer line whose parent link is kept in step from both sides: the reference and the

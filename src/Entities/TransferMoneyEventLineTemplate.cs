@@ -5,9 +5,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
   using System.ComponentModel.DataAnnotations.Schema;
   using Microsoft.EntityFrameworkCore.Infrastructure;
     using VALNEVIK.Huxley.Services.API.Templates;
-    using VALNEVIK.Huxley.Domain.Transactions.API.Entities;
   using VALNEVIK.Huxley.Utilities.Context;
-  using VALNEVIK.Huxley.Utilities.ExtensionMethods;
 
   /// <summary>
   /// Destination line of a transfer template; it holds the account money goes to and the amount.

@@ -5,7 +5,7 @@ using VALNEVIK.Huxley.Services.API.Events;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.Managers;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.Entities.ORMs.Dapper;
+using Dapper;
 using VALNEVIK.Huxley.BusinessLayer.Resources;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
 using VALNEVIK.Huxley.Utilities.Collections;
@@ -28,10 +28,9 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         public override ISAPITransferMoneyEvent GetItemById(int id)
         {
             DbConnection conn = UnitOfWork.Connection;
-            int keyType = (int)ObjectSteamCollectionTypeOption.BusinessEvent;
-            // Reads the event header row by record number and key type; the row also carries the
-            // change counter used for the cache check.
-            var guid = conn.Query(SqlQueries.Init(conn).BusinessEvent_SelectByRecordId, new { Key = id, KeyType = keyType }).FirstOrDefault();
+            // Reads the event header row by record number and transfer event type; the row also
+            // carries the change counter used for the cache check.
+            var guid = conn.Query(SqlQueries.Init(conn).BusinessEvent_SelectByRecordId, new { Id = id, TemplateType = TransferMoneyEvent.TransferMoneyEvent_TypeId }).FirstOrDefault();
 
             // An unknown number gives null here instead of throwing.
             if (guid == null)

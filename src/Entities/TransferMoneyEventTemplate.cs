@@ -8,18 +8,10 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
   using Microsoft.EntityFrameworkCore.Infrastructure;
     using VALNEVIK.Huxley.API.Core;
     using VALNEVIK.Huxley.API.Entities;
-    using VALNEVIK.Huxley.Services.API.BusinessEvents;
     using VALNEVIK.Huxley.Services.API.Events;
     using VALNEVIK.Huxley.Services.API.Templates;
-    using VALNEVIK.Huxley.Domain.Transactions.API.Entities;
-    using VALNEVIK.Huxley.Domain.Transactions.Logic;
-    using VALNEVIK.Huxley.Services.API.Enumerations;
-    using VALNEVIK.Huxley.Utilities.Enumerations;
-    using VALNEVIK.Huxley.Utilities.ExtensionMethods;
   using VALNEVIK.Huxley.BusinessLayer.API.Core;
-  using VALNEVIK.Huxley.BusinessLayer.API.Integrity;
   using VALNEVIK.Huxley.BusinessLayer.Core;
-  using VALNEVIK.Huxley.BusinessLayer.Integrity;
 
   using VALNEVIK.Huxley.Utilities.Collections;
   using VALNEVIK.Huxley.Utilities.Context;

@@ -4,7 +4,6 @@ using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.Core.API;
-using VALNEVIK.Huxley.DataAccessLayer.Attributes;
 using VALNEVIK.Huxley.Services.API;
 using VALNEVIK.Huxley.Services.API.Entities;
 using Microsoft.EntityFrameworkCore;

@@ -3,7 +3,6 @@ using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.Core.API;
-using VALNEVIK.Huxley.DataAccessLayer.Attributes;
 using VALNEVIK.Huxley.Services.API;
 using VALNEVIK.Huxley.Services.API.Entities;
 using Microsoft.EntityFrameworkCore;

@@ -5,9 +5,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 	using System.Collections;
 	using Microsoft.EntityFrameworkCore;
 	using Microsoft.EntityFrameworkCore.Infrastructure;
-	using VALNEVIK.Huxley.BusinessLayer.CustomIncludes;
-	using VALNEVIK.Huxley.BusinessLayer.CustomAttributes;
 	using VALNEVIK.Huxley.Utilities.Context;
+	using VALNEVIK.Huxley.BusinessLayer.Core;
 	using System.ComponentModel.DataAnnotations;
 	using System.ComponentModel.DataAnnotations.Schema;
 	using Microsoft.EntityFrameworkCore.Internal;

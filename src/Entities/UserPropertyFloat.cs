@@ -6,8 +6,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 	using VALNEVIK.Huxley.Utilities.Context;
 	using System.ComponentModel.DataAnnotations;
 	using System.ComponentModel.DataAnnotations.Schema;
-	using VALNEVIK.Huxley.BusinessLayer.CustomIncludes;
-	using VALNEVIK.Huxley.BusinessLayer.CustomAttributes;
 	using Microsoft.EntityFrameworkCore.Internal;
 	using System.Data.SqlTypes;
 	using VALNEVIK.Huxley.API;

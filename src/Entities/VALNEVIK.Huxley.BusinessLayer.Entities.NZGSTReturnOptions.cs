@@ -12,10 +12,7 @@ using VALNEVIK.Huxley.Services.API.Entities;
 using System.Reflection;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using System.Linq.Expressions;
-using AR.Common;
 using VALNEVIK.Huxley.API.Entities;
-using VALNEVIK.Huxley.Entities.Services;
-using VALNEVIK.Huxley.ServiceModel.DataTypes;
 using VALNEVIK.Huxley.Services.API.PayrollAU.Entities;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.Utilities.Context;
@@ -94,6 +91,17 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         {
             _LazyLoader = lazyLoader;
             _LoadInvoker = loadInvoker;
+        }
+
+        protected NZGSTReturnOptions(NZGSTReturnOptions source)
+            : this()
+        {
+            CopyEntity(source);
+        }
+
+        public VALNEVIK.Huxley.Services.API.Entities.ISAPINZGSTReturnOptions Clone()
+        {
+            return new NZGSTReturnOptions(this);
         }
         [MappedAttribute]
         [Key]

@@ -11,7 +11,6 @@ using VALNEVIK.Huxley.Services.API.PayrollAU.Entities;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.Utilities.Context;
 using VALNEVIK.Huxley.API.Extensions;
-using VALNEVIK.Huxley.API.Enums.PayrollAU;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {

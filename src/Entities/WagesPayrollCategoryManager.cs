@@ -4,13 +4,11 @@ using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.PayrollAU;
 using VALNEVIK.Huxley.BusinessLayer.API.Managers;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.Entities.ORMs.Dapper;
+using Dapper;
 using VALNEVIK.Huxley.BusinessLayer.Resources;
 using VALNEVIK.Huxley.Services.API.PayrollAU.Entities;
 using VALNEVIK.Huxley.Utilities.Collections;
 using VALNEVIK.Huxley.Utilities.General;
-using VALNEVIK.Huxley.ServiceModel.Core.Exceptions;
-using VALNEVIK.Huxley.ServiceModel.Core.Exceptions.Reasons;
 
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities

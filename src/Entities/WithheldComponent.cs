@@ -93,7 +93,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
     protected WithheldComponent(WithheldComponent other)
       : this()
     {
-      base.Copy((object) other);
+      base.Copy(other);
     }
 
     public override ISAPITaxTransactionComponent Clone()
@@ -116,7 +116,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
       // The account Id goes straight into the field, so no change notification fires while the
       // object is being built.
       wc._AccountId = (int)taxTransactionComponent.AccountId;
-      CreateFromDynamic(typeof (TaxTransactionComponent), wc, taxTransactionComponent);
+      TaxTransactionComponent.CreateFromDynamic(wc, taxTransactionComponent);
       return wc;
     }
   }

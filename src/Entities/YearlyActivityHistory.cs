@@ -3,7 +3,6 @@ using System;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
-using VALNEVIK.Huxley.Resources.Alure;
 using VALNEVIK.Huxley.Utilities.Context;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Entities

@@ -1,4 +1,3 @@
-using SD.LLBLGen.Pro.ORMSupportClasses;
 using VALNEVIK.Huxley.DataAccessLayer;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
@@ -15,12 +14,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 		static AccountBalanceFactory()
 		{
 			// This registration lets the public interface resolve to AccountBalance.
-			AggregateFactoryBase.RegisterType(typeof(API.Entities.IAccountBalance), typeof(AccountBalance));
+			AggregateFactoryBase.RegisterType(typeof(Huxley.API.Entities.IAccountBalance), typeof(AccountBalance));
 		}
 
 		#region Constructor
 
-		public AccountBalanceFactory(API.Configuration.IProductProfile profile) : base(profile) { }
+		public AccountBalanceFactory(Huxley.API.Configuration.IProductProfile profile) : base(profile) { }
 
 		#endregion // Constructor
 	}

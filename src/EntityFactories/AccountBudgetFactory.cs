@@ -1,4 +1,3 @@
-using SD.LLBLGen.Pro.ORMSupportClasses;
 using VALNEVIK.Huxley.DataAccessLayer;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
@@ -17,12 +16,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 		/// </summary>
 		static AccountBudgetFactory()
 		{
-			AggregateFactoryBase.RegisterType(typeof(API.Entities.IAccountBudget), typeof(AccountBudget));
+			AggregateFactoryBase.RegisterType(typeof(ISAPIAccountBudget), typeof(AccountBudget));
 		}
 
 		#region Constructor
 
-		public AccountBudgetFactory(API.Configuration.IProductProfile profile) : base(profile) { }
+		public AccountBudgetFactory(Huxley.API.Configuration.IProductProfile profile) : base(profile) { }
 
 		#endregion // Constructor
 

@@ -1,5 +1,4 @@
 using System;
-using SD.LLBLGen.Pro.ORMSupportClasses;
 using VALNEVIK.Huxley.DataAccessLayer;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
@@ -19,14 +18,14 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 		/// </summary>
 		static AccountRegisterFactory()
 		{
-			AggregateFactoryBase.RegisterType(typeof(API.Entities.IAccountRegister), typeof(AccountRegister));
+			AggregateFactoryBase.RegisterType(typeof(Huxley.API.Entities.IAccountRegister), typeof(AccountRegister));
 			// The card register factory makes the same value object registration.
-			AggregateFactoryBase.RegisterType(typeof(API.ValueObjects.IDecimalRegister), typeof(DecimalRegisterVO));
+			AggregateFactoryBase.RegisterType(typeof(Huxley.API.ValueObjects.IDecimalRegister), typeof(DecimalRegisterVO));
 		}
 
 		#region Constructor
 
-		public AccountRegisterFactory(API.Configuration.IProductProfile profile) : base(profile) { }
+		public AccountRegisterFactory(Huxley.API.Configuration.IProductProfile profile) : base(profile) { }
 
 		#endregion // Constructor
 

@@ -1,13 +1,11 @@
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.TimeBilling;
-using VALNEVIK.Huxley.BusinessLayer.Api.Entities.TimeBilling;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.DataAccessLayer.Utilities;
 using VALNEVIK.Huxley.Services.API.TimeBilling;
 using VALNEVIK.Huxley.Services.API.TimeBilling.Services;
-using VALNEVIK.Huxley.BusinessLayer.Entities.TimeBilling;
 
 
 namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories

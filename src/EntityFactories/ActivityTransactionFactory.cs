@@ -6,7 +6,6 @@ using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.DataAccessLayer.Utilities;
 using VALNEVIK.Huxley.Services.API.TimeBilling;
 using VALNEVIK.Huxley.Services.API.TimeBilling.Services;
-using VALNEVIK.Huxley.BusinessLayer.Entities.TimeBilling;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.ValueObjects;
 

@@ -1,4 +1,3 @@
-using SD.LLBLGen.Pro.ORMSupportClasses;
 using VALNEVIK.Huxley.DataAccessLayer;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
@@ -13,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 	{
 		#region Constructor
 
-		public CalendarDayFactory(API.Configuration.IProductProfile profile) : base(profile) { }
+		public CalendarDayFactory(Huxley.API.Configuration.IProductProfile profile) : base(profile) { }
 
 		#endregion // Constructor
 	}

@@ -1,4 +1,3 @@
-using SD.LLBLGen.Pro.ORMSupportClasses;
 using VALNEVIK.Huxley.DataAccessLayer;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
@@ -16,7 +15,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 		/// </summary>
 		static CardBalanceAndHistoryFactory()
 		{
-			AggregateFactoryBase.RegisterType(typeof(API.Entities.ICardBalanceAndHistory), typeof(CardBalanceAndHistory));
+			AggregateFactoryBase.RegisterType(typeof(ISAPICardBalanceAndHistory), typeof(CardBalanceAndHistory));
 		}
 
 		#region Constructor
@@ -24,7 +23,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 		/// <summary>
 		/// The profile goes to the base factory unchanged.
 		/// </summary>
-		public CardBalanceAndHistoryFactory(API.Configuration.IProductProfile profile) : base(profile) { }
+		public CardBalanceAndHistoryFactory(Huxley.API.Configuration.IProductProfile profile) : base(profile) { }
 
 		#endregion // Constructor
 	}

@@ -1,4 +1,3 @@
-using SD.LLBLGen.Pro.ORMSupportClasses;
 using VALNEVIK.Huxley.DataAccessLayer;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
@@ -18,12 +17,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 		/// </summary>
 		static CardBalanceForeignFactory()
 		{
-			AggregateFactoryBase.RegisterType(typeof(API.Entities.ICardBalanceForeign), typeof(CardBalanceForeign));
+			AggregateFactoryBase.RegisterType(typeof(ISAPICardBalanceForeign), typeof(CardBalanceForeign));
 		}
 
 		#region Constructor
 
-		public CardBalanceForeignFactory(API.Configuration.IProductProfile profile) : base(profile) { }
+		public CardBalanceForeignFactory(Huxley.API.Configuration.IProductProfile profile) : base(profile) { }
 
 		#endregion // Constructor
 	}

@@ -48,7 +48,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
         /// </summary>
         public ISAPICustomer GetNewCustomer()
         {
-            var newCustomer = new Card { CardType = CardType.Customer };
+            var newCustomer = new Card { CardType = (short)CardType.Customer };
             // The details object is never stored by this method. It reaches the card only through
             // its Card setter.
             AddCustomerSellingDetails(newCustomer, ProductProfile.ComplianceRegion);
@@ -58,7 +58,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
         public ISAPISupplier GetNewSupplier()
         {
             // A supplier card gets both buying details and payment details.
-            var newSupplier = new Card { CardType = CardType.Supplier };
+            var newSupplier = new Card { CardType = (short)CardType.Supplier };
             AddSupplierBuyingDetails(newSupplier, ProductProfile.ComplianceRegion);
             AddSupplierPaymentDetails(newSupplier);
             return newSupplier;
@@ -68,12 +68,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
         {
             // Employees default to online banking. The other card types keep the Card default
             // payment method.
-            return new Card { CardType = CardType.Employee, PaymentMethod = PayMethod.OnlineBanking};
+            return new Card { CardType = (short)CardType.Employee, PaymentMethod = PayMethod.OnlineBanking};
         }
 
         public ISAPIPersonal GetNewPersonal()
         {
-            return new Card { CardType = CardType.Personal };
+            return new Card { CardType = (short)CardType.Personal };
         }
 
         public ISAPIAddress GetNewAddress()

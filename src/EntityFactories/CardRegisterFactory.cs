@@ -1,5 +1,4 @@
 using System;
-using SD.LLBLGen.Pro.ORMSupportClasses;
 using VALNEVIK.Huxley.DataAccessLayer;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
@@ -20,13 +19,13 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 		/// </summary>
 		static CardRegisterFactory()
 		{
-			AggregateFactoryBase.RegisterType(typeof(API.Entities.ICardRegister), typeof(CardRegister));
-			AggregateFactoryBase.RegisterType(typeof(API.ValueObjects.IDecimalRegister), typeof(DecimalRegisterVO));
+			AggregateFactoryBase.RegisterType(typeof(Huxley.API.Entities.ICardRegister), typeof(CardRegister));
+			AggregateFactoryBase.RegisterType(typeof(Huxley.API.ValueObjects.IDecimalRegister), typeof(DecimalRegisterVO));
 		}
 
 		#region Constructor
 
-		public CardRegisterFactory(API.Configuration.IProductProfile profile) : base(profile) { }
+		public CardRegisterFactory(Huxley.API.Configuration.IProductProfile profile) : base(profile) { }
 
 		#endregion // Constructor
 
@@ -47,7 +46,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 	    /// The month is the MonthsOfYear enum here, while the other register factories take a plain
 	    /// integer month.
 	    /// </summary>
-	    public ISAPICardRegister GetNewItem(int cardId, int year, API.Enums.MonthsOfYear month)
+	    public ISAPICardRegister GetNewItem(int cardId, int year, Huxley.API.Enums.MonthsOfYear month)
 	    {
 	        return new CardRegister(cardId, year, month);
 	    }

@@ -135,7 +135,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
             }
         }
 
-        private ISAPICashPaymentEventLineTemplateBase GetLineByType(ISAPICashPaymentEventLineBase eventLine)
+        private ISAPICashPaymentEventLineTemplateBase GetLineByType(ICashPaymentEventLineBase eventLine)
         {
             ISAPICashPaymentEventLineTemplateBase templateLine;
 

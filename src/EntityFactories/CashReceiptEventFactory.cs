@@ -204,7 +204,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
         /// </summary>
         /// <param name="templateLine">The template line.</param>
         /// <returns>A new line event.</returns>
-        private ISAPICashReceiptEventLineBase GetLineByType(ISAPICashReceiptEventLineTemplateBase templateLine)
+        private ISAPICashReceiptEventLineBase GetLineByType(ICashReceiptEventLineTemplateBase templateLine)
         {
             ISAPICashReceiptEventLineBase retval;
 

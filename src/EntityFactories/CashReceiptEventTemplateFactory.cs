@@ -173,7 +173,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
             template.TaxInclusiveAmounts = entryIsTaxInclusive;
         }
 
-        private ISAPICashReceiptEventLineTemplateBase GetLineByType(ISAPICashReceiptEventLineBase eventLine)
+        private ISAPICashReceiptEventLineTemplateBase GetLineByType(ICashReceiptEventLineBase eventLine)
         {
             var type = eventLine.GetType();
             ISAPICashReceiptEventLineTemplateBase line = null;

@@ -1,4 +1,3 @@
-using SD.LLBLGen.Pro.ORMSupportClasses;
 using VALNEVIK.Huxley.DataAccessLayer;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
@@ -17,12 +16,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 		/// </summary>
 		static CategoryBalanceFactory()
 		{
-			AggregateFactoryBase.RegisterType(typeof(API.Entities.ICategoryBalance), typeof(CategoryBalance));
+			AggregateFactoryBase.RegisterType(typeof(Huxley.API.Entities.ICategoryBalance), typeof(CategoryBalance));
 		}
 
 		#region Constructor
 
-		public CategoryBalanceFactory(API.Configuration.IProductProfile profile) : base(profile) { }
+		public CategoryBalanceFactory(Huxley.API.Configuration.IProductProfile profile) : base(profile) { }
 
 		#endregion // Constructor
 

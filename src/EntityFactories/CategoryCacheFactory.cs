@@ -1,4 +1,3 @@
-using SD.LLBLGen.Pro.ORMSupportClasses;
 using VALNEVIK.Huxley.DataAccessLayer;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
@@ -17,12 +16,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 		/// </summary>
 		static CategoryCacheFactory()
 		{
-			AggregateFactoryBase.RegisterType(typeof(API.Entities.ICategoryCache), typeof(CategoryRegister));
+			AggregateFactoryBase.RegisterType(typeof(Huxley.API.Entities.ICategoryCache), typeof(CategoryRegister));
 		}
 
 		#region Constructor
 
-		public CategoryCacheFactory(API.Configuration.IProductProfile profile) : base(profile) { }
+		public CategoryCacheFactory(Huxley.API.Configuration.IProductProfile profile) : base(profile) { }
 
 		#endregion // Constructor
 

@@ -1,5 +1,4 @@
 using System;
-using SD.LLBLGen.Pro.ORMSupportClasses;
 using VALNEVIK.Huxley.DataAccessLayer;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
@@ -18,12 +17,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 		/// </summary>
 		static CategoryRegisterFactory()
 		{
-			AggregateFactoryBase.RegisterType(typeof(API.Entities.ICategoryRegister), typeof(CategoryRegister));
+			AggregateFactoryBase.RegisterType(typeof(Huxley.API.Entities.ICategoryRegister), typeof(CategoryRegister));
 		}
 
 		#region Constructor
 
-		public CategoryRegisterFactory(API.Configuration.IProductProfile profile) : base(profile) { }
+		public CategoryRegisterFactory(Huxley.API.Configuration.IProductProfile profile) : base(profile) { }
 
 		#endregion // Constructor
 

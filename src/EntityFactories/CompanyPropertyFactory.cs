@@ -1,5 +1,4 @@
 using System;
-using SD.LLBLGen.Pro.ORMSupportClasses;
 using VALNEVIK.Huxley.DataAccessLayer;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
@@ -14,7 +13,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 	{
 		#region Constructor
 
-		public CompanyPropertyFactory(API.Configuration.IProductProfile profile) : base(profile)
+		public CompanyPropertyFactory(Huxley.API.Configuration.IProductProfile profile) : base(profile)
 		{ }
 
 		#endregion // Constructor
@@ -22,7 +21,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 		/// <summary>
 		/// Each typed method below creates a name and value pair of the matching kind.
 		/// </summary>
-		public API.Entities.ICompanyPropertyInt GetNewCompanyPropertyInt(string name, int value)
+		public Huxley.API.Entities.ICompanyPropertyInt GetNewCompanyPropertyInt(string name, int value)
 		{
 			return new CompanyPropertyInt(name, value);
 		}
@@ -30,12 +29,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 		/// <summary>
 		/// The name and value are passed through as given, with no null or empty check here.
 		/// </summary>
-		public API.Entities.ICompanyPropertyString GetNewCompanyPropertyString(string name, string value)
+		public Huxley.API.Entities.ICompanyPropertyString GetNewCompanyPropertyString(string name, string value)
 		{
 			return new CompanyPropertyString(name, value);
 		}
 
-		public API.Entities.ICompanyPropertyBool GetNewCompanyPropertyBool(string name, bool value)
+		public Huxley.API.Entities.ICompanyPropertyBool GetNewCompanyPropertyBool(string name, bool value)
 		{
 			return new CompanyPropertyBool(name, value);
 		}
@@ -43,12 +42,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 		/// <summary>
 		/// The DateTime is stored as given, with no change of kind or time zone here.
 		/// </summary>
-		public API.Entities.ICompanyPropertyDateTime GetNewCompanyPropertyDateTime(string name, DateTime value)
+		public Huxley.API.Entities.ICompanyPropertyDateTime GetNewCompanyPropertyDateTime(string name, DateTime value)
 		{
 			return new CompanyPropertyDateTime(name, value);
 		}
 
-		public API.Entities.ICompanyPropertyFloat GetNewCompanyPropertyFloat(string name, float value)
+		public Huxley.API.Entities.ICompanyPropertyFloat GetNewCompanyPropertyFloat(string name, float value)
 		{
 			return new CompanyPropertyFloat(name, value);
 		}

@@ -1,5 +1,4 @@
 using System;
-using SD.LLBLGen.Pro.ORMSupportClasses;
 using VALNEVIK.Huxley.DataAccessLayer;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
@@ -14,12 +13,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 	{
 		static ContactLogFactory()
 		{
-			AggregateFactoryBase.RegisterType(typeof(API.Entities.IContactLog), typeof(ContactLog));
+			AggregateFactoryBase.RegisterType(typeof(Huxley.API.Entities.IContactLog), typeof(ContactLog));
 		}
 
 		#region Constructor
 
-		public ContactLogFactory(API.Configuration.IProductProfile profile) : base(profile) { }
+		public ContactLogFactory(Huxley.API.Configuration.IProductProfile profile) : base(profile) { }
 
 		#endregion // Constructor
 

@@ -1,4 +1,3 @@
-using SD.LLBLGen.Pro.ORMSupportClasses;
 using VALNEVIK.Huxley.DataAccessLayer;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
@@ -14,12 +13,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 		static CustomFormFactory()
 		{
 			// Maps the public interface to the concrete type for the base factory.
-			AggregateFactoryBase.RegisterType(typeof(API.Entities.ICustomForm), typeof(CustomForm));
+			AggregateFactoryBase.RegisterType(typeof(Huxley.API.Entities.ICustomForm), typeof(CustomForm));
 		}
 
 		#region Constructor
 
-		public CustomFormFactory(API.Configuration.IProductProfile profile) : base(profile) { }
+		public CustomFormFactory(Huxley.API.Configuration.IProductProfile profile) : base(profile) { }
 
 		#endregion // Constructor
 

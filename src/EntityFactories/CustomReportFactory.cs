@@ -1,4 +1,3 @@
-using SD.LLBLGen.Pro.ORMSupportClasses;
 using VALNEVIK.Huxley.DataAccessLayer;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
@@ -14,12 +13,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 		static CustomReportFactory()
 		{
 			// Registered once, when this type is first used.
-			AggregateFactoryBase.RegisterType(typeof(API.Entities.ICustomReport), typeof(CustomReport));
+			AggregateFactoryBase.RegisterType(typeof(Huxley.API.Entities.ICustomReport), typeof(CustomReport));
 		}
 
 		#region Constructor
 
-		public CustomReportFactory(API.Configuration.IProductProfile profile) : base(profile)
+		public CustomReportFactory(Huxley.API.Configuration.IProductProfile profile) : base(profile)
 		{
 		}
 

@@ -41,13 +41,13 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
             // pay until the user sets a figure.
             result.CalculationBasisPercentage = 0;
             result.CalculationBasisAmount = 0;
-            result.CalculationBasisPeriod = DeductionCalculationBasisPeriod.Pay;
+            result.CalculationBasisPeriod = (int)DeductionCalculationBasisPeriod.Pay;
             // With no limit set, the zero limit figures below have no effect.
-            result.LimitType = PayrollCategoryLimit.NoLimit;
+            result.LimitType = (int)PayrollCategoryLimit.NoLimit;
             result.LimitPercentage = 0;
             result.LimitAmount = 0;
             // Both the calculation and the limit are measured per pay by default.
-            result.LimitBasisPeriod = PayrollLimitBasisPeriod.Pay;
+            result.LimitBasisPeriod = (int)PayrollLimitBasisPeriod.Pay;
 		    return result;
 		}
 

@@ -3,7 +3,6 @@ using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.Services.API.Entities;
-using VALNEVIK.Huxley.DataAccessLayer.RepositoryFactories;
 
 namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 {

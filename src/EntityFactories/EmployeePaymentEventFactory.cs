@@ -3,7 +3,6 @@ using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Entities.PayrollAU;
 using VALNEVIK.Huxley.API.ValueObjects;
-using VALNEVIK.Huxley.API.BusinessLayer.EntityFactories;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
 using System.Collections;
 using System.Collections.Generic;

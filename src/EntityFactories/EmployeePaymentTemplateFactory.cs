@@ -74,7 +74,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 			employeePaymentTemplate.Memo = employeePayrollDetails.Memo;
 			// The indexer throws if PaySlipDelivery holds a value not in the mapper, so a new
 			// delivery option must be added there too.
-			employeePaymentTemplate.DeliveryStatus = DeliveryStatusMapper[employeePayrollDetails.PaySlipDelivery];
+			employeePaymentTemplate.DeliveryStatus = (int)DeliveryStatusMapper[employeePayrollDetails.PaySlipDelivery];
 			employeePaymentTemplate.IsActive = true;
 			return employeePaymentTemplate;
 		}

@@ -57,7 +57,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 	    /// </summary>
 	    public ISAPIEmployeePayrollCategoryRegisters GetNewItem(ISAPIEmployeePayrollCategoryRegisters registers, int employeePayrollDetailsId)
 	    {
-		    return new EmployeePayrollCategoryRegisters(registers.Year, employeePayrollDetailsId, registers.PayrollCategoryId, registers.PayrollCategoryType, registers.Registers);
+		    return new EmployeePayrollCategoryRegisters(registers.Year, employeePayrollDetailsId, registers.PayrollCategoryId, (PayrollCategoryType)registers.PayrollCategoryType, registers.Registers);
 	    }
     }
 }

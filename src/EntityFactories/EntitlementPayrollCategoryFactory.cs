@@ -32,10 +32,10 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 		{
 			var item = new EntitlementPayrollCategory();
 			item.Description = Languages.NewEntitlementDescription;
-			item.CalculationBasis = EntitlementCalculationBasis.Percentage;
+			item.CalculationBasis = (int)EntitlementCalculationBasis.Percentage;
 			item.CalculationBasisPercentage = 0;
 			item.CalculationBasisHours = 0.000m;
-			item.CalculationBasisPeriod = PayrollLimitBasisPeriod.PayPeriod;
+			item.CalculationBasisPeriod = (int)PayrollLimitBasisPeriod.PayPeriod;
 			item.PrintOnPayAdvice = true;
 			item.EndYearCarryOverEntitlement = true;
 

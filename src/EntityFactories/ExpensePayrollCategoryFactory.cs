@@ -34,11 +34,11 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 			item.PrintOnPayAdvice = false;
 			item.CalculationBasisPercentage = 0;
 			item.CalculationBasisAmount = 0m;
-			item.CalculationBasisPeriod = ExpenseCalculationBasisPeriod.PayPeriod;
-			item.LimitType = PayrollCategoryLimit.NoLimit;
+			item.CalculationBasisPeriod = (int)ExpenseCalculationBasisPeriod.PayPeriod;
+			item.LimitType = (int)PayrollCategoryLimit.NoLimit;
 			item.LimitPercentage = 0;
 			item.LimitAmount = 0m;
-			item.LimitBasisPeriod = PayrollLimitBasisPeriod.PayPeriod;
+			item.LimitBasisPeriod = (int)PayrollLimitBasisPeriod.PayPeriod;
 			item.Threshold = 0m;
 
 			return item;

@@ -1,6 +1,5 @@
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.API.Entities.CustomForms;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.Services.API.Entities;
 
@@ -15,6 +14,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
         /// <summary>
         /// The product profile is handed to the base factory unchanged.
         /// </summary>
-        public FormTemplateSettingsFactory(API.Configuration.IProductProfile profile) : base(profile) {}
+        public FormTemplateSettingsFactory(Huxley.API.Configuration.IProductProfile profile) : base(profile) {}
     }
 }

@@ -15,12 +15,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
         static IBoxSuperannuationFundFactory()
         {
             // Maps the payroll interface to the business-layer entity.
-            AggregateFactoryBase.RegisterType(typeof(API.Entities.PayrollAU.IIBoxSuperannuationFund), typeof(BusinessLayer.Entities.IBoxSuperannuationFund));
+            AggregateFactoryBase.RegisterType(typeof(ISAPIIBoxSuperannuationFund), typeof(BusinessLayer.Entities.IBoxSuperannuationFund));
         }
 
         #region Constructor
 
-        public IBoxSuperannuationFundFactory(API.Configuration.IProductProfile profile)
+        public IBoxSuperannuationFundFactory(Huxley.API.Configuration.IProductProfile profile)
             : base(profile)
         {
         }

@@ -1,5 +1,4 @@
 using System;
-using SD.LLBLGen.Pro.ORMSupportClasses;
 using VALNEVIK.Huxley.DataAccessLayer;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
@@ -16,12 +15,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 	{
 		static ItemRegisterFactory()
 		{
-			AggregateFactoryBase.RegisterType(typeof(API.Entities.IItemRegister), typeof(ItemRegister));
+			AggregateFactoryBase.RegisterType(typeof(Huxley.API.Entities.IItemRegister), typeof(ItemRegister));
 		}
 
         #region Constructor
 
-        public ItemRegisterFactory(API.Configuration.IProductProfile profile)
+        public ItemRegisterFactory(Huxley.API.Configuration.IProductProfile profile)
             : base(profile)
         {
         }

@@ -1,4 +1,3 @@
-using SD.LLBLGen.Pro.ORMSupportClasses;
 using VALNEVIK.Huxley.DataAccessLayer;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
@@ -15,12 +14,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 		static JobBalanceFactory()
 		{
 			// The static constructor registers the interface mapping before first use.
-			AggregateFactoryBase.RegisterType(typeof(API.Entities.IJobBalance), typeof(JobBalance));
+			AggregateFactoryBase.RegisterType(typeof(Huxley.API.Entities.IJobBalance), typeof(JobBalance));
 		}
 
 		#region Constructor
 
-		public JobBalanceFactory(API.Configuration.IProductProfile profile) : base(profile) { }
+		public JobBalanceFactory(Huxley.API.Configuration.IProductProfile profile) : base(profile) { }
 
 		#endregion // Constructor
 

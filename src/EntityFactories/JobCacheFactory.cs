@@ -1,4 +1,3 @@
-using SD.LLBLGen.Pro.ORMSupportClasses;
 using VALNEVIK.Huxley.DataAccessLayer;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
@@ -14,12 +13,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 	{
 		static JobCacheFactory()
 		{
-			AggregateFactoryBase.RegisterType(typeof(API.Entities.IJobCache), typeof(JobRegister));
+			AggregateFactoryBase.RegisterType(typeof(Huxley.API.Entities.IJobCache), typeof(JobRegister));
 		}
 
 		#region Constructor
 
-		public JobCacheFactory(API.Configuration.IProductProfile profile) : base(profile) { }
+		public JobCacheFactory(Huxley.API.Configuration.IProductProfile profile) : base(profile) { }
 
 		#endregion // Constructor
 

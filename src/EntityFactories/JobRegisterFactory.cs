@@ -1,5 +1,4 @@
 using System;
-using SD.LLBLGen.Pro.ORMSupportClasses;
 using VALNEVIK.Huxley.DataAccessLayer;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
@@ -16,12 +15,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 	{
 		static JobRegisterFactory()
 		{
-			AggregateFactoryBase.RegisterType(typeof(API.Entities.IJobRegister), typeof(JobRegister));
+			AggregateFactoryBase.RegisterType(typeof(Huxley.API.Entities.IJobRegister), typeof(JobRegister));
 		}
 
 		#region Constructor
 
-		public JobRegisterFactory(API.Configuration.IProductProfile profile) : base(profile) { }
+		public JobRegisterFactory(Huxley.API.Configuration.IProductProfile profile) : base(profile) { }
 
 		#endregion // Constructor
 

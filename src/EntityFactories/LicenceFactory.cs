@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 	{
 		#region Constructor
 
-		public LicenceFactory(API.Configuration.IProductProfile profile) : base(profile)
+		public LicenceFactory(Huxley.API.Configuration.IProductProfile profile) : base(profile)
 		{
 		}
 

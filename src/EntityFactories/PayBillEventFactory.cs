@@ -7,7 +7,6 @@ using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
 using VALNEVIK.Huxley.DataAccessLayer;
-using VALNEVIK.Huxley.GeneratorLogic;
 using VALNEVIK.Huxley.API.Configuration;
 
 namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories

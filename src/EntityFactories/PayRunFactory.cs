@@ -1,13 +1,11 @@
 using System;
 using VALNEVIK.Huxley.Services.API.PayrollAU.Entities;
-using VALNEVIK.Huxley.Services.API.Entities.Lines;
 
 using VALNEVIK.Huxley.API.Entities.PayrollAU;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.DataAccessLayer;
-using VALNEVIK.Huxley.GeneratorLogic;
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Enums.Payroll;
 

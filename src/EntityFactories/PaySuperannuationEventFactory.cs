@@ -1,8 +1,6 @@
-using VALNEVIK.AccountRight.BusinessLayer.Services.Entities.PayrollAU;
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities.PayrollAU;
-using VALNEVIK.Huxley.BusinessLayer.Api.Entities.PayrollAU;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.EntityFactories;
@@ -86,15 +84,15 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
             ISAPIEmployeePaymentEventFinancialLine employeePaymentEventFinancialLine,
             int superannuationFundId)
         {
-            // Amount is set through its Value rather than replaced, so the new line keeps its own
-            // amount object and copies only the number.
+            // Only the number is copied; the new line does not share the event line's amount
+            // object.
             ISAPIPaySuperannuationEventLine pseeLine = new PaySuperannuationEventLine
                                                            {
                                                                EmployeePaymentEventId = employeePaymentEvent.Id,
                                                                EmployeePaymentEventLineId = employeePaymentEventFinancialLine.Id,
                                                                SuperannuationFundId = superannuationFundId,
                                                                AccountId = employeePaymentEventFinancialLine.AccountId,
-                                                               Amount = { Value = employeePaymentEventFinancialLine.Amount.Value }
+                                                               Amount = employeePaymentEventFinancialLine.Amount.Value
                                                            };
             return pseeLine;
         }

@@ -1,12 +1,10 @@
 using VALNEVIK.Huxley.Services.API.Entities;
-using VALNEVIK.Huxley.Services.API.Entities.Lines;
 
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.DataAccessLayer;
-using VALNEVIK.Huxley.GeneratorLogic;
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Enums;
 

@@ -3,7 +3,6 @@ using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.DataAccessLayer;
-using VALNEVIK.Huxley.GeneratorLogic;
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Entities;
 

@@ -168,7 +168,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
         /// how item line prices are stored. Types are matched exactly, so a subclass of a template
         /// line type falls through and yields null.
         /// </summary>
-        private ISAPIPurchaseEventLineBase GetLineByType(ISAPIPurchaseEventLineTemplateBase templateLine, bool isInclusive)
+        private ISAPIPurchaseEventLineBase GetLineByType(IPurchaseEventLineTemplateBase templateLine, bool isInclusive)
         {
             var lineType = templateLine.GetType();
             ISAPIPurchaseEventLineBase newLine = null;
@@ -340,7 +340,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
             // are cleared so the bill does not inherit its payment state.
             aggregateEntity.AllocatedAmount = 0;
             aggregateEntity.AllocatedAmountForeign = 0;
-            aggregateEntity.PaidToDate = 0;
+            aggregateEntity.PaidToDate.Value = 0;
             aggregateEntity.PaidToDateForeign = 0;
 
             //propagate from PO to event
@@ -371,7 +371,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
         /// The type checks are exact, like the order overload, and an unmatched quote line type
         /// returns null. Header and subtotal lines take no AccountId.
         /// </summary>
-        private ISAPIPurchaseEventLineBase GetLineByType(ISAPIPurchaseQuoteLineBase purchaseQuoteLine)
+        private ISAPIPurchaseEventLineBase GetLineByType(IPurchaseQuoteLineBase purchaseQuoteLine)
         {
             var lineType = purchaseQuoteLine.GetType();
             ISAPIPurchaseEventLineBase newLine = null;

@@ -1,4 +1,4 @@
-using Huxley.Utilities;
+using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Lines;

@@ -428,8 +428,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
                 // copied.
                 if (isInclusive)
                 {
-                    ((ISAPIPurchaseOrderItemLine)line).UnitAmountInclusive = ((ISAPIPurchaseOrderItemLine)line).UnitAmount.Value;
-                    ((ISAPIPurchaseOrderItemLine)line).UnitAmount.Value = 0;
+                    ((ISAPIPurchaseOrderItemLine)line).UnitAmountInclusive = ((IVoucherItemLine)line).UnitAmount.Value;
+                    ((IVoucherItemLine)line).UnitAmount.Value = 0;
                 }
             }
             else if (type == typeof(PurchaseOrderHeaderLineTemplate))

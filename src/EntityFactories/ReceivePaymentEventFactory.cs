@@ -5,7 +5,6 @@ using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.API.ValueObjects;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
-using VALNEVIK.Huxley.BusinessLayer.Events;
 using VALNEVIK.Huxley.BusinessLayer.ValueObjects;
 using VALNEVIK.Huxley.Services.API;
 using VALNEVIK.Huxley.Services.API.Entities;

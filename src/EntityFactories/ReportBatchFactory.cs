@@ -1,4 +1,3 @@
-using SD.LLBLGen.Pro.ORMSupportClasses;
 using VALNEVIK.Huxley.DataAccessLayer;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
@@ -18,13 +17,13 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 		/// </summary>
 		static ReportBatchFactory()
 		{
-			AggregateFactoryBase.RegisterType(typeof(API.Entities.IReportBatch), typeof(ReportBatch));
-			AggregateFactoryBase.RegisterType(typeof(API.Entities.IReportBatchLine), typeof(ReportBatchLine));
+			AggregateFactoryBase.RegisterType(typeof(Huxley.API.Entities.IReportBatch), typeof(ReportBatch));
+			AggregateFactoryBase.RegisterType(typeof(Huxley.API.Entities.IReportBatchLine), typeof(ReportBatchLine));
 		}
 
 		#region Constructor
 
-		public ReportBatchFactory(API.Configuration.IProductProfile profile) : base(profile) { }
+		public ReportBatchFactory(Huxley.API.Configuration.IProductProfile profile) : base(profile) { }
 
 		#endregion // Constructor
 
@@ -32,7 +31,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
         /// <summary>
         /// Creates a standalone line; attaching it to a batch is left to the caller.
         /// </summary>
-        public API.Entities.IReportBatchLine GetNewReportBatchLine()
+        public Huxley.API.Entities.IReportBatchLine GetNewReportBatchLine()
         {
             return new ReportBatchLine();
         }

@@ -3,13 +3,11 @@
 #region
 
 using System;
-using BrightSword.ComponentModel.Validation;
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.BusinessLayer.API;
-using VALNEVIK.Huxley.BusinessLayer.API.CoreEntities;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
@@ -17,16 +15,11 @@ using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Services.API.Events;
 using VALNEVIK.Huxley.Services.API.OrderQuotes;
 using VALNEVIK.Huxley.Services.API.Templates;
-using TaxType = VALNEVIK.Huxley.BusinessLayer.Entities.TaxType;
 
-using VALNEVIK.Huxley.BusinessLayer.Factories;
-using VALNEVIK.Huxley.BusinessLayer.Persistence;
 using VALNEVIK.Huxley.Utilities;
-using VALNEVIK.Huxley.ValidationFramework.Validators.Attributes;
 
 using VALNEVIK.Huxley.DataAccessLayer;
 using System.Linq.Expressions;
-using AccountRight.Common.Business;
 
 #endregion
 

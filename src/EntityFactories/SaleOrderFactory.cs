@@ -1,7 +1,5 @@
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Lines;
-using VALNEVIK.Huxley.API.Entities.TaxTransactions;
-using VALNEVIK.Huxley.API.Payments;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
@@ -172,7 +170,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
             item.SourceTemplateId = null;//so we don't get confused with the source above
             item.DocumentActionIntended = source.DocumentActionIntended;
             // This is set after the bulk copy so any status carried from the quote is overridden.
-            item.Status = SaleOrderStatus.NotFilled;//not filled
+            item.Status = (int)SaleOrderStatus.NotFilled;//not filled
 
             foreach (ISAPISaleQuoteLineBase line in source.Lines)
             {

@@ -78,7 +78,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
         /// the fields defined by that quote line interface. A type that matches no branch yields
         /// null.
         /// </summary>
-        private ISAPISaleQuoteLineBase GetLineByType(ISAPISaleQuoteLineTemplateBase templateLine, bool isInclusive)
+        private ISAPISaleQuoteLineBase GetLineByType(ISaleQuoteLineTemplateBase templateLine, bool isInclusive)
         {
             Type type = templateLine.GetType();
             ISAPISaleQuoteLineBase lineBase = null;

@@ -124,7 +124,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
         /// then copies the members of the matching template interface. A type not listed here gives
         /// null.
         /// </summary>
-        private ISAPISaleQuoteLineTemplateBase GetLineByType(ISAPISaleQuoteLineBase line)
+        private ISAPISaleQuoteLineTemplateBase GetLineByType(ISaleQuoteLineBase line)
         {
             var type = line.GetType();
             ISAPISaleQuoteLineTemplateBase result = null;

@@ -4,12 +4,8 @@ using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.Queries;
 using VALNEVIK.Huxley.DataAccessLayer;
-using VALNEVIK.Huxley.DataAccessLayer.EntityClasses;
-using VALNEVIK.Huxley.DataAccessLayer.HelperClasses;
-using VALNEVIK.Huxley.DataAccessLayer.RelationClasses;
 using VALNEVIK.Huxley.Services.API.Entities;
 
-using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 {

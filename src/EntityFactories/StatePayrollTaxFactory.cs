@@ -27,7 +27,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 		{
 			var returnValue = new StatePayrollTax();
 
-			returnValue.State = StateAndTerritory.NotInAustralia;
+			returnValue.State = (int)StateAndTerritory.NotInAustralia;
 
 			returnValue.TaxableWagesExceedAmount = decimal.Zero;
 

@@ -20,7 +20,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 		{
 			// Maps the public API interface to its concrete entity so requests for that interface
 			// produce this type; it runs once per AppDomain, before the first use of the class.
-			RegisterType(typeof(Huxley.API.Entities.PayrollAU.ISuperannuationDeductionAfterTaxPayrollCategory), typeof(SuperannuationDeductionAfterTaxPayrollCategory));
+			RegisterType(typeof(ISAPISuperannuationDeductionAfterTaxPayrollCategory), typeof(SuperannuationDeductionAfterTaxPayrollCategory));
 		}
 		
 		/// <summary>

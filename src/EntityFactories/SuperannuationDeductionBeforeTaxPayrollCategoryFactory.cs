@@ -19,7 +19,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 		{
 			// Registers the API interface against the concrete before-tax entity; this runs once,
 			// before the first use of the class.
-			RegisterType(typeof(Huxley.API.Entities.PayrollAU.ISuperannuationDeductionBeforeTaxPayrollCategory), typeof(SuperannuationDeductionBeforeTaxPayrollCategory));
+			RegisterType(typeof(ISAPISuperannuationDeductionBeforeTaxPayrollCategory), typeof(SuperannuationDeductionBeforeTaxPayrollCategory));
 		}
 		
 		/// <summary>

@@ -42,7 +42,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
             result.PrintOnPayAdvice = true;
             // New expense categories start on the liability schedule basis instead of a
             // user-entered figure.
-            result.CalculationBasis = SuperannuationCalculationBasis.LiabilitySchedule;
+            result.CalculationBasis = (int)SuperannuationCalculationBasis.LiabilitySchedule;
             // The rate is looked up from the local clock when the item is made, so a category
             // created later can get a different default rate; it is not recalculated after
             // creation.

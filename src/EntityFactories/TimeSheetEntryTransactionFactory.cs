@@ -1,4 +1,3 @@
-using VALNEVIK.AccountRight.BusinessLayer.Services.Entities.PayrollAU;
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Entities.PayrollAU;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;

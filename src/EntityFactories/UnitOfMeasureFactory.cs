@@ -1,4 +1,3 @@
-using SD.LLBLGen.Pro.ORMSupportClasses;
 using VALNEVIK.Huxley.DataAccessLayer;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
@@ -16,12 +15,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 		{
 			// Without this registration, a request for the public interface has no concrete type
 			// to resolve to.
-			AggregateFactoryBase.RegisterType(typeof(API.Entities.IUnitOfMeasure), typeof(UnitOfMeasure));
+			AggregateFactoryBase.RegisterType(typeof(Huxley.API.Entities.IUnitOfMeasure), typeof(UnitOfMeasure));
 		}
 
 		#region Constructor
 
-		public UnitOfMeasureFactory(API.Configuration.IProductProfile profile) : base(profile) { }
+		public UnitOfMeasureFactory(Huxley.API.Configuration.IProductProfile profile) : base(profile) { }
 
 		#endregion // Constructor
 	}

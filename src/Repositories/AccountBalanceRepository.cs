@@ -19,14 +19,14 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 		{
 			// SingleOrDefault returns null when the account has no balance row and throws if more
 			// than one row shares the account id.
-			return uow.GetTable<AccountBalance> (isReadOnly: false).SingleOrDefault (item => item.AccountId == accountId);
+			return uow.GetTable<AccountBalance> (false).SingleOrDefault (item => item.AccountId == accountId);
 		}
 
 		public IEnumerable<ISAPIAccountBalance> GetItemsByAccountIds (IUnitOfWork uow, IEnumerable<int> accountIds)
 		{
 			// ToList runs the query at once, so the id list is read only here and later changes to
 			// it have no effect on the result.
-			return uow.GetTable<AccountBalance> (isReadOnly: false).Where (item => accountIds.Contains (item.AccountId)).ToList ();
+			return uow.GetTable<AccountBalance> (false).Where (item => accountIds.Contains (item.AccountId)).ToList ();
 		}
 
 		/// <summary>
@@ -53,7 +53,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 		public bool IsAccountCurrentBalanceZero (IUnitOfWork uow, int accountId)
 		{
             //Getting accounts balance that are same accountId
-            var itemsEqualToAccountId = uow.GetTable<AccountBalance>(isReadOnly: false).Where(item => item.AccountId == accountId);
+            var itemsEqualToAccountId = uow.GetTable<AccountBalance>(false).Where(item => item.AccountId == accountId);
 
             // Local and foreign balances are summed together, so a balance of 100 and a foreign
             // balance of -100 count as zero. With no matching rows the sum is zero and the method

@@ -29,7 +29,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
         #region Public Methods
         public override ISAPIAccountBudget GetNewItem(AccountBudgetKey key)
         {
-            return GetFactory().GetNewItem(key.AccountId, key.Year, key.Month);
+            return ((IAccountBudgetFactory)GetFactory()).GetNewItem(key.AccountId, key.Year, key.Month);
         }
         #endregion
 

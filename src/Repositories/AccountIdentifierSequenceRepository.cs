@@ -6,7 +6,6 @@ using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using DataHandling = VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Services.API.Entities;
-using VALNEVIK.Huxley.Repositories;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 {

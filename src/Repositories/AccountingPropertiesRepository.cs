@@ -40,7 +40,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 			}
 
 			// Saves the changes at once, whether the row was inserted or updated.
-			dataContext.SubmitChanges();
+			((ISubmittableContext)dataContext).SubmitChanges();
 		}
 	}
 }

@@ -2,14 +2,10 @@ using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.Entities.DataUploader.Providers.Employees;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.Services.API.Events;
 using VALNEVIK.Huxley.Services.API.Entities;
 
-using VALNEVIK.Huxley.Repositories;
-using VALNEVIK.Huxley.DataHandling.API.Import.ImportHelpers;
-using VALNEVIK.Huxley.Services.API.Transaction;
 using VALNEVIK.Huxley.API.ValueObjects;
 using VALNEVIK.Huxley.API.Entities.Events;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;

@@ -3,7 +3,6 @@ using VALNEVIK.Huxley.BusinessLayer.API.Managers;
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
-using VALNEVIK.Huxley.API.Entities.Accounts;
 using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
 using VALNEVIK.Huxley.Utilities.Context;
 using VALNEVIK.Huxley.Services.API.TimeBilling;

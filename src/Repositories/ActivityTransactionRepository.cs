@@ -1,4 +1,5 @@
 using System.Linq;
+using Microsoft.EntityFrameworkCore;
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Services.API.TimeBilling;
@@ -58,20 +59,20 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 		public bool IsActivityReferenced(IDataSession ds, int activityId)
 		{
 		    // AsNoTracking keeps these read-only existence checks out of the change tracker.
-		    var timeActivityTransHaveLines = (from activityTrans in ds.GetTable<ActivityTransaction>().AsNoTracking()
-                    join activityTransLine in ds.GetTable<ActivityTransactionLine>().AsNoTracking() on activityTrans.RecordID equals activityTransLine.ActivityTransactionId
+		    var timeActivityTransHaveLines = (from activityTrans in ((IUnitOfWork)ds).GetTable<ActivityTransaction>().AsNoTracking()
+                    join activityTransLine in ((IUnitOfWork)ds).GetTable<ActivityTransactionLine>().AsNoTracking() on activityTrans.RecordID equals activityTransLine.ActivityTransactionId
                     where activityTransLine.ActivityId == activityId
                     select activityTrans)
                     .Any();
 
-		    var timeSaleOrderHaveLines = (from activityTrans in ds.GetTable<SaleOrder>().AsNoTracking()
-                    join activityTransLine in ds.GetTable<SaleOrderLineBase>().AsNoTracking().OfType<SaleOrderTimeBillingLine>() on activityTrans.RecordID equals activityTransLine.ParentSaleOrderId
+		    var timeSaleOrderHaveLines = (from activityTrans in ((IUnitOfWork)ds).GetTable<SaleOrder>().AsNoTracking()
+                    join activityTransLine in ((IUnitOfWork)ds).GetTable<SaleOrderLineBase>().AsNoTracking().OfType<SaleOrderTimeBillingLine>() on activityTrans.RecordID equals activityTransLine.ParentSaleOrderId
                     where activityTransLine.ActivityId == activityId
 		                         select activityTrans)
 		            .Any();
 
-            var timeSaleQuoteHaveLines = (from activityTrans in ds.GetTable<SaleQuote>().AsNoTracking()
-                                            join activityTransLine in ds.GetTable<SaleQuoteLineBase>().AsNoTracking().OfType<SaleQuoteTimeBillingLine>() on activityTrans.RecordID equals activityTransLine.ParentSaleQuoteId
+            var timeSaleQuoteHaveLines = (from activityTrans in ((IUnitOfWork)ds).GetTable<SaleQuote>().AsNoTracking()
+                                            join activityTransLine in ((IUnitOfWork)ds).GetTable<SaleQuoteLineBase>().AsNoTracking().OfType<SaleQuoteTimeBillingLine>() on activityTrans.RecordID equals activityTransLine.ParentSaleQuoteId
                                           where activityTransLine.ActivityId == activityId
                                           select activityTrans)
                                       .Any();

@@ -1,7 +1,6 @@
 using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Extensions;
-using VALNEVIK.Huxley.BusinessLayer.ModelFactory;
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.DataAccessLayer.Data;

@@ -2,16 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using VALNEVIK.AccountRight.Business;
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
-using VALNEVIK.Huxley.BusinessLayer.Providers;
 using VALNEVIK.Huxley.BusinessLayer.Resources;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
-using VALNEVIK.Huxley.DataAccessLayer.Helpers;
-using VALNEVIK.Huxley.DataAccessLayer.QueryBuilder;
 using VALNEVIK.Huxley.Services.API.Entities;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Repositories
@@ -28,7 +24,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 		/// </summary>
 		public IEnumerable<ISAPIBankFeedJournalLine> GetItemsByJournalLines (IUnitOfWork uow, int[] journalLineIds)
 		{
-			return uow.GetTable<BankFeedJournalLine> (isReadOnly: false)
+			return uow.GetTable<BankFeedJournalLine> (false)
 				.Where (e => journalLineIds.Contains (e.JournalLineId))
 				.ToList ();
 		}
@@ -39,7 +35,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 		/// </summary>
 		public IEnumerable<ISAPIBankFeedJournalLine> GetItemsByBankFeedTransactionId (IUnitOfWork uow, int bankFeedTransactionId)
 		{
-			return uow.GetTable<BankFeedJournalLine> (isReadOnly: false)
+			return uow.GetTable<BankFeedJournalLine> (false)
 				.Where (e => e.BankFeedTransactionId == bankFeedTransactionId)
 				.ToList ();
 		}

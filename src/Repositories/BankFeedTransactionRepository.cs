@@ -4,7 +4,6 @@ using VALNEVIK.Huxley.BusinessLayer.Extensions;
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.Services.API.Entities;
 using System.Linq;
-using VALNEVIK.Huxley.BusinessLayer.ModelFactory;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.API.Services.BankFeeds;
 

@@ -3,7 +3,6 @@ using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
 using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
 using VALNEVIK.Huxley.BusinessLayer.API.Utilities.Combine;
-using VALNEVIK.Huxley.BusinessLayer.API.Utilities.ReverseEvent;
 using VALNEVIK.Huxley.BusinessLayer.API.Utilities.StartNewFinancialYear;
 using VALNEVIK.Huxley.BusinessLayer.Aspects;
 using VALNEVIK.Huxley.BusinessLayer.Core;

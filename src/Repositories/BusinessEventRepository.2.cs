@@ -15,7 +15,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
     using System.Collections.Generic;
     using VALNEVIK.Huxley.Utilities;
     using VALNEVIK.Huxley.BusinessLayer.Resources;
-    using VALNEVIK.Huxley.BusinessLayer.Entities.ORMs.Dapper;
+    using Dapper;
 
     public class BusinessEventRepository<TIEvent, TILine> : Repository<TIEvent>
         where TIEvent : class, IAggregateRoot, IBusinessEventBase

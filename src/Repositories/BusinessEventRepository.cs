@@ -6,7 +6,6 @@ using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.Extensions;
-using VALNEVIK.Huxley.BusinessLayer.ModelFactory;
 using VALNEVIK.Huxley.Services.API.Events;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.API.Configuration;

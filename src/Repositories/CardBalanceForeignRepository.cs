@@ -3,7 +3,6 @@ using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.ModelFactory;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Repositories

@@ -11,15 +11,8 @@ using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.Queries.CardRegister;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
-using VALNEVIK.Huxley.Domain.LLBLGen.EntityClasses;
-using VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses;
-using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
-using VALNEVIK.Huxley.DataAccessLayer.LLBLGen.Repositories;
-using VALNEVIK.Huxley.DataAccessLayer.LLBLGen.Repositories.Utilities;
 using VALNEVIK.Huxley.Services.API.Core;
 using VALNEVIK.Huxley.Services.API.Entities;
-using SD.LLBLGen.Pro.ORMSupportClasses;
-using SD.LLBLGen.Pro.QuerySpec;
 using VALNEVIK.Huxley.VersionIndependent.Utilities.Logging;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Repositories
@@ -49,7 +42,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
         #region Public Methods
         public override ISAPICardRegister GetNewItem(CardRegisterKey key)
         {
-            return GetFactory().GetNewItem(key.CardId, key.Year, key.Month);
+            return ((ICardRegisterFactory)GetFactory()).GetNewItem(key.CardId, key.Year, key.Month);
         }
         #endregion
 
@@ -77,7 +70,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
         #region Bulk Operations
         
         /// <summary>
-        /// Attempts to retrieve CardRegister items in bulk using raw SQL query.
+        /// Attempts to retrieve CardRegister items in bulk with one query.
         /// </summary>
         /// <param name="companyFile">The company file context</param>
         /// <param name="keys">The collection of keys to retrieve</param>
@@ -89,37 +82,22 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
             // not as an empty set.
             try
             {
-                // Create an AdapterContext from the company file connection
-                using (var adapterContext = AdapterContextFactory.CreateAdapterContext(companyFile.Connection))
+                using (var uow = companyFile.GetNewUnitOfWork(true))
                 {
-                    // Create a HuxleyAdapter on the context's connection
-                    using (var huxleyAdapter = new HuxleyAdapter(adapterContext.DbConnection))
-                    {
-                        // Create a QuerySpec for bulk fetch using In() predicate with proper aliasing
-                        var selectQuery = new QueryFactory()
-                            .CardRegister
-                            .Where(new IEntityField2[]
-                            {
-                                CardRegisterFields.CardId.As("CardId"),
-                                CardRegisterFields.Year.As("Year"),
-                                CardRegisterFields.Month.As("Month")
-                            }.In(keys));
+                    // Rows of the requested cards are fetched in one query; only those whose
+                    // CardId, Year and Month equal a requested key are kept.
+                    var cardIds = keys.Select(key => key.CardId).Distinct().ToList();
+                    var foundItems = uow.GetTable<CardRegister>()
+                        .Where(item => cardIds.Contains(item.CardId))
+                        .AsEnumerable()
+                        .Where(item => keys.Any(key => key.CardId == item.CardId && key.Year == item.Year && (int)key.Month == item.Month))
+                        .Cast<ICardRegister>()
+                        .ToList();
 
-                        // Matches on the CardId, Year and Month fields aliased to the key's member
-                        // names, so only stored rows whose three values equal a requested key come
-                        // back.
-                        var fetchedEntities = huxleyAdapter.FetchQueryEntity<CardRegisterEntity>(selectQuery);
+                    // Create missing items using GetNewItem method
+                    CreateMissingItems(keys, foundItems);
 
-                        // Convert LLBLGen entities to business objects
-                        var foundItems = ConvertEntitiesToBusinessObjects(fetchedEntities);
-
-                        // Create missing items using GetNewItem method
-                        CreateMissingItems(keys, foundItems);
-
-                        var result = foundItems; // Return all items (found + created missing)
-
-                        return result;
-                    }
+                    return foundItems; // Return all items (found + created missing)
                 }
             }
             catch (Exception ex)
@@ -129,18 +107,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
                 Logger.ErrorException("CardRegister bulk query failed", ex);
                 return null; // Return null to indicate bulk operation failed
             }
-        }
-
-        /// <summary>
-        /// Converts LLBLGen entities to business objects
-        /// </summary>
-        private List<ICardRegister> ConvertEntitiesToBusinessObjects(IEnumerable<CardRegisterEntity> entities)
-        {
-            // Each fetched entity becomes a business object before the missing-key pass, because
-            // that pass compares keys taken from business objects.
-            return entities.Select(entity => CardRegister.CreateFromDynamic(entity))
-                          .Cast<ICardRegister>()
-                          .ToList();
         }
 
         /// <summary>

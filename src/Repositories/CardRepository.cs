@@ -11,7 +11,7 @@ using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.ValueObjects;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
-using VALNEVIK.Huxley.DataAccessLayer.Data.BulkOperations;
+using static VALNEVIK.Huxley.DataAccessLayer.Data.BulkOperations;
 using VALNEVIK.Huxley.Services.API.ValueObjects;
 using VALNEVIK.Huxley.API.Configuration;
 
@@ -103,7 +103,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
         public bool IsCardReferencedByBankFeedRules(IUnitOfWork uow, int cardId)
         {
             //This must run over deleted items since it is called in the scope of a Delete operation
-            return uow.GetTable<BankFeedRule>(readOnly: false).Any(c => c.CardId == cardId);
+            return uow.GetTable<BankFeedRule>(false).Any(c => c.CardId == cardId);
         }
 
         public override IEnumerable<ISAPICard> GetAllItemsE(IUnitOfWork uow)
@@ -180,7 +180,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
         {
             // Read with readOnly false so the returned row can be modified or deleted by
             // SetCardImage and RemoveCardImage in the same unit of work.
-            return uow.GetTable<CardImage>(readOnly: false)
+            return uow.GetTable<CardImage>(false)
                       .Where(i => i.CardId == cardId)
                       .FirstOrDefault();
         }
@@ -193,7 +193,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
             ISAPICardImage existingImage = GetCardImage(uow, image.CardId);
             if (existingImage == null)
             {
-                uow.GetTable<CardImage>(readOnly: false).InsertOnSubmit(image);
+                uow.GetTable<CardImage>(false).InsertOnSubmit(image);
             }
             else
             {
@@ -208,7 +208,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
             ISAPICardImage existingImage = GetCardImage(uow, cardId);
             if (existingImage != null)
             {
-                uow.GetTable<CardImage>(readOnly: false).DeleteOnSubmit(existingImage);
+                uow.GetTable<CardImage>(false).DeleteOnSubmit(existingImage);
             }
         }
 
@@ -236,7 +236,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
         {
             // Distinct keeps a card that has several matching selling-details rows from being
             // visited more than once.
-            return uow.GetTable<Card>(readOnly: false).Where(c => c.CustomerSellingDetails.Any(csd => csd.SalesPersonId == salesPersonId)).Distinct();
+            return uow.GetTable<Card>(false).Where(c => c.CustomerSellingDetails.Any(csd => csd.SalesPersonId == salesPersonId)).Distinct();
         }
 
         public bool CardIsType(IUnitOfWork uow, int cardId, CardType cardType)

@@ -20,16 +20,11 @@ using VALNEVIK.Huxley.BusinessLayer.Repositories;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
 using VALNEVIK.Huxley.Core.API;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
-using VALNEVIK.Huxley.Utilities.Core;
-using VALNEVIK.Huxley.IoC.API;
 using VALNEVIK.Huxley.Services.API.Events;
-using VALNEVIK.Huxley.Services.API.Factories.DocumentPrintout;
 using VALNEVIK.Huxley.Services.API.Templates;
 using ISAPICashPaymentEvent = VALNEVIK.Huxley.Services.API.Events.ISAPICashPaymentEvent;
 using ISAPICashPaymentEventFinanceChargeLine = VALNEVIK.Huxley.Services.API.Events.ISAPICashPaymentEventFinanceChargeLine;
 using ISAPICashPaymentEventLine = VALNEVIK.Huxley.Services.API.Events.ISAPICashPaymentEventLine;
-using VALNEVIK.Huxley.BusinessLayer.API.Entities;
-using VALNEVIK.Huxley.Utilities.API;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 {

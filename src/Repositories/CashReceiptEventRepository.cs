@@ -11,7 +11,6 @@ using VALNEVIK.Huxley.BusinessLayer.Aspects;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
-using VALNEVIK.Huxley.IAPI.Diagnostics.Instrumentation;
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Lines;
@@ -20,7 +19,6 @@ using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Services.API.Events;
 using VALNEVIK.Huxley.Services.API.Templates;
 using VALNEVIK.Huxley.Utilities.Context;
-using IEntityTransaction = VALNEVIK.Huxley.DataAccessLayer.Data.IEntityTransaction;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 {

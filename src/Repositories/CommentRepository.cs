@@ -4,7 +4,6 @@ using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
-using VALNEVIK.Huxley.BusinessLayer.API.SearchCriteria;
 using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
 using VALNEVIK.Huxley.Services.API.Entities;
 

@@ -1,4 +1,3 @@
-using AR.Common.Repository;
 using System;
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Configuration;
@@ -22,7 +21,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
         /// </summary>
         public IEnumerable<ISAPICompanyImages> GetCompanyImages (IUnitOfWork uow, Expression<Func<ISAPICompanyImages, bool>> qryPredicate)
         {
-            return uow.GetTable<CompanyImages>(isReadOnly: false).Where(qryPredicate);
+            return uow.GetTable<CompanyImages>(false).Where(qryPredicate);
         }
 
         /// <summary>
@@ -30,7 +29,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
         /// </summary>
         public IEnumerable<ISAPICompanyImages> GetCompanyImages (IUnitOfWork uow)
         {
-            return uow.GetTable<CompanyImages>(isReadOnly: false);
+            return uow.GetTable<CompanyImages>(false);
         }
     }
 }

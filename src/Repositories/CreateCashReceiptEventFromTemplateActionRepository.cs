@@ -1,14 +1,10 @@
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Core;
-using VALNEVIK.Huxley.Resources;
-using VALNEVIK.Huxley.API.Exceptions;
 using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
-using VALNEVIK.Huxley.BusinessLayer.Configuration;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
 using VALNEVIK.Huxley.Services.API.Entities;
-using VALNEVIK.Huxley.Services.API.Profiles;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 {

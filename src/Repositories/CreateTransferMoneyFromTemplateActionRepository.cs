@@ -2,7 +2,6 @@
 
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
-using VALNEVIK.Huxley.BusinessLayer.Validation.Common;
 using VALNEVIK.Huxley.Services.API.Entities;
 
 #endregion

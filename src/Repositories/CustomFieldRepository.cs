@@ -6,7 +6,6 @@ using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
 using VALNEVIK.Huxley.DataAccessLayer.Utilities;
-using VALNEVIK.Huxley.ServiceModel.Utilities;
 using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
 using VALNEVIK.Huxley.Services.API.Entities;
 

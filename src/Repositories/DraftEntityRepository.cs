@@ -7,7 +7,6 @@ using VALNEVIK.Huxley.API.ValueObjects;
 using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
-using VALNEVIK.Huxley.BusinessLayer.Entities.Base;
 using VALNEVIK.Huxley.Services.API.Entities;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Repositories
@@ -24,7 +23,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
         /// </summary>
         public IList<ISAPIDraftEntity> GetItems (IUnitOfWork uow, DraftEntityFilterDto filters)
         {
-            var draftEntity = uow.GetTable<DraftEntity>(isReadOnly: false).OfType<DraftEntity>();
+            var draftEntity = uow.GetTable<DraftEntity>(false).OfType<DraftEntity>();
 
             draftEntity = ApplyDateFilter (draftEntity, filters.DateOccurredFrom, filters.DateOccurredTo);
             draftEntity = ApplyCardIdFilter (draftEntity, filters.CardId);

@@ -11,14 +11,11 @@ using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
 using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
-using VALNEVIK.Huxley.BusinessLayer.Entities.ORMs.Dapper;
+using Dapper;
 using VALNEVIK.Huxley.BusinessLayer.Payroll;
 using VALNEVIK.Huxley.BusinessLayer.Resources;
-using VALNEVIK.Huxley.BusinessLayer.Validation.Common;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
-using VALNEVIK.Huxley.DataAccessLayer.Models.Entities;
 using VALNEVIK.Huxley.Services.API.PayrollAU.Entities;
-using SD.LLBLGen.Pro.ORMSupportClasses;
 
 #endregion
 

@@ -2,19 +2,11 @@ using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities.PayrollAU;
 using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
-using VALNEVIK.Huxley.BusinessLayer.Configuration.Engines;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.Services.API.PayrollAU.Entities;
 using System.Linq;
-using VALNEVIK.AccountRight.SDK.Contracts.Company;
-using VALNEVIK.Huxley.Services.API.PayrollAU.Converters;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
-using VALNEVIK.Huxley.BusinessLayer.Configuration;
-using VALNEVIK.Huxley.Services.API.Profiles;
-using VALNEVIK.Huxley.Resources;
-using VALNEVIK.Huxley.API.Exceptions;
-using VALNEVIK.Huxley.API.Payroll;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 {

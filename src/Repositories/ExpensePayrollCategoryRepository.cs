@@ -8,9 +8,7 @@ using VALNEVIK.Huxley.API.ValueObjects;
 using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.ValueObjects;
-using VALNEVIK.Huxley.Entities.API.PayrollAU;
 using VALNEVIK.Huxley.Services.API .PayrollAU.Entities;
-using VALNEVIK.Huxley.API.Entities.PayRun;
 using System.Data;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
 using VALNEVIK.Huxley.API.Enums;
@@ -50,22 +48,22 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 			return ((Core.IUnitOfWork)dataSession).GetTable<PayrollCategoryBase>(false).OfType<ExpensePayrollCategory>().FirstOrDefault(cat => cat.Description.Equals(categoryName));
 		}
 
-		public bool HasReferenceToDeductionPayrollCategory(API.Core.IDataSession session, int deductionPayrollCategoryId)
+		public bool HasReferenceToDeductionPayrollCategory(Huxley.API.Core.IDataSession session, int deductionPayrollCategoryId)
 		{
 			return HasReferenceToPayrollCategory(session, deductionPayrollCategoryId);
 		}
 
-		public bool HasReferenceToHourlyWagesPayrollCategory(API.Core.IDataSession session, int hourlyPayrollCategoryId)
+		public bool HasReferenceToHourlyWagesPayrollCategory(Huxley.API.Core.IDataSession session, int hourlyPayrollCategoryId)
 		{
 			return HasReferenceToPayrollCategory(session, hourlyPayrollCategoryId);
 		}
 
-		public bool HasReferenceToSalaryWagesPayrollCategory(API.Core.IDataSession session, int salaryPayrollCategoryId)
+		public bool HasReferenceToSalaryWagesPayrollCategory(Huxley.API.Core.IDataSession session, int salaryPayrollCategoryId)
 		{
 			return HasReferenceToPayrollCategory(session, salaryPayrollCategoryId);
 		}
 
-		public bool HasReferenceToSuperannuationPayrollCategory(API.Core.IDataSession session, int superannuationPayrollCategoryId)
+		public bool HasReferenceToSuperannuationPayrollCategory(Huxley.API.Core.IDataSession session, int superannuationPayrollCategoryId)
 		{
 			return HasReferenceToPayrollCategory(session, superannuationPayrollCategoryId);
 		}
@@ -75,7 +73,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 		/// calculation basis. Deduction, hourly, salary and superannuation ids all go through this
 		/// one check, because the category ids share one table.
 		/// </summary>
-		private static bool HasReferenceToPayrollCategory(API.Core.IDataSession session, int payrollCategoryId)
+		private static bool HasReferenceToPayrollCategory(Huxley.API.Core.IDataSession session, int payrollCategoryId)
 		{
 			return  ((Core.IUnitOfWork)session).GetTable<PayrollCategoryBase>(false).OfType<ExpensePayrollCategory>().Any(p => p.LimitPayrollCategoryId == payrollCategoryId || p.CalculationBasisPayrollCategoryId == payrollCategoryId);
 		}
@@ -107,7 +105,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 				 .Select(c => new ExpenseExemptPayrollCategorySummaryVO(0, c.Id, c.Description)).ToList();
 		}
 
-		public bool IsAccountReferenced(API.Core.IDataSession dataSession, int accountId)
+		public bool IsAccountReferenced(Huxley.API.Core.IDataSession dataSession, int accountId)
 		{
 			// An account counts as in use if it is either the category's account or its expense
 			// account.

@@ -4,7 +4,6 @@ using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.Services.API.Entities;
 using System.Linq;
-using AR.Common.Repository;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 {
@@ -19,7 +18,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
         {
             // Uses exact, case-sensitive string equality in memory. SingleOrDefault returns null
             // when nothing matches and throws if two templates share the name.
-            return uow.GetTable<FormTemplateSettings>(isReadOnly: false).SingleOrDefault(t => t.TemplateName.Equals(templateName));
+            return uow.GetTable<FormTemplateSettings>(false).SingleOrDefault(t => t.TemplateName.Equals(templateName));
         }
 
         /// <summary>
@@ -28,7 +27,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
         /// </summary>
         public ISAPIFormTemplateSettings GetDefaultTemplateSettings(IUnitOfWork uow)
         {
-            return uow.GetTable<FormTemplateSettings>(isReadOnly: false)
+            return uow.GetTable<FormTemplateSettings>(false)
                 .SingleOrDefault(t => t.IsDefault == true);
         }
     }

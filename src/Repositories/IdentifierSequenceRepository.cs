@@ -5,7 +5,6 @@ using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
 using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
-using VALNEVIK.Huxley.Entities.API.PayrollAU;
 using VALNEVIK.Huxley.Services.API.Entities;
 
 

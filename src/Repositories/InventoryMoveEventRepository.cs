@@ -42,7 +42,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
         /// </returns>
         public ISAPIInventoryMoveEventLine GetNewLine()
         {
-            return eventFactory.GetNewInventoryMoveEventLine();
+            return (ISAPIInventoryMoveEventLine)eventFactory.GetNewInventoryMoveEventLine();
         }
 
         /// <summary>

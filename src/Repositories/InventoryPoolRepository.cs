@@ -5,7 +5,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 
     using VALNEVIK.Huxley.API.Configuration;
     using VALNEVIK.Huxley.API.Entities;
-    using VALNEVIK.Huxley.BusinessTypes;
     using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
     using VALNEVIK.Huxley.BusinessLayer.Entities;
     using VALNEVIK.Huxley.BusinessLayer.Core;

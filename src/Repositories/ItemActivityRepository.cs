@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Entities;
-using VALNEVIK.Huxley.API.Services.Item;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
 using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
 using VALNEVIK.Huxley.BusinessLayer.Core;

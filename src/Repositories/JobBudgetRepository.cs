@@ -1,7 +1,6 @@
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
-using VALNEVIK.Huxley.API.Repositories;
 using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
 using VALNEVIK.Huxley.BusinessLayer.Aspects;
 using VALNEVIK.Huxley.BusinessLayer.Core;
@@ -39,7 +38,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 			// This is read without tracking, so changes made to the returned budget are not saved
 			// by this unit of work. If several budgets match, which one comes first is not
 			// defined, since no order is applied.
-			return uow.GetTable<JobBudget>(trackingIsEnabled: false)
+			return uow.GetTable<JobBudget>(false)
 				.FirstOrDefault(j => j.JobId == jobId && j.AccountId == accountId);
 		}
 
@@ -53,7 +52,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 		{
 			// The result is a deferred query, so it runs on enumeration and needs the unit of work
 			// to still be open then. A job with no budgets gives an empty sequence.
-			return uow.GetTable<JobBudget>(trackingIsEnabled: false)
+			return uow.GetTable<JobBudget>(false)
 				.Where(j => j.JobId == jobId);
 		}
 
@@ -66,7 +65,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 		public bool HasJobBudgetByAccountId(IUnitOfWork uow, int accountId)
 		{
 			// This uses Any so the database can stop at the first match rather than loading rows.
-			return uow.GetTable<JobBudget>(trackingIsEnabled: false)
+			return uow.GetTable<JobBudget>(false)
 					  .Any(j => j.AccountId == accountId);
 		}
 

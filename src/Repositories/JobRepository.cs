@@ -2,9 +2,7 @@ using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
-using VALNEVIK.Huxley.API.Repositories;
 using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
-using VALNEVIK.Huxley.BusinessLayer.API.Repositories.EFCore;
 using VALNEVIK.Huxley.BusinessLayer.Aspects;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
@@ -76,7 +74,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 		{
 			// This queries rows directly rather than checking IsHeader, so a header job with no
 			// sub-jobs returns false.
-			return uow.GetTable<Job>(trackingIsEnabled: false).Any(x => x.ParentPtr == parentJob.Id);
+			return uow.GetTable<Job>(false).Any(x => x.ParentPtr == parentJob.Id);
 		}
 
 		/// <summary>
@@ -178,7 +176,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 		{
 			// The query runs over an untracked table, so jobs it returns are not change-tracked by
 			// this unit of work.
-			var dataSource = uow.GetTable<Job>(trackingIsEnabled: false);
+			var dataSource = uow.GetTable<Job>(false);
 			return query.DoQuery(dataSource);
 		}
 

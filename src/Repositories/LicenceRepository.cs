@@ -5,7 +5,7 @@ using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
 using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
-using VALNEVIK.Huxley.BusinessLayer.Entities.ORMs.Dapper;
+using Dapper;
 using VALNEVIK.Huxley.BusinessLayer.Resources;
 
 using VALNEVIK.Huxley.Services.API.Entities;

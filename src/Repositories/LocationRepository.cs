@@ -9,7 +9,6 @@ using VALNEVIK.Huxley.API.ValueObjects;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Utilities.Context;
-using VALNEVIK.Huxley.Utilities.Common;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 {

@@ -15,7 +15,6 @@ using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
-using VALNEVIK.Huxley.DataAccessLayer.Repositories;
 using VALNEVIK.Huxley.Services.API.Events;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Repositories

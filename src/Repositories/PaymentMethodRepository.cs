@@ -6,11 +6,7 @@ using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
 using VALNEVIK.Huxley.DataAccessLayer.Queries;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
 using VALNEVIK.Huxley.BusinessLayer.API.Managers;
-using VALNEVIK.Huxley.BusinessLayer.Managers;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
-using VALNEVIK.Huxley.Services.API.Asynchronous;
-using VALNEVIK.Huxley.Services.API.Import;
-using VALNEVIK.Huxley.API.Managers;
 using VALNEVIK.Huxley.Services.API.Entities;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Repositories

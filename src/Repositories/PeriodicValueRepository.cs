@@ -11,7 +11,6 @@ using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
 using VALNEVIK.Huxley.Services.API.Entities;
-using VALNEVIK.Huxley.Utilities.API;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 {

@@ -6,37 +6,33 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
     using System.Collections.Generic;
     using System.Data;
     using System.Linq;
-    using API.Aspects;
-    using API.Entities;
-    using API.Entities.Lines;
+    using Huxley.API.Entities;
+    using Huxley.API.Entities.Lines;
     using API.EntityFactories;
-    using API.Enums;
-    using API.Exceptions;
-    using API.QueryFilters;
+    using Huxley.API.Enums;
     using API.Repositories;
     using API.Utilities.Combine;
     using API.Utilities.StartNewFinancialYear;
-    using API.ValueObjects;
+    using Huxley.API.ValueObjects;
     using Aspects;
     using Core;
     using DataAccessLayer.Data;
     using DataAccessLayer.Utilities;
     using Entities;
-    using Entities.Lines;
-    using Entities.ORMs.Dapper;
+    using Dapper;
     using Resources;
     using Services.API.Entities;
     using Services.API.OrderQuotes;
     using Services.API.Events;
     using Utilities;
-    using Utilities.Context;
+    using VALNEVIK.Huxley.Utilities.Context;
 
     public class PurchaseEventRepository : BusinessEventBaseRepository<ISAPIPurchaseEvent>, IPurchaseEventRepository
         , ICombineAccounts, ICombineCards, IStartNewFinancialYear
     {
         private readonly IPurchaseEventFactory _factory;
 
-        public PurchaseEventRepository(API.Configuration.IProductProfile profile)
+        public PurchaseEventRepository(Huxley.API.Configuration.IProductProfile profile)
             : base(profile)
         {
             _factory = (IPurchaseEventFactory)GetFactory();

@@ -14,7 +14,7 @@ using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.Resources;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
-using VALNEVIK.Huxley.DataAccessLayer.Data.BulkOperations;
+using static VALNEVIK.Huxley.DataAccessLayer.Data.BulkOperations;
 using VALNEVIK.Huxley.DataAccessLayer.Utilities;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Services.API.OrderQuotes;

@@ -3,17 +3,12 @@ using System.Linq;
 using System.Linq.Expressions;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Lines;
-using VALNEVIK.Huxley.API.Utilities;
 using VALNEVIK.Huxley.API.ValueObjects;
-using VALNEVIK.Huxley.BusinessLayer.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
 using VALNEVIK.Huxley.BusinessLayer.Aspects;
-using VALNEVIK.Huxley.BusinessLayer.Aspects.Validation;
-using VALNEVIK.Huxley.BusinessLayer.API.Domain.Helpers;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
-using VALNEVIK.Huxley.Core.Resources.Messages;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
 using VALNEVIK.Huxley.DataAccessLayer.Utilities;
 using VALNEVIK.Huxley.Services.API.OrderQuotes;
@@ -33,7 +28,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
         /// The factory from the base class must implement IPurchaseQuoteTemplateFactory, or
         /// construction fails with an InvalidCastException.
         /// </summary>
-        internal PurchaseQuoteTemplateRepository(API.Configuration.IProductProfile profile)
+        internal PurchaseQuoteTemplateRepository(Huxley.API.Configuration.IProductProfile profile)
             : base(profile)
         {
             this._factory = (IPurchaseQuoteTemplateFactory)this.GetFactory();

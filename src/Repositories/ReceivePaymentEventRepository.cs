@@ -10,7 +10,6 @@ using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
 using VALNEVIK.Huxley.BusinessLayer.API.Utilities.Combine;
 using VALNEVIK.Huxley.BusinessLayer.API.Utilities.StartNewFinancialYear;
 using VALNEVIK.Huxley.BusinessLayer.Aspects;
-using VALNEVIK.Huxley.BusinessLayer.Commands;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;

@@ -1,13 +1,9 @@
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
 using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
 using VALNEVIK.Huxley.BusinessLayer.API.Utilities;
-using VALNEVIK.Huxley.BusinessLayer.Data.NontransactionalEntities;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.Core.Validation;
-using VALNEVIK.Huxley.BusinessLayer.API.Core.Validation;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Utilities.Context;
-using VALNEVIK.Huxley.Utilities.Exceptions;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
 using VALNEVIK.Huxley.BusinessLayer.API.Core;
 

@@ -8,7 +8,6 @@ using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.Services.API.Entities;
-using IQueryableExtensions = VALNEVIK.Huxley.BusinessLayer.Core.IQueryableExtensions;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 {

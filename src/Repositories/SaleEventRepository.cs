@@ -1,10 +1,8 @@
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Lines;
-using VALNEVIK.Huxley.API.Entities.Settings;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.API.ValueObjects;
-using VALNEVIK.Huxley.API.ValueObjects.CustomFieldValues;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
 using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
 using VALNEVIK.Huxley.BusinessLayer.API.Utilities.Combine;
@@ -12,29 +10,18 @@ using VALNEVIK.Huxley.BusinessLayer.API.Utilities.StartNewFinancialYear;
 using VALNEVIK.Huxley.BusinessLayer.Aspects;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
-using VALNEVIK.Huxley.BusinessLayer.Entities.ORMs.Dapper;
+using Dapper;
 using VALNEVIK.Huxley.BusinessLayer.Resources;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
-using VALNEVIK.Huxley.DataAccessLayer.Data.BulkOperations;
-using VALNEVIK.Huxley.DataAccessLayer.LLBLGen;
-using VALNEVIK.Huxley.DataAccessLayer.LLBLGen.CustomEntities;
-using VALNEVIK.Huxley.DataAccessLayer.LLBLGen.Repositories;
-using VALNEVIK.Huxley.DataAccessLayer.LLBLGen.Repositories.Factory;
+using static VALNEVIK.Huxley.DataAccessLayer.Data.BulkOperations;
 using VALNEVIK.Huxley.DataAccessLayer.Utilities;
-using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
-using VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses;
-using VALNEVIK.Huxley.IAPI;
 using VALNEVIK.Huxley.Services.API.Core;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Services.API.Events;
 using VALNEVIK.Huxley.Services.API.OrderQuotes;
 using VALNEVIK.Huxley.Utilities.Collections;
 using VALNEVIK.Huxley.Utilities.Context;
-using VALNEVIK.Huxley.Utilities.Sequences;
-using SD.LLBLGen.Pro.ORMSupportClasses;
-using SD.LLBLGen.Pro.QuerySpec;
-using SD.LLBLGen.Pro.QuerySpec.Adapter;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -274,20 +261,10 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 		    // connection.
 		    if (customerId.IsNew()) return 0;
 
-			#region Our ORM implementation
-			using (var ctx = RepositoryFactoryManager.Instance.CreateAdapterContext(companyFile.Connection))
+			using (var uow = companyFile.GetNewUnitOfWork(true))
 			{
-			    using (var adapter = new HuxleyAdapter(ctx.DbConnection))
-			    {
-			        var handler = new QueryFactory().BusinessEvent
-			            .Select(BusinessEventFields.RecordId.Count())
-			            .Where(BusinessEventFields.CardId == customerId)
-			            .AndWhere(BusinessEventFields.Type == (int)BusinessEventType.SaleEvent);
-
-			        return adapter.FetchScalar<int>(handler);
-			    }
+				return uow.GetTable<BusinessEvent>().OfType<SaleEvent>().Count(s => s.CardId == customerId);
 			}
-			#endregion
 		}
 
 		public IEnumerable<ISAPISaleEvent> GetSalesByCustomerAndOpenStatus(IUnitOfWork uow, int customerId, bool isOpen)
@@ -306,21 +283,10 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 			if (eventIds.Count() == 0) return 0;
 			if (customerId.IsNew()) return 0;
 
-			#region Our ORM implementation
-
-			using (var ctx = RepositoryFactoryManager.Instance.CreateAdapterContext(companyFile.Connection))
+			using (var uow = companyFile.GetNewUnitOfWork(true))
 			{
-				using (var adapter = new HuxleyAdapter(ctx.DbConnection))
-				{
-					var handler = new QueryFactory().BusinessEvent
-						.Select(BusinessEventFields.RecordId.Count())
-						.Where(BusinessEventFields.CardId == customerId)
-						.AndWhere(BusinessEventFields.RecordId == eventIds);
-
-					return adapter.FetchScalar<int>(handler);
-				}
+				return uow.GetTable<BusinessEvent>().OfType<SaleEvent>().Count(s => s.CardId == customerId && eventIds.Contains(s.RecordID));
 			}
-			#endregion
 		}
 
 		public int GetSalesByJobIdCount(IUnitOfWork uow, int jobId)

@@ -3,8 +3,6 @@ using System.Linq;
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
-using VALNEVIK.Huxley.API.Exceptions;
-using VALNEVIK.Huxley.API.Isolation;
 using VALNEVIK.Huxley.API.ValueObjects;
 using VALNEVIK.Huxley.BusinessLayer.Aspects;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
@@ -15,14 +13,10 @@ using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
 using VALNEVIK.Huxley.DataAccessLayer.Utilities;
-using VALNEVIK.Huxley.IAPI.Extensions;
-using VALNEVIK.Huxley.ServiceModel.Contracts;
-using VALNEVIK.Huxley.ServiceModel.Contracts.Events;
 using VALNEVIK.Huxley.Services.API.Events;
 using VALNEVIK.Huxley.Services.API.Templates;
 using dc = VALNEVIK.Huxley.DataAccessLayer.Data;
 using ApiEntities = VALNEVIK.Huxley.API.Entities;
-using se = VALNEVIK.Huxley.Domain.LLBLGen.Entities;
 
 
 namespace VALNEVIK.Huxley.BusinessLayer.Repositories

@@ -11,24 +11,15 @@ using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
 using VALNEVIK.Huxley.BusinessLayer.Aspects;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
-using VALNEVIK.Huxley.BusinessLayer.Entities.LinqExtensions;
 using VALNEVIK.Huxley.BusinessLayer.Extensions;
-using VALNEVIK.Huxley.BusinessLayer.Managers;
 using VALNEVIK.Huxley.BusinessLayer.Resources;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
-using VALNEVIK.Huxley.DataAccessLayer.LLBLGen.Repositories;
-using VALNEVIK.Huxley.DataAccessLayer.LLBLGen.Repositories.Factory;
 using VALNEVIK.Huxley.DataAccessLayer.Utilities;
-using VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses;
-using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
 using VALNEVIK.Huxley.Services.API.Core;
 using VALNEVIK.Huxley.Services.API.OrderQuotes;
 using VALNEVIK.Huxley.Services.API.Templates;
 using VALNEVIK.Huxley.Utilities.Context;
-using VALNEVIK.Huxley.Utilities.Sequences;
-using SD.LLBLGen.Pro.QuerySpec;
-using SD.LLBLGen.Pro.QuerySpec.Adapter;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 {
@@ -183,23 +174,10 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 		        return 0;
 		    }
 
-            int number;
-
-		    using (IAdapterContext adapterContext = RepositoryFactoryManager.Instance.CreateAdapterContext(companyFile.Connection))
-		    using (HuxleyAdapter adapter = new HuxleyAdapter(adapterContext.DbConnection))
+		    using (var uow = companyFile.GetNewUnitOfWork(true))
 		    {
-		        SD.LLBLGen.Pro.QuerySpec.DynamicQuery dynamicQuery = new QueryFactory()
-		            .SaleOrder
-		            .Select(SaleOrderFields.RecordId.Count())
-		            .Where(SaleOrderFields.CardId == customerId)
-		            .AndWhere(SaleOrderFields.Status == 0);
-
-		        // A COUNT query always returns one row, so the scalar is 0, not null, when nothing
-		        // matches.
-		        number = adapter.FetchScalar<int>(dynamicQuery);
+		        return uow.GetTable<SaleOrder>().Count(s => s.CardId == customerId && s.Status == 0);
 		    }
-
-			return number;
 		}
 
         public int GetNumberOfOpenSaleOrders(ISAPICompanyFile companyFile, int customerId, int[] orderIds)
@@ -211,22 +189,10 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
                 return 0;
             }
 
-            int number;
-
-            using (IAdapterContext adapterContext = RepositoryFactoryManager.Instance.CreateAdapterContext(companyFile.Connection))
-            using (HuxleyAdapter adapter = new HuxleyAdapter(adapterContext.DbConnection))
+            using (var uow = companyFile.GetNewUnitOfWork(true))
             {
-                SD.LLBLGen.Pro.QuerySpec.DynamicQuery dynamicQuery = new QueryFactory()
-                    .SaleOrder
-                    .Select(SaleOrderFields.RecordId.Count())
-                    .Where(SaleOrderFields.CardId == customerId)
-                    .AndWhere(SaleOrderFields.Status == 0)
-                    .AndWhere(SaleOrderFields.RecordId == orderIds);
-
-                number = adapter.FetchScalar<int>(dynamicQuery);
+                return uow.GetTable<SaleOrder>().Count(s => s.CardId == customerId && s.Status == 0 && orderIds.Contains(s.RecordID));
             }
-
-            return number;
         }
 
         public int GetSaleOrdersByJobIdCount(IUnitOfWork uow, int jobId)

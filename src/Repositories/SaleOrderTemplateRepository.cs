@@ -12,7 +12,6 @@ using VALNEVIK.Huxley.DataAccessLayer.Data;
 using VALNEVIK.Huxley.DataAccessLayer.Utilities;
 using VALNEVIK.Huxley.Services.API.OrderQuotes;
 using VALNEVIK.Huxley.Services.API.Templates;
-using VALNEVIK.Huxley.BusinessLayer.Entities.Lines;
 using VALNEVIK.Huxley.API.Entities.Lines;
 using TSaleOrderFinancialLineTemplate = VALNEVIK.Huxley.BusinessLayer.Entities.SaleOrderFinancialLineTemplate;
 using TSaleOrderLineTemplate = VALNEVIK.Huxley.BusinessLayer.Entities.SaleOrderLineTemplate;

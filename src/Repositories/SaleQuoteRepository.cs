@@ -21,7 +21,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 	using VALNEVIK.Huxley.DataAccessLayer.Data;
 	using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
 	using VALNEVIK.Huxley.Services.API.Entities;
-	using VALNEVIK.Huxley.Utilities.Sequences;
 	using VALNEVIK.Huxley.Services.API.OrderQuotes;
     using VALNEVIK.Huxley.Services.API.Templates;
 	using VALNEVIK.Huxley.DataAccessLayer.Utilities;

@@ -4,11 +4,7 @@ using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
-using VALNEVIK.Huxley.Services.API.Constants.Dictionary;
 using VALNEVIK.Huxley.Services.API.Entities;
-using VALNEVIK.Huxley.Services.API.FilteredLists.Request;
-using VALNEVIK.Huxley.Utilities.Cache;
-using VALNEVIK.Huxley.Utilities.Extensions;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 {

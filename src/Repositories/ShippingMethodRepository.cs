@@ -3,10 +3,7 @@
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
 using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
-using VALNEVIK.Huxley.BusinessLayer.Converters.XmlConverter;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.Exceptions;
-using VALNEVIK.Huxley.BusinessLayer.Services;
 using VALNEVIK.Huxley.Services.API.Entities;
 
 #endregion

@@ -4,9 +4,6 @@ using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.Converters.XmlConverter;
-using VALNEVIK.Huxley.BusinessLayer.Exceptions;
-using VALNEVIK.Huxley.BusinessLayer.ImportExport.XmlConverter;
 using VALNEVIK.Huxley.Services.API.Entities;
 
 #endregion

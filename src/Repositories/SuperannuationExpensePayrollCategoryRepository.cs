@@ -5,21 +5,15 @@ using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
 using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
-using VALNEVIK.Huxley.BusinessLayer.Configuration;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.Services.API.PayrollAU.Entities;
-using VALNEVIK.Huxley.Services.API.Profiles;
-using VALNEVIK.AccountRight.SDK.Contracts.Company;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.PayrollAU;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.API.ValueObjects;
-using VALNEVIK.Huxley.API.Entities.Accounts;
-using VALNEVIK.Huxley.API.Exceptions;
 using VALNEVIK.Huxley.BusinessLayer.Aspects;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
-using VALNEVIK.Huxley.Resources;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 {

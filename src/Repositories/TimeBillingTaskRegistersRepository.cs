@@ -11,19 +11,10 @@ using VALNEVIK.Huxley.Services.API.TimeBilling;
 using VALNEVIK.Huxley.Services.API.PayrollAU.Entities;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.API.Constants;
 using VALNEVIK.Huxley.API.Entities.TimeBilling;
 using VALNEVIK.Huxley.API.Entities;
 using DataHandling = VALNEVIK.Huxley.Services.API.Entities;
-using VALNEVIK.Huxley.Services.API.Configurations.Bank;
-using VALNEVIK.Huxley.Services.API.Utilities.Linq;
 using VALNEVIK.Huxley.API.Entities.PayrollAU;
-using VALNEVIK.Huxley.API.Entities.Enums.TimeBilling;
-using VALNEVIK.Huxley.API.Constants.PayrollAU;
-using VALNEVIK.Huxley.API.Entities.Enums.PayrollAU;
-using VALNEVIK.Huxley.BusinessLayer.Configurations.Banking;
-using VALNEVIK.Huxley.API.Constants.Configurations.Banking;
-using VALNEVIK.Huxley.Repositories;
 using Huxley = VALNEVIK.Huxley.Services.API.Configurations.Bank;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Repositories

@@ -1,34 +1,19 @@
 using System.Linq.Expressions;
 using VALNEVIK.Huxley.API.Configuration;
-using VALNEVIK.Huxley.API.Constants;
 using VALNEVIK.Huxley.API.Entities;
-using VALNEVIK.Huxley.API.Entities.Banking;
-using VALNEVIK.Huxley.API.Entities.Enums;
 using VALNEVIK.Huxley.API.Entities.Events;
-using VALNEVIK.Huxley.API.Entities.Loans;
 using VALNEVIK.Huxley.API.Entities.PayrollAU;
-using VALNEVIK.Huxley.API.Entities.Payroll.Timesheets;
-using VALNEVIK.Huxley.API.Entities.Settings;
-using VALNEVIK.Huxley.API.Entities.UserPreferences;
 using VALNEVIK.Huxley.API.ValueObjects;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
 using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.LinqExtension;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
-using VALNEVIK.Huxley.BusinessLayer.Events;
 using VALNEVIK.Huxley.Services.API.Events;
 using VALNEVIK.Huxley.Services.API.TimeBilling;
 using PayrollAU = VALNEVIK.Huxley.Services.API.PayrollAU.Entities;
 using VALNEVIK.Huxley.Services.API.PayrollAU.Entities;
 using VALNEVIK.Huxley.Services.API.Entities;
-using BSD.Packages.Numbers;
-using VALNEVIK.Huxley.Services.API.Banking;
-using VALNEVIK.Huxley.API.Entities.Enums.Settings;
-using VALNEVIK.Huxley.API.Constants.PayrollAU;
-using VALNEVIK.Huxley.BusinessLayer.Utilities.Numbers;
-using VALNEVIK.Huxley.API.Constants.UserPreferences;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 {

@@ -5,22 +5,14 @@ using System.Linq.Expressions;
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Events;
-using VALNEVIK.Huxley.API.Entities.Reconciliation;
 using VALNEVIK.Huxley.API.ValueObjects;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
 using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
-using VALNEVIK.Huxley.BusinessLayer.Tax.Game;
 using VALNEVIK.Huxley.Services.API.Events;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
-using VALNEVIK.Huxley.API.Constants;
-using AR.Huxley.Payroll.Interfaces;
-using Huxley.Utilities.ExceptionTranslation;
-using VALNEVIK.Huxley.API.Entities.Enums;
 
-using VALNEVIK.Huxley.Repositories;
-using VALNEVIK.Huxley.API.Entities.Tax;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 {

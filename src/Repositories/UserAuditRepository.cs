@@ -6,7 +6,6 @@ using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 
-using VALNEVIK.Huxley.Repositories;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 {

@@ -1,24 +1,13 @@
 using System.Linq;
 using VALNEVIK.Huxley.API.Configuration;
-using VALNEVIK.Huxley.API.Constants.Users;
-using VALNEVIK.Huxley.API.Constants.Utilities;
-using VALNEVIK.Huxley.API.Entities.Tax;
 using VALNEVIK.Huxley.API.ValueObjects;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
 using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
-using VALNEVIK.Huxley.BusinessLayer.Users;
 using VALNEVIK.Huxley.Services.API.Entities;
-using VALNEVIK.Huxley.API.Entities.Enums;
-using VALNEVIK.Huxley.API.Constants;
-using Huxley.Services.API.Tax;
-using VALNEVIK.Huxley.API.Entities.Collections;
-using VALNEVIK.Huxley.Repositories;
 using VALNEVIK.Huxley.BusinessLayer.Extensions;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
-using VALNEVIK.Huxley.Security.API.Data;
-using Huxley.Services.API.Tax.Dues;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 {

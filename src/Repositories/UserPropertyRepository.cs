@@ -7,10 +7,9 @@ using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using DataHandling = VALNEVIK.Huxley.Services.API.Entities;
-using VALNEVIK.Huxley.API.Entities.Users;
+using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
-using VALNEVIK.Huxley.Repositories;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 {

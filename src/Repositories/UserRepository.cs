@@ -29,17 +29,17 @@ public class UserRepository : Repository<ISAPIUser>, IUserRepository
 
     public ISAPIUser GetNewItem(string userName)
     {
-        return GetFactory().GetNewItem(userName);
+        return ((IUserFactory)GetFactory()).GetNewItem(userName);
     }
 
     public ISAPIUser GetNewItem(string userName, bool asSystemUser)
     {
-        return GetFactory().GetNewItem(userName, asSystemUser);
+        return ((IUserFactory)GetFactory()).GetNewItem(userName, asSystemUser);
     }
 
     public ISAPIUser GetUserByUserName(IUnitOfWork uow, string userName)
     {
-        return GetManager(uow).GetUserByUserName(userName);
+        return ((IUserManager)GetManager(uow)).GetUserByUserName(userName);
     }
 
     /// <summary>
@@ -138,7 +138,7 @@ public class UserRepository : Repository<ISAPIUser>, IUserRepository
     {
         var queries = SqlQueries.Init(uow.Connection);
         var query = queries.UserService_UserAccountUsagesInSystem;
-        var result = uow.ExecuteScalar<int?>(query, new { UserId = userId });
+        var result = (uow as IDynamicQueryContext).ExecuteScalar<int?>(query, new { UserId = userId });
         return result != null;
     }
 

@@ -11,11 +11,8 @@ using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.ValueObjects;
-using VALNEVIK.Huxley.Entities.API.PayrollAU;
 using VALNEVIK.Huxley.Services.API .PayrollAU.Entities;
-using VALNEVIK.Huxley.API.Entities.PayRun;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
-using VALNEVIK.Huxley.Services.API.PayrollAU.ValueObjects;
 using VALNEVIK.Huxley.API.Enums;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Repositories
@@ -117,7 +114,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 			return HourlyWagesPayrollCategoryFactory.GetNewHourlyWagesItem();
 		}
 
-		public bool IsAccountReferenced(API.Core.IDataSession dataSession, int accountId)
+		public bool IsAccountReferenced(Huxley.API.Core.IDataSession dataSession, int accountId)
 		{
 			// Only the wages account column is checked, since it is the only account reference a
 			// wages category has.

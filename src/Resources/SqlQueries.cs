@@ -1,6 +1,5 @@
 using System.Data.Common;
 using VALNEVIK.Huxley.API.Core;
-using VALNEVIK.Huxley.DataAccessLayer.Resources;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Resources
 {

@@ -27,6 +27,15 @@ namespace VALNEVIK.Huxley.BusinessLayer.Utilities
                     new[] {sourceObject, destinationObject});
         }
 
+        /// <summary>
+        /// The same copy, with T the type the destination is seen as.
+        /// </summary>
+        public static T CopyReferenceAndValueType<T>(this T destinationObject, object sourceObject)
+            where T : IDomainObject
+        {
+            return (T)CopyReferenceAndValueType<T>((object)destinationObject, sourceObject);
+        }
+
 
         public static class CloneFactory<TProto, TSource, TDestination>
         {

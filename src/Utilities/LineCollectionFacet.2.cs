@@ -9,7 +9,6 @@ using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.BusinessLayer.API.Core;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
-using VALNEVIK.Huxley.IAPI.API.Common;
 using VALNEVIK.Huxley.Services.API.Validation;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.Utilities.Collections;

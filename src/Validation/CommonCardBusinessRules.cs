@@ -1,8 +1,8 @@
 namespace VALNEVIK.Huxley.BusinessLayer.Validation
 {
 	using System.Linq;
-	using API;
-	using API.Entities;
+	using Huxley.API;
+	using Huxley.API.Entities;
 	using ValidationFramework;
 
 	public class CommonCardBusinessRules

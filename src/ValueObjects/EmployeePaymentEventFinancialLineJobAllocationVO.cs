@@ -16,7 +16,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.ValueObjects
     public class EmployeePaymentEventFinancialLineJobAllocationVO :
         ValueObjectBase<EmployeePaymentEventFinancialLineJobAllocationVO>,
         ISAPIEmployeePaymentEventFinancialLineJobAllocation,
-        ICloneable<EmployeePaymentEventFinancialLineJobAllocationVO>
+        ICloneable<EmployeePaymentEventFinancialLineJobAllocationVO>,
+        ICloneable<ISAPIEmployeePaymentEventFinancialLineJobAllocation>
     {
         #region Constructors
 

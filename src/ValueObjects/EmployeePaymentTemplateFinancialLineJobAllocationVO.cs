@@ -16,7 +16,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.ValueObjects
     public class EmployeePaymentTemplateFinancialLineJobAllocationVO :
         ValueObjectBase<EmployeePaymentTemplateFinancialLineJobAllocationVO>,
         ISAPIEmployeePaymentTemplateFinancialLineJobAllocation,
-        ICloneable<EmployeePaymentTemplateFinancialLineJobAllocationVO>
+        ICloneable<EmployeePaymentTemplateFinancialLineJobAllocationVO>,
+        ICloneable<ISAPIEmployeePaymentTemplateFinancialLineJobAllocation>
     {
         #region Constructors
 

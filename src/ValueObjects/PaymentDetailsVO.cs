@@ -11,7 +11,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.ValueObjects
     /// PaymentMethodId are expected to be filled; the others can stay null.
     /// </summary>
     [Serializable]
-    public class PaymentDetailsVO : ValueObjectBase<PaymentDetailsVO>, API.Core.ICloneable<PaymentDetailsVO>, ISAPIPaymentDetails
+    public class PaymentDetailsVO : ValueObjectBase<PaymentDetailsVO>, Huxley.API.Core.ICloneable<PaymentDetailsVO>, ISAPIPaymentDetails
     {
         private int _paymentMethodId;
         private string _notes;
@@ -239,17 +239,17 @@ namespace VALNEVIK.Huxley.BusinessLayer.ValueObjects
         /// The explicit interface implementations all route to the one typed Clone, so every
         /// interface view of the object copies it the same way.
         /// </summary>
-        ISAPIPaymentDetails API.Core.ICloneable<ISAPIPaymentDetails>.Clone()
+        ISAPIPaymentDetails Huxley.API.Core.ICloneable<ISAPIPaymentDetails>.Clone()
         {
             return Clone();
         }
 
-        ISAPICardPaymentDetails API.Core.ICloneable<ISAPICardPaymentDetails>.Clone()
+        ISAPICardPaymentDetails Huxley.API.Core.ICloneable<ISAPICardPaymentDetails>.Clone()
         {
             return Clone();
         }
 
-        ISAPIBankPaymentDetails API.Core.ICloneable<ISAPIBankPaymentDetails>.Clone()
+        ISAPIBankPaymentDetails Huxley.API.Core.ICloneable<ISAPIBankPaymentDetails>.Clone()
         {
             return Clone();
         }

@@ -897,7 +897,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.ValueObjects
 	/// type and the id only.
 	/// </summary>
 	[Serializable]
-	public abstract class PayrollCategoryRefBaseVO<TEnumType, TCloneable> : ValueObjectBase<PayrollCategoryRefBaseVO<TEnumType, TCloneable>>, IPayrollCategoryRef<TEnumType>, IPayrollCategoryRef
+	public abstract class PayrollCategoryRefBaseVO<TEnumType, TCloneable> : ValueObjectBase<PayrollCategoryRefBaseVO<TEnumType, TCloneable>>, IPayrollCategoryRef<TEnumType>, IPayrollCategoryRef, ICloneable<TCloneable>
 		where TEnumType: IConvertible
 		where TCloneable: IPayrollCategoryRef<TEnumType>, new()
 	{
@@ -970,6 +970,18 @@ namespace VALNEVIK.Huxley.BusinessLayer.ValueObjects
 
 		public bool IsUserDefined { get; set; }
 		#endregion
+
+		/// <summary>
+		/// A new TCloneable holding this reference's category type, id and user-defined flag.
+		/// </summary>
+		public virtual TCloneable Clone()
+		{
+			var clone = new TCloneable();
+			clone.PayrollCategoryTypeEnum = PayrollCategoryTypeEnum;
+			clone.PayrollCategoryId = PayrollCategoryId;
+			clone.IsUserDefined = IsUserDefined;
+			return clone;
+		}
 	}
 
 	/// <summary>
@@ -994,6 +1006,17 @@ namespace VALNEVIK.Huxley.BusinessLayer.ValueObjects
 		#endregion
 
 		public string Description { get; set; }
+
+		public override TCloneable Clone()
+		{
+			var clone = base.Clone();
+			var summary = clone as IPayrollCategorySummary<TEnumType>;
+			if (summary != null)
+			{
+				summary.Description = Description;
+			}
+			return clone;
+		}
 	}
 	/// <summary>
 	/// This is a category reference whose type is PayrollCategoryType.

@@ -1,15 +1,9 @@
 namespace VALNEVIK.Huxley.BusinessLayer.API.Repositories
 {
 	using VALNEVIK.Huxley.API.Core;
-	using VALNEVIK.Huxley.API.Criterias;
 	using VALNEVIK.Huxley.API.Entities;
-	using VALNEVIK.Huxley.API.Exceptions;
-	using VALNEVIK.Huxley.API.Services.Objects;
 	using VALNEVIK.Huxley.BusinessLayer.Core;
 	using VALNEVIK.Huxley.Services.API.Entities;
-	using VALNEVIK.Huxley.Services.API.Objects;
-	using VALNEVIK.Huxley.Services.DeploymentDependencies.Constants.Clock;
-	using VALNEVIK.NetFramework.Stock.PerformanceMeasurement.PerformanceAreas;
 
 	/// <summary>
 	///     The JobCache repository interface

@@ -3,16 +3,10 @@ namespace VALNEVIK.Huxley.BusinessLayer.API.Repositories
 	using System.Collections.Generic;
 
 	using VALNEVIK.Huxley.API.Core;
-	using VALNEVIK.Huxley.API.Criterias;
 	using VALNEVIK.Huxley.API.Entities;
-	using VALNEVIK.Huxley.API.Services.Constants;
-	using VALNEVIK.Huxley.API.Services.Objects;
 	using VALNEVIK.Huxley.BusinessLayer.Core;
 	using VALNEVIK.Huxley.BusinessLayer.Entities;
 	using VALNEVIK.Huxley.Services.API.Entities;
-	using VALNEVIK.Huxley.Services.API.Objects;
-	using VALNEVIK.Huxley.Services.DeploymentDependencies.Constants.Clock;
-	using VALNEVIK.NetFramework.Stock.PerformanceMeasurement.PerformanceAreas;
 
 	/// <summary>
 	/// 	Repository for Job

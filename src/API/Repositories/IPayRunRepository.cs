@@ -3,18 +3,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.API.Repositories
 	using System;
 	using System.Collections.Generic;
 
-	using VALNEVIK.NetFramework.Stock.PerformanceMeasurement.PerformanceAreas;
 	using VALNEVIK.Huxley.API.Core;
-	using VALNEVIK.Huxley.API.Criterias;
 	using VALNEVIK.Huxley.API.Entities.PayrollAU;
-	using VALNEVIK.Huxley.API.Enums.PayrollAU;
-	using VALNEVIK.Huxley.API.Services.Objects;
 	using VALNEVIK.Huxley.BusinessLayer.Core;
 	using VALNEVIK.Huxley.BusinessLayer.Entities;
 	using VALNEVIK.Huxley.Services.API.Entities;
-	using VALNEVIK.Huxley.Services.API.Objects;
 	using VALNEVIK.Huxley.Services.API.PayrollAU.Entities;
-	using VALNEVIK.Huxley.Services.DeploymentDependencies.Constants.Clock;
 
 	/// <summary>
 	///     Repository for PayRun

@@ -2,12 +2,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.API.Repositories
 {
 	using System.Collections.Generic;
 	using VALNEVIK.Huxley.API.Core;
-	using VALNEVIK.Huxley.API.Criterias;
-	using VALNEVIK.Huxley.API.Services.Objects;
 	using VALNEVIK.Huxley.BusinessLayer.Core;
 	using VALNEVIK.Huxley.Services.API.PayrollAU.Entities;
-	using VALNEVIK.Huxley.Services.DeploymentDependencies.Constants.Clock;
-	using VALNEVIK.NetFramework.Stock.PerformanceMeasurement.PerformanceAreas;
 
 	/// <summary>
 	/// Pay run Timesheet selection repository

@@ -1,5 +1,4 @@
 using VALNEVIK.Huxley.API.Entities.PayrollAU;
-using VALNEVIK.Huxley.BusinessLayer.API.Repositories.Core;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.Services.API.PayrollAU.Entities;
 

@@ -1,6 +1,5 @@
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.BusinessLayer.API.Core;
-using VALNEVIK.Huxley.BusinessLayer.API.Repositories.Core;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 
 namespace VALNEVIK.Huxley.BusinessLayer.API.Repositories

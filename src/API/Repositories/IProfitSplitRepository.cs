@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Entities.ProfitSplit;
-using VALNEVIK.Huxley.BusinessLayer.API.Repositories.Core;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 
 namespace VALNEVIK.Huxley.BusinessLayer.API.Repositories

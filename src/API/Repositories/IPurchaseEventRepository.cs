@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Enums;
-using VALNEVIK.Huxley.BusinessLayer.API.Repositories.Core;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Services.API.Events;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Enums;
-using VALNEVIK.Huxley.BusinessLayer.API.Repositories.Core;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.Services.API.OrderQuotes;
 using VALNEVIK.Huxley.Services.API.Templates;

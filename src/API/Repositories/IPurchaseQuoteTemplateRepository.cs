@@ -1,4 +1,3 @@
-using VALNEVIK.Huxley.BusinessLayer.API.Repositories.Core;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.Services.API.OrderQuotes;
 using VALNEVIK.Huxley.Services.API.Templates;

@@ -8,7 +8,6 @@ using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Services.API.Events;
 using VALNEVIK.Huxley.Services.API.OrderQuotes;
-using VALNEVIK.Huxley.Utilities.Sequences;
 
 namespace VALNEVIK.Huxley.BusinessLayer.API.Repositories
 {

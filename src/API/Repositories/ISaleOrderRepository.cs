@@ -7,7 +7,6 @@ using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Services.API.OrderQuotes;
 using VALNEVIK.Huxley.Services.API.Templates;
-using VALNEVIK.Huxley.Utilities.Sequences;
 
 namespace VALNEVIK.Huxley.BusinessLayer.API.Repositories
 {

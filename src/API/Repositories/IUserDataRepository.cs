@@ -2,7 +2,6 @@ using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.Services;
 using VALNEVIK.Huxley.Services.API.Entities;
-using VALNEVIK.Huxley.Services.API.Services;
 
 namespace VALNEVIK.Huxley.BusinessLayer.API.Repositories
 {

@@ -4,7 +4,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEvent
     using DataAccessLayer.Utilities;
     using VALNEVIK.Huxley.BusinessLayer.Entities;
     using VALNEVIK.Huxley.Services.API.Queries.BusinessEvent;
-    using Utilities;
+    using VALNEVIK.Huxley.Utilities;
 
     /// <summary>
     /// Criterion to determine whether the discount earned for paying this purchase returns eligible discount value.

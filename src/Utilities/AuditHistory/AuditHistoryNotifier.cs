@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Microsoft.EntityFrameworkCore.Internal;
-using VALNEVIK.Huxley.API.ApplicationServices.CloudQueue;
 using VALNEVIK.Huxley.API.AuditHistory;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.VersionIndependent.Utilities.Logging;

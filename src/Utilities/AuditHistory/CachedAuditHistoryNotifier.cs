@@ -1,5 +1,4 @@
 using System;
-using VALNEVIK.Huxley.API.ApplicationServices.CloudQueue;
 using VALNEVIK.Huxley.API.AuditHistory;
 using VALNEVIK.Huxley.API.Core;
 

@@ -9,14 +9,13 @@ using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using Microsoft.EntityFrameworkCore.Metadata.Internal;
-using VALNEVIK.Brivodex.BusinessLayer.Core;
-using VALNEVIK.Brivodex.Utilities.Extensions;
-using VALNEVIK.Brivodex.Utilities.Context;
-using VALNEVIK.Brivodex.Services.API.Entities;
-using VALNEVIK.Brivodex.API.Core;
-using VALNEVIK.Brivodex.API.Entities;
+using VALNEVIK.Huxley.BusinessLayer.Core;
+using VALNEVIK.Huxley.Utilities.Context;
+using VALNEVIK.Huxley.Services.API.Entities;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities;
 
-namespace VALNEVIK.Brivodex.BusinessLayer.Entities
+namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {
 	[Serializable]
 	[Table("ItemCustomFieldValue")]

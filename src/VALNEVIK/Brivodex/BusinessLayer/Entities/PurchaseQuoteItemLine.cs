@@ -1,4 +1,4 @@
-namespace VALNEVIK.Brivodex.BusinessLayer.Entities
+namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {
     using System;
     using System.Data.SqlTypes;
@@ -6,12 +6,12 @@ namespace VALNEVIK.Brivodex.BusinessLayer.Entities
     using System.ComponentModel.DataAnnotations.Schema;
     using Microsoft.EntityFrameworkCore;
     using Microsoft.EntityFrameworkCore.Infrastructure;
-    using VALNEVIK.Brivodex.API;
-    using VALNEVIK.Brivodex.API.Core;
-    using VALNEVIK.Brivodex.API.Entities.Lines;
-    using VALNEVIK.Brivodex.Services.API.Core;
-    using VALNEVIK.Brivodex.Services.API.OrderQuotes;
-    using VALNEVIK.Brivodex.Utilities.Context;
+    using VALNEVIK.Huxley.API;
+    using VALNEVIK.Huxley.API.Core;
+    using VALNEVIK.Huxley.API.Entities.Lines;
+    using VALNEVIK.Huxley.Services.API.Core;
+    using VALNEVIK.Huxley.Services.API.OrderQuotes;
+    using VALNEVIK.Huxley.Utilities.Context;
     
     
     /// <summary>
@@ -110,7 +110,7 @@ namespace VALNEVIK.Brivodex.BusinessLayer.Entities
                         }
                         catch (Exception e)
                         {
-                            throw new BrivodexDataException(ExceptionCodes.ParameterValueOutOfRange, e);
+                            throw new HuxleyDataException(ExceptionCodes.ParameterValueOutOfRange, e);
                         }
                     }
                     this.SendPropertyChanging();
@@ -169,7 +169,7 @@ namespace VALNEVIK.Brivodex.BusinessLayer.Entities
                         }
                         catch (Exception e)
                         {
-                            throw new BrivodexDataException(ExceptionCodes.ParameterValueOutOfRange, e);
+                            throw new HuxleyDataException(ExceptionCodes.ParameterValueOutOfRange, e);
                         }
                     }
                     this.SendPropertyChanging();
@@ -204,7 +204,7 @@ namespace VALNEVIK.Brivodex.BusinessLayer.Entities
                         }
                         catch (Exception e)
                         {
-                            throw new BrivodexDataException(ExceptionCodes.ParameterValueOutOfRange, e);
+                            throw new HuxleyDataException(ExceptionCodes.ParameterValueOutOfRange, e);
                         }
                     }
                     this.SendPropertyChanging();
@@ -239,7 +239,7 @@ namespace VALNEVIK.Brivodex.BusinessLayer.Entities
                     }
                     catch (Exception e)
                     {
-                        throw new BrivodexDataException(ExceptionCodes.ParameterValueOutOfRange, e);
+                        throw new HuxleyDataException(ExceptionCodes.ParameterValueOutOfRange, e);
                     }
                     this.SendPropertyChanging();
                     this._PercentDiscount = value;
@@ -296,7 +296,7 @@ namespace VALNEVIK.Brivodex.BusinessLayer.Entities
                         }
                         catch (Exception e)
                         {
-                            throw new BrivodexDataException(ExceptionCodes.ParameterValueOutOfRange, e);
+                            throw new HuxleyDataException(ExceptionCodes.ParameterValueOutOfRange, e);
                         }
                     }
                     this.SendPropertyChanging();
@@ -331,7 +331,7 @@ namespace VALNEVIK.Brivodex.BusinessLayer.Entities
                         }
                         catch (Exception e)
                         {
-                            throw new BrivodexDataException(ExceptionCodes.ParameterValueOutOfRange, e);
+                            throw new HuxleyDataException(ExceptionCodes.ParameterValueOutOfRange, e);
                         }
                     }
                     this.SendPropertyChanging();
@@ -420,7 +420,7 @@ namespace VALNEVIK.Brivodex.BusinessLayer.Entities
         {
             // A null UnitCount is reported as ValueNotSet instead of being turned into 0, which
             // keeps "not entered" apart from a real zero count.
-            get => UnitCount != null ? (decimal)UnitCount : throw new BrivodexDataException(ExceptionCodes.ValueNotSet);
+            get => UnitCount != null ? (decimal)UnitCount : throw new HuxleyDataException(ExceptionCodes.ValueNotSet);
             set => UnitCount = value;
         }
 

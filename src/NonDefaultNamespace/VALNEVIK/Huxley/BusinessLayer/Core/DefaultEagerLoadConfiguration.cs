@@ -1,4 +1,4 @@
-namespace NonDefaultNamespace.VALNEVIK.Huxley.BusinessLayer.Core
+namespace VALNEVIK.Huxley.BusinessLayer.Core
 {
 	using global::VALNEVIK.Huxley.BusinessLayer.Entities;
 	using global::VALNEVIK.Huxley.DataAccessLayer.Data;

@@ -4,7 +4,7 @@ using VALNEVIK.Huxley.BusinessLayer.Entities;
 using System.Linq;
 using Microsoft.EntityFrameworkCore;
 
-namespace NonDefaultNamespace.VALNEVIK.Huxley.BusinessLayer.Core
+namespace VALNEVIK.Huxley.BusinessLayer.Core
 {
     /// <summary>
     /// Defines an eager loading configuration for specific Entities.

@@ -3,24 +3,24 @@ using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
 using Microsoft.EntityFrameworkCore;
 
-namespace NonDefaultNamespace.VALNEVIK.Huxley.BusinessLayer.Core
+namespace VALNEVIK.Huxley.BusinessLayer.Core
 {
-	class EagerEagerLoadConfiguration : EagerLoadConfiguration
+	internal partial class EagerEagerLoadConfiguration : EagerLoadConfiguration
     {
         /// <summary>
         /// Bank details are loaded together with the account in one query, saving a second round
         /// trip when they are read.
         /// </summary>
-        public override IQueryable<Account> AccountEagerLoadQuery(IQueryable<Account> q)
+        private static IQueryable<Account> AccountEagerLoadQuery(IQueryable<Account> q)
         {
             return q.Include(a => a.AccountBankDetail)
                 .ThenInclude(b => b.BankingDetails);
         }
-        public override IQueryable<AccountBankDetail> AccountBankDetailEagerLoadQuery(IQueryable<AccountBankDetail> q)
+        private static IQueryable<AccountBankDetail> AccountBankDetailEagerLoadQuery(IQueryable<AccountBankDetail> q)
         {
             return q.Include(b => b.BankingDetails);
         }
-        public override IQueryable<BaseTransferEvent> BaseTransferEventEagerLoadPath(IQueryable<BaseTransferEvent> q)
+        private static IQueryable<BaseTransferEvent> BaseTransferEventEagerLoadPath(IQueryable<BaseTransferEvent> q)
         {
             // Casts inside Include target derived transfer-event types, so each path is loaded
             // only for rows of that subtype and is ignored for the rest. Every subtype needs its
@@ -48,7 +48,7 @@ namespace NonDefaultNamespace.VALNEVIK.Huxley.BusinessLayer.Core
                     .Include(e => ((SettleSaleReturnEvent) e).BusinessEventLine)
                     .Include(e => e.EventProperty);
         }
-        public override IQueryable<BaseTransferEventTemplate> BaseTransferEventTemplateEagerLoadPath(IQueryable<BaseTransferEventTemplate> q)
+        private static IQueryable<BaseTransferEventTemplate> BaseTransferEventTemplateEagerLoadPath(IQueryable<BaseTransferEventTemplate> q)
         {
             // Template subtypes are listed separately from the event subtypes; template
             // navigations are not loaded through the event paths.
@@ -63,17 +63,17 @@ namespace NonDefaultNamespace.VALNEVIK.Huxley.BusinessLayer.Core
                     .Include(e => e.EventTemplateProperty);
         }
 
-        public override IQueryable<BuildItemEvent> BuildItemEventEagerLoadPath(IQueryable<BuildItemEvent> q)
+        private static IQueryable<BuildItemEvent> BuildItemEventEagerLoadPath(IQueryable<BuildItemEvent> q)
         {
             return q.Include(e => e.BuildEventLine)
                     .Include(e => e.EventProperty);
         }
-        public override IQueryable<BuildItemEventTemplate> BuildItemEventTemplateEagerLoadPath(IQueryable<BuildItemEventTemplate> q)
+        private static IQueryable<BuildItemEventTemplate> BuildItemEventTemplateEagerLoadPath(IQueryable<BuildItemEventTemplate> q)
         {
             return q.Include(e => e.EventTemplateProperty);
         }
 
-        public override IQueryable<AccountIdentifierSequence> AccountIdentifierSequenceEagerLoadPath(IQueryable<AccountIdentifierSequence> q)
+        private static IQueryable<AccountIdentifierSequence> AccountIdentifierSequenceEagerLoadPath(IQueryable<AccountIdentifierSequence> q)
         {
             return q.Include(a => a.SequenceNumber);
         }

@@ -1,4 +1,4 @@
-namespace NonDefaultNamespace.VALNEVIK.Huxley.BusinessLayer.Core;
+namespace VALNEVIK.Huxley.BusinessLayer.Core;
 
 using System.Linq;
 using Microsoft.EntityFrameworkCore;

@@ -4,7 +4,7 @@ using VALNEVIK.Huxley.DataAccessLayer.Data;
 using Microsoft.EntityFrameworkCore;
 
 
-namespace NonDefaultNamespace.VALNEVIK.Huxley.BusinessLayer.Core
+namespace VALNEVIK.Huxley.BusinessLayer.Core
 {
     internal partial class EagerEagerLoadConfiguration : EagerLoadConfiguration
     {

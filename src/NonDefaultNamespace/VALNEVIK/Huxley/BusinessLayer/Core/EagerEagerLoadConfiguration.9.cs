@@ -3,7 +3,7 @@ using VALNEVIK.Huxley.DataAccessLayer.Data;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using Microsoft.EntityFrameworkCore;
 
-namespace NonDefaultNamespace.VALNEVIK.Huxley.BusinessLayer.Core
+namespace VALNEVIK.Huxley.BusinessLayer.Core
 {
     partial class EagerEagerLoadConfiguration : EagerLoadConfiguration
     {

@@ -1,0 +1,8 @@
+using VALNEVIK.Huxley.Services.API.TimeBilling;
+
+namespace VALNEVIK.Huxley.BusinessLayer.API.EntityFactories
+{
+    public interface IActivityFactory : IAggregateFactory<ISAPIActivity>
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using VALNEVIK.Huxley.Services.API.PayrollAU.Entities;
+
+namespace VALNEVIK.Huxley.BusinessLayer.API.EntityFactories
+{
+    public interface ISuperannuationDeductionAfterTaxPayrollCategoryFactory : IAggregateFactory<ISAPISuperannuationDeductionAfterTaxPayrollCategory>
+    {
+    }
+}

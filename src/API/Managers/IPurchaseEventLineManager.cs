@@ -1,0 +1,12 @@
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.Services.API.Entities;
+
+namespace VALNEVIK.Huxley.BusinessLayer.API.Managers
+{
+    /// <summary>
+    /// Manager of purchase event lines.
+    /// </summary>
+    public interface IPurchaseEventLineManager : IBusinessLineManager<ISAPIPurchaseEventLine>
+    {
+    }
+}

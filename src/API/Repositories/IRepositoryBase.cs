@@ -1,0 +1,6 @@
+namespace VALNEVIK.Huxley.BusinessLayer.API.Repositories
+{
+    public interface IRepositoryBase
+    {
+    }
+}

@@ -1,0 +1,29 @@
+namespace VALNEVIK.Huxley.API.Core
+{
+    public enum DefaultAccountSettingType
+    {
+        BasLateFilingPenaltyExpense,
+        BasPayment,
+        BasRefund,
+        CurrencyGainOrLossExpenses,
+        CustomerDeposits,
+        Discount,
+        ElectronicPayment,
+        FinanceChargeExpense,
+        Freight,
+        HistoricalBalancing,
+        ItemReceipts,
+        Purchase,
+        PurchasesDiscount,
+        RetainedEarnings,
+        SalesDiscount,
+        ShrinkageExpense,
+        StockAdjustment,
+        SystemAccounts,
+        Tax,
+        TaxPayable,
+        TaxRefundPending,
+        TrackingPayables,
+        UndepositedFunds,
+    }
+}

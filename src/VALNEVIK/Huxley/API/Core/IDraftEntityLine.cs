@@ -1,0 +1,8 @@
+namespace VALNEVIK.Huxley.API.Core
+{
+    public interface IDraftEntityLine : IBusinessObject
+    {
+        decimal? Amount { get; set; }
+        decimal? AmountForeign { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace VALNEVIK.Huxley.API.Core
+{
+    /// <summary>
+    /// A value kept per period (register, balance, budget), found by its key.
+    /// </summary>
+    public interface IPeriodicValue<TKey> : IAggregateRoot
+    {
+        TKey GetKey();
+    }
+}

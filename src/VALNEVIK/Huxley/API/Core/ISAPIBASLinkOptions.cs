@@ -1,0 +1,6 @@
+namespace VALNEVIK.Huxley.API.Core
+{
+    public interface ISAPIBASLinkOptions : IAggregateRoot, IBASLinkOptions, ICloneable<ISAPIBASLinkOptions>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+using System.ComponentModel;
+
+namespace VALNEVIK.Huxley.API.Core
+{
+    public delegate void NotifyObjectPropertyChangedEventHandler<T>(T sender, PropertyChangedEventArgs e);
+}

@@ -1,0 +1,7 @@
+namespace VALNEVIK.Huxley.API.Entities
+{
+    public enum CalculateSalesTaxOn
+    {
+        ITEM_DETAILS
+    }
+}

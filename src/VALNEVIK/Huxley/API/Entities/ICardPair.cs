@@ -1,0 +1,8 @@
+namespace VALNEVIK.Huxley.API.Entities
+{
+    public interface ICardPair
+    {
+        int PrimaryCardId { get; set; }
+        int SecondaryCardId { get; set; }
+    }
+}

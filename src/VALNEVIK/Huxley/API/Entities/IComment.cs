@@ -1,0 +1,7 @@
+namespace VALNEVIK.Huxley.API.Entities
+{
+    public interface IComment
+    {
+        string Description { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace VALNEVIK.Huxley.API.Entities
+{
+    public interface ICustomListValue
+    {
+        string Value { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace VALNEVIK.Huxley.API.Entities
+{
+    public interface IFinancialLineBase
+    {
+        ITaxTransaction TaxTransaction { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace VALNEVIK.Huxley.API.Entities
+{
+    public interface IForeignCurrencyDetails
+    {
+        int? ForeignCurrencyId { get; set; }
+        decimal? CurrencyExchangeRate { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace VALNEVIK.Huxley.API.Entities
+{
+    public interface IGainLossInfoProvider
+    {
+        int? GainLossAccountId { get; set; }
+        decimal? GainLossAmount { get; set; }
+    }
+}

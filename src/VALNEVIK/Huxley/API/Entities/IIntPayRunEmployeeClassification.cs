@@ -1,0 +1,8 @@
+using VALNEVIK.Huxley.API.Entities.PayrollAU;
+
+namespace VALNEVIK.Huxley.API.Entities
+{
+    public interface IIntPayRunEmployeeClassification : IPayRunEmployeeClassification
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using VALNEVIK.Huxley.API.Core;
+
+namespace VALNEVIK.Huxley.API.Entities
+{
+    public interface IInventoryAdjustmentEventLine : IBusinessEventLine
+    {
+        IMutableAmount Amount { get; }
+        void Reverse();
+        decimal TotalAmount { get; set; }
+        decimal UnitAmount { get; set; }
+        decimal UnitCount { get; set; }
+        int? ItemId { get; set; }
+        int? LocationId { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace VALNEVIK.Huxley.API.Entities
+{
+    public interface IPaymentMethod
+    {
+        string Description { get; set; }
+    }
+}

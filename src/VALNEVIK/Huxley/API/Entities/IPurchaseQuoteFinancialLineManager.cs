@@ -1,0 +1,12 @@
+using VALNEVIK.Huxley.BusinessLayer.API.Managers;
+using VALNEVIK.Huxley.Services.API.OrderQuotes;
+
+namespace VALNEVIK.Huxley.API.Entities
+{
+    /// <summary>
+    /// Manager of purchase quote financial lines.
+    /// </summary>
+    public interface IPurchaseQuoteFinancialLineManager : IBusinessObjectManager<ISAPIPurchaseQuoteFinancialLine>
+    {
+    }
+}

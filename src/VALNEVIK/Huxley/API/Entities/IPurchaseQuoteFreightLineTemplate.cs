@@ -1,0 +1,8 @@
+using VALNEVIK.Huxley.API.Entities.Lines;
+
+namespace VALNEVIK.Huxley.API.Entities
+{
+    public interface IPurchaseQuoteFreightLineTemplate : IPurchaseQuoteLineTemplateBase
+    {
+    }
+}

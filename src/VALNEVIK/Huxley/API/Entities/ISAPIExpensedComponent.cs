@@ -1,0 +1,8 @@
+using VALNEVIK.Huxley.Services.API.Entities;
+
+namespace VALNEVIK.Huxley.API.Entities
+{
+    public interface ISAPIExpensedComponent : ISAPITaxTransactionComponent
+    {
+    }
+}

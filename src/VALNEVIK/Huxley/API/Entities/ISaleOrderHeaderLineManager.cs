@@ -1,0 +1,12 @@
+using VALNEVIK.Huxley.BusinessLayer.API.Managers;
+using VALNEVIK.Huxley.Services.API.OrderQuotes;
+
+namespace VALNEVIK.Huxley.API.Entities
+{
+    /// <summary>
+    /// Manager of sale order header lines.
+    /// </summary>
+    public interface ISaleOrderHeaderLineManager : IBusinessObjectManager<ISAPISaleOrderHeaderLine>
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace VALNEVIK.Huxley.API.Entities
+{
+    public interface ISaleQuote : ISale
+    {
+        int? ActivitySlipTransactionId { get; set; }
+    }
+}

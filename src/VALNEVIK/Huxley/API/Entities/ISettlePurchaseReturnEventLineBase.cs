@@ -1,0 +1,10 @@
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities.Lines;
+
+namespace VALNEVIK.Huxley.API.Entities
+{
+    public interface ISettlePurchaseReturnEventLineBase : IBusinessEventLine, IBusinessObject, IAmountsLine
+    {
+        int? AccountId { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core;
+
+namespace VALNEVIK.Huxley.API.Entities
+{
+    public interface ITaxCode : IBusinessObject
+    {
+        TransactionType CollectedBehaviour { get; set; }
+        TransactionType PayedBehaviour { get; set; }
+        string CalculationMethod { get; set; }
+        IList<int> Children { get; }
+        TaxCodeType CodeType { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace VALNEVIK.Huxley.API.Entities
+{
+    public enum InventoryPoolType
+    {
+        Normal,
+        Negative
+    }
+}

@@ -1,0 +1,8 @@
+using VALNEVIK.Huxley.Services.API.Events;
+
+namespace VALNEVIK.Huxley.API.Entities.Lines
+{
+    public interface ICashReceiptEventBankDepositFromInventoryAdjustmentLine : ISAPICashReceiptEventBankDepositLine
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace VALNEVIK.Huxley.API.Entities.Lines
+{
+    /// <summary>
+    /// Marks the subtotal lines of a draft sale.
+    /// </summary>
+    public interface IDraftSaleEventSubTotalLine
+    {
+    }
+}

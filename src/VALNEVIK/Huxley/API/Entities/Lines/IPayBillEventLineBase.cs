@@ -1,0 +1,8 @@
+using VALNEVIK.Huxley.API.Core;
+
+namespace VALNEVIK.Huxley.API.Entities.Lines
+{
+    public interface IPayBillEventLineBase : IBusinessObject, IAmountsLine
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using VALNEVIK.Huxley.API.Core;
+
+namespace VALNEVIK.Huxley.API.Entities.Lines
+{
+    public interface IPurchaseEventLineBase : IBusinessObject
+    {
+        void Reverse();
+    }
+}

@@ -1,0 +1,8 @@
+using VALNEVIK.Huxley.API.Entities;
+
+namespace VALNEVIK.Huxley.API.Entities.Lines
+{
+    public interface IPurchaseQuoteFinancialLine : IPurchaseQuoteLineBase, IFinancialLineBase, IAmountsLine
+    {
+    }
+}

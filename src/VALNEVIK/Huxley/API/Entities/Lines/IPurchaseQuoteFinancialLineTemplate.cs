@@ -1,0 +1,14 @@
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.Services.API.Templates;
+
+namespace VALNEVIK.Huxley.API.Entities.Lines
+{
+    public interface IPurchaseQuoteFinancialLineTemplate : ISAPIPurchaseQuoteLineTemplateBase
+    {
+        IMutableAmount Amount { get; }
+
+        decimal? AmountForeign { get; set; }
+
+        int? TaxCodeId { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+using VALNEVIK.Huxley.Services.API.Templates;
+
+namespace VALNEVIK.Huxley.API.Entities.Lines
+{
+    public interface IPurchaseQuoteProfessionalLineTemplate : ISAPIPurchaseQuoteFinancialLineTemplate, IPurchaseQuoteFinancialLineTemplate
+    {
+    }
+}

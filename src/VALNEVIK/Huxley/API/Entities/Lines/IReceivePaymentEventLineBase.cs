@@ -1,0 +1,10 @@
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities;
+
+namespace VALNEVIK.Huxley.API.Entities.Lines
+{
+    public interface IReceivePaymentEventLineBase : IBusinessEventLine, IBusinessObject, IAmountsLine
+    {
+        int? AccountId { get; set; }
+    }
+}

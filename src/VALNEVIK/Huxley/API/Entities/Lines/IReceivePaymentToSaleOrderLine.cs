@@ -1,0 +1,9 @@
+using VALNEVIK.Huxley.Services.API.Events;
+
+namespace VALNEVIK.Huxley.API.Entities.Lines
+{
+    public interface IReceivePaymentToSaleOrderLine : ISAPIReceivePaymentEventLineBase
+    {
+        int SaleOrderId { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+using VALNEVIK.Huxley.API.Core;
+
+namespace VALNEVIK.Huxley.API.Entities.Lines
+{
+    public interface ISaleEventLineBase : IBusinessObject
+    {
+        int? ParentBusinessEventId { get; set; }
+        void Reverse();
+    }
+}

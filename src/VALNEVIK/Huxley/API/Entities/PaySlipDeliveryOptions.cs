@@ -1,0 +1,10 @@
+namespace VALNEVIK.Huxley.API.Entities
+{
+    public enum PaySlipDeliveryOptions
+    {
+        NotDelivered,
+        Print,
+        Email,
+        EmailAndPrint
+    }
+}

@@ -1,0 +1,7 @@
+namespace VALNEVIK.Huxley.API.Entities.PayrollAU
+{
+    public interface IEmployeePaymentTemplateDeductionLine : IEmployeePaymentTemplateLineBase, IEmployeePaymentTemplateFinancialLine
+    {
+        int DeductionPayrollCategoryId { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace VALNEVIK.Huxley.API.Entities.PayrollAU
+{
+    public interface IEmployeePaymentTemplateLine : IEmployeePaymentTemplateLineBase, IEmployeePaymentTemplateFinancialLine
+    {
+        int PayrollCategoryId { get; set; }
+        decimal AmendedAmount { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace VALNEVIK.Huxley.API.Entities.PayrollAU
+{
+    public interface IEmployeePaymentTemplateTaxLine : IEmployeePaymentTemplateLineBase, IEmployeePaymentTemplateFinancialLine
+    {
+        int TaxPayrollCategoryId { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+using VALNEVIK.Huxley.API.Core;
+
+namespace VALNEVIK.Huxley.API.Entities.PayrollAU
+{
+    public interface IEmployeePayrollDetailsEntitlementAccrual : IBusinessObject
+    {
+    }
+}

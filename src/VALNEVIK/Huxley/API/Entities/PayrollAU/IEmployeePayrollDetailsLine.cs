@@ -1,0 +1,8 @@
+namespace VALNEVIK.Huxley.API.Entities.PayrollAU
+{
+    public interface IEmployeePayrollDetailsLine
+    {
+        int PayrollCategoryId { get; set; }
+        int SalaryWagesPayrollCategoryId { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace VALNEVIK.Huxley.API.Entities.PayrollAU
+{
+    public interface IEmployeePayrollDetailsSuperannuationDeductionAfterTaxLine
+    {
+        int PayrollCategoryId { get; set; }
+        int SuperannuationDeductionAfterTaxPayrollCategoryId { get; set; }
+    }
+}

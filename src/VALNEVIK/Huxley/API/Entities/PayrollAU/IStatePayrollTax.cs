@@ -1,0 +1,7 @@
+namespace VALNEVIK.Huxley.API.Entities.PayrollAU
+{
+    public interface IStatePayrollTax
+    {
+        StateAndTerritory State { get; set; }
+    }
+}

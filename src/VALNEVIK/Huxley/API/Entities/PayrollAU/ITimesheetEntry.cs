@@ -1,0 +1,17 @@
+using System;
+
+namespace VALNEVIK.Huxley.API.Entities.PayrollAU
+{
+    public interface ITimesheetEntry
+    {
+        decimal Hours { get; set; }
+        DateTime Date { get; set; }
+        decimal HoursPaid { get; set; }
+        string Notes { get; set; }
+        string StartStopDescription { get; set; }
+        int EmployeeId { get; set; }
+        int HourlyWagesPayrollCategoryId { get; set; }
+        int? CustomerId { get; set; }
+        int? JobId { get; set; }
+    }
+}

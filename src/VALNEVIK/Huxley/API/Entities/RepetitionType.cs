@@ -1,0 +1,9 @@
+namespace VALNEVIK.Huxley.API.Entities
+{
+    public enum RepetitionType
+    {
+        Times,
+        Until,
+        Forever
+    }
+}

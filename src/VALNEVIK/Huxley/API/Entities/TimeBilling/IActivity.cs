@@ -1,0 +1,6 @@
+namespace VALNEVIK.Huxley.API.Entities.TimeBilling
+{
+    public interface IActivity
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace VALNEVIK.Huxley.API.Entities.TimeBilling
+{
+    public interface IActivitySlip
+    {
+        int? HourlySalaryPayrollCategoryId { get; set; }
+    }
+}

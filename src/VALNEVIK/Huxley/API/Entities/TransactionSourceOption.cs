@@ -1,0 +1,9 @@
+namespace VALNEVIK.Huxley.API.Entities
+{
+    public enum TransactionSourceOption
+    {
+        None,
+        Sale,
+        Unknown
+    }
+}

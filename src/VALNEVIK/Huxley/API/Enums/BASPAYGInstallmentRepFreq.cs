@@ -1,0 +1,9 @@
+namespace VALNEVIK.Huxley.API.Enums
+{
+    /// <summary>
+    /// Stored as the short value of its BaslinkOptions column.
+    /// </summary>
+    public enum BASPAYGInstallmentRepFreq : short
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace VALNEVIK.Huxley.API.Enums.Payroll
+{
+    public enum DeductionCalculationBasis
+    {
+        PayrollCategory,
+    }
+}

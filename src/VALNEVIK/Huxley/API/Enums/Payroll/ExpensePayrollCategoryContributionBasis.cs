@@ -1,0 +1,6 @@
+namespace VALNEVIK.Huxley.API.Enums.Payroll
+{
+    public enum ExpensePayrollCategoryContributionBasis
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using VALNEVIK.Huxley.API.ValueObjects;
+
+namespace VALNEVIK.Huxley.API.Enums.Payroll
+{
+    public interface IDeductionCalculationBasisPayrollCategoryRef : IPayrollCategoryRef<DeductionCalculationBasisPayrollCategoryType>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace VALNEVIK.Huxley.API.Enums.Payroll
+{
+    public enum PayrollCategoryLimit
+    {
+        LimitCategory,
+        NoLimit,
+        PayrollCategory,
+    }
+}

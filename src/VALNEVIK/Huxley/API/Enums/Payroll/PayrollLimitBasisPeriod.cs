@@ -1,0 +1,8 @@
+namespace VALNEVIK.Huxley.API.Enums.Payroll
+{
+    public enum PayrollLimitBasisPeriod
+    {
+        Pay,
+        PayPeriod,
+    }
+}

@@ -1,0 +1,8 @@
+
+namespace VALNEVIK.Huxley.API
+{
+    public interface IEmployeePayrollDetailsSettableFinancialLine
+    {
+        decimal Amount { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace VALNEVIK.Huxley.API
+{
+    /// <summary>
+    /// A time billing line of an order.
+    /// </summary>
+    public interface IOrderVoucherTimeBillingLine : IVoucherTimeBillingLine
+    {
+    }
+}

@@ -1,0 +1,4 @@
+namespace VALNEVIK.Huxley.API
+{
+    public delegate void PercentCompleteEventHandler(object sender, PercentCompleteEventArgs e);
+}

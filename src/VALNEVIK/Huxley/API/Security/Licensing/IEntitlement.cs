@@ -1,0 +1,6 @@
+namespace VALNEVIK.Huxley.API.Security.Licensing
+{
+    public interface IEntitlement
+    {
+    }
+}

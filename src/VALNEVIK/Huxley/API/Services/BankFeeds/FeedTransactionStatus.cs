@@ -1,0 +1,6 @@
+namespace VALNEVIK.Huxley.API.Services.BankFeeds
+{
+    public enum FeedTransactionStatus
+    {
+    }
+}

@@ -1,0 +1,4 @@
+namespace VALNEVIK.Huxley.API.Services.Core
+{
+    public delegate void WarningsConfirmationDelegate(WarningsConfirmationEventArgs e);
+}

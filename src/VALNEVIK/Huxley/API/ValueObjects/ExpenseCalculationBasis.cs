@@ -1,0 +1,7 @@
+namespace VALNEVIK.Huxley.API.ValueObjects
+{
+    public enum ExpenseCalculationBasis
+    {
+        CalculationCategory,
+    }
+}

@@ -1,0 +1,9 @@
+using VALNEVIK.Huxley.API.Entities.PayrollAU;
+
+namespace VALNEVIK.Huxley.API.ValueObjects
+{
+    public interface IEmployeePayrollCategoryRegisters
+    {
+        PayrollCategoryType PayrollCategoryType { get; }
+    }
+}

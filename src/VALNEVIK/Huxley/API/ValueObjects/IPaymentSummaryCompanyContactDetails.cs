@@ -1,0 +1,13 @@
+namespace VALNEVIK.Huxley.API.ValueObjects
+{
+    public interface IPaymentSummaryCompanyContactDetails
+    {
+        string Name { get; set; }
+        string Phone { get; set; }
+        string Fax { get; set; }
+        string Email { get; set; }
+        string AbnOrWpn { get; set; }
+        int AbnBranch { get; set; }
+        string AuthorizedSignatory { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+namespace VALNEVIK.Huxley.API.ValueObjects
+{
+    public interface IPaymentSummaryProviderContactDetails
+    {
+        string Name { get; set; }
+        string Phone { get; set; }
+        string Fax { get; set; }
+        string Email { get; set; }
+        string AbnOrWpn { get; set; }
+        string FileReference { get; set; }
+        string Address1 { get; set; }
+        string Address2 { get; set; }
+        string City { get; set; }
+        string State { get; set; }
+        string PostCode { get; set; }
+        string Country { get; set; }
+    }
+}

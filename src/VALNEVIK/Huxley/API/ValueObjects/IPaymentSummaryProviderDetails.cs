@@ -1,0 +1,13 @@
+namespace VALNEVIK.Huxley.API.ValueObjects
+{
+    public interface IPaymentSummaryProviderDetails
+    {
+        string CompanyName { get; set; }
+        string StreetAddress1 { get; set; }
+        string StreetAddress2 { get; set; }
+        string City { get; set; }
+        string State { get; set; }
+        string Postcode { get; set; }
+        string Country { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace VALNEVIK.Huxley.API.ValueObjects
+{
+    public interface IPayrollCategorySummary<T> : IPayrollCategoryRef<T>
+    {
+        string Description { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using VALNEVIK.Huxley.API.Core;
+
+namespace VALNEVIK.Huxley.API.ValueObjects
+{
+    public interface IReportableEmployeePaymentSummaryField : IBusinessObject
+    {
+        int ReportablePaymentSummaryFieldId { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace VALNEVIK.Huxley.API.ValueObjects
+{
+    public interface ISuperannuationExemptPayrollCategorySummary : ISuperannuationExemptPayrollCategoryRef
+    {
+        string Description { get; set; }
+    }
+}

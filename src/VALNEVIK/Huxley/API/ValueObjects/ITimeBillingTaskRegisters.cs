@@ -1,0 +1,8 @@
+namespace VALNEVIK.Huxley.API.ValueObjects
+{
+    public interface ITimeBillingTaskRegisters
+    {
+        int TimeBillingTaskId { get; set; }
+        int Year { get; set; }
+    }
+}

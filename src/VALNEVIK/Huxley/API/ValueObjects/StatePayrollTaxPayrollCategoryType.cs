@@ -1,0 +1,10 @@
+namespace VALNEVIK.Huxley.API.ValueObjects
+{
+    public enum StatePayrollTaxPayrollCategoryType
+    {
+        Deduction,
+        Superannuation,
+        SuperannuationExpense,
+        Wage,
+    }
+}

@@ -1,0 +1,8 @@
+namespace VALNEVIK.Huxley.API.ValueObjects
+{
+    public enum WagesExemptPayrollCategoryType
+    {
+        Deduction,
+        Tax,
+    }
+}

@@ -1,0 +1,136 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Reflection;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Query;
+
+namespace VALNEVIK.Huxley.DataAccessLayer.Data
+{
+    /// <summary>
+    /// Set-based updates that go straight to the database without loading or tracking the rows:
+    /// one parameterised UPDATE for all rows that match.
+    /// </summary>
+    public static class BulkOperations
+    {
+        /// <summary>
+        /// Limits a bulk update to the rows whose selected property is (IncludeItems true) or is
+        /// not (IncludeItems false) one of the values.
+        /// </summary>
+        public class ItemSetSpecifier<TObject, TValue>
+        {
+            public ItemSetSpecifier()
+            {
+                IncludeItems = true;
+            }
+
+            public Expression<Func<TObject, TValue>> PropertySelector { get; set; }
+
+            public IEnumerable<TValue> Values { get; set; }
+
+            public bool IncludeItems { get; set; }
+
+            internal Expression<Func<TObject, bool>> ToPredicate()
+            {
+                if (PropertySelector == null) throw new InvalidOperationException("ItemSetSpecifier has no PropertySelector.");
+
+                var values = (Values ?? Enumerable.Empty<TValue>()).ToList();
+                var parameter = PropertySelector.Parameters[0];
+                Expression body = Expression.Call(typeof(Enumerable), nameof(Enumerable.Contains), new[] { typeof(TValue) },
+                    Expression.Constant(values, typeof(IEnumerable<TValue>)), PropertySelector.Body);
+                if (!IncludeItems)
+                    body = Expression.Not(body);
+                return Expression.Lambda<Func<TObject, bool>>(body, parameter);
+            }
+        }
+
+        /// <summary>
+        /// For a TObject that has a table of its own: UpdateSet&lt;TObject, TObject&gt;.
+        /// </summary>
+        public static int UpdateSet<TObject>(this IDataContext context, Expression<Func<TObject, bool>> filter, params object[] assignments)
+        {
+            return context.UpdateSet<TObject, TObject>(filter, assignments);
+        }
+
+        public static int UpdateSet<TTable, TObject>(DbContext context, Expression<Func<TObject, bool>> filter, params object[] assignments)
+        {
+            return UpdateSet<TTable, TObject, int>(context, filter, null, assignments);
+        }
+
+        /// <summary>
+        /// Updates the rows of TTable's table that are TObject, match the filter (none: every row)
+        /// and the item set (none: every row), setting each <see cref="ColumnAssignment{TObject,TValue}"/>.
+        /// Returns the number of rows updated.
+        /// </summary>
+        public static int UpdateSet<TTable, TObject, TValue>(DbContext context, Expression<Func<TObject, bool>> filter,
+            ItemSetSpecifier<TObject, TValue> items, params object[] assignments)
+        {
+            if (context == null) throw new ArgumentNullException("context");
+            if (assignments == null || assignments.Length == 0)
+                throw new ArgumentException("A bulk update needs at least one column assignment.", "assignments");
+
+            var predicates = new List<Expression<Func<TObject, bool>>>();
+            if (filter != null)
+                predicates.Add(filter);
+            if (items != null)
+                predicates.Add(items.ToPredicate());
+
+            var apply = new List<Action<UpdateSettersBuilder<TObject>>>();
+            foreach (var assignment in assignments)
+            {
+                apply.Add(ToSetter<TObject>(assignment));
+            }
+
+            // TTable and TObject carry no constraints here (the context's UpdateSet has none), so the
+            // query over the table is built through the constrained method by reflection.
+            var method = typeof(BulkOperations).GetMethod(nameof(Execute), BindingFlags.NonPublic | BindingFlags.Static)
+                .MakeGenericMethod(typeof(TTable), typeof(TObject));
+            try
+            {
+                return (int)method.Invoke(null, new object[] { context, predicates, apply });
+            }
+            catch (TargetInvocationException e) when (e.InnerException != null)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                throw;
+            }
+        }
+
+        private static int Execute<TTable, TObject>(DbContext context, List<Expression<Func<TObject, bool>>> predicates,
+            List<Action<UpdateSettersBuilder<TObject>>> apply)
+            where TTable : class
+            where TObject : class
+        {
+            IQueryable<TObject> query = typeof(TTable) == typeof(TObject)
+                ? (IQueryable<TObject>)context.Set<TTable>()
+                : context.Set<TTable>().OfType<TObject>();
+
+            foreach (var predicate in predicates)
+            {
+                query = query.Where(predicate);
+            }
+
+            return query.ExecuteUpdate(setters =>
+            {
+                foreach (var set in apply)
+                {
+                    set(setters);
+                }
+            });
+        }
+
+        private static Action<UpdateSettersBuilder<TObject>> ToSetter<TObject>(object assignment)
+        {
+            var type = assignment?.GetType();
+            if (type == null || !type.IsGenericType || type.GetGenericTypeDefinition() != typeof(ColumnAssignment<,>)
+                || type.GetGenericArguments()[0] != typeof(TObject))
+            {
+                throw new ArgumentException($"'{type}' is not a column assignment of {typeof(TObject).Name}.", "assignments");
+            }
+
+            var applyMethod = type.GetMethod("Apply", BindingFlags.NonPublic | BindingFlags.Instance);
+            return setters => applyMethod.Invoke(assignment, new object[] { setters });
+        }
+    }
+}

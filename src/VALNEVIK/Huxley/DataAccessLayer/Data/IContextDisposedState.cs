@@ -1,0 +1,7 @@
+namespace VALNEVIK.Huxley.DataAccessLayer.Data
+{
+    public interface IContextDisposedState
+    {
+        bool IsDisposed { get; }
+    }
+}

@@ -1,0 +1,84 @@
+using System;
+using System.Collections;
+using System.Linq;
+using Microsoft.EntityFrameworkCore;
+
+namespace VALNEVIK.Huxley.DataAccessLayer.Data
+{
+    /// <summary>
+    /// A mapped table of the context, reached by entity type rather than by a typed set: inserts,
+    /// deletes and attaches are queued in the context's change tracker and saved with its next
+    /// submit.
+    /// </summary>
+    public class PersistentTable : IEFCoreTable
+    {
+        public PersistentTable(DbContext context, bool readOnly)
+        {
+            if (context == null) throw new ArgumentNullException("context");
+
+            Context = context;
+            ReadOnly = readOnly;
+        }
+
+        public DbContext Context { get; private set; }
+
+        public bool ReadOnly { get; private set; }
+
+        public void InsertOnSubmit(object entity)
+        {
+            if (entity == null) throw new ArgumentNullException("entity");
+
+            Context.Add(entity);
+        }
+
+        public void InsertAllOnSubmit(IEnumerable entities)
+        {
+            if (entities == null) throw new ArgumentNullException("entities");
+
+            Context.AddRange(entities.Cast<object>().ToList());
+        }
+
+        public void DeleteOnSubmit(object entity)
+        {
+            if (entity == null) throw new ArgumentNullException("entity");
+
+            Context.Remove(entity);
+        }
+
+        public void DeleteAllOnSubmit(IEnumerable entities)
+        {
+            if (entities == null) throw new ArgumentNullException("entities");
+
+            Context.RemoveRange(entities.Cast<object>().ToList());
+        }
+
+        /// <summary>
+        /// Starts tracking the entity (and the entities it reaches) as they are: unchanged where the
+        /// key is set, added where not. Throws InvalidOperationException when another instance with
+        /// the same key is tracked already.
+        /// </summary>
+        public void Attach(object entity)
+        {
+            Attach(entity, false);
+        }
+
+        public void Attach(object entity, bool asModified)
+        {
+            if (entity == null) throw new ArgumentNullException("entity");
+
+            var entry = Context.Attach(entity);
+            if (asModified)
+                entry.State = EntityState.Modified;
+        }
+
+        public void AttachAll(IEnumerable entities, bool asModified)
+        {
+            if (entities == null) throw new ArgumentNullException("entities");
+
+            foreach (var entity in entities.Cast<object>().ToList())
+            {
+                Attach(entity, asModified);
+            }
+        }
+    }
+}

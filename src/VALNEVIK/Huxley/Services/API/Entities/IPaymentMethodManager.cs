@@ -1,0 +1,8 @@
+using VALNEVIK.Huxley.BusinessLayer.API.Managers;
+
+namespace VALNEVIK.Huxley.Services.API.Entities
+{
+    public interface IPaymentMethodManager : IBusinessObjectManager<ISAPIPaymentMethod>
+    {
+    }
+}

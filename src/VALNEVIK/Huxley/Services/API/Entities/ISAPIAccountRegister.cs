@@ -1,0 +1,10 @@
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Services.Entities;
+
+namespace VALNEVIK.Huxley.Services.API.Entities
+{
+    public interface ISAPIAccountRegister : IAggregateRoot, IPeriodicValue<AccountRegisterKey>
+    {
+        int AccountId { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities;
+
+namespace VALNEVIK.Huxley.Services.API.Entities
+{
+    public interface ISAPICurrency : IAggregateRoot, ICurrency
+    {
+        decimal ManualExchangeRate { get; set; }
+        decimal RetrievedExchangeRate { get; set; }
+    }
+}

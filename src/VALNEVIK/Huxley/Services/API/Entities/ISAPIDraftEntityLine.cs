@@ -1,0 +1,7 @@
+using VALNEVIK.Huxley.API.Core;
+namespace VALNEVIK.Huxley.Services.API.Entities
+{
+    public interface ISAPIDraftEntityLine : IDraftEntityLine
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using VALNEVIK.Huxley.API.Core;
+
+namespace VALNEVIK.Huxley.Services.API.Entities
+{
+    public interface ISAPIEmployeePayrollDetails : IAggregateRoot
+    {
+        string Memo { get; set; }
+    }
+}

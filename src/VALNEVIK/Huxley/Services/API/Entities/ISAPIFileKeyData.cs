@@ -1,0 +1,9 @@
+using System;
+
+namespace VALNEVIK.Huxley.Services.API.Entities
+{
+    public interface ISAPIFileKeyData
+    {
+        Guid FileKeyId { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Entities.Lines;
+
+namespace VALNEVIK.Huxley.Services.API.Entities
+{
+    public interface ISAPIPurchaseEventLine : IBusinessEventLine, ISAPIPurchaseEventLineBase, IPurchaseEventLine
+    {
+        int? AccountId { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities;
+
+namespace VALNEVIK.Huxley.Services.API.Entities
+{
+    public interface ISAPIReceiveItemEvent : IAggregateRoot, IBusinessEventBase
+    {
+        int? ReversedReceiveItemEventId { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities;
+
+namespace VALNEVIK.Huxley.Services.API.Entities
+{
+    public interface ISAPIUser : IAggregateRoot, IUser
+    {
+        DateTime? UserSince { get; set; }
+    }
+}

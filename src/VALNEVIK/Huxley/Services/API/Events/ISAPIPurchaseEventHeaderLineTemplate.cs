@@ -1,0 +1,9 @@
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.Services.API.Templates;
+
+namespace VALNEVIK.Huxley.Services.API.Events
+{
+    public interface ISAPIPurchaseEventHeaderLineTemplate : ISAPIPurchaseEventLineTemplateBase, IBusinessEventLineTemplate
+    {
+    }
+}

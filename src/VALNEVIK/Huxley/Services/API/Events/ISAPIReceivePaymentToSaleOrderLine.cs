@@ -1,0 +1,6 @@
+namespace VALNEVIK.Huxley.Services.API.Events
+{
+    public interface ISAPIReceivePaymentToSaleOrderLine : ISAPIReceivePaymentEventLineBase
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using VALNEVIK.Huxley.API;
+using VALNEVIK.Huxley.API.Entities;
+
+namespace VALNEVIK.Huxley.Services.API.Events
+{
+    public interface ISAPISaleEventTimeBillingLineTemplate : ISAPISaleEventFinancialLineTemplate, IBusinessEventLineTemplate, ITimeBillingLine
+    {
+    }
+}

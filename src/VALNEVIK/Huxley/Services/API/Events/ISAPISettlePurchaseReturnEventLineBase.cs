@@ -1,0 +1,11 @@
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities;
+
+namespace VALNEVIK.Huxley.Services.API.Events
+{
+    public interface ISAPISettlePurchaseReturnEventLineBase : ISettlePurchaseReturnEventLineBase, ICloneable<ISAPISettlePurchaseReturnEventLineBase>
+    {
+        ISAPISettlePurchaseReturnEventLineBase CreateDuplicate();
+        void Reverse();
+    }
+}

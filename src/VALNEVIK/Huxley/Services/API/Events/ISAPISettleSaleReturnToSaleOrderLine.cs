@@ -1,0 +1,7 @@
+
+namespace VALNEVIK.Huxley.Services.API.Events
+{
+    public interface ISAPISettleSaleReturnToSaleOrderLine : ISAPISettleSaleReturnEventLineBase
+    {
+    }
+}

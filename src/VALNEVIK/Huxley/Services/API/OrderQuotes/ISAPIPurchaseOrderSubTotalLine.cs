@@ -1,0 +1,6 @@
+namespace VALNEVIK.Huxley.Services.API.OrderQuotes
+{
+    public interface ISAPIPurchaseOrderSubTotalLine : ISAPIPurchaseOrderLineBase
+    {
+    }
+}

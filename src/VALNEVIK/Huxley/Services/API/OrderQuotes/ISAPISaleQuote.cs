@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities.Lines;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.ValueObjects;
+
+namespace VALNEVIK.Huxley.Services.API.OrderQuotes
+{
+    public interface ISAPISaleQuote : IAggregateRoot
+    {
+        ITerm CreditTerms { get; }
+
+        IList<ISaleQuoteLineBase> Lines { get; }
+
+        IDictionary<string, PropertyObject> Properties { get; }
+
+        string Address { get; set; }
+
+        string Comment { get; set; }
+
+        int? ShippingMethodId { get; set; }
+
+        int? ReferralSourceId { get; set; }
+
+        int? SalesPersonId { get; set; }
+
+        string ReferenceForCard { get; set; }
+
+        DocumentAction DocumentActionIntended { get; set; }
+
+        int? SourceTemplateId { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+using VALNEVIK.Huxley.BusinessLayer.API.Managers;
+
+namespace VALNEVIK.Huxley.Services.API.PayrollAU.Entities
+{
+    public interface IPayRunManager : IBusinessObjectManager<ISAPIPayRun>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using VALNEVIK.Huxley.API.Entities.PayrollAU;
+
+namespace VALNEVIK.Huxley.Services.API.PayrollAU.Entities
+{
+    public interface IPayrollSettings
+    {
+        SuperRateAssistantState SuperRateAssistantExecutionState { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+using VALNEVIK.Huxley.API.Core;
+
+namespace VALNEVIK.Huxley.Services.API.PayrollAU.Entities
+{
+    public interface ISAPIElectronicReportingSpecificationDataTemplate : IAggregateRoot
+    {
+    }
+}

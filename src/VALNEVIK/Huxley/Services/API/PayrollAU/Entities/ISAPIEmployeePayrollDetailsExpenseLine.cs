@@ -1,0 +1,8 @@
+using VALNEVIK.Huxley.API.Entities.PayrollAU;
+
+namespace VALNEVIK.Huxley.Services.API.PayrollAU.Entities
+{
+    public interface ISAPIEmployeePayrollDetailsExpenseLine : ISAPIEmployeePayrollDetailsFinancialLine, IEmployeePayrollDetailsExpenseLine
+    {
+    }
+}

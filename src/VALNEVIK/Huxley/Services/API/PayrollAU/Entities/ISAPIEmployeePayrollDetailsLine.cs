@@ -1,0 +1,6 @@
+namespace VALNEVIK.Huxley.Services.API.PayrollAU.Entities
+{
+    public interface ISAPIEmployeePayrollDetailsLine : ISAPIEmployeePayrollDetailsSettableFinancialLine
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace VALNEVIK.Huxley.Services.API.PayrollAU.Entities
+{
+    /// <summary>
+    /// One payroll category's figures in an employee's payroll history.
+    /// </summary>
+    public interface ISAPIEmployeePayrollHistoryPayrollCategory
+    {
+        ISAPIEmployeePayrollHistoryPayrollCategory Clone();
+    }
+}

@@ -1,0 +1,9 @@
+using VALNEVIK.Huxley.API.Entities.PayrollAU;
+using VALNEVIK.Huxley.Utilities.Context;
+
+namespace VALNEVIK.Huxley.Services.API.PayrollAU.Entities
+{
+    public interface ISAPIExpensePayrollCategory : ISAPIPayrollCategory, IPayrollCategoryBase, IExpensePayrollCategory
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using VALNEVIK.Huxley.API.ValueObjects;
+
+namespace VALNEVIK.Huxley.Services.API.PayrollAU.Entities
+{
+    public interface ISAPIFringeBenefitEmployeePaymentSummaryField : ISAPIReportableEmployeePaymentSummaryField, IFringeBenefitEmployeePaymentSummaryField
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.ValueObjects;
+
+namespace VALNEVIK.Huxley.Services.API.PayrollAU.Entities
+{
+    public interface ISAPIReportableEmployeePaymentSummaryField : ICloneable<ISAPIReportableEmployeePaymentSummaryField>, IReportableEmployeePaymentSummaryField
+    {
+    }
+}

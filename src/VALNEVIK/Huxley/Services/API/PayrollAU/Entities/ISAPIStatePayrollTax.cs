@@ -1,0 +1,10 @@
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities.PayrollAU;
+
+namespace VALNEVIK.Huxley.Services.API.PayrollAU.Entities
+{
+    public interface ISAPIStatePayrollTax : IAggregateRoot, IStatePayrollTax
+    {
+        ISAPIStatePayrollTax Clone();
+    }
+}

@@ -1,0 +1,11 @@
+using VALNEVIK.Huxley.API.Core;
+
+namespace VALNEVIK.Huxley.Services.API.PayrollAU.Entities
+{
+    public interface ISAPISuperannuationFund : IAggregateRoot
+    {
+        bool IsSystem { get; set; }
+
+        ISAPISuperannuationFund Clone();
+    }
+}

@@ -1,0 +1,6 @@
+namespace VALNEVIK.Huxley.Services.API.Queries.AccountRegister
+{
+    public interface IAccountRegisterCriterion : ICriterion
+    {
+    }
+}

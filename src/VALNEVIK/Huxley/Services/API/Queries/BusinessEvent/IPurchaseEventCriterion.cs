@@ -1,0 +1,6 @@
+namespace VALNEVIK.Huxley.Services.API.Queries.BusinessEvent
+{
+    public interface IPurchaseEventCriterion : ICriterion
+    {
+    }
+}

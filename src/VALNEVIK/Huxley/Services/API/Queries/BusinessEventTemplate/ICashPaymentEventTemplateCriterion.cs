@@ -1,0 +1,6 @@
+namespace VALNEVIK.Huxley.Services.API.Queries.BusinessEventTemplate
+{
+    public interface ICashPaymentEventTemplateCriterion : ICriterion
+    {
+    }
+}

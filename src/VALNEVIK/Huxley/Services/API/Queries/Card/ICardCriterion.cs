@@ -1,0 +1,6 @@
+namespace VALNEVIK.Huxley.Services.API.Queries.Card
+{
+    public interface ICardCriterion : ICriterion
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace VALNEVIK.Huxley.Services.API.Queries.CardRegister
+{
+    public interface ICardRegisterQuery
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace VALNEVIK.Huxley.Services.API.Queries.CategoryBalance
+{
+    public interface ICategoryBalanceQuery
+    {
+    }
+}

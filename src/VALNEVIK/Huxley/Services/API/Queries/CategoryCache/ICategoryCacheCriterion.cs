@@ -1,0 +1,6 @@
+namespace VALNEVIK.Huxley.Services.API.Queries.CategoryCache
+{
+    public interface ICategoryCacheCriterion : ICriterion
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace VALNEVIK.Huxley.Services.API.Queries.ItemRegister
+{
+    public interface IItemRegisterCriterion : ICriterion
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace VALNEVIK.Huxley.Services.API.Queries.Job
+{
+    public interface IJobQuery
+    {
+    }
+}

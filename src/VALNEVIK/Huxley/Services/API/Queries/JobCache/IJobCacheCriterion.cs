@@ -1,0 +1,6 @@
+namespace VALNEVIK.Huxley.Services.API.Queries.JobCache
+{
+    public interface IJobCacheCriterion : ICriterion
+    {
+    }
+}

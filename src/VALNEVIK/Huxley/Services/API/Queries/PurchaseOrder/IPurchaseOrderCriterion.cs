@@ -1,0 +1,6 @@
+namespace VALNEVIK.Huxley.Services.API.Queries.PurchaseOrder
+{
+    public interface IPurchaseOrderCriterion : ICriterion
+    {
+    }
+}

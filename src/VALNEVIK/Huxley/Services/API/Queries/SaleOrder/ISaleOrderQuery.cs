@@ -1,0 +1,6 @@
+namespace VALNEVIK.Huxley.Services.API.Queries.SaleOrder
+{
+    public interface ISaleOrderQuery
+    {
+    }
+}

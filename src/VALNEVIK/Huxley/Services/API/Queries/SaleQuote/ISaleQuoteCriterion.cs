@@ -1,0 +1,6 @@
+namespace VALNEVIK.Huxley.Services.API.Queries.SaleQuote
+{
+    public interface ISaleQuoteCriterion : ICriterion
+    {
+    }
+}

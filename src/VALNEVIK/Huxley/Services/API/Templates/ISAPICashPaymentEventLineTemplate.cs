@@ -1,0 +1,9 @@
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.Services.API.Entities;
+
+namespace VALNEVIK.Huxley.Services.API.Templates
+{
+    public interface ISAPICashPaymentEventLineTemplate : ISAPICashPaymentEventLineTemplateBase, IBusinessEventLineTemplate, ISAPIBusinessEventLineTemplate
+    {
+    }
+}

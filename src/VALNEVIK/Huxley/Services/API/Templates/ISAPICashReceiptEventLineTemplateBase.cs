@@ -1,0 +1,11 @@
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.Services.API.Entities;
+
+namespace VALNEVIK.Huxley.Services.API.Templates
+{
+    public interface ISAPICashReceiptEventLineTemplateBase : ISAPIBusinessEventLineTemplate, ICloneable<ISAPICashReceiptEventLineTemplateBase>, ICashReceiptEventLineTemplateBase
+    {
+        int? TaxCodeId { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using VALNEVIK.Huxley.Services.API.Events;
+using VALNEVIK.Huxley.API.Entities;
+
+namespace VALNEVIK.Huxley.Services.API.Templates
+{
+    public interface ISAPIPurchaseOrderHeaderLineTemplate : ISAPIPurchaseOrderLineTemplateBase, IPurchaseOrderHeaderLineTemplate
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace VALNEVIK.Huxley.Services.API.Templates
+{
+    public interface ISAPIPurchaseQuoteFreightLineTemplate : ISAPIPurchaseQuoteFinancialLineTemplate
+    {
+    }
+}

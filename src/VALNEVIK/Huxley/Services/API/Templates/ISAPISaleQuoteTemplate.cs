@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.ValueObjects;
+
+namespace VALNEVIK.Huxley.Services.API.Templates
+{
+    public interface ISAPISaleQuoteTemplate : IAggregateRoot, ISaleQuoteTemplate
+    {
+        ITerm CreditTerms { get; }
+
+        IList<ISaleQuoteLineTemplateBase> Lines { get; }
+
+        bool TaxInclusiveAmounts { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace VALNEVIK.Huxley.Services.API.Validation
+{
+    public interface ISalePurchaseRoot
+    {
+    }
+}

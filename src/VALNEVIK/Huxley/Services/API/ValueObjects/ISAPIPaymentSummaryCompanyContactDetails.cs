@@ -1,0 +1,6 @@
+namespace VALNEVIK.Huxley.Services.API.ValueObjects
+{
+    public interface ISAPIPaymentSummaryCompanyContactDetails
+    {
+    }
+}

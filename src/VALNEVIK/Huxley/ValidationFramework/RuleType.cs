@@ -1,0 +1,10 @@
+namespace VALNEVIK.Huxley.ValidationFramework
+{
+    /// <summary>
+    /// When a business rule applies.
+    /// </summary>
+    public enum RuleType
+    {
+        ValidateOnCreate
+    }
+}
