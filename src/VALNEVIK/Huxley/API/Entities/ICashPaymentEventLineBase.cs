@@ -7,5 +7,6 @@ namespace VALNEVIK.Huxley.API.Entities
         IMutableAmount Amount { get; }
         ITaxTransaction TaxTransaction { get; set; }
         int? AccountId { get; set; }
+        bool IsReimbursed { get; set; }
     }
 }

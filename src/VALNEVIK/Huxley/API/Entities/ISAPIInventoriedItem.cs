@@ -5,5 +5,7 @@ namespace VALNEVIK.Huxley.API.Entities
     public interface ISAPIInventoriedItem : IInventoriedItem, ICloneable<ISAPIInventoriedItem>
     {
         decimal LastPrice { get; set; }
+        double QuantityOnHandForPurchasesAndAdjustments { get; }
+        decimal CurrentValueOnHandForPurchasesAndAdjustments { get; }
     }
 }

@@ -10,6 +10,8 @@ namespace VALNEVIK.Huxley.API.Entities
         int? ReferralSourceId { get; set; }
         int? OnlinePaymentMethod { get; set; }
         int? ShippingMethodId { get; set; }
+        bool? CanApplySurcharge { get; set; }
+        bool? CanApplyBPay { get; set; }
         ITerm CreditTerms { get; }
         IList<ISaleEventLineTemplateBase> Lines { get; }
     }

@@ -1,8 +1,9 @@
 using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities.TimeBilling;
 
 namespace VALNEVIK.Huxley.Services.API.TimeBilling
 {
-    public interface ISAPIActivity : IAggregateRoot
+    public interface ISAPIActivity : IAggregateRoot, IActivity
     {
     }
 }
