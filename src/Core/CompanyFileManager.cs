@@ -4,10 +4,12 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using Microsoft.EntityFrameworkCore;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Services.Core;
 using VALNEVIK.Huxley.API.Services.Helpers;
 using VALNEVIK.Huxley.DataAccessLayer;
+using VALNEVIK.Huxley.DataAccessLayer.Utilities;
 using VALNEVIK.Huxley.Services.API.Core;
 using VALNEVIK.Huxley.VersionIndependent.Utilities.SQL;
 using ICompanyFileManager = VALNEVIK.Huxley.API.Core.ICompanyFileManager;
@@ -36,6 +38,20 @@ namespace VALNEVIK.Huxley.BusinessLayer.Core
 
         #endregion
         #region Constructors
+
+        /// <summary>
+        /// A new company file's schema is the one the data model gives for its database.
+        /// </summary>
+        static CompanyFileManager()
+        {
+            DatabaseManagerFactory.SchemaScriptProvider = connection =>
+            {
+                using (var context = new Entities.HuxleyDataContext(new DbContextOptionsBuilder().GetOptions(connection)))
+                {
+                    return context.Database.GenerateCreateScript();
+                }
+            };
+        }
 
         public CompanyFileManager(string fullPathFileName)
         {

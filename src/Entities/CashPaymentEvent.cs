@@ -12,7 +12,6 @@ using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.BusinessLayer.API.Core;
 using VALNEVIK.Huxley.BusinessLayer.Core;
-using VALNEVIK.Huxley.BusinessLayer.Entities.TaxCode;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
 using VALNEVIK.Huxley.Services.API.Events;
 using VALNEVIK.Huxley.Services.API.Validation;

@@ -148,6 +148,40 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
             return uow.GetTable<Entities.ActivitySlip>(false).Where(e => e.ProviderCardId == employeeId && e.Date >= from.StartOfDay() && e.Date < to.StartOfNextDay()).ToList();
         }
 
+        public IEnumerable<ISaleEventSlipTransactionLineProjection> GetSaleEventSlipTransactionLineProjection(IUnitOfWork unitOfWork, IEnumerable<int> slipIds)
+        {
+            var ids = slipIds.ToList();
+            var slips = (from slip in unitOfWork.GetTable<Entities.ActivitySlip>()
+                         join act in unitOfWork.GetTable<Entities.Activity>() on slip.ActivityId equals act.RecordID
+                         where ids.Contains(slip.RecordID)
+                         select new { slip.RecordID, slip.ProviderCardId, Activity = act }).ToList();
+
+            // The slip's provider is an employee or a supplier: the hourly cost is the employee's
+            // payroll cost per hour, else the supplier's buying cost per hour, else nothing.
+            var providerIds = slips.Select(s => s.ProviderCardId).Distinct().ToList();
+            var employeeCosts = unitOfWork.GetTable<Entities.EmployeePayrollDetails>()
+                .Where(e => providerIds.Contains(e.EmployeeId))
+                .Select(e => new { e.EmployeeId, e.CostPerHour })
+                .ToList()
+                .GroupBy(e => e.EmployeeId)
+                .ToDictionary(g => g.Key, g => g.First().CostPerHour);
+            var supplierCosts = unitOfWork.GetTable<Entities.SupplierBuyingDetails>()
+                .Where(s => providerIds.Contains(s.SupplierId))
+                .Select(s => new { s.SupplierId, s.CostPerHour })
+                .ToList()
+                .GroupBy(s => s.SupplierId)
+                .ToDictionary(g => g.Key, g => g.First().CostPerHour);
+
+            return slips.Select(s => new SaleEventSlipTransactionLineProjection
+            {
+                SlipId = s.RecordID,
+                Activity = s.Activity,
+                CostPerHour = employeeCosts.TryGetValue(s.ProviderCardId, out var employeeCost)
+                    ? employeeCost
+                    : supplierCosts.TryGetValue(s.ProviderCardId, out var supplierCost) ? supplierCost : 0m
+            }).ToList();
+        }
+
         /// <summary>
         /// Projection carrying a slip id, its activity and an hourly cost.
         /// </summary>

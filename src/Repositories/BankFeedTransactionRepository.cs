@@ -33,5 +33,13 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
                 transaction.Status = (int) status;
             }
         }
+
+        /// <summary>
+        /// Bank feeds are set up once a bank feed account is linked to an account of the file.
+        /// </summary>
+        public bool IsBankFeedsSetUp(IUnitOfWork uow)
+        {
+            return uow.GetTable<BankFeedAccount>().Any(a => a.AccountId != null);
+        }
     }
 }

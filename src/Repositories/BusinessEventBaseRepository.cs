@@ -102,7 +102,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
                 uow.UpdateSet<BusinessEvent, CashPaymentEvent, int>(
                     null,
                     bs,
-                    new ColumnAssignment<CashPaymentEvent, bool>(x => x.TaxablePaymentsReporting, status, uow.Connection));
+                    new ColumnAssignment<CashPaymentEvent, bool?>(x => x.TaxablePaymentsReporting, status, uow.Connection));
             }
         }
     }

@@ -298,7 +298,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
             // supplierIds. Events before fromDate keep their current flag. The flag is only ever
             // set to true here, never cleared.
             uow.UpdateSet(x=>x.DateOccurred >= fromDate && x.Type == (short)Huxley.API.Entities.BusinessEventType.CashPayment, cashPaymentTaxablePaymentItemSpec,
-                ( new ColumnAssignment<CashPaymentEvent, bool>(x => x.TaxablePaymentsReporting, true, uow.Connection)));
+                ( new ColumnAssignment<CashPaymentEvent, bool?>(x => x.TaxablePaymentsReporting, true, uow.Connection)));
 
             var purchaseEventTaxablePaymentItemSpec = new ItemSetSpecifier<PurchaseEvent, int?>
             {
@@ -308,7 +308,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
             };
 
             uow.UpdateSet(x => x.DateOccurred >= fromDate && x.Type == (short)Huxley.API.Entities.BusinessEventType.Purchase, purchaseEventTaxablePaymentItemSpec,
-                (new ColumnAssignment<PurchaseEvent, bool>(x => x.TaxablePaymentsReporting, true, uow.Connection)));
+                (new ColumnAssignment<PurchaseEvent, bool?>(x => x.TaxablePaymentsReporting, true, uow.Connection)));
 
             var purchaseOrderTaxablePaymentItemSpec = new ItemSetSpecifier<PurchaseOrder, int?>
             {
@@ -319,7 +319,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 
             // Purchase orders are filtered by date only, with no event-type check.
             uow.UpdateSet(x => x.DateOccurred >= fromDate, purchaseOrderTaxablePaymentItemSpec,
-                (new ColumnAssignment<PurchaseEvent, bool>(x => x.TaxablePaymentsReporting, true, uow.Connection)));
+                (new ColumnAssignment<PurchaseOrder, bool?>(x => x.TaxablePaymentsReporting, true, uow.Connection)));
         }
 
         /// <inheritdoc />

@@ -15,7 +15,7 @@ using VALNEVIK.Huxley.API.Enums;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 {
-	public class ExpensePayrollCategoryRepository : Repository <ISAPIExpensePayrollCategory>, IExpensePayrollCategoryRepository
+	public class ExpensePayrollCategoryRepository : Repository <ISAPIExpensePayrollCategory>, IExpensePayrollCategoryRepository, Aspects.ICombineAccounts
 	{
 		internal ExpensePayrollCategoryRepository(IProductProfile profile) : base(profile)
 		{

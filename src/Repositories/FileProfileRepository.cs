@@ -5,6 +5,7 @@ using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
+using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Utilities.Cryptography;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Repositories
@@ -12,6 +13,28 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
     public class FileProfileRepository : IFileProfileRepository
     {
         private const int FILE_KEY_LENGTH = 16;
+
+        /// <summary>
+        /// The profile holds the file's key data from its key row; a file without key data gives
+        /// null. The product profile is not stored in the file and is left for the caller.
+        /// </summary>
+        public ISAPIFileProfile GetCompanyFileProfile(IUnitOfWork dc)
+        {
+            var fileData = dc.GetTable<FileData>().FirstOrDefault();
+            if (fileData == null)
+            {
+                return null;
+            }
+
+            return new FileProfile
+            {
+                FileKeyData = new FileKeyData
+                {
+                    FileKeyId = fileData.FileId,
+                    FileKey = fileData.FileNumber
+                }
+            };
+        }
         
         public void CreateCompanyFileKeyData(IUnitOfWork dc)
         {

@@ -12,6 +12,7 @@ using VALNEVIK.Huxley.DataAccessLayer.Data;
 using VALNEVIK.Huxley.DataAccessLayer.Utilities;
 using VALNEVIK.Huxley.Services.API.Events;
 using VALNEVIK.Huxley.Services.API.Templates;
+using Configuration = VALNEVIK.Huxley.API.Configuration;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 {

@@ -182,6 +182,26 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
             return result ?? 0;
         }
 
+        public decimal GetUnReconciledTotal(IUnitOfWork uow, int accountId)
+        {
+            // Lines of the account that no reconciliation has taken up yet, debits positive and
+            // credits negative as in GetAccountTransactionTotal.
+            var result = ((IDataContext) uow).GetTable<JournalLine>(false)
+                .Where(l => l.AccountRecordId == accountId && l.ReconciledDate == null)
+                .Sum(l => (decimal?)(l.IsCredit ? l.Amount * -1 : l.Amount));
+
+            return result ?? 0;
+        }
+
+        public IEnumerable<ISAPIJournalTransaction> GetJournalTransactionsByCardId(IUnitOfWork uow, int cardId)
+        {
+            // Only transfer events (spend and receive money) carry a card, as in the query's
+            // CardCriterion.
+            return ((IDataContext) uow).GetTable<JournalTransaction>(false)
+                .Where(jt => jt.BusinessEvent is BaseTransferEvent && ((BaseTransferEvent)jt.BusinessEvent).CardId == cardId)
+                .ToList();
+        }
+
         public bool
             JournalTransactionHasReconciledLineItemByBusinessEventId(IUnitOfWork uow, int accountingEventId)
         {

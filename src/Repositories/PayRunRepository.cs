@@ -73,5 +73,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
                 where e.EmployeePaymentEventId == employeePaymentEventId
                 select e;
         }
+
+        public IEnumerable<IPayRun> GetPayRunsByEmployee(IDataSession ds, int employeeId)
+        {
+            return from p in ((IUnitOfWork)ds).GetTable<PayRun>()
+                where p.EmployeeId == employeeId
+                select p;
+        }
     }
 }

@@ -358,7 +358,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
             dynamic result =
                 dqc.ExecuteQuery<dynamic>(SqlQueries.Init(uow.Connection).PurchaseEvent_SelectById, new
                 {
-                    Id = id,
+                    id = id,
                     EventType = 7
                 }).FirstOrDefault();
 

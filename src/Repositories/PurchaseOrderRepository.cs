@@ -361,8 +361,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
             foreach (var subTransactions in transactions.Split(batchsize))
             {
                 uow.UpdateSet<PurchaseOrder, PurchaseOrder, int>(
-                       predicate: null,
-                       itemSetSpecifier: new ItemSetSpecifier<PurchaseOrder, int> { PropertySelector = x => x.RecordID, Values = subTransactions.Select(a => a.Id), IncludeItems = true },
+                       filter: null,
+                       items: new ItemSetSpecifier<PurchaseOrder, int> { PropertySelector = x => x.RecordID, Values = subTransactions.Select(a => a.Id), IncludeItems = true },
                        assignments: new ColumnAssignment<PurchaseOrder, bool>(_x => (bool)_x.TaxablePaymentsReporting, status, uow.Connection)
                        );
             }

@@ -17,11 +17,11 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
         {
         }
 
-        public IEnumerable<(SystemRoleId systemRoleId, int RoleId)> GetRoleIdsBySystemRoleId(IUnitOfWork uow, IEnumerable<SystemRoleId> systemRoleIds)
+        public IEnumerable<(SystemRoleId systemRoleId, int roleId)> GetRoleIdsBySystemRoleId(IUnitOfWork uow, IEnumerable<SystemRoleId> systemRoleIds)
         {
             // A null list gives an empty result rather than an exception.
             if (systemRoleIds == null)
-                return Enumerable.Empty<(SystemRoleId systemRoleId, int RoleId)>();
+                return Enumerable.Empty<(SystemRoleId systemRoleId, int roleId)>();
 
             // Casting the enum values to int lets the filter compare them with the integer
             // SystemRoleEnum column.
@@ -39,7 +39,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
             return roleIdAndSystemRoleTypeIds;
         }
 
-        public IEnumerable<(SystemRoleId systemRoleId, int RoleId)> GetAllSystemRoleIds(IUnitOfWork uow)
+        public IEnumerable<(SystemRoleId systemRoleId, int roleId)> GetAllSystemRoleIds(IUnitOfWork uow)
         {
             var roleIdAndSystemRoleTypeIds = uow.GetTable<Role>()
                                             .Where(r => r.IsSystem && r.SystemRoleEnum.HasValue)

@@ -377,7 +377,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 			// rather than an exception.
 			return uow.GetTable<BusinessEvent>()
 				.Where(be => ids.Contains(be.RecordID))
-				.Select(be => be.DateOccurred)
+				.Select(be => (DateTime?)be.DateOccurred)
 				.Max() ?? DateTime.MinValue;
 		}
 
@@ -399,7 +399,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 
 			return uow.GetTable<BusinessEvent>()
 				.Where(be => ids.Contains(be.RecordID))
-				.Select(be => be.DateOccurred)
+				.Select(be => (DateTime?)be.DateOccurred)
 				.Max() ?? DateTime.MinValue;
 		}
 
@@ -434,6 +434,19 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 		{
 			return uow.GetTable<BusinessEvent>().OfType<SaleEvent>().Where(s => s.ReversalBusinessEventId == saleEventId);
 		}
+
+		public IEnumerable<ISAPISaleLineProjection> GetSaleEventLines(IUnitOfWork uow, int templateId)
+		{
+			// As the quote's and order's lines: only time billing lines, and the inner join drops
+			// a line whose ActivityId matches no activity.
+			var lines =
+				from line in uow.GetTable<BusinessEventLine>().OfType<SaleEventTimeBillingLine>()
+				join act in uow.GetTable<Activity>() on line.ActivityId equals (int?)act.RecordID
+				where line.ParentBusinessEventId == templateId
+				select new SaleLineProjection { Activity = act };
+
+			return lines.ToList();
+		}
 		#endregion
 		#region ISaleEventRepository Implementation
 
@@ -454,7 +467,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 
 			SaleEvent saleEvent = SaleEvent.CreateFromDynamic(item, new NotifyingHashSet<SaleEventLineBase>());
 
-			return saleEvent.SaleOrigin == SaleOrigin.Discount;
+			return saleEvent.Origin == VoucherOrigin.Discount;
 		}
 		#endregion
 

@@ -233,6 +233,16 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
                         Any(l => l.JobId == jobId));
         }
 
+        public IEnumerable<VALNEVIK.Huxley.Services.API.Entities.ISAPISaleLineProjection> GetSaleEventLines(IUnitOfWork uow, int saleEventId)
+        {
+            // The id is the template's. Only time billing lines are returned, and the inner join
+            // drops a line whose ActivityId matches no activity.
+            return (from line in uow.GetTable<BusinessEventLineTemplate>().OfType<SaleEventTimeBillingLineTemplate>()
+                    join act in uow.GetTable<Activity>() on line.ActivityId equals (int?)act.RecordID
+                    where line.BusinessEventTemplateId == saleEventId
+                    select new SaleLineProjection { Activity = act }).ToList();
+        }
+
 
         #endregion
 

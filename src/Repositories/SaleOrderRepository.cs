@@ -362,6 +362,19 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
             return newID;
         }
 
+        public IEnumerable<VALNEVIK.Huxley.Services.API.Entities.ISAPISaleLineProjection> GetSaleOrderLines(IUnitOfWork uow, int templateId)
+        {
+            // As the quote's lines: only time billing lines, and the inner join drops a line whose
+            // ActivityId matches no activity.
+            var lines =
+                from line in uow.GetTable<SaleOrderLineBase>().OfType<SaleOrderTimeBillingLine>()
+                join act in uow.GetTable<Activity>() on line.ActivityId equals (int?)act.RecordID
+                where line.ParentSaleOrderId == templateId
+                select new SaleLineProjection { Activity = act };
+
+            return lines.ToList();
+        }
+
         public void RemoveSaleOrderTemplateReferenceBySourceTemplateId(IUnitOfWork uow, int sourceTemplateId)
         {
             // The filter and update text are fetched for the current connection, and the template

@@ -265,6 +265,16 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 
 			return orderTemplates;
 		}
+
+		public IEnumerable<VALNEVIK.Huxley.Services.API.Entities.ISAPISaleLineProjection> GetSaleOrderLines(IUnitOfWork uow, int saleEventId)
+		{
+			// The id is the template's. Only time billing lines are returned, and the inner join
+			// drops a line whose ActivityId matches no activity.
+			return (from line in uow.GetTable<TSaleOrderLineTemplateBase>().OfType<SaleOrderTimeBillingLineTemplate>()
+					join act in uow.GetTable<Activity>() on line.ActivityId equals (int?)act.RecordID
+					where line.ParentSaleOrderTemplateId == saleEventId
+					select new SaleLineProjection { Activity = act }).ToList();
+		}
 		#endregion ISaleOrderTemplateRepository Members
 
 		/// <summary>

@@ -20,7 +20,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
     /// </summary>
     public class SuperannuationDeductionAfterTaxPayrollCategoryRepository :
         SuperannuationPayrollCategoryRepository<ISAPISuperannuationDeductionAfterTaxPayrollCategory>,
-        ISuperannuationDeductionAfterTaxPayrollCategoryRepository
+        ISuperannuationDeductionAfterTaxPayrollCategoryRepository, ICombineAccounts
     {
         internal SuperannuationDeductionAfterTaxPayrollCategoryRepository(IProductProfile profile) : base(profile)
         {

@@ -20,7 +20,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
     /// </summary>
     public class SuperannuationDeductionBeforeTaxPayrollCategoryRepository :
         SuperannuationPayrollCategoryRepository<ISAPISuperannuationDeductionBeforeTaxPayrollCategory>,
-        ISuperannuationDeductionBeforeTaxPayrollCategoryRepository
+        ISuperannuationDeductionBeforeTaxPayrollCategoryRepository, ICombineAccounts
     {
         internal SuperannuationDeductionBeforeTaxPayrollCategoryRepository(IProductProfile profile) : base(profile)
         {

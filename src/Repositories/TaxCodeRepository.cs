@@ -72,6 +72,18 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 			return taxableAmounts.Any(tt => tt.TaxCodeId == taxCodeId);
 		}
 
+		public bool IsTaxCodeUsedOnConsolidatedAndConsolidatedUsedOnTransaction(IUnitOfWork uow, int taxCodeId)
+		{
+			// The consolidated codes that hold this code as an element; true when any of them has
+			// a tax transaction.
+			var consolidatedIds = uow.GetTable<ConsolidatedTaxCode>()
+				.Where(c => c.TaxCodeElementRecordId == taxCodeId && c.TaxCodeOwnerRecordId != null)
+				.Select(c => c.TaxCodeOwnerRecordId.Value)
+				.ToList();
+
+			return consolidatedIds.Any() && uow.GetTable<TaxTransaction>().Any(tt => consolidatedIds.Contains(tt.TaxCodeId));
+		}
+
 		public TaxCodeType GetTaxCodeTypeByTaxCodeId(IUnitOfWork uow, int taxCodeId)
 		{
 			var taxCode = uow.GetTable<TaxCode>().FirstOrDefault(t => t.RecordID == taxCodeId);

@@ -17,7 +17,7 @@ using VALNEVIK.Huxley.API.Enums;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 {
-	public class WagesPayrollCategoryRepository : Repository<ISAPIWagesPayrollCategory>, IWagesPayrollCategoryRepository
+	public class WagesPayrollCategoryRepository : Repository<ISAPIWagesPayrollCategory>, IWagesPayrollCategoryRepository, Aspects.ICombineAccounts
 	{
 		internal WagesPayrollCategoryRepository(IProductProfile profile)
 			: base(profile)

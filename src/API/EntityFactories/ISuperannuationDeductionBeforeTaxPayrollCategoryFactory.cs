@@ -2,7 +2,7 @@ using VALNEVIK.Huxley.Services.API.PayrollAU.Entities;
 
 namespace VALNEVIK.Huxley.BusinessLayer.API.EntityFactories
 {
-    public interface ISuperannuationDeductionBeforeTaxPayrollCategoryFactory : IAggregateFactory<ISAPISuperannuationDeductionBeforeTaxPayrollCategory>
+    public interface ISuperannuationDeductionBeforeTaxPayrollCategoryFactory : ISuperannuationPayrollCategoryFactory<ISAPISuperannuationDeductionBeforeTaxPayrollCategory>
     {
     }
 }

@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.API.Utilities.StartNewFinancialYear {
 		/// <summary>
 		/// Sets the IsEditable, IsDeletable flags to false for any Event where DateOccurred is earlier than the start of the financial year.
 		/// </summary>
-		public static void StartNewFinancialYearForEvents<TEvent>( IUnitOfWork unitOfWork, DateTime startOfFinancialYear ) where TEvent : BusinessEvent {
+		public static void StartNewFinancialYearForEvents<TEvent>( this IUnitOfWork unitOfWork, DateTime startOfFinancialYear ) where TEvent : BusinessEvent {
 			// Events dated exactly on startOfFinancialYear stay editable, because the comparison
 			// is strict. The two flags are set by separate bulk updates sharing the same filter.
 			unitOfWork.UpdateSet<BusinessEvent, TEvent>(

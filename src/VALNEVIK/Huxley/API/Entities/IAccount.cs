@@ -5,6 +5,9 @@ namespace VALNEVIK.Huxley.API.Entities
 {
     public interface IAccount : IBusinessObject
     {
+        string AccountName { get; set; }
+        int AccountNumber { get; set; }
+        string Identifier { get; set; }
         AccountType AccountType { get; }
         CashFlowClassification ClassificationForStatementOfCashFlow { get; set; }
         DateTime? LastReconcileDate { get; }

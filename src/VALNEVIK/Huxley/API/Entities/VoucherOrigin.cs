@@ -2,6 +2,7 @@ namespace VALNEVIK.Huxley.API.Entities
 {
     public enum VoucherOrigin
     {
-        Unspecified = 0
+        Unspecified = 0,
+        Discount = 1
     }
 }

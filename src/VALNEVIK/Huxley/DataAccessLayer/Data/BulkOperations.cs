@@ -53,6 +53,16 @@ namespace VALNEVIK.Huxley.DataAccessLayer.Data
             return context.UpdateSet<TObject, TObject>(filter, assignments);
         }
 
+        /// <summary>
+        /// For a TObject that has a table of its own, limited by an item set:
+        /// UpdateSet&lt;TObject, TObject, TValue&gt;.
+        /// </summary>
+        public static int UpdateSet<TObject, TValue>(this IDataContext context, Expression<Func<TObject, bool>> filter,
+            ItemSetSpecifier<TObject, TValue> items, params object[] assignments)
+        {
+            return context.UpdateSet<TObject, TObject, TValue>(filter, items, assignments);
+        }
+
         public static int UpdateSet<TTable, TObject>(DbContext context, Expression<Func<TObject, bool>> filter, params object[] assignments)
         {
             return UpdateSet<TTable, TObject, int>(context, filter, null, assignments);

@@ -9,7 +9,7 @@ namespace VALNEVIK.Huxley.API.Enums.Payroll
         Superannuation = 8,
         SuperannuationSalaryPackaging = 9,
         SuperannuationSalaryPackaging_Personal = 10,
-        SuperannuationSGC = 13,
+        SuperannuationSGC = 14,
         SuperannuationSalaryPackaging_Business = 15
     }
 }

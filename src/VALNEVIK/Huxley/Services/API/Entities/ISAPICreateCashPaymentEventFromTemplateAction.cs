@@ -3,7 +3,7 @@ using VALNEVIK.Huxley.API.Entities;
 
 namespace VALNEVIK.Huxley.Services.API.Entities
 {
-    public interface ISAPICreateCashPaymentEventFromTemplateAction : IAction, IAggregateRoot
+    public interface ISAPICreateCashPaymentEventFromTemplateAction : IAction, IAggregateRoot, ICreateCashPaymentEventFromTemplateAction
     {
     }
 }

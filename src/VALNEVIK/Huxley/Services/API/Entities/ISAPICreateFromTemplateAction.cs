@@ -3,7 +3,7 @@ using VALNEVIK.Huxley.API.Entities;
 
 namespace VALNEVIK.Huxley.Services.API.Entities
 {
-    public interface ISAPICreateFromTemplateAction : IAction, IAggregateRoot
+    public interface ISAPICreateFromTemplateAction : IAction, IAggregateRoot, ICreateFromTemplateAction
     {
     }
 }

@@ -3,7 +3,7 @@ using VALNEVIK.Huxley.API.Entities;
 
 namespace VALNEVIK.Huxley.Services.API.Entities
 {
-    public interface ISAPICreateSaleEventFromTemplateAction : IAction, IAggregateRoot
+    public interface ISAPICreateSaleEventFromTemplateAction : IAction, IAggregateRoot, ICreateSaleEventFromTemplateAction
     {
     }
 }

@@ -3,7 +3,7 @@ using VALNEVIK.Huxley.API.Entities;
 
 namespace VALNEVIK.Huxley.Services.API.Entities
 {
-    public interface ISAPIPromptUserToCreatePurchaseEventFromTemplateAction : IAction, IAggregateRoot
+    public interface ISAPIPromptUserToCreatePurchaseEventFromTemplateAction : IAction, IAggregateRoot, IPromptUserToCreatePurchaseEventFromTemplateAction
     {
     }
 }

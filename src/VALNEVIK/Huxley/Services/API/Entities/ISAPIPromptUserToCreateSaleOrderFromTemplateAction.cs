@@ -3,7 +3,7 @@ using VALNEVIK.Huxley.API.Entities;
 
 namespace VALNEVIK.Huxley.Services.API.Entities
 {
-    public interface ISAPIPromptUserToCreateSaleOrderFromTemplateAction : IAction, IAggregateRoot
+    public interface ISAPIPromptUserToCreateSaleOrderFromTemplateAction : IAction, IAggregateRoot, IPromptUserToCreateSaleOrderFromTemplateAction
     {
     }
 }

@@ -3,7 +3,7 @@ using VALNEVIK.Huxley.API.Entities;
 
 namespace VALNEVIK.Huxley.Services.API.Entities
 {
-    public interface ISAPIPromptUserToCreateSaleQuoteFromTemplateAction : IAction, IAggregateRoot
+    public interface ISAPIPromptUserToCreateSaleQuoteFromTemplateAction : IAction, IAggregateRoot, IPromptUserToCreateSaleQuoteFromTemplateAction
     {
     }
 }

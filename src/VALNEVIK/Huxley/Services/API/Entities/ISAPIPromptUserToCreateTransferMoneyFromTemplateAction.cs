@@ -3,7 +3,7 @@ using VALNEVIK.Huxley.API.Entities;
 
 namespace VALNEVIK.Huxley.Services.API.Entities
 {
-    public interface ISAPIPromptUserToCreateTransferMoneyFromTemplateAction : IAction, IAggregateRoot
+    public interface ISAPIPromptUserToCreateTransferMoneyFromTemplateAction : IAction, IAggregateRoot, IPromptUserToCreateTransferMoneyFromTemplateAction
     {
     }
 }

@@ -1,8 +1,9 @@
 using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Entities.Lines;
 
 namespace VALNEVIK.Huxley.Services.API.Entities
 {
-    public interface ISAPIPurchaseEventHeaderLine : ISAPIPurchaseEventLineBase, IBusinessEventLine
+    public interface ISAPIPurchaseEventHeaderLine : ISAPIPurchaseEventLineBase, IBusinessEventLine, IPurchaseEventHeaderLine
     {
     }
 }

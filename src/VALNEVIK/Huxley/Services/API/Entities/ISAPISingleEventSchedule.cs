@@ -2,7 +2,7 @@ using VALNEVIK.Huxley.API.Entities;
 
 namespace VALNEVIK.Huxley.Services.API.Entities
 {
-    public interface ISAPISingleEventSchedule : ISchedule
+    public interface ISAPISingleEventSchedule : ISchedule, ISingleEventSchedule
     {
     }
 }

@@ -1,6 +1,8 @@
+using VALNEVIK.Huxley.API.Entities;
+
 namespace VALNEVIK.Huxley.Services.API.Events
 {
-    public interface ISAPITransferMoneyEvent : ISAPIBusinessEvent
+    public interface ISAPITransferMoneyEvent : ISAPIBusinessEvent, ITransferMoneyEvent
     {
         int? FromAccountId { get; set; }
 

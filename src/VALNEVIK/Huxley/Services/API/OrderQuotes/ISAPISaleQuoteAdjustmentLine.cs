@@ -1,6 +1,8 @@
+using VALNEVIK.Huxley.API.Entities.Lines;
+
 namespace VALNEVIK.Huxley.Services.API.OrderQuotes
 {
-    public interface ISAPISaleQuoteAdjustmentLine : ISAPISaleQuoteFinancialLine
+    public interface ISAPISaleQuoteAdjustmentLine : ISAPISaleQuoteFinancialLine, ISaleQuoteAdjustmentLine
     {
     }
 }

@@ -1,8 +1,9 @@
 using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities;
 
 namespace VALNEVIK.Huxley.Services.API.TimeBilling
 {
-    public interface ISAPIActivitySlipTransaction : IAggregateRoot
+    public interface ISAPIActivitySlipTransaction : IAggregateRoot, IActivitySlipTransaction
     {
     }
 }

@@ -1,8 +1,9 @@
 using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.ValueObjects;
 
 namespace VALNEVIK.Huxley.Services.API.ValueObjects
 {
-    public interface ISAPICardPaymentDetails : ICloneable<ISAPICardPaymentDetails>, IDomainObject
+    public interface ISAPICardPaymentDetails : ICloneable<ISAPICardPaymentDetails>, IDomainObject, ICardPaymentDetails
     {
         string AuthorisationCode { get; set; }
         string CardExpiry { get; set; }

@@ -1,6 +1,8 @@
+using VALNEVIK.Huxley.API.ValueObjects;
+
 namespace VALNEVIK.Huxley.Services.API.PayrollAU.Entities
 {
-    public interface ISAPIStandardEmployeePaymentSummaryField : ISAPIReportableEmployeePaymentSummaryField
+    public interface ISAPIStandardEmployeePaymentSummaryField : ISAPIReportableEmployeePaymentSummaryField, IStandardEmployeePaymentSummaryField
     {
     }
 }

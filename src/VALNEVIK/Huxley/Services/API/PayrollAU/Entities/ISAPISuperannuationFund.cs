@@ -1,8 +1,9 @@
 using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities.PayrollAU;
 
 namespace VALNEVIK.Huxley.Services.API.PayrollAU.Entities
 {
-    public interface ISAPISuperannuationFund : IAggregateRoot
+    public interface ISAPISuperannuationFund : IAggregateRoot, ISuperannuationFund
     {
         bool IsSystem { get; set; }
 
