@@ -74,6 +74,18 @@ namespace VALNEVIK.Huxley.Example
                     Console.WriteLine("Licence: none ({0})", ex.Message);
                 }
 
+                // A customer's selling details name a tax code, and a new file has none yet.
+                int taxCodeId;
+                using (var unitOfWork = companyFile.GetNewUnitOfWork(false))
+                {
+                    var taxCode = companyFile.AggregateFactoryFactory.GetAggregateFactory<ISAPITaxCode>().GetNewItem();
+                    taxCode.Code = "N-T";
+                    taxCode.Description = "Not Reportable";
+                    companyFile.RepositoryFactory.GetRepository<ISAPITaxCode>().Insert(unitOfWork, taxCode);
+                    unitOfWork.SubmitChanges();
+                    taxCodeId = taxCode.Id;
+                }
+
                 int accountId;
                 int cardId;
                 using (var unitOfWork = companyFile.GetNewUnitOfWork(false))
@@ -87,9 +99,11 @@ namespace VALNEVIK.Huxley.Example
                     companyFile.RepositoryFactory.GetRepository<ISAPIAccount>().Insert(unitOfWork, account);
 
                     var cardFactory = (ICardFactory)companyFile.AggregateFactoryFactory.GetAggregateFactory<ISAPICard>();
-                    ISAPICard customer = cardFactory.GetNewCustomer();
+                    var customer = cardFactory.GetNewCustomer();
                     customer.Identifier = "CUS001";
                     customer.Name = "Harbour Cafe";
+                    customer.SellingDetails.TaxCodeId = taxCodeId;
+                    customer.SellingDetails.FreightTaxCodeId = taxCodeId;
                     companyFile.RepositoryFactory.GetRepository<ISAPICard>().Insert(unitOfWork, customer);
 
                     unitOfWork.SubmitChanges();
@@ -105,7 +119,9 @@ namespace VALNEVIK.Huxley.Example
                         account.Id, account.Identifier, account.AccountName, account.AccountType, account.SubType);
 
                     var card = companyFile.RepositoryFactory.GetRepository<ISAPICard>().GetItemById(unitOfWork, cardId);
-                    Console.WriteLine("Card {0}: {1} {2} ({3})", card.Id, card.Identifier, card.Name, card.Type);
+                    var sellingDetails = ((ISAPICustomer)card).SellingDetails;
+                    Console.WriteLine("Card {0}: {1} {2} ({3}, tax code {4})",
+                        card.Id, card.Identifier, card.Name, card.Type, sellingDetails == null ? "none" : sellingDetails.TaxCodeId.ToString());
                 }
             }
             finally

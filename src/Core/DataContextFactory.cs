@@ -78,6 +78,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Core
             // The IDbConnection is cast to DbConnection, so a connection that does not derive from
             // DbConnection fails here with InvalidCastException.
             var sdkDataContext = new HuxleyDataContext(sapiConnection, (System.Data.Common.DbConnection)dbConnection, wasCached, options, retryDbAction, eagerLoadConfig);
+            // Dapper's untyped rows read the columns as this model types them.
+            SqliteColumnTypes.Register(sdkDataContext.Model);
                 
             // Read-only and caching are applied after construction, so the context is not returned
             // until both are set.

@@ -680,7 +680,6 @@ if (!ReferenceEquals(_Category, value))
 			return _categoryRegisterKey;
 		}
 
-		[MappedAttribute]
 		public override int Id => this.RecordID;
 
 

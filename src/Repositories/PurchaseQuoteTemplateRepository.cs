@@ -12,7 +12,6 @@ using VALNEVIK.Huxley.BusinessLayer.Utilities;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
 using VALNEVIK.Huxley.DataAccessLayer.Utilities;
 using VALNEVIK.Huxley.Services.API.OrderQuotes;
-using Utilities = VALNEVIK.Huxley.DataAccessLayer.Utilities.Utilities;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
 using VALNEVIK.Huxley.Services.API.Templates;
 

@@ -15,7 +15,6 @@ using VALNEVIK.Huxley.API.Entities.TimeBilling;
 using VALNEVIK.Huxley.API.Entities;
 using DataHandling = VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.API.Entities.PayrollAU;
-using Huxley = VALNEVIK.Huxley.Services.API.Configurations.Bank;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 {

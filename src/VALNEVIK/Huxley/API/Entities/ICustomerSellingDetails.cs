@@ -6,5 +6,7 @@ namespace VALNEVIK.Huxley.API.Entities
     {
         IMutableAmount BillingRate { get; }
         IMutableAmount CreditLimit { get; }
+        int TaxCodeId { get; set; }
+        int FreightTaxCodeId { get; set; }
     }
 }

@@ -5,6 +5,8 @@ namespace VALNEVIK.Huxley.API.Entities
 {
     public interface ITaxCode : IBusinessObject
     {
+        string Code { get; set; }
+        string Description { get; set; }
         TransactionType CollectedBehaviour { get; set; }
         TransactionType PayedBehaviour { get; set; }
         string CalculationMethod { get; set; }

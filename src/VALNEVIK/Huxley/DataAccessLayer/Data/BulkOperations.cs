@@ -86,6 +86,9 @@ namespace VALNEVIK.Huxley.DataAccessLayer.Data
             if (items != null)
                 predicates.Add(items.ToPredicate());
 
+            if (context.Model.FindEntityType(typeof(TObject)) == null)
+                return UpdateSetByEntityTypes<TTable, TObject>(context, predicates, assignments);
+
             var apply = new List<Action<UpdateSettersBuilder<TObject>>>();
             foreach (var assignment in assignments)
             {
@@ -128,6 +131,114 @@ namespace VALNEVIK.Huxley.DataAccessLayer.Data
                     set(setters);
                 }
             });
+        }
+
+        /// <summary>
+        /// A TObject that is no entity type (an interface of entity classes): the update runs for
+        /// each entity type of TTable's table that is a TObject while its base type is not (its
+        /// derived types go with it), the filter and columns bound to that type's own properties.
+        /// </summary>
+        private static int UpdateSetByEntityTypes<TTable, TObject>(DbContext context,
+            List<Expression<Func<TObject, bool>>> predicates, object[] assignments)
+        {
+            var tableType = context.Model.FindEntityType(typeof(TTable));
+            if (tableType == null)
+                throw new InvalidOperationException($"'{typeof(TTable).Name}' is not an entity type of the model.");
+
+            var targets = tableType.GetDerivedTypesInclusive()
+                .Where(t => typeof(TObject).IsAssignableFrom(t.ClrType)
+                            && (t == tableType || !typeof(TObject).IsAssignableFrom(t.BaseType.ClrType)))
+                .Select(t => t.ClrType)
+                .ToList();
+
+            var method = typeof(BulkOperations).GetMethod(nameof(ExecuteAs), BindingFlags.NonPublic | BindingFlags.Static);
+            var count = 0;
+            foreach (var target in targets)
+            {
+                try
+                {
+                    count += (int)method.MakeGenericMethod(typeof(TTable), typeof(TObject), target)
+                        .Invoke(null, new object[] { context, predicates, assignments });
+                }
+                catch (TargetInvocationException e) when (e.InnerException != null)
+                {
+                    System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                    throw;
+                }
+            }
+            return count;
+        }
+
+        private static int ExecuteAs<TTable, TObject, TEntity>(DbContext context,
+            List<Expression<Func<TObject, bool>>> predicates, object[] assignments)
+            where TTable : class
+            where TEntity : class
+        {
+            var rebound = predicates.Select(Rebind<TObject, TEntity, bool>).ToList();
+
+            var apply = new List<Action<UpdateSettersBuilder<TEntity>>>();
+            foreach (var assignment in assignments)
+            {
+                var type = assignment?.GetType();
+                if (type == null || !type.IsGenericType || type.GetGenericTypeDefinition() != typeof(ColumnAssignment<,>)
+                    || type.GetGenericArguments()[0] != typeof(TObject))
+                {
+                    throw new ArgumentException($"'{type}' is not a column assignment of {typeof(TObject).Name}.", "assignments");
+                }
+
+                var setter = typeof(BulkOperations).GetMethod(nameof(ToSetterAs), BindingFlags.NonPublic | BindingFlags.Static)
+                    .MakeGenericMethod(typeof(TObject), typeof(TEntity), type.GetGenericArguments()[1]);
+                apply.Add((Action<UpdateSettersBuilder<TEntity>>)setter.Invoke(null, new[] { assignment }));
+            }
+
+            return Execute<TTable, TEntity>(context, rebound, apply);
+        }
+
+        private static Action<UpdateSettersBuilder<TEntity>> ToSetterAs<TObject, TEntity, TValue>(ColumnAssignment<TObject, TValue> assignment)
+        {
+            var column = Rebind<TObject, TEntity, TValue>(assignment.Column);
+            var value = assignment.Value;
+            return setters => setters.SetProperty(column, value);
+        }
+
+        /// <summary>
+        /// The lambda over TEntity: its parameter becomes a TEntity and each member of TObject read
+        /// from it becomes TEntity's public property of that name.
+        /// </summary>
+        private static Expression<Func<TEntity, TResult>> Rebind<TObject, TEntity, TResult>(Expression<Func<TObject, TResult>> lambda)
+        {
+            var parameter = Expression.Parameter(typeof(TEntity), lambda.Parameters[0].Name);
+            var body = new ParameterRebinder(lambda.Parameters[0], parameter).Visit(lambda.Body);
+            return Expression.Lambda<Func<TEntity, TResult>>(body, parameter);
+        }
+
+        private sealed class ParameterRebinder : ExpressionVisitor
+        {
+            private readonly ParameterExpression _from;
+            private readonly ParameterExpression _to;
+
+            public ParameterRebinder(ParameterExpression from, ParameterExpression to)
+            {
+                _from = from;
+                _to = to;
+            }
+
+            protected override Expression VisitParameter(ParameterExpression node)
+            {
+                return node == _from ? _to : base.VisitParameter(node);
+            }
+
+            protected override Expression VisitMember(MemberExpression node)
+            {
+                if (node.Expression == _from)
+                {
+                    var property = _to.Type.GetProperties(BindingFlags.Instance | BindingFlags.Public)
+                        .FirstOrDefault(p => p.Name == node.Member.Name && p.PropertyType == node.Type);
+                    if (property != null)
+                        return Expression.Property(_to, property);
+                }
+                return base.VisitMember(node);
+            }
         }
 
         private static Action<UpdateSettersBuilder<TObject>> ToSetter<TObject>(object assignment)

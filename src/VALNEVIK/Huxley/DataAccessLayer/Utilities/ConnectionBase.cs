@@ -85,7 +85,7 @@ namespace VALNEVIK.Huxley.DataAccessLayer.Utilities
                 return false;
             }
 
-            cached = new SqliteConnection(ConnectionString);
+            cached = new CompanyFileSqliteConnection(ConnectionString);
             _cachedConnection.Value = cached;
             connection = cached;
             return true;

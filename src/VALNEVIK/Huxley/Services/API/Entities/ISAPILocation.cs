@@ -3,7 +3,7 @@ using VALNEVIK.Huxley.API.Entities;
 
 namespace VALNEVIK.Huxley.Services.API.Entities
 {
-    public interface ISAPILocation : IAggregateRoot, ILocation
+    public interface ISAPILocation : IAggregateRoot, ILocation, ICloneable<ISAPILocation>
     {
     }
 }

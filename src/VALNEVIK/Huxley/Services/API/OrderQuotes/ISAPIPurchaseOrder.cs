@@ -6,7 +6,7 @@ using VALNEVIK.Huxley.API.ValueObjects;
 
 namespace VALNEVIK.Huxley.Services.API.OrderQuotes
 {
-    public interface ISAPIPurchaseOrder : IAggregateRoot, IVoucher, IOrderVoucher, IBaseTransferEventBase, IPurchaseOrder
+    public interface ISAPIPurchaseOrder : IAggregateRoot, IVoucher, IOrderVoucher, IBaseTransferEventBase, IPurchaseOrder, IVoucher<IPurchaseOrderLineBase>, IBusinessDocument
     {
         IList<IPurchaseOrderLineBase> Lines { get; }
 

@@ -5,7 +5,7 @@ using VALNEVIK.Huxley.API.Entities.Lines;
 
 namespace VALNEVIK.Huxley.Services.API.OrderQuotes
 {
-    public interface ISAPIPurchaseQuote : IAggregateRoot, IVoucher, IBaseTransferEventBase, IPurchaseQuote
+    public interface ISAPIPurchaseQuote : IAggregateRoot, IVoucher, IBaseTransferEventBase, IPurchaseQuote, IVoucher<IPurchaseQuoteLineBase>, IBusinessDocument
     {
         IList<IPurchaseQuoteLineBase> Lines { get; }
 
