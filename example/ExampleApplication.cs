@@ -1,13 +1,17 @@
 using System;
 using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Security.Licensing;
+using VALNEVIK.Huxley.API.Services.CompanyFile;
+using VALNEVIK.Huxley.Services.API.Core;
 
 namespace VALNEVIK.Huxley.Example
 {
     /// <summary>
-    /// Stands in for the host application that hands a company file its services. It hands out
-    /// only the licence service, which refuses; for every other service it has none (null), so
-    /// what needs one stops where the company file asks for it.
+    /// Stands in for the host application that hands a company file its services. The licence
+    /// service refuses; login, users, the company record and accounting properties are handed on to the library's own
+    /// logic; for every other service it has none (null), so what needs one stops where the
+    /// company file asks for it.
     /// </summary>
     public class ExampleApplication : IApplication
     {
@@ -28,6 +32,28 @@ namespace VALNEVIK.Huxley.Example
             if (typeof(T) == typeof(ILicenceService))
             {
                 return (T)(object)new RefusingLicenceService();
+            }
+
+            var sapiCompanyFile = companyFile as ISAPICompanyFile;
+            if (sapiCompanyFile == null)
+            {
+                return null;
+            }
+            if (typeof(T) == typeof(ILoginService))
+            {
+                return (T)(object)new CompanyFileLoginService(sapiCompanyFile);
+            }
+            if (typeof(T) == typeof(IUserService))
+            {
+                return (T)(object)new CompanyFileUserService(sapiCompanyFile);
+            }
+            if (typeof(T) == typeof(ICompanyService))
+            {
+                return (T)(object)new CompanyFileCompanyService(sapiCompanyFile);
+            }
+            if (typeof(T) == typeof(IAccountingPropertiesService) || typeof(T) == typeof(ISAPIAccountingPropertiesService))
+            {
+                return (T)(object)new CompanyFileAccountingPropertiesService(sapiCompanyFile);
             }
             return null;
         }

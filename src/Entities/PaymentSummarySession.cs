@@ -19,7 +19,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
     /// </summary>
     [Serializable]
     [Table(nameof(PaymentSummarySession))]
-    public class PaymentSummarySession : BusinessObject, IBusinessEntity, INotifyPropertyChanging, INotifyPropertyChanged, IEntityServices, ISAPIPaymentSummarySession
+    public class PaymentSummarySession : BusinessObject, IBusinessEntity, IEntity, INotifyPropertyChanging, INotifyPropertyChanged, IEntityServices, ISAPIPaymentSummarySession
     {
         private int _RecordID;
         private byte[] _ChangeCtr;

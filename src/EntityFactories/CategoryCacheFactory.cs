@@ -16,7 +16,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 		/// </summary>
 		static CategoryCacheFactory()
 		{
-			AggregateFactoryBase.RegisterType(typeof(Huxley.API.Entities.ICategoryCache), typeof(CategoryRegister));
+			AggregateFactoryBase.RegisterType(typeof(Huxley.API.Entities.ICategoryCache), typeof(CategoryCache));
 		}
 
 		#region Constructor

@@ -13,7 +13,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 	{
 		static JobCacheFactory()
 		{
-			AggregateFactoryBase.RegisterType(typeof(Huxley.API.Entities.IJobCache), typeof(JobRegister));
+			AggregateFactoryBase.RegisterType(typeof(Huxley.API.Entities.IJobCache), typeof(JobCache));
 		}
 
 		#region Constructor

@@ -2,7 +2,7 @@ using VALNEVIK.Huxley.API.Core;
 
 namespace VALNEVIK.Huxley.Services.API.Entities
 {
-    public interface ISAPICompany : IAggregateRoot
+    public interface ISAPICompany : IAggregateRoot, ICompany
     {
     }
 }
