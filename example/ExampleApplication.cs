@@ -9,9 +9,9 @@ namespace VALNEVIK.Huxley.Example
 {
     /// <summary>
     /// Stands in for the host application that hands a company file its services. The licence
-    /// service refuses; login, users, the company record and accounting properties are handed on to the library's own
-    /// logic; for every other service it has none (null), so what needs one stops where the
-    /// company file asks for it.
+    /// service refuses; login, users, the company record and accounting properties are handed on
+    /// to the library's own logic; for every other service it has none (null), so what needs one
+    /// stops where the company file asks for it.
     /// </summary>
     public class ExampleApplication : IApplication
     {

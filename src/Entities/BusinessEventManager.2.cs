@@ -29,7 +29,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             // time. If the record has no Type member, or businessEventLine is null, the runtime
             // binder throws before any case runs. Type must hold a BusinessEventLineType value, or
             // something convertible to one, for a case label to match.
-            switch (businessEventLine.Type)
+            switch ((BusinessEventLineType)Convert.ToInt32(businessEventLine.Type))
             {
                 // Sales Flows
                 case BusinessEventLineType.SaleEvent:

@@ -306,6 +306,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             // This is checked before the SQL is built, so a read-only or checked-out session fails
             // before anything runs.
             if (!IsDataSessionWriteable()) { throw new HuxleyApplicationException(ExceptionCodes.SessionIsNotWriteable); }
+            setOperations = WithNewRowVersion<TResult>(setOperations);
 
             // Each entry gets ", " added after it and the last one is trimmed off: {"A=@a","B=@b"}
             // becomes "SET A=@a, B=@b". With an empty array the result is just "SET ", which ends

@@ -374,6 +374,16 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		}
 
 		/// <summary>
+		/// The set operations of a plain SQL update of T's table, plus a new row version for the
+		/// rows it changes, as SQL Server gives them by itself.
+		/// </summary>
+		private string[] WithNewRowVersion<T>(string[] setOperations)
+		{
+			var rowVersion = Model.FindEntityType(typeof(T))?.GetProperties().FirstOrDefault(IsRowVersion);
+			return rowVersion == null ? setOperations : setOperations.Append($@"""{rowVersion.GetColumnName()}"" = randomblob(8)").ToArray();
+		}
+
+		/// <summary>
 		/// Registers Ignore for each property of T that has no Mapped attribute, after checking
 		/// that no property name is both unmarked and Mapped within T's hierarchy.
 		/// </summary>

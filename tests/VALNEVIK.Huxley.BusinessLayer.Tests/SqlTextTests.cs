@@ -31,12 +31,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
 
                 using (var unitOfWork = DataContextFactory.GetDataContext(file.Connection, true))
                 {
-                    var read = ManagerFactory.GetManager<ISAPICategory>(unitOfWork).GetItemById(category.RecordID);
+                    var read = (Category)ManagerFactory.GetManager<ISAPICategory>(unitOfWork).GetItemById(category.RecordID);
 
-                    Assert.Equal(category.RecordID, read.Id);
+                    Assert.Equal(category.RecordID, read.RecordID);
                     Assert.Equal("Retail", read.CategoryName);
                     Assert.Equal("R-01", read.CategoryNumber);
-                    Assert.Equal(category.UID, ((Category)read).UID);
+                    Assert.Equal(category.UID, read.UID);
                     Assert.False(read.IsInactive);
                     Assert.Null(ManagerFactory.GetManager<ISAPICategory>(unitOfWork).GetItemById(category.RecordID + 1));
                 }
@@ -62,7 +62,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
 
                     Assert.True(manager.ItemExists(wages.RecordID));
                     Assert.False(manager.ItemExists(tax.RecordID));
-                    Assert.False(manager.ItemExists(tax.RecordID + 1));
+                    Assert.False(manager.ItemExists(999));
                 }
             }
         }
@@ -75,11 +75,16 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
                 var header = new Account { AccountName = "Assets", AccountNumber = 10000, Identifier = "1-0000", IsHeader = true };
                 var bank = new Account { AccountName = "Cheque Account", AccountNumber = 11110, Identifier = "1-1110" };
                 var other = new Account { AccountName = "Sales", AccountNumber = 41000, Identifier = "4-1000" };
+                var seeded = new[]
+                {
+                    new AccountBalance { Account = header, CurrentBalance = 100m },
+                    new AccountBalance { Account = bank, CurrentBalance = 40.25m },
+                    new AccountBalance { Account = other, CurrentBalance = 7m }
+                };
                 Seed(file, context =>
                 {
-                    context.GetTable<AccountBalance>().InsertOnSubmit(new AccountBalance { Account = header, CurrentBalance = 100m });
-                    context.GetTable<AccountBalance>().InsertOnSubmit(new AccountBalance { Account = bank, CurrentBalance = 40.25m });
-                    context.GetTable<AccountBalance>().InsertOnSubmit(new AccountBalance { Account = other, CurrentBalance = 7m });
+                    foreach (var balance in seeded)
+                        context.GetTable<AccountBalance>().InsertOnSubmit(balance);
                 });
 
                 using (var unitOfWork = DataContextFactory.GetDataContext(file.Connection, false))
@@ -91,11 +96,15 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
 
                 using (var unitOfWork = DataContextFactory.GetDataContext(file.Connection, true))
                 {
-                    var balances = ((IDataContext)unitOfWork).GetTable<AccountBalance>().ToDictionary(b => b.AccountId, b => b.CurrentBalance);
+                    var balances = ((IDataContext)unitOfWork).GetTable<AccountBalance>().ToDictionary(b => b.AccountId);
 
-                    Assert.Equal(125.5m, balances[header.RecordID]);
-                    Assert.Equal(65.75m, balances[bank.RecordID]);
-                    Assert.Equal(7m, balances[other.RecordID]);
+                    Assert.Equal(125.5m, balances[header.RecordID].CurrentBalance);
+                    Assert.Equal(65.75m, balances[bank.RecordID].CurrentBalance);
+                    Assert.Equal(7m, balances[other.RecordID].CurrentBalance);
+                    // The updated rows get a new row version, as SQL Server gives them.
+                    Assert.NotEqual(seeded[0].ChangeCtr, balances[header.RecordID].ChangeCtr);
+                    Assert.NotEqual(seeded[1].ChangeCtr, balances[bank.RecordID].ChangeCtr);
+                    Assert.Equal(seeded[2].ChangeCtr, balances[other.RecordID].ChangeCtr);
                 }
             }
         }
