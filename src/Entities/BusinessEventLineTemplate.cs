@@ -15,7 +15,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {
 	[Serializable]
 	[Table("BusinessEventLineTemplate")]
-	public class BusinessEventLineTemplate : VALNEVIK.Huxley.BusinessLayer.Core.BusinessObject, IBusinessEntity, INotifyPropertyChanging, INotifyPropertyChanged, IEntityServices, VALNEVIK.Huxley.Services.API.Entities.ISAPIBusinessEventLineTemplate
+	public class BusinessEventLineTemplate : VALNEVIK.Huxley.BusinessLayer.Core.BusinessObject, IBusinessEntity, INotifyPropertyChanging, INotifyPropertyChanged, IEntityServices, VALNEVIK.Huxley.Services.API.Entities.ISAPIBusinessEventLineTemplate, VALNEVIK.Huxley.BusinessLayer.API.Core.IOrderedItem
 	{
 		#region Attributes
 

@@ -346,6 +346,22 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 				if ((property.ClrType == typeof(decimal) || property.ClrType == typeof(decimal?)) && property.GetColumnType() == null)
 					property.SetColumnType("NUMERIC");
 
+				// As in the SQL Server tables, a required amount defaults to 0 and LastModified to
+				// the current time, so a set-based insert (ExecuteInsert into AccountRegister or
+				// AccountBudget) may name only the key columns. Tables shared by a type hierarchy
+				// are left alone: their columns are shared by properties of different types.
+				var entityType = property.DeclaringType as IMutableEntityType;
+				if (entityType != null && entityType.BaseType == null && !entityType.GetDerivedTypes().Any() && !property.IsKey())
+				{
+					if (property.ClrType == typeof(decimal))
+						property.SetDefaultValueSql("0");
+					if (property.ClrType == typeof(DateTime) && property.Name == "LastModified")
+						property.SetDefaultValueSql("CURRENT_TIMESTAMP");
+					// The default serves only such inserts; EF Core still sends every value itself.
+					if (property.GetDefaultValueSql() != null)
+						property.ValueGenerated = ValueGenerated.Never;
+				}
+
 				if (IsRowVersion(property))
 				{
 					property.SetDefaultValueSql("randomblob(8)");

@@ -75,7 +75,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                     var inventoriedItemRecordID = ((int)(inventoriedItemChecker).RecordID);
 
 
-                    inventoriedItemAutoBuild = connection.Query(sql.ItemAutoBuild_Select, new { InventoriedItemRecordID = inventoriedItemRecordID });
+                    inventoriedItemAutoBuild = connection.Query(sql.ItemAutoBuild_Select, new { InventoriedItemRecordID = inventoriedItemRecordID }).ToList();
                 }
 
 
@@ -84,7 +84,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                 result.InjectInventoriedItem(InventoriedItem.CreateFromDynamic(inventoriedItemChecker, result, inventoriedItemAutoBuild));
                
 
-               result.InjectSoldItem(SoldItem.CreateFromDynamic(connection.Query(sql.SoldItem_Select, new { ID = id }), result));
+               result.InjectSoldItem(SoldItem.CreateFromDynamic(connection.Query(sql.SoldItem_Select, new { ID = id }).ToList(), result));
 
                 var dynamicPurchasedItem = connection.Query(sql.PurchasedItem_Select, new { ID = id }).FirstOrDefault();
 

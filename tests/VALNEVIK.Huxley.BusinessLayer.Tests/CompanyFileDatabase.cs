@@ -17,9 +17,17 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
             Path_ = Path.Combine(Folder, "company.db");
             File.Create(Path_).Dispose();
             Connection = new SqlCeConnection(Path_);
-            using (var context = DataContextFactory.GetDataContext(Connection, false))
+            try
             {
-                context.Database.EnsureCreated();
+                using (var context = DataContextFactory.GetDataContext(Connection, false))
+                {
+                    context.Database.EnsureCreated();
+                }
+            }
+            catch
+            {
+                Dispose();
+                throw;
             }
             Connection.RemoveCachedConnection();
         }

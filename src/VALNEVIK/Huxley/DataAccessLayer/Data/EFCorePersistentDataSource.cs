@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Query.Internal;
 using VALNEVIK.Huxley.Utilities.Context;
 
 namespace VALNEVIK.Huxley.DataAccessLayer.Data
@@ -25,7 +27,10 @@ namespace VALNEVIK.Huxley.DataAccessLayer.Data
 
             LoadInvoker = loadInvoker;
             EagerLoadConfiguration = eagerLoadConfiguration;
-            _query = eagerLoadConfiguration == null ? set : eagerLoadConfiguration.Apply<TEntity>(set);
+            // The entities the query returns run OnLoaded through the load invoker.
+            var query = loadInvoker == null ? set
+                : new LoadInvokingQueryProvider(context.GetService<IQueryCompiler>(), loadInvoker).CreateQuery<TEntity>(((IQueryable)set).Expression);
+            _query = eagerLoadConfiguration == null ? query : eagerLoadConfiguration.Apply<TEntity>(query);
         }
 
         public ILoadInvoker LoadInvoker { get; private set; }

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Linq;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Metadata;
 
 namespace VALNEVIK.Huxley.DataAccessLayer.Data
 {
@@ -24,18 +25,39 @@ namespace VALNEVIK.Huxley.DataAccessLayer.Data
 
         public bool ReadOnly { get; private set; }
 
+        /// <summary>
+        /// Queues the entity, and the untracked entities it reaches, as new rows. As with an
+        /// identity column in the original data layer, a store-generated key is never sent on
+        /// insert: a key value copied from another row (a duplicated event and its lines) is
+        /// dropped, so the row gets the store's next key.
+        /// </summary>
         public void InsertOnSubmit(object entity)
         {
             if (entity == null) throw new ArgumentNullException("entity");
 
-            Context.Add(entity);
+            if (Context.Entry(entity).State != EntityState.Detached)
+            {
+                Context.Add(entity);
+                return;
+            }
+
+            Context.ChangeTracker.TrackGraph(entity, node =>
+            {
+                foreach (var key in node.Entry.Metadata.FindPrimaryKey()?.Properties ?? Enumerable.Empty<IProperty>())
+                {
+                    if (key.ValueGenerated == ValueGenerated.OnAdd && key.ClrType.IsValueType)
+                        node.Entry.Property(key.Name).CurrentValue = Activator.CreateInstance(key.ClrType);
+                }
+                node.Entry.State = EntityState.Added;
+            });
         }
 
         public void InsertAllOnSubmit(IEnumerable entities)
         {
             if (entities == null) throw new ArgumentNullException("entities");
 
-            Context.AddRange(entities.Cast<object>().ToList());
+            foreach (var entity in entities.Cast<object>().ToList())
+                InsertOnSubmit(entity);
         }
 
         public void DeleteOnSubmit(object entity)

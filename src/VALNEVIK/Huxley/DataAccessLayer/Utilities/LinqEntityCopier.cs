@@ -43,7 +43,9 @@ namespace VALNEVIK.Huxley.DataAccessLayer.Utilities
         {
             return ValueProperties.GetOrAdd(type, t => t
                 .GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                .Where(p => p.CanRead && p.GetIndexParameters().Length == 0
+                // An explicit interface implementation (its name holds the interface's) only
+                // stands for another property and may refuse to be read, so it is not copied.
+                .Where(p => p.CanRead && p.GetIndexParameters().Length == 0 && !p.Name.Contains('.')
                             && (p.PropertyType.IsValueType || p.PropertyType == typeof(string)))
                 .GroupBy(p => p.Name)
                 .Select(g => g.First())

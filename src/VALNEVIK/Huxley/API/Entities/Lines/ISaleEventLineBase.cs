@@ -5,6 +5,7 @@ namespace VALNEVIK.Huxley.API.Entities.Lines
     public interface ISaleEventLineBase : IBusinessObject
     {
         int? ParentBusinessEventId { get; set; }
+        string Description { get; set; }
         void Reverse();
     }
 }

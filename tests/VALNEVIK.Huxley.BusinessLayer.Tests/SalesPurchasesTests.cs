@@ -1,0 +1,633 @@
+using System;
+using System.Linq;
+using VALNEVIK.Huxley.API.Configuration;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.ValueObjects;
+using VALNEVIK.Huxley.BusinessLayer.API;
+using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
+using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
+using VALNEVIK.Huxley.BusinessLayer.Core;
+using VALNEVIK.Huxley.BusinessLayer.Entities;
+using VALNEVIK.Huxley.BusinessLayer.EntityFactories;
+using VALNEVIK.Huxley.BusinessLayer.Framework.Core;
+using VALNEVIK.Huxley.BusinessLayer.Repositories;
+using VALNEVIK.Huxley.Services.API.Entities;
+using VALNEVIK.Huxley.Services.API.Events;
+using VALNEVIK.Huxley.Services.API.OrderQuotes;
+using Xunit;
+
+namespace VALNEVIK.Huxley.BusinessLayer.Tests
+{
+    public class SalesPurchasesTests
+    {
+        private static readonly IProductProfile Profile = new ProductProfile();
+
+        private sealed class Seed
+        {
+            public int Income, Expense, Bank, Receivable, Payable, TaxCollected, TaxPaid, TaxCode, Customer, Supplier;
+        }
+
+        private static IUnitOfWork Open(CompanyFileDatabase file)
+        {
+            file.Connection.RemoveCachedConnection();
+            return DataContextFactory.GetDataContext(file.Connection, false, true);
+        }
+
+        private static int AddAccount(IUnitOfWork uow, AggregateFactoryFactory factories, RepositoryFactory repositories, int number, string name)
+        {
+            var account = (Account)factories.GetAggregateFactory<ISAPIAccount>().GetNewItem();
+            account.AccountNumber = number;
+            account.Identifier = number.ToString().Insert(1, "-");
+            account.AccountName = name;
+            repositories.GetRepository<ISAPIAccount>().Insert(uow, account);
+            uow.SubmitChanges();
+            return account.RecordID;
+        }
+
+        private static Seed SeedSetup(CompanyFileDatabase file)
+        {
+            var factories = new AggregateFactoryFactory(Profile);
+            var repositories = new RepositoryFactory(Profile);
+            var seed = new Seed();
+            using (var uow = Open(file))
+            {
+                seed.Bank = AddAccount(uow, factories, repositories, 11110, "Cheque Account");
+                seed.Receivable = AddAccount(uow, factories, repositories, 11200, "Trade Debtors");
+                seed.Payable = AddAccount(uow, factories, repositories, 21200, "Trade Creditors");
+                seed.TaxCollected = AddAccount(uow, factories, repositories, 21310, "GST Collected");
+                seed.TaxPaid = AddAccount(uow, factories, repositories, 21330, "GST Paid");
+                seed.Income = AddAccount(uow, factories, repositories, 41000, "Sales");
+                seed.Expense = AddAccount(uow, factories, repositories, 61000, "Purchases");
+
+                var taxCode = (TaxCode)factories.GetAggregateFactory<ISAPITaxCode>().GetNewItem();
+                taxCode.Code = "GST";
+                taxCode.Description = "Goods & Services Tax";
+                taxCode.Rate = 10;
+                taxCode.CollectedAccountId = seed.TaxCollected;
+                taxCode.PaidAccountId = seed.TaxPaid;
+                repositories.GetRepository<ISAPITaxCode>().Insert(uow, taxCode);
+                uow.SubmitChanges();
+                seed.TaxCode = taxCode.RecordID;
+
+                var cards = (ICardFactory)factories.GetAggregateFactory<ISAPICard>();
+                var customer = (Card)cards.GetNewCustomer();
+                customer.Name = "Acme Retail";
+                ((ISAPICustomer)customer).SellingDetails.TaxCodeId = seed.TaxCode;
+                ((ISAPICustomer)customer).SellingDetails.FreightTaxCodeId = seed.TaxCode;
+                repositories.GetRepository<ISAPICard>().Insert(uow, (ISAPICard)customer);
+                var supplier = (Card)cards.GetNewSupplier();
+                supplier.Name = "Bolt Wholesale";
+                supplier.SupplierBuyingDetails.Single().TaxCodeId = seed.TaxCode;
+                supplier.SupplierBuyingDetails.Single().FreightTaxCodeId = seed.TaxCode;
+                repositories.GetRepository<ISAPICard>().Insert(uow, (ISAPICard)supplier);
+                uow.SubmitChanges();
+                seed.Customer = customer.RecordID;
+                seed.Supplier = supplier.RecordID;
+            }
+            return seed;
+        }
+
+        private static TaxTransaction Tax(Seed seed, decimal amount)
+        {
+            var tax = new TaxTransaction();
+            ((ISAPITaxTransaction)tax).TaxCodeID = seed.TaxCode;
+            ((ISAPITaxTransaction)tax).Date = new DateTime(2026, 3, 1);
+            var component = new TaxTransactionComponent { Type = 1, TaxCodeId = seed.TaxCode, Rate = 10, Amount = amount, CalculatedTaxAmount = amount, TaxBasisAmount = amount * 10 };
+            ((ISAPITaxTransaction)tax).Component.Add(component);
+            return tax;
+        }
+
+        private static int AddSale(IUnitOfWork uow, AggregateFactoryFactory factories, RepositoryFactory repositories, Seed seed, string number, decimal amount)
+        {
+            var saleFactory = (ISaleEventFactory)factories.GetAggregateFactory<ISAPISaleEvent>();
+            var sale = saleFactory.GetNewItem();
+            sale.CardId = seed.Customer;
+            sale.AccountId = seed.Receivable;
+            sale.DateOccurred = new DateTime(2026, 3, 1);
+            sale.EventId = number;
+            var line = (SaleEventLine)saleFactory.GetNewLine();
+            line.AccountId = seed.Income;
+            line.Amount = amount;
+            ((IFinancialLineBase)line).TaxTransaction = Tax(seed, amount / 10);
+            sale.Lines.Add(line);
+            repositories.GetRepository<ISAPISaleEvent>().Insert(uow, sale);
+            uow.SubmitChanges();
+            return sale.Id;
+        }
+
+        private static int AddBill(IUnitOfWork uow, AggregateFactoryFactory factories, RepositoryFactory repositories, Seed seed, string number, decimal amount)
+        {
+            var billFactory = (IPurchaseEventFactory)factories.GetAggregateFactory<ISAPIPurchaseEvent>();
+            var bill = billFactory.GetNewItem();
+            bill.CardId = seed.Supplier;
+            bill.AccountId = seed.Payable;
+            bill.DateOccurred = new DateTime(2026, 3, 2);
+            bill.EventId = number;
+            var line = (PurchaseEventLine)billFactory.GetNewLine();
+            line.AccountId = seed.Expense;
+            line.Amount = amount;
+            ((IFinancialLineBase)line).TaxTransaction = Tax(seed, amount / 10);
+            bill.Lines.Add(line);
+            repositories.GetRepository<ISAPIPurchaseEvent>().Insert(uow, bill);
+            uow.SubmitChanges();
+            return bill.Id;
+        }
+
+        [Fact]
+        public void SaleInvoice_IsSavedWithItsTotals_AndACustomerPaymentClosesIt()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var seed = SeedSetup(file);
+                var factories = new AggregateFactoryFactory(Profile);
+                var repositories = new RepositoryFactory(Profile);
+                int saleId;
+                using (var uow = Open(file))
+                {
+                    var saleFactory = (ISaleEventFactory)factories.GetAggregateFactory<ISAPISaleEvent>();
+                    var sale = saleFactory.GetNewItem();
+                    sale.CardId = seed.Customer;
+                    sale.AccountId = seed.Receivable;
+                    sale.DateOccurred = new DateTime(2026, 3, 1);
+                    sale.EventId = "00000001";
+                    foreach (var amount in new[] { 100m, 50m })
+                    {
+                        var line = (SaleEventLine)saleFactory.GetNewLine();
+                        line.AccountId = seed.Income;
+                        line.Amount = amount;
+                        line.Description = "Consulting";
+                        ((IFinancialLineBase)line).TaxTransaction = Tax(seed, amount / 10);
+                        sale.Lines.Add(line);
+                    }
+                    repositories.GetRepository<ISAPISaleEvent>().Insert(uow, sale);
+                    uow.SubmitChanges();
+                    saleId = sale.Id;
+                }
+
+                using (var uow = Open(file))
+                {
+                    var sale = (SaleEvent)repositories.GetRepository<ISAPISaleEvent>().GetItemById(uow, saleId);
+                    Assert.Equal(2, sale.Lines.Count);
+                    Assert.Equal(150m, sale.CachedAmount);
+                    Assert.Equal(15m, sale.CachedTaxAmount);
+                    Assert.Equal(165m, sale.InclusiveAmount.Value);
+                    Assert.True(sale.IsOpen);
+                }
+
+                int paymentId;
+                using (var uow = Open(file))
+                {
+                    var paymentFactory = (IReceivePaymentEventFactory)factories.GetAggregateFactory<ISAPIReceivePaymentEvent>();
+                    var payment = paymentFactory.GetNewItem();
+                    payment.CardId = seed.Customer;
+                    payment.AccountId = seed.Bank;
+                    payment.DateOccurred = new DateTime(2026, 3, 15);
+                    payment.EventId = "CR000001";
+                    var line = (ReceivePaymentToSaleEventLine)paymentFactory.GetNewSaleEventLine();
+                    line.SaleEventId = saleId;
+                    line.AccountId = seed.Receivable;
+                    line.Amount = 165m;
+                    ((ReceivePaymentEvent)payment).Lines.Add(line);
+                    repositories.GetRepository<ISAPIReceivePaymentEvent>().Insert(uow, payment);
+
+                    var sales = repositories.GetRepository<ISAPISaleEvent>();
+                    var sale = sales.GetItemById(uow, saleId);
+                    sale.PaidToDate.Value += line.Amount.Value;
+                    sales.Update(uow, sale);
+                    uow.SubmitChanges();
+                    paymentId = payment.Id;
+                }
+
+                using (var uow = Open(file))
+                {
+                    var payments = (IReceivePaymentEventRepository)repositories.GetRepository<ISAPIReceivePaymentEvent>();
+                    var payment = (ReceivePaymentEvent)payments.GetPaymentsForSale(uow, saleId).Single();
+                    Assert.Equal(paymentId, payment.Id);
+                    Assert.Equal(165m, payment.CachedAmount);
+                    var sale = (SaleEvent)repositories.GetRepository<ISAPISaleEvent>().GetItemById(uow, saleId);
+                    Assert.Equal(165m, sale.PaidToDate.Value);
+                    Assert.False(sale.IsOpen);
+                }
+            }
+        }
+
+        [Fact]
+        public void Bill_IsSavedWithItsTotals_AndAPartBillPaymentLeavesItOpen()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var seed = SeedSetup(file);
+                var factories = new AggregateFactoryFactory(Profile);
+                var repositories = new RepositoryFactory(Profile);
+                int billId;
+                using (var uow = Open(file))
+                {
+                    var billFactory = (IPurchaseEventFactory)factories.GetAggregateFactory<ISAPIPurchaseEvent>();
+                    var bill = billFactory.GetNewItem();
+                    bill.CardId = seed.Supplier;
+                    bill.AccountId = seed.Payable;
+                    bill.DateOccurred = new DateTime(2026, 3, 2);
+                    bill.EventId = "00000001";
+                    var line = (PurchaseEventLine)billFactory.GetNewLine();
+                    line.AccountId = seed.Expense;
+                    line.Amount = 200m;
+                    line.Description = "Stationery";
+                    ((IFinancialLineBase)line).TaxTransaction = Tax(seed, 20m);
+                    bill.Lines.Add(line);
+                    repositories.GetRepository<ISAPIPurchaseEvent>().Insert(uow, bill);
+                    uow.SubmitChanges();
+                    billId = bill.Id;
+                }
+
+                using (var uow = Open(file))
+                {
+                    var payFactory = (IPayBillEventFactory)factories.GetAggregateFactory<ISAPIPayBillEvent>();
+                    var payment = payFactory.GetNewItem();
+                    payment.CardId = seed.Supplier;
+                    payment.AccountId = seed.Bank;
+                    payment.DateOccurred = new DateTime(2026, 3, 20);
+                    payment.EventId = "CHQ0001";
+                    var line = (PayBillToPurchaseEventLine)payFactory.GetNewEventLine();
+                    line.PurchaseEventId = billId;
+                    line.AccountId = seed.Payable;
+                    line.Amount = 100m;
+                    ((PayBillEvent)payment).Lines.Add(line);
+                    repositories.GetRepository<ISAPIPayBillEvent>().Insert(uow, payment);
+
+                    var bills = repositories.GetRepository<ISAPIPurchaseEvent>();
+                    var bill = bills.GetItemById(uow, billId);
+                    ((PurchaseEvent)bill).PaidToDate.Value += line.Amount.Value;
+                    bills.Update(uow, bill);
+                    uow.SubmitChanges();
+                    Assert.Equal(100m, ((PayBillEvent)payment).CachedAmount);
+                }
+
+                using (var uow = Open(file))
+                {
+                    var bill = (PurchaseEvent)repositories.GetRepository<ISAPIPurchaseEvent>().GetItemById(uow, billId);
+                    Assert.Single(bill.Lines);
+                    Assert.Equal(200m, bill.CachedAmount);
+                    Assert.Equal(20m, bill.CachedTaxAmount);
+                    Assert.Equal(220m, bill.InclusiveAmount.Value);
+                    Assert.Equal(100m, bill.PaidToDate.Value);
+                    Assert.True(bill.IsOpen);
+                    Assert.False(bill.IsOverpaid);
+                    Assert.False(((IPayBillEventRepository)repositories.GetRepository<ISAPIPayBillEvent>()).IsDuplicatePayBillEvent(uow, "CHQ0002", null));
+                    Assert.True(((IPayBillEventRepository)repositories.GetRepository<ISAPIPayBillEvent>()).IsDuplicatePayBillEvent(uow, "CHQ0001", null));
+                }
+            }
+        }
+
+        [Fact]
+        public void SaleOrder_IsSaved_AndTurnsIntoAnUnpaidInvoiceLinkedToIt()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var seed = SeedSetup(file);
+                var factories = new AggregateFactoryFactory(Profile);
+                var repositories = new RepositoryFactory(Profile);
+                int orderId;
+                using (var uow = Open(file))
+                {
+                    var orderFactory = (ISaleOrderFactory)factories.GetAggregateFactory<ISAPISaleOrder>();
+                    var order = (SaleOrder)orderFactory.GetNewItem();
+                    order.CardId = seed.Customer;
+                    order.DateOccurred = new DateTime(2026, 4, 1);
+                    order.EventId = "00000007";
+                    var line = (SaleOrderLine)orderFactory.GetNewLine();
+                    line.AccountId = seed.Income;
+                    line.Amount = 80m;
+                    line.Description = "Widgets";
+                    ((ITaxableLine)line).TaxTransaction = Tax(seed, 8m);
+                    order.Lines.Add(line);
+                    order.AllocatedAmount = 30m;
+                    repositories.GetRepository<ISAPISaleOrder>().Insert(uow, order);
+                    uow.SubmitChanges();
+                    orderId = order.Id;
+                }
+
+                int saleId;
+                using (var uow = Open(file))
+                {
+                    var order = (SaleOrder)repositories.GetRepository<ISAPISaleOrder>().GetItemById(uow, orderId);
+                    Assert.Equal(80m, order.CachedAmount);
+                    Assert.Equal(8m, order.CachedTaxAmount);
+                    Assert.Equal(30m, ((IOrderVoucher)order).PaidToDate.Value);
+
+                    var sale = ((ISaleEventFactory)factories.GetAggregateFactory<ISAPISaleEvent>()).GetSaleEvent(order);
+                    sale.AccountId = seed.Receivable;
+                    repositories.GetRepository<ISAPISaleEvent>().Insert(uow, sale);
+                    uow.SubmitChanges();
+                    saleId = sale.Id;
+                }
+
+                using (var uow = Open(file))
+                {
+                    var sale = (SaleEvent)repositories.GetRepository<ISAPISaleEvent>().GetItemById(uow, saleId);
+                    Assert.Equal(orderId, sale.SourceSaleOrderId);
+                    Assert.Equal(seed.Customer, sale.CardId);
+                    var line = (SaleEventLine)sale.Lines.Single();
+                    Assert.Equal("Widgets", line.Description);
+                    Assert.Equal(seed.Income, line.AccountId);
+                    Assert.Equal(80m, sale.CachedAmount);
+                    Assert.Equal(8m, sale.CachedTaxAmount);
+                    Assert.Equal(0m, sale.PaidToDate.Value);
+                    Assert.NotEqual(((SaleOrderLine)((SaleOrder)repositories.GetRepository<ISAPISaleOrder>().GetItemById(uow, orderId)).Lines.Single()).TaxTransactionId, line.TaxTransactionId);
+                }
+            }
+        }
+
+        [Fact]
+        public void SaleQuote_IsSaved_AndTurnsIntoAnInvoiceLinkedToIt()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var seed = SeedSetup(file);
+                var factories = new AggregateFactoryFactory(Profile);
+                var repositories = new RepositoryFactory(Profile);
+                int quoteId;
+                using (var uow = Open(file))
+                {
+                    var quoteFactory = (ISaleQuoteFactory)factories.GetAggregateFactory<ISAPISaleQuote>();
+                    var quote = (SaleQuote)quoteFactory.GetNewItem();
+                    quote.CardId = seed.Customer;
+                    quote.DateOccurred = new DateTime(2026, 4, 1);
+                    quote.EventId = "Q0000001";
+                    var line = (SaleQuoteLine)quoteFactory.GetNewLine();
+                    line.AccountId = seed.Income;
+                    line.Amount = 40m;
+                    line.Description = "Installation";
+                    ((ITaxableLine)line).TaxTransaction = Tax(seed, 4m);
+                    quote.Lines.Add(line);
+                    repositories.GetRepository<ISAPISaleQuote>().Insert(uow, quote);
+                    uow.SubmitChanges();
+                    quoteId = quote.Id;
+                }
+
+                int saleId;
+                using (var uow = Open(file))
+                {
+                    var quote = (SaleQuote)repositories.GetRepository<ISAPISaleQuote>().GetItemById(uow, quoteId);
+                    Assert.Equal(40m, quote.CachedAmount);
+                    Assert.Equal(4m, quote.CachedTaxAmount);
+                    var sale = ((ISaleEventFactory)factories.GetAggregateFactory<ISAPISaleEvent>()).GetSaleEvent(quote);
+                    sale.AccountId = seed.Receivable;
+                    repositories.GetRepository<ISAPISaleEvent>().Insert(uow, sale);
+                    uow.SubmitChanges();
+                    saleId = sale.Id;
+                }
+
+                using (var uow = Open(file))
+                {
+                    var sale = (SaleEvent)repositories.GetRepository<ISAPISaleEvent>().GetItemById(uow, saleId);
+                    Assert.Equal(quoteId, sale.SourceSaleQuoteId);
+                    Assert.Equal(seed.Customer, sale.CardId);
+                    Assert.Equal(new DateTime(2026, 4, 1), sale.DateOccurred);
+                    var line = (SaleEventLine)sale.Lines.Single();
+                    Assert.Equal("Installation", line.Description);
+                    Assert.Equal(seed.Income, line.AccountId);
+                    Assert.Equal(40m, sale.CachedAmount);
+                    Assert.Equal(4m, sale.CachedTaxAmount);
+                    Assert.True(sale.IsOpen);
+                }
+            }
+        }
+
+        [Fact]
+        public void CustomerReturn_IsSettledAgainstAnInvoice_AndTheRestRefunded()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var seed = SeedSetup(file);
+                var factories = new AggregateFactoryFactory(Profile);
+                var repositories = new RepositoryFactory(Profile);
+                int invoiceId, creditId;
+                using (var uow = Open(file))
+                {
+                    invoiceId = AddSale(uow, factories, repositories, seed, "00000001", 100m);
+                    creditId = AddSale(uow, factories, repositories, seed, "00000002", -50m);
+                }
+
+                using (var uow = Open(file))
+                {
+
+                    var settleFactory = (ISettleSaleReturnEventFactory)factories.GetAggregateFactory<ISAPISettleSaleReturnEvent>();
+                    var settle = (SettleSaleReturnEvent)settleFactory.GetNewItem();
+                    settle.CardId = seed.Customer;
+                    settle.AccountId = seed.Receivable;
+                    settle.SaleEventId = creditId;
+                    settle.DateOccurred = new DateTime(2026, 3, 10);
+                    settle.EventId = "CR000001";
+                    var settleLine = (SettleSaleReturnToSaleEventLine)settleFactory.GetNewSaleEventLine();
+                    settleLine.SaleEventId = invoiceId;
+                    settleLine.AccountId = seed.Receivable;
+                    settleLine.Amount = 33m;
+                    settle.Lines.Add(settleLine);
+                    repositories.GetRepository<ISAPISettleSaleReturnEvent>().Insert(uow, settle);
+
+                    var refundFactory = (IPayRefundEventFactory)factories.GetAggregateFactory<ISAPIPayRefundEvent>();
+                    var refund = (PayRefundEvent)refundFactory.GetNewItem();
+                    refund.CardId = seed.Customer;
+                    refund.AccountId = seed.Bank;
+                    refund.DateOccurred = new DateTime(2026, 3, 12);
+                    refund.EventId = "CHQ0001";
+                    var refundLine = (PayRefundForSaleEventLine)refundFactory.GetNewLine();
+                    refundLine.SaleEventId = creditId;
+                    refundLine.AccountId = seed.Receivable;
+                    refundLine.Amount = 22m;
+                    refund.Lines.Add(refundLine);
+                    repositories.GetRepository<ISAPIPayRefundEvent>().Insert(uow, refund);
+
+                    var sales = repositories.GetRepository<ISAPISaleEvent>();
+                    var invoice = sales.GetItemById(uow, invoiceId);
+                    invoice.PaidToDate.Value += 33m;
+                    sales.Update(uow, invoice);
+                    var credit = sales.GetItemById(uow, creditId);
+                    credit.PaidToDate.Value -= 33m + 22m;
+                    sales.Update(uow, credit);
+                    uow.SubmitChanges();
+                    Assert.Equal(22m, refund.CachedAmount);
+                }
+
+                using (var uow = Open(file))
+                {
+                    var settle = (SettleSaleReturnEvent)((ISettleSaleReturnEventRepository)repositories.GetRepository<ISAPISettleSaleReturnEvent>())
+                        .GetReturnsAllocatedForSale(uow, invoiceId).Single();
+                    Assert.Equal(creditId, settle.SaleEventId);
+                    Assert.Equal(33m, settle.CachedAmount);
+
+                    var sales = repositories.GetRepository<ISAPISaleEvent>();
+                    var credit = (SaleEvent)sales.GetItemById(uow, creditId);
+                    Assert.Equal(-55m, credit.InclusiveAmount.Value);
+                    Assert.Equal(-55m, credit.PaidToDate.Value);
+                    Assert.False(credit.IsOpen);
+                    var invoice = (SaleEvent)sales.GetItemById(uow, invoiceId);
+                    Assert.True(invoice.IsOpen);
+                    Assert.Equal(110m - 33m, invoice.InclusiveAmount.Value - invoice.PaidToDate.Value);
+                }
+            }
+        }
+
+        [Fact]
+        public void SupplierReturn_IsSettledAgainstABill_AndTheRestRefunded()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var seed = SeedSetup(file);
+                var factories = new AggregateFactoryFactory(Profile);
+                var repositories = new RepositoryFactory(Profile);
+                int billId, debitId;
+                using (var uow = Open(file))
+                {
+                    billId = AddBill(uow, factories, repositories, seed, "00000001", 300m);
+                    debitId = AddBill(uow, factories, repositories, seed, "00000002", -100m);
+                }
+
+                using (var uow = Open(file))
+                {
+                    var settleFactory = (ISettlePurchaseReturnEventFactory)factories.GetAggregateFactory<ISAPISettlePurchaseReturnEvent>();
+                    var settle = (SettlePurchaseReturnEvent)settleFactory.GetNewItem();
+                    settle.CardId = seed.Supplier;
+                    settle.AccountId = seed.Payable;
+                    settle.PurchaseEventId = debitId;
+                    settle.DateOccurred = new DateTime(2026, 3, 10);
+                    settle.EventId = "DR000001";
+                    var settleLine = (SettlePurchaseReturnToPurchaseEventLine)settleFactory.GetNewEventLine();
+                    settleLine.PurchaseEventId = billId;
+                    settleLine.AccountId = seed.Payable;
+                    settleLine.Amount = 80m;
+                    settle.Lines.Add(settleLine);
+                    repositories.GetRepository<ISAPISettlePurchaseReturnEvent>().Insert(uow, settle);
+
+                    var refundFactory = (IReceiveRefundEventFactory)factories.GetAggregateFactory<ISAPIReceiveRefundEvent>();
+                    var refund = (ReceiveRefundEvent)refundFactory.GetNewItem();
+                    refund.CardId = seed.Supplier;
+                    refund.AccountId = seed.Bank;
+                    refund.DateOccurred = new DateTime(2026, 3, 12);
+                    refund.EventId = "CR000001";
+                    var refundLine = (ReceiveRefundForPurchaseEventLine)refundFactory.GetNewLine();
+                    refundLine.PurchaseEventId = debitId;
+                    refundLine.AccountId = seed.Payable;
+                    refundLine.Amount = 30m;
+                    refund.Lines.Add(refundLine);
+                    repositories.GetRepository<ISAPIReceiveRefundEvent>().Insert(uow, refund);
+
+                    var bills = repositories.GetRepository<ISAPIPurchaseEvent>();
+                    var bill = (PurchaseEvent)bills.GetItemById(uow, billId);
+                    bill.PaidToDate.Value += 80m;
+                    bills.Update(uow, bill);
+                    var debit = (PurchaseEvent)bills.GetItemById(uow, debitId);
+                    debit.PaidToDate.Value -= 80m + 30m;
+                    bills.Update(uow, debit);
+                    uow.SubmitChanges();
+                    Assert.Equal(30m, refund.CachedAmount);
+                }
+
+                using (var uow = Open(file))
+                {
+                    var settle = (SettlePurchaseReturnEvent)((ISettlePurchaseReturnEventRepository)repositories.GetRepository<ISAPISettlePurchaseReturnEvent>())
+                        .GetReturnsAllocatedForPurchase(uow, billId).Single();
+                    Assert.Equal(debitId, settle.PurchaseEventId);
+                    Assert.Equal(80m, settle.CachedAmount);
+
+                    var bills = repositories.GetRepository<ISAPIPurchaseEvent>();
+                    var debit = (PurchaseEvent)bills.GetItemById(uow, debitId);
+                    Assert.Equal(-110m, debit.InclusiveAmount.Value);
+                    Assert.Equal(-110m, debit.PaidToDate.Value);
+                    Assert.False(debit.IsOpen);
+                    var bill = (PurchaseEvent)bills.GetItemById(uow, billId);
+                    Assert.True(bill.IsOpen);
+                    Assert.Equal(330m - 80m, bill.InclusiveAmount.Value - bill.PaidToDate.Value);
+                }
+            }
+        }
+
+        [Fact]
+        public void DraftSaleInvoice_IsSavedWithItsLinesAndTotal()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var seed = SeedSetup(file);
+                var repositories = new RepositoryFactory(Profile);
+                int draftId;
+                using (var uow = Open(file))
+                {
+                    var draft = new DraftSaleEvent { AccountId = seed.Receivable, CardId = seed.Customer, DateOccurred = new DateTime(2026, 6, 1), Memo = "Draft" };
+                    draft.CreditTerms.NumberOfDaysForBalanceDue = 30;
+                    foreach (var amount in new[] { 70m, 5m })
+                    {
+                        draft.Lines.Add(new DraftSaleEventLine { AccountId = seed.Income, TaxCodeId = seed.TaxCode, Amount = amount, Description = "Repairs" });
+                    }
+                    draft.Lines.Add(new DraftSaleEventHeaderLine { Description = "Extras" });
+                    repositories.GetRepository<ISAPIDraftSaleEvent>().Insert(uow, draft);
+                    uow.SubmitChanges();
+                    draftId = draft.Id;
+                }
+
+                using (var uow = Open(file))
+                {
+                    var draft = (DraftSaleEvent)repositories.GetRepository<ISAPIDraftSaleEvent>().GetItemById(uow, draftId);
+                    Assert.Equal(75m, draft.CachedAmount);
+                    Assert.Equal(seed.Customer, draft.CardId);
+                    Assert.Equal(3, draft.Lines.Count);
+                    Assert.Equal(new[] { "Repairs", "Repairs", "Extras" }, draft.Lines.Cast<DraftSaleEventLineBase>().Select(l => l.Description));
+                    Assert.Null(draft.FinalisedEntityId);
+                    Assert.Equal(30, draft.CreditTerms.NumberOfDaysForBalanceDue);
+                }
+            }
+        }
+
+        [Fact]
+        public void ReceivedItems_AreSavedWithTheirLines_AndCostedAtUnitAmountTimesCount()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var seed = SeedSetup(file);
+                var factories = new AggregateFactoryFactory(Profile);
+                var repositories = new RepositoryFactory(Profile);
+                int itemId, receiptId;
+                using (var uow = Open(file))
+                {
+                    var item = (Item)factories.GetAggregateFactory<ISAPIItem>().GetNewItem();
+                    item.ItemNumber = "BOLT-10";
+                    item.ItemName = "Hex bolt";
+                    item.ExpenseAccountId = seed.Expense;
+                    repositories.GetRepository<ISAPIItem>().Insert(uow, item);
+                    uow.SubmitChanges();
+                    itemId = item.Id;
+                }
+
+                using (var uow = Open(file))
+                {
+                    var receiptFactory = (IReceiveItemEventFactory)factories.GetAggregateFactory<ISAPIReceiveItemEvent>();
+                    var receipt = (ReceiveItemEvent)receiptFactory.GetNewItem();
+                    receipt.CardId = seed.Supplier;
+                    receipt.AccountId = seed.Payable;
+                    receipt.DateOccurred = new DateTime(2026, 5, 3);
+                    receipt.EventId = "RI000001";
+                    var line = (ReceiveItemEventLine)receiptFactory.GetNewReceiveItemEventLine();
+                    line.ItemId = itemId;
+                    line.AccountId = seed.Expense;
+                    line.UnitCount = 10m;
+                    line.UnitAmount = 4.5m;
+                    line.Description = "Hex bolt";
+                    line.TaxTransaction = Tax(seed, 4.5m);
+                    receipt.Lines.Add(line);
+                    repositories.GetRepository<ISAPIReceiveItemEvent>().Insert(uow, receipt);
+                    uow.SubmitChanges();
+                    receiptId = receipt.Id;
+                }
+
+                using (var uow = Open(file))
+                {
+                    var receipt = (ReceiveItemEvent)repositories.GetRepository<ISAPIReceiveItemEvent>().GetItemById(uow, receiptId);
+                    var line = (ReceiveItemEventLine)receipt.Lines.Single();
+                    Assert.Equal(itemId, line.ItemId);
+                    Assert.Equal(10m, line.UnitCount);
+                    Assert.Equal(45m, ((IBaseTransferEventBase)receipt).Amount.Value);
+                    Assert.Equal(seed.Supplier, receipt.CardId);
+                }
+            }
+        }
+    }
+}
