@@ -669,5 +669,79 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
                 }
             }
         }
+
+        [Fact]
+        public void BuildItems_SavedBuildAndItsReversalNegateEveryLine()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var repositories = new RepositoryFactory(Profile);
+                var builds = (IBuildItemEventRepository)repositories.GetRepository<ISAPIBuildItemEvent>();
+                int buildId, reversalId, partId, kitId;
+                using (var uow = NewUnitOfWork(file))
+                {
+                    partId = SaveInventoriedItem(repositories, uow, "PART");
+                    kitId = SaveInventoriedItem(repositories, uow, "KIT");
+                    var locationId = SaveLocation(repositories, uow, "SHOP");
+                    var build = (BuildItemEvent)builds.GetNewItem();
+                    build.DateOccurred = new DateTime(2026, 9, 1);
+                    build.Lines.Add(NewBuildLine(builds, partId, locationId, -4m, -20m));
+                    build.Lines.Add(NewBuildLine(builds, kitId, locationId, 1m, 20m));
+                    builds.Insert(uow, build);
+                    uow.SubmitChanges();
+                    buildId = build.RecordID;
+
+                    var reversal = (BuildItemEvent)builds.GetDuplicateItem(build);
+                    reversal.Reverse();
+                    ((ISAPIBuildItemEvent)reversal).ReversedBuildItemEventId = buildId;
+                    builds.Insert(uow, reversal);
+                    uow.SubmitChanges();
+                    reversalId = reversal.RecordID;
+                }
+
+                using (var uow = NewUnitOfWork(file))
+                {
+                    var reversal = (BuildItemEvent)builds.GetItemById(uow, reversalId);
+                    Assert.Equal(buildId, ((ISAPIBuildItemEvent)reversal).ReversedBuildItemEventId);
+                    var part = reversal.Lines.Cast<BuildItemEventLine>().Single(l => l.ItemId == partId);
+                    var kit = reversal.Lines.Cast<BuildItemEventLine>().Single(l => l.ItemId == kitId);
+                    Assert.Equal(4m, part.UnitCount);
+                    Assert.Equal(20m, part.Amount);
+                    Assert.Equal(-1m, kit.UnitCount);
+                    Assert.Equal(-20m, kit.Amount);
+                    Assert.Equal(1m, ((BuildItemEventLine)((BuildItemEvent)builds.GetItemById(uow, buildId)).Lines.Single(l => ((BuildItemEventLine)l).ItemId == kitId)).UnitCount);
+
+                    builds.RemoveReversalReferenceToEvent(uow, buildId);
+                }
+
+                using (var uow = NewUnitOfWork(file, true))
+                {
+                    Assert.Null(((ISAPIBuildItemEvent)builds.GetItemById(uow, reversalId)).ReversedBuildItemEventId);
+                }
+            }
+        }
+
+        private static ISAPIBuildItemEventLine NewBuildLine(IBuildItemEventRepository builds, int itemId, int locationId, decimal units, decimal amount)
+        {
+            var line = (BuildItemEventLine)builds.GetNewLine();
+            line.ItemId = itemId;
+            line.LocationId = locationId;
+            line.UnitCount = units;
+            line.UnitAmount = amount / units;
+            line.Amount = amount;
+            return line;
+        }
+
+        private static int SaveInventoriedItem(RepositoryFactory repositories, IUnitOfWork uow, string number)
+        {
+            var items = (IItemRepository)repositories.GetRepository<ISAPIItem>();
+            var item = (Item)items.GetNewItem();
+            item.ItemNumber = number;
+            item.ItemName = number;
+            ((IItem)item).InventoriedItem = items.GetNewInventoriedItem();
+            items.Insert(uow, item);
+            uow.SubmitChanges();
+            return item.RecordID;
+        }
     }
 }
