@@ -7,14 +7,13 @@ using VALNEVIK.Huxley.API.Services.BankFeeds;
 using VALNEVIK.Huxley.API.Services.Entities;
 using VALNEVIK.Huxley.BusinessLayer.API.AuditHistory;
 using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
+using VALNEVIK.Huxley.BusinessLayer.Aspects;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
-using VALNEVIK.Huxley.BusinessLayer.EntityFactories;
 using VALNEVIK.Huxley.BusinessLayer.Framework.Core;
 using VALNEVIK.Huxley.BusinessLayer.Repositories;
 using VALNEVIK.Huxley.BusinessLayer.Security.UserSecurity;
 using VALNEVIK.Huxley.BusinessLayer.Utilities.AuditHistory;
-using VALNEVIK.Huxley.BusinessLayer.Aspects;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Services.API.Events;
@@ -129,6 +128,43 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
             line.Amount = amount;
             line.IsCredit = isCredit;
             return line;
+        }
+
+        [Fact]
+        public void ElectronicPayment_OnlyThePaymentItCarriesIsIncluded()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var repositories = new RepositoryFactory(Profile);
+                var payments = (ICashPaymentEventRepository)repositories.GetRepository<ISAPICashPaymentEvent>();
+                int includedId, otherId;
+                using (var uow = NewUnitOfWork(file))
+                {
+                    var clearingId = SaveAccount(repositories, uow, "1-1180", "Electronic Clearing Account");
+                    var bankId = SaveAccount(repositories, uow, "1-1110", "Cheque Account");
+                    var expenseId = SaveAccount(repositories, uow, "6-1000", "Office Supplies");
+                    var date = new DateTime(2026, 3, 12);
+                    includedId = SaveSpendMoney(repositories, uow, clearingId, expenseId, date, 60m);
+                    otherId = SaveSpendMoney(repositories, uow, clearingId, expenseId, date, 15m);
+
+                    var batch = (CashPaymentEvent)payments.GetNewItem();
+                    batch.AccountId = bankId;
+                    batch.DateOccurred = date;
+                    var line = (CashPaymentEventElectronicPaymentFromCashPaymentLine)payments.GetNewElectronicPaymentFromCashPaymentLine();
+                    line.OriginalEventId = includedId;
+                    line.AccountId = clearingId;
+                    line.Amount = 60m;
+                    batch.Lines.Add(line);
+                    payments.Insert(uow, batch);
+                    uow.SubmitChanges();
+                }
+
+                using (var uow = NewUnitOfWork(file, true))
+                {
+                    Assert.True(payments.IsIncludedInElectronicPayment(uow, payments.GetItemById(uow, includedId)));
+                    Assert.False(payments.IsIncludedInElectronicPayment(uow, payments.GetItemById(uow, otherId)));
+                }
+            }
         }
 
         [Fact]
@@ -742,6 +778,101 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
             items.Insert(uow, item);
             uow.SubmitChanges();
             return item.RecordID;
+        }
+
+        [Fact]
+        public void MoveStock_SavedMoveKeepsBothLocationsAndReverseNegatesCounts()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var repositories = new RepositoryFactory(Profile);
+                var moves = (IInventoryMoveEventRepository)repositories.GetRepository<ISAPIInventoryMoveEvent>();
+                int moveId, itemId, shopId, storeId;
+                using (var uow = NewUnitOfWork(file))
+                {
+                    itemId = SaveInventoriedItem(repositories, uow, "WID-1");
+                    shopId = SaveLocation(repositories, uow, "SHOP");
+                    storeId = SaveLocation(repositories, uow, "STORE");
+                    var move = (InventoryMoveEvent)moves.GetNewItem();
+                    move.TransactionDate = new DateTime(2026, 10, 1);
+                    move.Lines.Add(NewMoveLine(moves, itemId, shopId, -3m));
+                    move.Lines.Add(NewMoveLine(moves, itemId, storeId, 3m));
+                    moves.Insert(uow, move);
+                    uow.SubmitChanges();
+                    moveId = move.RecordID;
+                    Assert.Equal(1, moves.HasInventoriedItem(uow));
+                }
+
+                using (var uow = NewUnitOfWork(file, true))
+                {
+                    var move = (InventoryMoveEvent)moves.GetItemById(uow, moveId);
+                    Assert.Equal(-3m, move.Lines.Cast<InventoryMoveEventLine>().Single(l => l.LocationId == shopId).UnitCount);
+                    Assert.Equal(3m, move.Lines.Cast<InventoryMoveEventLine>().Single(l => l.LocationId == storeId).UnitCount);
+                    move.Reverse();
+                    Assert.Equal(3m, move.Lines.Cast<InventoryMoveEventLine>().Single(l => l.LocationId == shopId).UnitCount);
+                    Assert.Equal(-3m, move.Lines.Cast<InventoryMoveEventLine>().Single(l => l.LocationId == storeId).UnitCount);
+                }
+            }
+        }
+
+        private static ISAPIInventoryMoveEventLine NewMoveLine(IInventoryMoveEventRepository moves, int itemId, int locationId, decimal units)
+        {
+            var line = (InventoryMoveEventLine)moves.GetNewLine();
+            line.ItemId = itemId;
+            line.LocationId = locationId;
+            line.UnitCount = units;
+            return line;
+        }
+
+        [Fact]
+        public void UserRoles_AdministratorRoleGivenToAUserIsReadBack()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var repositories = new RepositoryFactory(Profile);
+                var users = (IUserRepository)repositories.GetRepository<ISAPIUser>();
+                var roles = (IRoleRepository)repositories.GetRepository<ISAPIRole>();
+                int adminRoleId, clerkRoleId;
+                using (var uow = NewUnitOfWork(file))
+                {
+                    adminRoleId = SaveRole(roles, uow, "Administrator", SystemRoleId.DefaultAdminRole);
+                    clerkRoleId = SaveRole(roles, uow, "Clerk", null);
+                    var user = (User)users.GetNewItem("Anna");
+                    user.RoleIds.Add(adminRoleId);
+                    user.RoleIds.Add(clerkRoleId);
+                    users.Insert(uow, user);
+                    uow.SubmitChanges();
+                }
+
+                using (var uow = NewUnitOfWork(file))
+                {
+                    Assert.Equal(adminRoleId, roles.GetRoleIdBySystemRole(uow, SystemRoleId.DefaultAdminRole));
+                    Assert.Equal(SystemRoleId.DefaultAdminRole, roles.GetSystemRoleIdByRoleId(uow, adminRoleId));
+                    Assert.Null(roles.GetSystemRoleIdByRoleId(uow, clerkRoleId));
+
+                    var user = (User)users.GetUserByUserName(uow, "Anna");
+                    Assert.Equal(new[] { adminRoleId, clerkRoleId }, user.RoleIds.OrderBy(id => id).ToArray());
+                    user.RoleIds.Remove(adminRoleId);
+                    users.Update(uow, user);
+                    uow.SubmitChanges();
+                }
+
+                using (var uow = NewUnitOfWork(file, true))
+                {
+                    Assert.Equal(new[] { clerkRoleId }, ((User)users.GetUserByUserName(uow, "Anna")).RoleIds.ToArray());
+                }
+            }
+        }
+
+        private static int SaveRole(IRoleRepository roles, IUnitOfWork uow, string name, SystemRoleId? systemRole)
+        {
+            var role = (Role)roles.GetNewItem();
+            role.Name = name;
+            role.IsSystem = systemRole.HasValue;
+            role.SystemRoleEnum = (int?)systemRole;
+            roles.Insert(uow, role);
+            uow.SubmitChanges();
+            return role.RecordID;
         }
     }
 }
