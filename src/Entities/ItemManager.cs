@@ -3,6 +3,7 @@ using System.Linq;
 using VALNEVIK.Huxley.BusinessLayer.API.Managers;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using Dapper;
+using Microsoft.EntityFrameworkCore;
 using VALNEVIK.Huxley.BusinessLayer.Resources;
 using VALNEVIK.Huxley.DataAccessLayer;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
@@ -75,7 +76,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                     var inventoriedItemRecordID = ((int)(inventoriedItemChecker).RecordID);
 
 
-                    inventoriedItemAutoBuild = connection.Query(sql.ItemAutoBuild_Select, new { InventoriedItemRecordID = inventoriedItemRecordID }).ToList();
+                    // An auto-build the context already tracks joins the inventoried item through
+                    // fix-up when it is attached, so no copy of it is read beside it.
+                    if (!((DbContext)UnitOfWork).Set<ItemAutoBuild>().Local.Any(b => b.BuiltInventoriedItemId == inventoriedItemRecordID))
+                    {
+                        inventoriedItemAutoBuild = connection.Query(sql.ItemAutoBuild_Select, new { InventoriedItemRecordID = inventoriedItemRecordID }).ToList();
+                    }
                 }
 
 

@@ -290,6 +290,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 			RegisterAggregateFactory(typeof(ISAPIReportBatch), typeof(ReportBatchFactory));
 			RegisterAggregateFactory(typeof(ISAPISavedSelectedItem), typeof(SavedSelectedItemFactory));
 			RegisterAggregateFactory(typeof(ISAPIBankFeedJournalLine), typeof(BankFeedJournalLineFactory));
+			RegisterAggregateFactory(typeof(ISAPIBankFeedTransaction), typeof(AggregateFactory<ISAPIBankFeedTransaction, Entities.BankFeedTransaction>));
 			RegisterAggregateFactory(typeof(ISAPIFormTemplateSettings), typeof(FormTemplateSettingsFactory));
 			RegisterAggregateFactory(typeof(ISAPIFormPaymentSettings), typeof(FormPaymentSettingsFactory));
 			RegisterAggregateFactory(typeof(ISAPIBusinessEventLifeTimeEvent), typeof(BusinessEventLifeTimeEventFactory));

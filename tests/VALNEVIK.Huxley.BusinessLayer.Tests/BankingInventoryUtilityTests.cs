@@ -472,8 +472,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
                     uow.SubmitChanges();
                     Assert.True(feedTransactions.IsBankFeedsSetUp(uow));
 
-                    matchedId = SaveFeedTransaction(uow, feedEvent.RecordID, 42m);
-                    otherId = SaveFeedTransaction(uow, feedEvent.RecordID, 7m);
+                    matchedId = SaveFeedTransaction(feedTransactions, uow, feedEvent.RecordID, 42m);
+                    otherId = SaveFeedTransaction(feedTransactions, uow, feedEvent.RecordID, 7m);
                     var link = (BankFeedJournalLine)feedLinks.GetNewItem();
                     link.BankFeedTransactionId = matchedId;
                     link.JournalLineId = journalLineId;
@@ -493,11 +493,14 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
             }
         }
 
-        private static int SaveFeedTransaction(IUnitOfWork uow, int feedEventId, decimal amount)
+        private static int SaveFeedTransaction(IBankFeedTransactionRepository feedTransactions, IUnitOfWork uow, int feedEventId, decimal amount)
         {
-            // Feed transactions arrive from the bank feed service; no factory builds them.
-            var transaction = new BankFeedTransaction { BankFeedEventId = feedEventId, Date = new DateTime(2026, 6, 3), Amount = amount, Description = "Card purchase" };
-            ((IDataContext)uow).GetTable<BankFeedTransaction>().InsertOnSubmit(transaction);
+            var transaction = (BankFeedTransaction)feedTransactions.GetNewItem();
+            transaction.BankFeedEventId = feedEventId;
+            transaction.Date = new DateTime(2026, 6, 3);
+            transaction.Amount = amount;
+            transaction.Description = "Card purchase";
+            feedTransactions.Insert(uow, transaction);
             uow.SubmitChanges();
             return transaction.RecordID;
         }
@@ -873,6 +876,71 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
             roles.Insert(uow, role);
             uow.SubmitChanges();
             return role.RecordID;
+        }
+
+        [Fact]
+        public void Item_BoughtAndSoldIsReadBackWithBothRoles()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var repositories = new RepositoryFactory(Profile);
+                var items = (IItemRepository)repositories.GetRepository<ISAPIItem>();
+                int itemId;
+                using (var uow = NewUnitOfWork(file))
+                {
+                    var item = (Item)items.GetNewItem();
+                    item.ItemNumber = "WID-1";
+                    item.ItemName = "Widget";
+                    ((IItem)item).PurchasedItem = items.GetNewPurchasedItem();
+                    ((IItem)item).SoldItem = items.GetNewSoldItem();
+                    items.Insert(uow, item);
+                    uow.SubmitChanges();
+                    itemId = item.RecordID;
+                }
+
+                using (var uow = NewUnitOfWork(file, true))
+                {
+                    var item = (Item)items.GetItemById(uow, itemId);
+                    Assert.True(item.IsPurchased);
+                    Assert.True(item.IsSold);
+                }
+            }
+        }
+
+        [Fact]
+        public void ItemAutoBuild_ReadBeforeItsItemIsReadBackOnce()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var repositories = new RepositoryFactory(Profile);
+                var items = (IItemRepository)repositories.GetRepository<ISAPIItem>();
+                int kitId, kitStockId;
+                using (var uow = NewUnitOfWork(file))
+                {
+                    kitId = SaveInventoriedItem(repositories, uow, "KIT");
+                    var partId = SaveInventoriedItem(repositories, uow, "PART");
+                    kitStockId = ((Item)items.GetItemById(uow, kitId)).InventoriedItem.Single().RecordID;
+                    var autoBuild = (ItemAutoBuild)items.GetNewItemAutoBuild();
+                    autoBuild.BuiltInventoriedItemId = kitStockId;
+                    autoBuild.QuantityBuilt = 1;
+                    items.SetItemAutoBuild(uow, autoBuild);
+                    uow.SubmitChanges();
+                    var line = (ItemAutoBuildLine)items.GetNewItemAutoBuildLine();
+                    line.BuiltItemId = autoBuild.RecordID;
+                    line.ComponentInventoriedItemId = ((Item)items.GetItemById(uow, partId)).InventoriedItem.Single().RecordID;
+                    line.ComponentQuantity = 2;
+                    items.SetItemAutoBuildLine(uow, autoBuild.RecordID, line);
+                    uow.SubmitChanges();
+                }
+
+                using (var uow = NewUnitOfWork(file, true))
+                {
+                    var autoBuild = (ItemAutoBuild)items.GetItemAutoBuild(uow, kitStockId);
+                    var kitStock = ((Item)items.GetItemById(uow, kitId)).InventoriedItem.Single();
+                    Assert.Same(autoBuild, Assert.Single(kitStock.ItemAutoBuild));
+                    Assert.Single(kitStock.ItemAutoBuild.Single().ItemAutoBuildLine);
+                }
+            }
         }
     }
 }
