@@ -11,6 +11,7 @@ using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.EntityFactories;
 using VALNEVIK.Huxley.BusinessLayer.Framework.Core;
 using VALNEVIK.Huxley.BusinessLayer.Payroll;
+using VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate;
 using VALNEVIK.Huxley.BusinessLayer.Queries.Card;
 using VALNEVIK.Huxley.BusinessLayer.Queries.RecurringTransaction;
 using VALNEVIK.Huxley.BusinessLayer.Repositories;
@@ -586,6 +587,124 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
                     Assert.Equal(session2026.RecordID, ((PaymentSummarySession)sessions.GetLatestPaymentSummarySession(uow)).RecordID);
                     Assert.Equal(session2025.RecordID, ((PaymentSummarySession)sessions.GetPaymentSummarySession(uow, 2025, v12.RecordID)).RecordID);
                     Assert.Null(sessions.GetPaymentSummarySession(uow, 2025, v13.RecordID));
+                }
+            }
+        }
+
+        [Fact]
+        public void PayHistory_SumsEachPayIntoTheMonthOfThePayrollYearItFallsIn()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var wagesRepository = (IWagesPayrollCategoryRepository)_repositories.GetRepository<ISAPIWagesPayrollCategory>();
+                var salary = wagesRepository.GetNewItem();
+                salary.Description = "Base Salary";
+                var employee = (Card)((ICardFactory)_factories.GetAggregateFactory<ISAPICard>()).GetNewEmployee();
+                employee.Name = "Smith";
+                var wagesExpense = NewAccount("Wages & Salaries", 61100);
+                Save(file, uow =>
+                {
+                    _repositories.GetRepository<ISAPIAccount>().Insert(uow, wagesExpense);
+                    wagesRepository.Insert(uow, salary);
+                    _repositories.GetRepository<ISAPICard>().Insert(uow, employee);
+                });
+                var detailsRepository = (IEmployeePayrollDetailsRepository)_repositories.GetRepository<ISAPIEmployeePayrollDetails>();
+                var details = (EmployeePayrollDetails)detailsRepository.GetNewItem();
+                details.EmployeeId = employee.RecordID;
+                details.WagesExpenseAccountId = wagesExpense.RecordID;
+                Save(file, uow => detailsRepository.Insert(uow, details));
+                var registers = (IEmployeePayrollCategoryRegistersRepository)_repositories.GetRepository<ISAPIEmployeePayrollCategoryRegisters>();
+                var payments = (IEmployeePaymentEventRepository)_repositories.GetRepository<ISAPIEmployeePaymentEvent>();
+                Save(file, uow =>
+                {
+                    registers.Insert(uow, registers.GetNewItem(new VALNEVIK.Huxley.API.Core.EmployeePayrollCategoryRegistersKey(2026, details.RecordID, salary.Id, VALNEVIK.Huxley.API.Entities.PayrollAU.PayrollCategoryType.WagesPayrollCategory)));
+                    foreach (var (date, amount) in new[] { (new DateTime(2026, 3, 13), 3000m), (new DateTime(2026, 4, 1), 1000m) })
+                    {
+                        var pay = (EmployeePaymentEvent)payments.GetNewItem();
+                        pay.CardId = employee.RecordID;
+                        pay.DateOccurred = date;
+                        var line = (EmployeePaymentEventLine)payments.GetNewLine();
+                        line.PayrollCategoryId = salary.Id;
+                        line.AccountId = wagesExpense.RecordID;
+                        line.Amount = amount;
+                        pay.Lines.Add(line);
+                        payments.Insert(uow, pay);
+                    }
+                });
+
+                using (var uow = DataContextFactory.GetDataContext(file.Connection, true))
+                {
+                    // The payroll year 2026 runs from July 2025: March is its month 8, April month 9.
+                    var history = Assert.Single(detailsRepository.CalculatePayHistory(uow, employee.RecordID, 2026, new DateTime(2026, 7, 1)));
+                    Assert.Equal(new[] { 0m, 0m, 0m, 0m, 0m, 0m, 0m, 0m, 3000m, 1000m, 0m, 0m }, history.EmployeePayrollCategoryRegister.OrderBy(m => m.Month).Select(m => m.Activity).ToArray());
+                }
+            }
+        }
+
+        [Fact]
+        public void JournalTemplates_AreFoundByTheAccountOfTheirLines()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var rent = NewAccount("Rent", 66000);
+                var power = NewAccount("Electricity", 66100);
+                Save(file, uow =>
+                {
+                    _repositories.GetRepository<ISAPIAccount>().Insert(uow, rent);
+                    _repositories.GetRepository<ISAPIAccount>().Insert(uow, power);
+                });
+                var templates = (IGeneralAccountingEventTemplateRepository)_repositories.GetRepository<ISAPIGeneralAccountingEventTemplate>();
+                Func<string, int, GeneralAccountingEventTemplate> template = (description, accountId) =>
+                {
+                    var t = (GeneralAccountingEventTemplate)templates.GetNewItem();
+                    t.Description = description;
+                    var line = (GeneralAccountingEventLineTemplate)templates.GetNewLine();
+                    line.AccountId = accountId;
+                    t.Lines.Add(line);
+                    return t;
+                };
+                var rentTemplate = template("Monthly rent", rent.RecordID);
+                Save(file, uow =>
+                {
+                    templates.Insert(uow, template("Power bill", power.RecordID));
+                    templates.Insert(uow, rentTemplate);
+                });
+
+                using (var uow = DataContextFactory.GetDataContext(file.Connection, true))
+                {
+                    var byRent = new GeneralAccountingEventTemplateQuery();
+                    byRent.Add(new GeneralAccountingTemplateAccountIdCriterion(rent.RecordID));
+                    Assert.Equal(new[] { rentTemplate.Id }, templates.GetItems(uow, byRent).Select(t => t.Id).ToArray());
+                    var byNoLine = new GeneralAccountingEventTemplateQuery();
+                    byNoLine.Add(new GeneralAccountingTemplateAccountIdCriterion(power.RecordID + 1));
+                    Assert.Empty(templates.GetItems(uow, byNoLine));
+                }
+            }
+        }
+
+        [Fact]
+        public void ReminderSchedules_AreDueTheirReminderDaysBeforeTheirNextDueDate()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var schedules = (SubPeriodicScheduleRepository)_repositories.GetRepository<ISAPISubPeriodicSchedule>();
+                var quarterly = (SubPeriodicSchedule)schedules.GetNewItem();
+                quarterly.Name = "Quarterly";
+                quarterly.NextDueDate = new DateTime(2026, 7, 28);
+                quarterly.AdvancedDaysReminder = 7;
+                quarterly.Repeat();
+                Save(file, uow => schedules.Insert(uow, quarterly));
+
+                using (var uow = DataContextFactory.GetDataContext(file.Connection, true))
+                {
+                    Func<DateTime, string[]> dueOn = date =>
+                    {
+                        var due = new ScheduleQuery();
+                        due.Add(new SubPeriodicScheduleDueCriterion(date));
+                        return schedules.GetItems(uow, new SubPeriodicScheduleQuery(due)).Cast<Schedule>().Select(s => s.Name).ToArray();
+                    };
+                    Assert.Equal(new[] { "Quarterly" }, dueOn(new DateTime(2026, 7, 21)));
+                    Assert.Empty(dueOn(new DateTime(2026, 7, 20)));
                 }
             }
         }

@@ -16,7 +16,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Queries.RecurringTransaction
             // A null SubPeriodNextDue makes its comparison false, so only the other branches
             // decide. Example: NextDue on the 10th with AdvancedDaysReminder 3 counts as due from
             // the 7th, but only without a sub-period date.
-            _expression = (SubPeriodicSchedule s) => (s.NextDue <= value || s.SubPeriodNextDue <= value || (s.NextDue.AddDays(s.AdvancedDaysReminder * -1) <= value && s.SubPeriodNextDue == null));
+            _expression = (SubPeriodicSchedule s) => (s.NextDue <= value || s.SubPeriodNextDue <= value || (s.NextDue.AddDays(s.SubPeriod * -1) <= value && s.SubPeriodNextDue == null));
         }
     }
 

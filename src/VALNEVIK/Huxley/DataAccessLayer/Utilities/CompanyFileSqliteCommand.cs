@@ -1,5 +1,6 @@
 using System.Data;
 using System.Data.Common;
+using System.Text.RegularExpressions;
 using Microsoft.Data.Sqlite;
 
 namespace VALNEVIK.Huxley.DataAccessLayer.Utilities
@@ -7,10 +8,19 @@ namespace VALNEVIK.Huxley.DataAccessLayer.Utilities
     /// <summary>
     /// A command of a <see cref="CompanyFileSqliteConnection"/>: the reader it gives through
     /// <see cref="DbCommand"/> (the way Dapper and EF Core call it) is a
-    /// <see cref="ModelTypedDataReader"/>.
+    /// <see cref="ModelTypedDataReader"/>. SQL Server's DATEADD names its date part as a bare word,
+    /// which SQLite would read as a column; the command hands it on as text.
     /// </summary>
     public class CompanyFileSqliteCommand : SqliteCommand
     {
+        private static readonly Regex DateAddPart = new Regex(@"\bDATEADD\s*\(\s*([A-Za-z]+)\s*,", RegexOptions.IgnoreCase);
+
+        public override string CommandText
+        {
+            get { return base.CommandText; }
+            set { base.CommandText = value == null ? null : DateAddPart.Replace(value, "DATEADD('$1',"); }
+        }
+
         protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
         {
             return new ModelTypedDataReader(ExecuteReader(behavior));
