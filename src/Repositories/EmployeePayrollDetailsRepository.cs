@@ -595,7 +595,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
             // The anonymous object supplies @EmployeeId, @PayrollYear and @payrollyearstart. Every
             // month window is an offset from payrollYearStart, so callers must pass the start that
             // matches payrollYear or the sums will fall in the wrong months.
-            return uow.Connection.Query<ActivitySum>(query, new { EmployeeId = employeeId, PayrollYear = payrollYear, payrollyearstart = payrollYearStart }).ToList();
+            return uow.Connection.Query<ActivitySum>(query, new { employeeId, payrollYear, payrollYearStart }).ToList();
         }
     }
 }
