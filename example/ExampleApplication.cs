@@ -3,15 +3,17 @@ using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Security.Licensing;
 using VALNEVIK.Huxley.API.Services.CompanyFile;
+using VALNEVIK.Huxley.API.Services.Core;
+using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.Services.API.Core;
 
 namespace VALNEVIK.Huxley.Example
 {
     /// <summary>
     /// Stands in for the host application that hands a company file its services. The licence
-    /// service refuses; login, users, the company record and accounting properties are handed on
-    /// to the library's own logic; for every other service it has none (null), so what needs one
-    /// stops where the company file asks for it.
+    /// service refuses; login, users, the company record, accounting properties and linked
+    /// accounts are handed on to the library's own logic; for every other service it has none
+    /// (null), so what needs one stops where the company file asks for it.
     /// </summary>
     public class ExampleApplication : IApplication
     {
@@ -54,6 +56,10 @@ namespace VALNEVIK.Huxley.Example
             if (typeof(T) == typeof(IAccountingPropertiesService) || typeof(T) == typeof(ISAPIAccountingPropertiesService))
             {
                 return (T)(object)new CompanyFileAccountingPropertiesService(sapiCompanyFile);
+            }
+            if (typeof(T) == typeof(IDefaultAccountSettingsService))
+            {
+                return (T)(object)new DefaultAccountSettingsManager(sapiCompanyFile);
             }
             return null;
         }

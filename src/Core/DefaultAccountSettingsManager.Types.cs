@@ -1,4 +1,5 @@
 using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Services.Core;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Core
 {
@@ -6,7 +7,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Core
     /// The lists of default account settings each business rule applies to. Like the other lists
     /// of this class, a new array is returned on every read.
     /// </summary>
-    internal partial class DefaultAccountSettingsManager
+    internal partial class DefaultAccountSettingsManager : IDefaultAccountSettingsService
     {
         /// <summary>
         /// Settings that must name an account. Discount may still be blank in a file without

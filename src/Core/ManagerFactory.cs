@@ -196,6 +196,9 @@ namespace VALNEVIK.Huxley.BusinessLayer.Core {
 			else if(boType == typeof(ISAPICompany)) {
 				return GetCompanyManager(dataSession);
 			}
+			else if(boType == typeof(ISAPICompanyPreferences)) {
+				return new BusinessObjectManager<ISAPICompanyPreferences, CompanyPreferences>(dataSession);
+			}
 			else if(boType == typeof(ISAPIReportBatch)) {
 				return GetReportBatchManager(dataSession);
 			}

@@ -21,7 +21,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// </summary>
         public IEnumerable<ISAPIJob> GetParentJobs()
         {
-            return Table.Where(j => j.IsHeader == true && j.IsVisible == true);
+            return Table.Where(j => j.IsHeader == true && j.IsActive == true);
         }
 
         public IEnumerable<ISAPIJob> GetDetailJobs()
@@ -37,7 +37,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
         public IEnumerable<ISAPIJob> GetDetailActiveJobs()
         {
-            return Table.Where(j => j.IsHeader == false && j.IsVisible == true);
+            return Table.Where(j => j.IsHeader == false && j.IsActive == true);
         }
 
         public IEnumerable<ISAPIJob> GetJobsByCard(int cardId)
@@ -47,7 +47,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
         public IEnumerable<ISAPIJob> GetDetailActiveJobs(ISAPIJob parentJob)
         {
-            return Table.Where(j => j.ParentPtr == parentJob.Id && j.IsVisible == true);
+            return Table.Where(j => j.ParentPtr == parentJob.Id && j.IsActive == true);
         }
 
         //get all parent jobs with no parent ptr 

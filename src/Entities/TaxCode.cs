@@ -869,7 +869,15 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                     { TaxCodeTypes.GrossWithholding, TransactionType.Transfer },
                     { TaxCodeTypes.Unknown, TransactionType.None },
                     { TaxCodeTypes.TFN, TransactionType.None },
-                    { TaxCodeTypes.Medicare, TransactionType.None }
+                    { TaxCodeTypes.Medicare, TransactionType.None },
+                    { TaxCodeTypes.Standard, TransactionType.Deposit },
+                    { TaxCodeTypes.Threshold, TransactionType.Deposit },
+                    { TaxCodeTypes.PostEvent, TransactionType.Deposit },
+                    { TaxCodeTypes.Out, TransactionType.Deposit },
+                    { TaxCodeTypes.In, TransactionType.None },
+                    { TaxCodeTypes.Free, TransactionType.None },
+                    { TaxCodeTypes.Consolidated, TransactionType.None },
+                    { TaxCodeTypes.Linked, TransactionType.None }
                 }
             );
 
@@ -891,7 +899,15 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                     { TaxCodeTypes.GrossWithholding, TransactionType.Transfer },
                     { TaxCodeTypes.Unknown, TransactionType.None },
                     { TaxCodeTypes.TFN, TransactionType.None },
-                    { TaxCodeTypes.Medicare, TransactionType.None }
+                    { TaxCodeTypes.Medicare, TransactionType.None },
+                    { TaxCodeTypes.Standard, TransactionType.Deposit },
+                    { TaxCodeTypes.Threshold, TransactionType.Deposit },
+                    { TaxCodeTypes.PostEvent, TransactionType.Deposit },
+                    { TaxCodeTypes.Out, TransactionType.None },
+                    { TaxCodeTypes.In, TransactionType.Deposit },
+                    { TaxCodeTypes.Free, TransactionType.None },
+                    { TaxCodeTypes.Consolidated, TransactionType.None },
+                    { TaxCodeTypes.Linked, TransactionType.None }
                 }
             );
 
@@ -912,7 +928,15 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                     { TaxCodeTypes.None, "None" },
                     { TaxCodeTypes.Unknown, "None" },
                     { TaxCodeTypes.TFN, "None" },
-                    { TaxCodeTypes.Medicare, "None" }
+                    { TaxCodeTypes.Medicare, "None" },
+                    { TaxCodeTypes.Standard, "RoundMoney" },
+                    { TaxCodeTypes.Threshold, "RoundMoney" },
+                    { TaxCodeTypes.PostEvent, "RoundMoney" },
+                    { TaxCodeTypes.Out, "RoundMoney" },
+                    { TaxCodeTypes.In, "RoundMoney" },
+                    { TaxCodeTypes.Free, "None" },
+                    { TaxCodeTypes.Consolidated, "None" },
+                    { TaxCodeTypes.Linked, "None" }
                 }
             );
 

@@ -277,9 +277,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
         /// <returns>The card id</returns>
         public int? GetCardIdByIdentifier(IUnitOfWork uow, string identifier)
         {
-            // When no card has the identifier, FirstOrDefault yields the default of the selected
-            // Id.
-            return uow.GetTable<Card>().Where(c => c.CardIdentifier.Equals(identifier)).Select(c => c.Id).FirstOrDefault();
+            // When no card has the identifier, FirstOrDefault yields null.
+            return uow.GetTable<Card>().Where(c => c.CardIdentifier.Equals(identifier)).Select(c => (int?)c.Id).FirstOrDefault();
         }
 
         public void SetAllTransactionAsTaxablePaymentsReporting(IUnitOfWork uow, int[] supplierIds, System.DateTime fromDate)

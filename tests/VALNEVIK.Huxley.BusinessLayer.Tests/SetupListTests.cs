@@ -15,6 +15,7 @@ using VALNEVIK.Huxley.BusinessLayer.EntityFactories;
 using VALNEVIK.Huxley.BusinessLayer.Framework.Core;
 using VALNEVIK.Huxley.BusinessLayer.Repositories;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
+using VALNEVIK.Huxley.Example;
 using VALNEVIK.Huxley.Services.API.Entities;
 using Xunit;
 
@@ -194,6 +195,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
                     }
                     Assert.False(cards.CardIsType(unitOfWork, ids[CardType.Supplier], CardType.Customer));
                     Assert.Equal(ids[CardType.Employee], cards.GetCardIdByIdentifier(unitOfWork, "C-Employee"));
+                    Assert.Null(cards.GetCardIdByIdentifier(unitOfWork, "C-Nobody"));
                     var customer = (ISAPICustomer)cards.GetItemById(unitOfWork, ids[CardType.Customer]);
                     Assert.True(customer.SellingDetails.TaxCodeId > 0);
 
@@ -223,7 +225,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
                     gstId = gst.Id;
                     dutyId = duty.Id;
 
-                    var group = NewTaxCode(repository, "GRP", TaxCodeType.None);
+                    var group = NewTaxCode(repository, "GRP", TaxCodeType.Consolidated);
                     group.Children.Add(gstId);
                     group.Children.Add(dutyId);
                     repository.Insert(unitOfWork, group);
@@ -240,7 +242,10 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
                     Assert.Equal(TransactionType.Deposit, ((ITaxCode)gst).CollectedBehaviour);
                     Assert.False(repository.IsTaxPaidAccountAllowed(((ITaxCode)repository.GetItemById(unitOfWork, dutyId)).CollectedBehaviour));
                     var group = (TaxCode)repository.GetItemById(unitOfWork, groupId);
-                    Assert.Equal("BasicProportional", group.CalculationMethod);
+                    Assert.Equal("BasicConsolidated", group.CalculationMethod);
+                    // A group keeps no accounts of its own; its children do.
+                    Assert.False(repository.IsTaxCollectedAccountAllowed(((ITaxCode)group).CollectedBehaviour));
+                    Assert.All(Enum.GetValues<TaxCodeType>(), type => NewTaxCode(repository, "ANY", type));
                     Assert.Equal(new[] { gstId, dutyId }, group.Children.OrderBy(i => i));
                     Assert.Equal(TaxCodeType.Duty, repository.GetTaxCodeTypeByTaxCodeId(unitOfWork, dutyId));
                     Assert.Equal((TaxCodeType)(-1), repository.GetTaxCodeTypeByTaxCodeId(unitOfWork, groupId + 1));
@@ -277,6 +282,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
                     repository.Insert(unitOfWork, middle);
                     unitOfWork.SubmitChanges();
                     var detail = NewJob(repository, "111", false, middle.Id);
+                    ((Job)detail).IsVisible = true;
                     repository.Insert(unitOfWork, detail);
                     unitOfWork.SubmitChanges();
                     topId = top.Id; middleId = middle.Id; detailId = detail.Id; otherId = other.Id;
@@ -290,6 +296,11 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
                     Assert.Equal(new[] { middleId }, repository.GetJobChildren(unitOfWork, top).Select(j => j.Id).ToArray());
                     Assert.Equal(detailId, repository.GetJobByNumber(unitOfWork, "111").Id);
                     Assert.Equal(new[] { topId, otherId }, repository.GetTopMostParentJobs(unitOfWork).Select(j => j.Id).OrderBy(i => i).ToArray());
+                    // Header jobs are always visible; of the detail jobs only 111 was made visible.
+                    Assert.Equal(new[] { topId, middleId }, repository.GetParentJobs(unitOfWork).Select(j => j.Id).OrderBy(i => i).ToArray());
+                    var jobs = ManagerFactory.GetJobManager(unitOfWork);
+                    Assert.Equal(detailId, jobs.GetDetailActiveJobs().Single().Id);
+                    Assert.Equal(detailId, jobs.GetDetailActiveJobs(repository.GetItemById(unitOfWork, middleId)).Single().Id);
 
                     repository.Delete(unitOfWork, top);
                     unitOfWork.SubmitChanges();
@@ -326,10 +337,11 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
                 }
                 file.Connection.RemoveCachedConnection();
 
-                var companyFile = new CompanyFile(new NoServicesApplication(), file.Connection, new TwoTierServiceContext(), null, null);
+                var serviceContext = new ExampleServiceContext(null);
+                var companyFile = new CompanyFile(new ExampleApplication(serviceContext), file.Connection, serviceContext, null, null);
                 try
                 {
-                    var manager = new DefaultAccountSettingsManager(companyFile);
+                    var manager = companyFile.DefaultAccountSettingsService;
 
                     var refused = Assert.Throws<HuxleyValidationException>(() => manager.UpdateDefaultAccounts(new[]
                         { new DefaultAccountSetting { SettingType = DefaultAccountSettingType.UndepositedFunds, AccountId = freight.RecordID } }));
@@ -546,6 +558,36 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
             }
         }
 
+        [Fact]
+        public void CompanyPreferences_OnceSaved_AreTheOneItemTheGenericRepositoryLists()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var repository = (ICompanyPreferencesRepository)_repositories.GetRepository<ISAPICompanyPreferences>();
+                using (var unitOfWork = DataContextFactory.GetDataContext(file.Connection, false))
+                {
+                    var gst = NewTaxCode((ITaxCodeRepository)_repositories.GetRepository<ISAPITaxCode>(), "GST", TaxCodeType.GST);
+                    _repositories.GetRepository<ISAPITaxCode>().Insert(unitOfWork, gst);
+                    unitOfWork.SubmitChanges();
+
+                    var preferences = (CompanyPreferences)repository.GetPreferences(unitOfWork);
+                    preferences.DaysInFirstAgePeriod = 30;
+                    preferences.DefaultCustomerTaxStatusTaxCodeId = gst.Id;
+                    preferences.DefaultCustomerFreightTaxCodeId = gst.Id;
+                    preferences.DefaultSupplierTaxStatusTaxCodeId = gst.Id;
+                    preferences.DefaultSupplierFreightTaxCodeId = gst.Id;
+                    repository.Insert(unitOfWork, preferences);
+                    unitOfWork.SubmitChanges();
+                }
+                file.Connection.RemoveCachedConnection();
+
+                using (var unitOfWork = DataContextFactory.GetDataContext(file.Connection, true))
+                {
+                    Assert.Equal(30, ((CompanyPreferences)Assert.Single(repository.GetAllItemsE(unitOfWork))).DaysInFirstAgePeriod);
+                }
+            }
+        }
+
         private static ISAPITaxCode NewTaxCode(ITaxCodeRepository repository, string code, TaxCodeType type)
         {
             var taxCode = repository.GetNewItem();
@@ -569,38 +611,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
             job.IsHeader = isHeader;
             job.ParentJobId = parentId;
             return job;
-        }
-
-        /// <summary>
-        /// The host's part: it hands the company file no services.
-        /// </summary>
-        private sealed class NoServicesApplication : IApplication
-        {
-            public ICloudContext CloudContext => null;
-
-            public T CreateService<T>(ICompanyFile companyFile) where T : class => null;
-
-            public Guid GetCreationFileId(ICompanyFile companyFile, string libraryPath, int serviceLocatorPortNumber) => Guid.Empty;
-        }
-
-        private sealed class TwoTierServiceContext : IServiceContext
-        {
-            public VALNEVIK.Huxley.API.Enums.TierMode Mode => VALNEVIK.Huxley.API.Enums.TierMode.TwoTier;
-            public string HuxleyVersion { get; set; }
-            public string ApplicationLicenceXml { get; set; }
-            public string GetCacheKey() => Mode.ToString();
-            public string MyUsername { get; set; }
-            public string MyPassword { get; set; }
-            public Guid? MyUserId { get; set; }
-            public string LoggedInMyUsername { get; set; }
-            public Guid? CompanyFileId { get; set; }
-            public string CompanyFileUsername { get; set; }
-            public string CompanyFilePassword { get; set; }
-            public Guid[] MissingCompanyFiles { get; set; }
-            public Guid[] UnavailableCompanyFiles { get; set; }
-            public string ServicesUrl { get; set; }
-            public string IdentityProviderUrl { get; set; }
-            public void CloudSignOut() { }
         }
     }
 }
