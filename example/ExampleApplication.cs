@@ -9,7 +9,7 @@ namespace VALNEVIK.Huxley.Example
 {
     /// <summary>
     /// Stands in for the host application that hands a company file its services. The licence
-    /// service refuses; login, users, the company record and accounting properties are handed on
+    /// service refuses; login, users, roles, the company record and accounting properties are handed on
     /// to the library's own logic; for every other service it has none (null), so what needs one
     /// stops where the company file asks for it.
     /// </summary>
@@ -46,6 +46,10 @@ namespace VALNEVIK.Huxley.Example
             if (typeof(T) == typeof(IUserService))
             {
                 return (T)(object)new CompanyFileUserService(sapiCompanyFile);
+            }
+            if (typeof(T) == typeof(IRoleService))
+            {
+                return (T)(object)new CompanyFileRoleService(sapiCompanyFile);
             }
             if (typeof(T) == typeof(ICompanyService))
             {

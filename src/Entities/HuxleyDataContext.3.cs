@@ -287,6 +287,27 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
 			RegisterSqliteColumnTypes(modelBuilder);
 			RegisterPropertyFieldMappings(modelBuilder);
+			RegisterSeededColumnOrders(modelBuilder);
+		}
+
+		/// <summary>
+		/// The tables SQLCompactCompanyFileManager seeds by column position keep the layout its
+		/// writers count on: the key, the row version and UID, the foreign keys, then the other
+		/// columns, each group by name.
+		/// </summary>
+		private static void RegisterSeededColumnOrders(ModelBuilder modelBuilder)
+		{
+			var seededTables = new[] { "Account", "TaxCode", "CompanySendEmailProfile", "CompanySettings", "CompanyPreferences" };
+			foreach (var entityType in modelBuilder.Model.GetEntityTypes().Where(e => seededTables.Contains(e.GetTableName())))
+			{
+				var order = 0;
+				foreach (var property in entityType.GetProperties()
+					.OrderBy(p => p.IsPrimaryKey() ? 0 : IsRowVersion(p) || p.Name == "UID" ? 1 : p.IsForeignKey() ? 2 : 3)
+					.ThenBy(p => p.GetColumnName(), StringComparer.Ordinal))
+				{
+					property.SetColumnOrder(order++);
+				}
+			}
 		}
 
 		/// <summary>

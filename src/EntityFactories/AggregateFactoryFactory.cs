@@ -255,6 +255,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 			RegisterAggregateFactory(typeof(ISAPITransferMoneyEventTemplate), typeof(TransferMoneyTemplateFactory));
 			RegisterAggregateFactory(typeof(ISAPIUserPreferences), typeof(UserPreferencesFactory));
 			RegisterAggregateFactory(typeof(ISAPICompanyPreferences), typeof(CompanyPreferencesFactory));
+			RegisterAggregateFactory(typeof(ISAPICompanySettings), typeof(AggregateFactory<ISAPICompanySettings, Entities.CompanySettings>));
 			RegisterAggregateFactory(typeof(ISAPIAuditHistory), typeof(AuditHistoryFactory));
 
 			#region " Time Billing "

@@ -561,6 +561,27 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
                 .Where(c => c.TaxCodeOwnerRecordId == groupId).Select(c => c.TaxCodeElementRecordId.Value).OrderBy(i => i).ToArray();
         }
 
+        [Fact]
+        public void CompanySettings_OfANewFile_AreANewItemThatIsStoredOnInsert()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var repository = (ICompanySettingsRepository)_repositories.GetRepository<ISAPICompanySettings>();
+                using (var unitOfWork = DataContextFactory.GetDataContext(file.Connection, false))
+                {
+                    var settings = (CompanySettings)repository.GetSettings(unitOfWork);
+                    settings.BackupDirName = "Backups";
+                    repository.Insert(unitOfWork, settings);
+                    unitOfWork.SubmitChanges();
+                }
+
+                using (var unitOfWork = DataContextFactory.GetDataContext(file.Connection, true))
+                {
+                    Assert.Equal("Backups", ((CompanySettings)repository.GetSettings(unitOfWork)).BackupDirName);
+                }
+            }
+        }
+
         private static ISAPIJob NewJob(IJobRepository repository, string number, bool isHeader, int? parentId)
         {
             var job = (Job)repository.GetNewItem();

@@ -109,6 +109,31 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
             }
         }
 
+        [Fact]
+        public void UserAccountUsagesInSystem_FindsAUserWhoPostedAJournal()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var repositories = new RepositoryFactory(new ProductProfile());
+                var users = (IUserRepository)repositories.GetRepository<ISAPIUser>();
+                var ben = (User)users.GetNewItem("Ben");
+                var carl = (User)users.GetNewItem("Carl");
+                Seed(file, context =>
+                {
+                    context.GetTable<User>().InsertOnSubmit(ben);
+                    context.GetTable<User>().InsertOnSubmit(carl);
+                });
+                Seed(file, context => context.GetTable<JournalTransaction>().InsertOnSubmit(
+                    new JournalTransaction { DateOccurred = new DateTime(2026, 3, 2), UserId = ben.RecordID }));
+
+                using (var unitOfWork = DataContextFactory.GetDataContext(file.Connection, true))
+                {
+                    Assert.True(users.HasUsage(unitOfWork, ben.RecordID));
+                    Assert.False(users.HasUsage(unitOfWork, carl.RecordID));
+                }
+            }
+        }
+
         private static void Seed(CompanyFileDatabase file, Action<IDataContext> insert)
         {
             using (var unitOfWork = DataContextFactory.GetDataContext(file.Connection, false))

@@ -29,8 +29,7 @@ namespace VALNEVIK.Huxley.DataUpgrader
             }
 
             var storedMajorVersion = ReadSchemaMajorVersion();
-            // A file whose schema was just built from the model holds no version row yet; it is
-            // already of the program's version.
+            // A file without a version row records no version to check.
             if (storedMajorVersion == null || storedMajorVersion.Value == targetMajorVersion)
             {
                 return;

@@ -60,9 +60,9 @@ namespace VALNEVIK.Huxley.VersionIndependent.Utilities.SQL
         }
 
         /// <summary>
-        /// Creates the database file and runs the schema script on it
-        /// (<see cref="DatabaseManagerFactory.SchemaScriptProvider"/>). An existing file is not
-        /// overwritten.
+        /// Creates the database file, runs the schema script on it
+        /// (<see cref="DatabaseManagerFactory.SchemaScriptProvider"/>) and records the version it is
+        /// made for in DbVersionInfo. An existing file is not overwritten.
         /// </summary>
         public virtual void Create(Version productVersion, int featureSetMask)
         {
@@ -84,6 +84,15 @@ namespace VALNEVIK.Huxley.VersionIndependent.Utilities.SQL
             using (var transaction = connection.BeginTransaction())
             {
                 ExecuteNonQuery(schemaScriptProvider(connection), transaction);
+                using (var command = CreateCommand("INSERT INTO \"DbVersionInfo\" (\"SchemaMajorVersion\", \"SchemaMinorVersion\", \"DateCreated\", \"ProductVersion\", \"FeatureSetMask\") VALUES (@major, @minor, @created, @productVersion, @featureSetMask);", transaction))
+                {
+                    command.Parameters.AddWithValue("@major", productVersion.Major);
+                    command.Parameters.AddWithValue("@minor", productVersion.Minor);
+                    command.Parameters.AddWithValue("@created", DateTime.Now);
+                    command.Parameters.AddWithValue("@productVersion", productVersion.ToString());
+                    command.Parameters.AddWithValue("@featureSetMask", featureSetMask);
+                    command.ExecuteNonQuery();
+                }
                 transaction.Commit();
             }
         }
