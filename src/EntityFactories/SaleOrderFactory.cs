@@ -170,7 +170,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
             item.SourceTemplateId = null;//so we don't get confused with the source above
             item.DocumentActionIntended = source.DocumentActionIntended;
             // This is set after the bulk copy so any status carried from the quote is overridden.
-            item.Status = (int)SaleOrderStatus.NotFilled;//not filled
+            item.Status = SaleOrderStatus.NotFilled;//not filled
 
             foreach (ISAPISaleQuoteLineBase line in source.Lines)
             {

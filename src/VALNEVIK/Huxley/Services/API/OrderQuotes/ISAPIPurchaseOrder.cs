@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
@@ -13,6 +14,8 @@ namespace VALNEVIK.Huxley.Services.API.OrderQuotes
         IDictionary<string, PropertyObject> Properties { get; }
 
         int? CardId { get; set; }
+
+        DateTime DateOccurred { get; set; }
 
         string Address { get; set; }
 

@@ -1,18 +1,24 @@
+using System;
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Entities.Lines;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.API.ValueObjects;
 
 namespace VALNEVIK.Huxley.Services.API.OrderQuotes
 {
-    public interface ISAPISaleOrder : IAggregateRoot
+    public interface ISAPISaleOrder : IAggregateRoot, ISaleOrder
     {
         ITerm CreditTerms { get; }
 
         IList<ISaleOrderLineBase> Lines { get; }
 
         IDictionary<string, PropertyObject> Properties { get; }
+
+        int? CardId { get; set; }
+
+        DateTime DateOccurred { get; set; }
 
         string Address { get; set; }
 
@@ -31,8 +37,6 @@ namespace VALNEVIK.Huxley.Services.API.OrderQuotes
         DocumentAction DocumentActionIntended { get; set; }
 
         string ForeignCurrencyCode { get; set; }
-
-        int Status { get; set; }
 
         int? OriginatingQuoteId { get; set; }
     }
