@@ -28,11 +28,20 @@ namespace VALNEVIK.Huxley.BusinessLayer.Utilities
         }
 
         /// <summary>
-        /// The same copy, with T the type the destination is seen as.
+        /// The same copy, with T the type the destination is seen as; the properties of every
+        /// interface of the destination that extends T (a line's own interface) are copied too.
         /// </summary>
         public static T CopyReferenceAndValueType<T>(this T destinationObject, object sourceObject)
             where T : IDomainObject
         {
+            foreach (var proto in destinationObject.GetType().GetInterfaces().Where(type => type != typeof (T) && typeof (T).IsAssignableFrom(type)))
+            {
+                typeof (CloneFactory<,,>)
+                    .MakeGenericType(proto, sourceObject.GetType(), destinationObject.GetType())
+                    .InvokeMember("Clone", BindingFlags.Public | BindingFlags.InvokeMethod | BindingFlags.Static, null, null,
+                        new[] {sourceObject, destinationObject});
+            }
+
             return (T)CopyReferenceAndValueType<T>((object)destinationObject, sourceObject);
         }
 

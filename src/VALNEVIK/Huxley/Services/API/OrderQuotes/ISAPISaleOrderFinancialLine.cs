@@ -1,8 +1,9 @@
 using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Entities.Lines;
 
 namespace VALNEVIK.Huxley.Services.API.OrderQuotes
 {
-    public interface ISAPISaleOrderFinancialLine : ISAPISaleOrderLineBase, IFinancialLineBase
+    public interface ISAPISaleOrderFinancialLine : ISAPISaleOrderLineBase, IFinancialLineBase, ISaleOrderFinancialLine
     {
     }
 }
