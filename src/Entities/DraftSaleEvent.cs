@@ -76,8 +76,9 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
       base.PrepareForUpdate();
       _lineCollectionFacet.PrepareForUpdate();
       // Writes the edited credit-terms value object back onto Term before saving; without this,
-      // changes made through CreditTerms would not be stored.
-      Term.ConvertValueObjectToDataEntity(Term, CreditTermsInternal);
+      // changes made through CreditTerms would not be stored. CreditTermsInternal is read first,
+      // since it creates the Term when there is none.
+      Term.ConvertValueObjectToDataEntity(termVO: CreditTermsInternal, term: Term);
     }
 
     public override void PrepareForDelete()
@@ -89,7 +90,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
     {
       base.PrepareForInsert();
       _lineCollectionFacet.PrepareForInsert();
-      Term.ConvertValueObjectToDataEntity(Term, CreditTermsInternal);
+      Term.ConvertValueObjectToDataEntity(termVO: CreditTermsInternal, term: Term);
       // The cached total is taken after the lines are prepared, so it reflects their state at
       // insert time.
       CachedAmount = GetAmount();

@@ -294,6 +294,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
 			RegisterAggregateFactory(typeof(ISAPIFormPaymentSettings), typeof(FormPaymentSettingsFactory));
 			RegisterAggregateFactory(typeof(ISAPIBusinessEventLifeTimeEvent), typeof(BusinessEventLifeTimeEventFactory));
 			RegisterAggregateFactory(typeof(ISAPIDraftEntity), typeof(DraftEntityFactory));
+			RegisterAggregateFactory(typeof(ISAPIDraftSaleEvent), typeof(AggregateFactory<ISAPIDraftSaleEvent, Entities.DraftSaleEvent>));
 		}
 
 		/// <summary>
