@@ -269,12 +269,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 
 		public IEnumerable<ISAPISaleEvent> GetSalesByCustomerAndOpenStatus(IUnitOfWork uow, int customerId, bool isOpen)
 		{
-			return uow.GetTable<BusinessEvent>().OfType<SaleEvent>().Where(s => s.CardId == customerId && s.IsOpen == isOpen);
+			return uow.GetTable<BusinessEvent>().OfType<SaleEvent>().Where(s => s.CardId == customerId).AsEnumerable().Where(s => s.IsOpen == isOpen);
 		}
 
 		public IEnumerable<ISAPISaleEvent> GetSalesByCustomerAndCreditStatus(IUnitOfWork uow, int customerId, bool isCredit)
 		{
-			return uow.GetTable<BusinessEvent>().OfType<SaleEvent>().Where(s => s.CardId == customerId && s.IsOverpaid == isCredit);
+			return uow.GetTable<BusinessEvent>().OfType<SaleEvent>().Where(s => s.CardId == customerId).AsEnumerable().Where(s => s.IsOverpaid == isCredit);
 		}
 
 		public int GetSalesByCustomer(ISAPICompanyFile companyFile, int customerId, int[] eventIds)
@@ -285,7 +285,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 
 			using (var uow = companyFile.GetNewUnitOfWork(true))
 			{
-				return uow.GetTable<BusinessEvent>().OfType<SaleEvent>().Count(s => s.CardId == customerId && eventIds.Contains(s.RecordID));
+				return uow.GetTable<BusinessEvent>().OfType<BaseTransferEvent>().Count(s => s.CardId == customerId && eventIds.Contains(s.RecordID));
 			}
 		}
 
