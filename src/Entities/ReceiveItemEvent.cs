@@ -97,7 +97,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
         /// <summary>
         /// Base and line preparation run first so that line amounts and tax transactions are
-        /// settled before the foreign totals are cached from them.
+        /// settled before the totals are cached from them.
         /// </summary>
         public override void PrepareForInsert()
         {
@@ -107,8 +107,10 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             // Lines without a tax transaction are dropped so the tax sum below never dereferences
             // null; with no such lines the cached tax is zero.
             List<IReceiveItemEventLine> lines = Lines.Where(l => l.TaxTransaction != null).ToList();
+            CachedAmount = GetAmount();
+            CachedTaxAmount = lines.Sum(a => a.TaxTransaction.EffectiveTaxAmount.Value);
             // Foreign totals are cached only when a foreign currency is set; for local purchases
-            // the cached fields are left as they were.
+            // the cached foreign fields are left as they were.
             if (IsForeignPurchase)
             {
                 CachedAmountForeign = GetAmountForeign();
@@ -127,7 +129,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         }
 
         /// <summary>
-        /// Repeats the insert-time caching so foreign totals and tax stay in step with any edited
+        /// Repeats the insert-time caching so totals and tax stay in step with any edited
         /// lines.
         /// </summary>
         public override void PrepareForUpdate()
@@ -136,6 +138,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             _lineCollectionFacet.PrepareForUpdate();
 
             List<IReceiveItemEventLine> lines = Lines.Where(l => l.TaxTransaction != null).ToList();
+            CachedAmount = GetAmount();
+            CachedTaxAmount = lines.Sum(a => a.TaxTransaction.EffectiveTaxAmount.Value);
             if (IsForeignPurchase)
             {
                 CachedAmountForeign = GetAmountForeign();
