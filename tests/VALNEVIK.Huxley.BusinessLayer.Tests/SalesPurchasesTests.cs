@@ -11,6 +11,7 @@ using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.EntityFactories;
 using VALNEVIK.Huxley.BusinessLayer.Framework.Core;
 using VALNEVIK.Huxley.BusinessLayer.Repositories;
+using VALNEVIK.Huxley.Example;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Services.API.Events;
 using VALNEVIK.Huxley.Services.API.OrderQuotes;
@@ -207,6 +208,13 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
                     var sale = (SaleEvent)repositories.GetRepository<ISAPISaleEvent>().GetItemById(uow, saleId);
                     Assert.Equal(165m, sale.PaidToDate.Value);
                     Assert.False(sale.IsOpen);
+                    var sales = (ISaleEventRepository)repositories.GetRepository<ISAPISaleEvent>();
+                    Assert.Equal(new[] { saleId }, sales.GetSalesByCustomerAndOpenStatus(uow, seed.Customer, false).Select(s => s.Id));
+                    Assert.Equal(new[] { saleId }, sales.GetSalesByCustomerAndCreditStatus(uow, seed.Customer, false).Select(s => s.Id));
+                    var context = new ExampleServiceContext("1.0");
+                    var companyFile = new CompanyFile(new ExampleApplication(context), file.Connection, context, null, null);
+                    Assert.Equal(2, sales.GetSalesByCustomer(companyFile, seed.Customer, new[] { saleId, paymentId }));
+                    companyFile.Dispose();
                 }
             }
         }
@@ -625,7 +633,123 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
                     Assert.Equal(itemId, line.ItemId);
                     Assert.Equal(10m, line.UnitCount);
                     Assert.Equal(45m, ((IBaseTransferEventBase)receipt).Amount.Value);
+                    Assert.Equal(45m, receipt.CachedAmount);
+                    Assert.Equal(4.5m, receipt.CachedTaxAmount);
                     Assert.Equal(seed.Supplier, receipt.CardId);
+                }
+
+                using (var uow = Open(file))
+                {
+                    var receipt = (ReceiveItemEvent)repositories.GetRepository<ISAPIReceiveItemEvent>().GetItemById(uow, receiptId);
+                    ((ReceiveItemEventLine)receipt.Lines.Single()).UnitCount = 14m;
+                    repositories.GetRepository<ISAPIReceiveItemEvent>().Update(uow, receipt);
+                    uow.SubmitChanges();
+                    Assert.Equal(63m, receipt.CachedAmount);
+                }
+            }
+        }
+
+        [Fact]
+        public void SaleQuote_TurnsIntoAnOrder_WithItsCustomerDateAndLines()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var seed = SeedSetup(file);
+                var factories = new AggregateFactoryFactory(Profile);
+                var repositories = new RepositoryFactory(Profile);
+                int quoteId;
+                using (var uow = Open(file))
+                {
+                    var quoteFactory = (ISaleQuoteFactory)factories.GetAggregateFactory<ISAPISaleQuote>();
+                    var quote = (SaleQuote)quoteFactory.GetNewItem();
+                    quote.CardId = seed.Customer;
+                    quote.DateOccurred = new DateTime(2026, 4, 1);
+                    quote.EventId = "Q0000002";
+                    var line = (SaleQuoteLine)quoteFactory.GetNewLine();
+                    line.AccountId = seed.Income;
+                    line.Amount = 40m;
+                    ((ITaxableLine)line).TaxTransaction = Tax(seed, 4m);
+                    quote.Lines.Add(line);
+                    repositories.GetRepository<ISAPISaleQuote>().Insert(uow, quote);
+                    uow.SubmitChanges();
+                    quoteId = quote.Id;
+                }
+
+                using (var uow = Open(file))
+                {
+                    var quote = repositories.GetRepository<ISAPISaleQuote>().GetItemById(uow, quoteId);
+                    var order = (SaleOrder)((ISaleOrderFactory)factories.GetAggregateFactory<ISAPISaleOrder>()).GetSaleOrder(quote);
+                    Assert.Equal(seed.Customer, order.CardId);
+                    Assert.Equal(new DateTime(2026, 4, 1), order.DateOccurred);
+                    var line = (SaleOrderLine)order.Lines.Single();
+                    Assert.Equal(seed.Income, line.AccountId);
+                    Assert.Equal(40m, line.Amount);
+                    order.EventId = "SO000002";
+                    repositories.GetRepository<ISAPISaleOrder>().Insert(uow, order);
+                    uow.SubmitChanges();
+                    Assert.Equal(40m, order.CachedAmount);
+                }
+            }
+        }
+
+        [Fact]
+        public void PurchaseQuote_TurnsIntoAnOrder_AndTheOrderIntoABill_WithTheirDateAndLineAmounts()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var seed = SeedSetup(file);
+                var factories = new AggregateFactoryFactory(Profile);
+                var repositories = new RepositoryFactory(Profile);
+                int quoteId;
+                using (var uow = Open(file))
+                {
+                    var quoteFactory = (IPurchaseQuoteFactory)factories.GetAggregateFactory<ISAPIPurchaseQuote>();
+                    var quote = (PurchaseQuote)quoteFactory.GetNewItem();
+                    quote.CardId = seed.Supplier;
+                    quote.DateOccurred = new DateTime(2026, 4, 1);
+                    quote.EventId = "PQ000001";
+                    var line = (PurchaseQuoteLine)quoteFactory.GetNewLine();
+                    line.AccountId = seed.Expense;
+                    line.Amount = 150m;
+                    ((ITaxableLine)line).TaxTransaction = Tax(seed, 15m);
+                    quote.Lines.Add(line);
+                    repositories.GetRepository<ISAPIPurchaseQuote>().Insert(uow, quote);
+                    uow.SubmitChanges();
+                    quoteId = quote.Id;
+                }
+
+                using (var uow = Open(file))
+                {
+                    var quote = repositories.GetRepository<ISAPIPurchaseQuote>().GetItemById(uow, quoteId);
+                    var order = (PurchaseOrder)((IPurchaseOrderFactory)factories.GetAggregateFactory<ISAPIPurchaseOrder>()).GetNewItem(quote);
+                    Assert.Equal(new DateTime(2026, 4, 1), order.DateOccurred);
+                    order.EventId = "PO000001";
+                    repositories.GetRepository<ISAPIPurchaseOrder>().Insert(uow, order);
+                    uow.SubmitChanges();
+
+                    var bill = (PurchaseEvent)((IPurchaseEventFactory)factories.GetAggregateFactory<ISAPIPurchaseEvent>()).GetNewItem(order);
+                    Assert.Equal(150m, ((PurchaseEventLine)bill.Lines.Single()).Amount);
+                }
+            }
+        }
+
+        [Fact]
+        public void DraftSaleInvoice_FromItsFactory_IsSavedWithItsCreditTermsUntouched()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var seed = SeedSetup(file);
+                var factories = new AggregateFactoryFactory(Profile);
+                using (var uow = Open(file))
+                {
+                    var draft = (DraftSaleEvent)factories.GetAggregateFactory<ISAPIDraftSaleEvent>().GetNewItem();
+                    draft.AccountId = seed.Receivable;
+                    draft.CardId = seed.Customer;
+                    draft.DateOccurred = new DateTime(2026, 6, 1);
+                    draft.Lines.Add(new DraftSaleEventLine { AccountId = seed.Income, TaxCodeId = seed.TaxCode, Amount = 70m, Description = "Repairs" });
+                    new RepositoryFactory(Profile).GetRepository<ISAPIDraftSaleEvent>().Insert(uow, draft);
+                    uow.SubmitChanges();
+                    Assert.Equal(70m, draft.CachedAmount);
                 }
             }
         }
