@@ -67,15 +67,11 @@ namespace VALNEVIK.Huxley.BusinessLayer.Utilities
 		}
 
 		/// <summary>
-		/// The hash also includes the foreign accessor, which Equals ignores.
+		/// The hash uses the local value only, as Equals does.
 		/// </summary>
 		public override int GetHashCode()
 		{    
-			 HashGenerator hashGenerator = new HashGenerator();
-			 hashGenerator
-				.Include(LocalAmountAccessor)
-				.Include(ForeignAmountAccessor);
-			 return hashGenerator.GetHashCode();
+			 return this.Value.GetHashCode();
 		}
 		#endregion
 
