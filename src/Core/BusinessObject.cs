@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Runtime.Serialization;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Enums;
@@ -22,6 +23,13 @@ namespace VALNEVIK.Huxley.BusinessLayer.Core
 		private bool _onLoadSupported = true;
 		[NonSerialized]
 		private bool _onLoadInvoked;
+
+		[OnDeserializing]
+		private void ResetLoadFlagsOnDeserializing(StreamingContext context)
+		{
+			_onLoadSupported = true;
+			_onLoadInvoked = false;
+		}
 
 		protected BusinessObject() { }
 
