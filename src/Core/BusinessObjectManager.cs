@@ -138,6 +138,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Core
         {
 	        // Ids are boxed to object so that each one fills its own placeholder in the OR chain.
 	        var searchParams = BusinessObjectExpression.In("RecordID", ids.Select(x => (object) x).ToArray());
+			if (searchParams.ParamsArray.Length == 0)
+				return Enumerable.Empty<TInterface>().AsQueryable();
 			return  Table.Where(searchParams.Query,searchParams.ParamsArray);
         }
 
