@@ -420,6 +420,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Core
 			Application.CreateService<IUserService>(this).Logout(_loginSession.SessionId, _loginSession.User.UserName);
 			_lookupSession = null;
 			_loginSession = null;
+			_entitlements = null;
 
 			// For proxy (cloud) files, the cached tokens and authentication entries for this
 			// company file are discarded after the session ends.
@@ -461,8 +462,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Core
 			{
 				var user = CurrentUser;
 				if (user == null) return null;
-				// Entitlements are cached once per login session. The cache is cleared only when a
-				// lookup session is resolved in CurrentUser, not on Logout or
+				// Entitlements are cached once per login session. The cache is cleared when a
+				// lookup session is resolved in CurrentUser, on Logout and on
 				// SetLoginSession(ILoginSession).
 				if (_entitlements == null)
 				{
@@ -1038,6 +1039,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Core
 		public void SetLoginSession(ILoginSession session)
 		{
 			_loginSession = session;
+			_entitlements = null;
 		}
 
 		public void SetLoginSession(Guid session, string userName)
