@@ -678,10 +678,10 @@ namespace VALNEVIK.Huxley.BusinessLayer.Core
             var uow = (IUnitOfWork)e.DataSession;
             // The partner setting comes from the database, not from the batch being saved.
             // accountSettingB is dereferenced without a null check, so a stored row for the
-            // partner type is expected. Two null AccountIds compare equal and fail the rule.
+            // partner type is expected. Two null AccountIds do not count as the same account.
             var accountSettingB = DefaultAccountSettingsRepository.GetDefaultAccount(uow, accountSettingBType);
 
-            if (accountSettingA.AccountId == accountSettingB.AccountId)
+            if (accountSettingA.AccountId != null && accountSettingA.AccountId == accountSettingB.AccountId)
             {
                 e.Result.Code = code;
                 return false;
