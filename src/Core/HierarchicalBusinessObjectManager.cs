@@ -267,6 +267,11 @@ namespace VALNEVIK.Huxley.BusinessLayer.Core
             // Each ID becomes a numbered parameter, e.g. IDs 4 and 9 give "(RecordID == @0) ||
             // (RecordID == @1)" with parameters [4, 9].
             var expParams = ids.Select(x => (object)x).ToArray();
+            if (expParams.Length == 0)
+            {
+                return this.Table.OfType<TEntity>().Where(e => false);
+            }
+
             var builder = new StringBuilder();
             for (var i = 0; i < expParams.Length; i++)
             {
@@ -277,7 +282,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Core
                 }
             }
 
-            // An empty ID list produces an empty query string.
+            // An empty ID list has already returned an empty result above.
             var exp = new BusinessObjectExpression(builder.ToString(), expParams);
             return this.Table.OfType<TEntity>().Where(exp.Query, exp.ParamsArray);
         }
