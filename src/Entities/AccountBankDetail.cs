@@ -496,7 +496,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// <summary>
         /// Builds a record from a flat joined query row whose columns carry the AccountBankDetail
         /// prefix. Fields are set directly, so no change events or detection run and parent objects
-        /// stay unloaded. BankAccountType is not read from the row and stays 0.
+        /// stay unloaded. BankAccountType is read from the row like the other columns.
         /// </summary>
         internal static AccountBankDetail CreateFromDynamic(dynamic abdDynamic)
         {
@@ -521,6 +521,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             payeDetail._IncludeSelfBalancingTransaction = abdDynamic.AccountBankDetailIncludeSelfBalancingTransaction;
         
             payeDetail._BankingDetailsId = abdDynamic.AccountBankDetailBankingDetailsId;
+        
+            payeDetail._BankAccountType = abdDynamic.AccountBankDetailBankAccountType;
 
 
             return payeDetail;
