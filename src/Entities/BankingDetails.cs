@@ -714,8 +714,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         {
             // Only BankName is assigned through its property, so only that field raises change
             // events and forces change detection here; every other value goes straight into its
-            // backing field. FinancialInstitutionName is never read from the row, so it stays null
-            // on an entity built this way. If a column alias is missing, the dynamic read fails at
+            // backing field. If a column alias is missing, the dynamic read fails at
             // runtime.
             var entity = new BankingDetails { 
                     _RecordID = dynObj.BankingDetailsRecordID,
@@ -727,7 +726,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                     _Detail1 = dynObj.BankingDetailsDetail1,
                     _Detail2 = dynObj.BankingDetailsDetail2,
                     _Detail3 = dynObj.BankingDetailsDetail3,
-                    _ABAAccountNumber = dynObj.BankingDetailsABAAccountNumber,};
+                    _ABAAccountNumber = dynObj.BankingDetailsABAAccountNumber,
+                    _FinancialInstitutionName = dynObj.BankingDetailsFinancialInstitutionName,};
 
             return entity;
         }
