@@ -173,9 +173,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
 		protected virtual decimal GetAmount()
 		{
-			// Reads from _amount, which is built from GetAmount itself; an override must not rely
-			// on this base version or the value calls back into itself.
-			return _amount.ValueInLocalCurrency;
+			// Reads the stored local-currency amount; a missing amount counts as zero.
+			return _Amount.GetValueOrDefault();
 		}
 
 		protected virtual decimal GetAmountForeign()
