@@ -16,7 +16,7 @@ using VALNEVIK.Huxley.Utilities.Context;
 namespace VALNEVIK.Huxley.BusinessLayer.Entities
 {
 	/// <summary>
-	/// Only _amount and the navigation fields are skipped; _amount is rebuilt in OnDeserialized.
+	/// Only _amount, _roundedAmount and the navigation fields are skipped; the amount wrappers are rebuilt in OnDeserialized.
 	/// </summary>
 	[Serializable]
 	public class BuildItemEventLine : BusinessEventLine, ISAPIBuildItemEventLine, IBuildItemEventLine, IFinancialInventoryEventLine, IInventoryAmountEventLine, IInventoryBasedEventLine, IAmountsLine, ILine<BuildItemEvent>, ICloneable<BuildItemEventLine>, IOrderedLine
@@ -38,6 +38,9 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
 		[NonSerialized]
 		private IMutableAmount _amount;
+
+		[NonSerialized]
+		private IMutableAmount _roundedAmount;
 
 		private BuildItemEvent _parent;
 
@@ -391,15 +394,15 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 					}
 					return _amount;
 				}
-				if (_amount == null)
+				if (_roundedAmount == null)
 				{
 					// The rounded amount is captured once when the wrapper is built, so later
-					// changes to UnitAmount or UnitCount are not reflected until _amount is
+					// changes to UnitAmount or UnitCount are not reflected until _roundedAmount is
 					// rebuilt. Example: 1.005 × 3 = 3.015, which Math.Round's default banker's
 					// rounding gives as 3.02.
 					InitializeRoundedAmount();
 				}
-				return _amount;
+				return _roundedAmount;
 			}
 		}
 		#endregion
@@ -581,17 +584,20 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
 			// Setting this wrapper only changes the captured local; the Amount property is never
 			// written.
-			_amount = new MutableAmount(() => roundedAmount, _v => { roundedAmount = _v; } /* can't actually set value */ );
+			_roundedAmount = new MutableAmount(() => roundedAmount, _v => { roundedAmount = _v; } /* can't actually set value */ );
 		}
 
 		[System.Runtime.Serialization.OnDeserialized]
 		void OnDeserialized(System.Runtime.Serialization.StreamingContext streamingContext)
 		{
-			// The rounded wrapper is built last and replaces the live one, so after
-			// deserialization both interface views of Amount use the rounded value.
-			// InitializeRoundedAmount throws if UnitAmount or UnitCount is null.
+			// The live wrapper and the rounded wrapper are kept in separate fields, so the
+			// IBuildItemEventLine view of Amount keeps writing the stored Amount. The rounded
+			// wrapper is built only when UnitAmount and UnitCount both have values.
 			InitializeAmount();
-			InitializeRoundedAmount();
+			if (UnitAmount.HasValue && UnitCount.HasValue)
+			{
+				InitializeRoundedAmount();
+			}
 		}
 
 		#region Copy
