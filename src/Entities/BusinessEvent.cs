@@ -1854,6 +1854,11 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             {
                 newBusinessEvent._OnlinePaymentMethod = businessEvent.OnlinePaymentMethod;
             }
+
+            if (((IDictionary<string, object>)businessEvent).ContainsKey("IsExcludedFromReportablePayments"))
+            {
+                newBusinessEvent._IsExcludedFromReportablePayments = businessEvent.IsExcludedFromReportablePayments;
+            }
         }
 	}
 }
