@@ -175,7 +175,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
               }
               else
               {
-                hasCity = false;
+                hasCity = address.City != String.Empty;
               }
 
               if (address.PostalCode != String.Empty)
