@@ -316,7 +316,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             : this()
         {
             CopyEntity(source);
-            Address = source.Address.Clone();
+            Address = source.Address?.Clone();
         }
         
         public CardAddress Clone()
