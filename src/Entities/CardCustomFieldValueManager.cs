@@ -17,12 +17,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         }
 
         /// <summary>
-        /// Filters on RecordID, so the card id is compared with the value row's own id and at most
-        /// one row is expected. The result is a lazy query.
+        /// Filters on CardRecordId, so every value row that belongs to the card is returned.
+        /// The result is a lazy query.
         /// </summary>
         public IEnumerable<ISAPICardCustomFieldValue> GetCardCustomFieldValueTypes(int cardId)
         {
-             return Table.Where(a => a.RecordID == cardId);
+             return Table.Where(a => a.CardRecordId == cardId);
             
         }
     }
