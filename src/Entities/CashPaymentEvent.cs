@@ -516,6 +516,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             if (ForeignCurrencyId != null)
             {
                 CachedAmountForeign = GetAmountForeign();
+                InitializeEffectiveTaxAmountForeign();
                 CachedTaxAmountForeign = ((ICashPaymentEvent)this).EffectiveTaxAmountForeign;
             }
         }
