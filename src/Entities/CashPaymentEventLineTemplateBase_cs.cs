@@ -279,9 +279,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         {
             get
             {
-                // Reading through this interface throws when AccountId has no value, even though
-                // the return type is nullable.
-                return this.AccountId.Value;
+                // Reading through this interface returns null when AccountId has no value.
+                return this.AccountId;
             }
             set
             {
