@@ -377,7 +377,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             base.Copy(other);
             // Clone copies the tracked line list, including its record of removed lines, from the
             // source template.
-            _lines = other._lines.Clone();
+            _lines = other._lines?.Clone();
         }
 
         /// <summary>
@@ -483,15 +483,15 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         {
             base.PrepareForUpdate();
 
-            // Every line is cast to CashPaymentEventLineTemplate here, so a line of another
-            // derived type throws InvalidCastException.
-            foreach (CashPaymentEventLineTemplate line in Lines)
+            // Every line is taken as CashPaymentEventLineTemplateBase here, so lines of any
+            // derived type are accepted.
+            foreach (CashPaymentEventLineTemplateBase line in Lines)
             {
                 BusinessEventLineTemplate.Add(line);
                 ((IPersistable)line).PrepareForUpdate();
             }
 
-            foreach (CashPaymentEventLineTemplate line in TrackingLines.Removed)
+            foreach (CashPaymentEventLineTemplateBase line in TrackingLines.Removed)
             {
                 // Removed lines are taken out of the mapped collection, which also clears their
                 // parent through the detach callback.
