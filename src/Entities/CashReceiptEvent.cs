@@ -638,8 +638,9 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         private void UpdateCachedAmounts()
         {
             CachedAmount = this.GetAmount();
-            // The tax cache is taken from EffectiveTaxAmount, which is built once and then reused.
-            // Changes to the lines after the first read are not picked up by it.
+            // The tax cache is taken from EffectiveTaxAmount, which is rebuilt here from the
+            // current lines before it is read.
+            InitializeEffectiveTaxAmount();
             CachedTaxAmount = ((ICashReceiptEvent)this).EffectiveTaxAmount.ValueInLocalCurrency;
             
             // Foreign cached amounts are only refreshed for foreign currency receipts. For local
@@ -649,6 +650,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                 return;
             }
             CachedAmountForeign = this.GetAmountForeign();
+            InitializeEffectiveTaxAmountForeign();
             CachedTaxAmountForeign = this.EffectiveTaxAmountForeign;
         }
 
