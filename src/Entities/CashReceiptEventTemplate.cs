@@ -415,10 +415,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
             foreach (ICashReceiptEventLineTemplateBase line in this.Lines)
             {
-                // Casts to CashReceiptEventLineTemplate rather than the base type, so any other
-                // line subtype in Lines throws InvalidCastException here; PrepareForInsert casts
-                // to the base type only.
-                this.BusinessEventLineTemplate.Add((CashReceiptEventLineTemplate)line);
+                // Casts to the base type, the same as PrepareForInsert.
+                this.BusinessEventLineTemplate.Add((CashReceiptEventLineTemplateBase)line);
                 (line as IPersistable).PrepareForUpdate();
             }
 
@@ -427,9 +425,9 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             // first so absent lines are skipped.
             foreach (ICashReceiptEventLineTemplateBase line in TrackingLines.Removed)
             {
-                if (this.BusinessEventLineTemplate.Contains((CashReceiptEventLineTemplate)line))
+                if (this.BusinessEventLineTemplate.Contains((CashReceiptEventLineTemplateBase)line))
                 {
-                    this.BusinessEventLineTemplate.Remove((CashReceiptEventLineTemplate)line);
+                    this.BusinessEventLineTemplate.Remove((CashReceiptEventLineTemplateBase)line);
                 }
             }
 
