@@ -1121,6 +1121,10 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
         _PrintedForm = dynObj.CustomerSellingDetailsPrintedForm,
 
+        _NZBNNumber = dynObj.CustomerSellingDetailsNZBNNumber,
+
+        _SendEInvoices = dynObj.CustomerSellingDetailsSendEInvoices,
+
         _Term = Term.CreateFromDynamic(dynObj),
         _Card = card
       };
