@@ -102,6 +102,10 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             foreach (object draftEntityProperty in rows)
             {
                 var prop = GetEventPropertyCorrectType(draftEntityProperty, attachToContext);
+                if (prop == null)
+                {
+                    continue;
+                }
                 // The cast gives null when ent is not a DraftEntity, and each property then has no
                 // owning draft.
                 prop.DraftEntity = ent as DraftEntity;
@@ -150,7 +154,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                 property = DraftEntityPropertyDateTime.CreateFromDynamic(draftEntityProperty);
             }
 
-            if (attachToContext)
+            if (attachToContext && property != null)
             {
                 TryAttachToContext(property);
             }
