@@ -806,9 +806,11 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 
 			foreach (KeyValuePair<int, IEmployeePaymentEventAllocation> epeaPair in ((IEmployeePaymentEvent)other).EmployeePaymentEventAllocations)
 			{
-				// Allocation value objects are added by reference, so the source and the duplicate
-				// share these instances.
-				_employeePaymentEventAllocations.Add(epeaPair.Key, epeaPair.Value);
+				// Allocations are copied one by one with RecordID 0, so the duplicate saves its own
+				// rows and never shares the source's instances.
+				EmployeePaymentEventAllocation epeaCopy = (EmployeePaymentEventAllocation) ((EmployeePaymentEventAllocation) epeaPair.Value).Clone();
+				epeaCopy.RecordID = 0;
+				_employeePaymentEventAllocations.Add(epeaPair.Key, epeaCopy);
 			}
 			
 			if (other.TimeAllocationData != null)
