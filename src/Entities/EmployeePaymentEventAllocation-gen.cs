@@ -538,7 +538,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
             // CopyEntity runs first; the banking details value object and entity are then replaced
             // by clones so the copy shares neither with the source.
             CopyEntity(other);
-            this._bankingDetailsVO = ((BankingDetailsVO)other._bankingDetailsVO).Clone();
+            if (other._bankingDetailsVO != null)
+                this._bankingDetailsVO = ((BankingDetailsVO)other._bankingDetailsVO).Clone();
             // Reading other.BankingDetails goes through the getter, which may lazy-load it on the
             // source before cloning.
             if (other.BankingDetails != null)
