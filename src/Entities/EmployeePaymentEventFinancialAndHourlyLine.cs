@@ -142,8 +142,10 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 		protected void Copy(EmployeePaymentEventFinancialAndHourlyLine other)
 		{
 			base.Copy (other);
-			// The base copy handles Amount and the job splits; only Hours is added here.
+			// The base copy handles Amount and the job splits; Hours and the dates are added here.
 			this.Hours = other.Hours;
+			this.StartDate = other.StartDate;
+			this.EndDate = other.EndDate;
 		}
 
 		/// <summary>
