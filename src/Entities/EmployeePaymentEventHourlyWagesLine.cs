@@ -240,12 +240,14 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
         }
         /// <summary>
-        /// Copy only runs the base copy; PayrollCategoryId, Notes and EntitlementPayrollCategoryId
-        /// are not copied here, so a clone keeps their defaults unless the base copy sets them.
+        /// Copy runs the base copy, then copies PayrollCategoryId, Notes and EntitlementPayrollCategoryId.
         /// </summary>
         protected new void Copy(EmployeePaymentEventHourlyWagesLine other)
         {
             base.Copy(other);
+            this._PayrollCategoryId = other._PayrollCategoryId;
+            this._Notes = other._Notes;
+            this._EntitlementPayrollCategoryId = other._EntitlementPayrollCategoryId;
         }
 
         public override Services.API.PayrollAU.Entities.ISAPIEmployeePaymentEventLineBase DuplicateItem()
