@@ -118,6 +118,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         protected void Copy(EmployeePaymentTemplateDeductionLine other)
         {
             base.Copy(other);
+            _PayrollCategoryId = other._PayrollCategoryId;
         }
     }
 }
