@@ -118,6 +118,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         protected void Copy(EmployeePaymentTemplateEntitlementLine other)
         {
             base.Copy(other);
+            this._PayrollCategoryId = other._PayrollCategoryId;
         }
     }
 }
