@@ -169,6 +169,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         protected void Copy(EmployeePaymentTemplateExpenseLine other)
         {
             base.Copy(other);
+            this.PayrollCategoryId = other.PayrollCategoryId;
+            this.ExpenseAccountId = other.ExpenseAccountId;
         }
     }
 }
