@@ -23,8 +23,8 @@ public class EmployeePaymentTemplateFinancialLine : EmployeePaymentTemplateLineB
 			}
 			/// <summary>
 			/// Holds allocations that PrepareForUpdate found with no matching JobId and Amount in
-			/// JobAllocationList. GetChangeListForUpdate hands them over for deletion, and nothing
-			/// here ever clears the list.
+			/// JobAllocationList. GetChangeListForUpdate hands them over for deletion and then
+			/// clears the list.
 			/// </summary>
 			private List<EmployeePaymentTemplateLineJobAllocation> oldJobsToDelete =
 				new List<EmployeePaymentTemplateLineJobAllocation>();
@@ -269,13 +269,14 @@ localColl.AddRange(this.EmployeePaymentTemplateLineJobAllocation.ToList().Cast<V
 
 		public override void PrepareForUpdate()
 		{
-			foreach (var jobAllocation in this.EmployeePaymentTemplateLineJobAllocation)
+			foreach (var jobAllocation in this.EmployeePaymentTemplateLineJobAllocation.ToList())
 			{
 				// An allocation is matched on JobId and Amount together. Changing only the amount
 				// therefore deletes the old row and inserts a new one.
 				if (!JobAllocationList.Any(c => c.JobId == jobAllocation.JobId && c.Amount.Value == jobAllocation.Amount.Value))
 				{
 					oldJobsToDelete.Add(jobAllocation);
+					this.EmployeePaymentTemplateLineJobAllocation.Remove(jobAllocation);
 				}
 			}
 			foreach (var job in JobAllocationList)
@@ -298,6 +299,7 @@ localColl.AddRange(this.EmployeePaymentTemplateLineJobAllocation.ToList().Cast<V
 			List<VALNEVIK.Huxley.BusinessLayer.API.Core.IPersistable> deleteList = new List<VALNEVIK.Huxley.BusinessLayer.API.Core.IPersistable>();
 
 			deleteList.AddRange(oldJobsToDelete.Cast<VALNEVIK.Huxley.BusinessLayer.API.Core.IPersistable>());
+			oldJobsToDelete.Clear();
 			if (this.EmployeePaymentTemplateLineJobAllocation.Count > 0)
 			{
 				foreach (var jobAllocation in this.EmployeePaymentTemplateLineJobAllocation)
@@ -321,8 +323,10 @@ localColl.AddRange(this.EmployeePaymentTemplateLineJobAllocation.ToList().Cast<V
 		{
 			base.PrepareForInsert();
 			// The base line is prepared before its allocations, and every cached job value becomes
-			// a new allocation entity.
-			foreach (var job in JobAllocationList)
+			// a new allocation entity in place of any entities held before.
+			var jobs = JobAllocationList;
+			this.EmployeePaymentTemplateLineJobAllocation.Clear();
+			foreach (var job in jobs)
 			{
 				var jobAllocation = new EmployeePaymentTemplateLineJobAllocation();
 				FillJobsEntityFromVO(jobAllocation, job);
