@@ -517,8 +517,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 	    /// <summary>
 	    /// When rows already exist they are updated in place rather than added again, which avoids
 	    /// duplicate monthly rows on a second insert preparation. Otherwise one row is created per
-	    /// register value object. With no registers loaded into _registers (null), the AddRange
-	    /// branch throws.
+	    /// register value object. With no registers loaded into _registers (null), Registers is
+	    /// built from the empty rows, so nothing is added.
 	    /// </summary>
 	    private void CreateRegisterDataEntities()
 	    {
@@ -530,7 +530,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		    }
 
 			entities
-			    .AddRange(_registers.Select(r => _voToDataEntityTransform(r)));
+			    .AddRange(Registers.Select(r => _voToDataEntityTransform(r)));
 	    }
 
 	    /// <summary>
