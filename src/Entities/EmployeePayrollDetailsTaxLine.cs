@@ -96,8 +96,9 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
       }
       protected void Copy(EmployeePayrollDetailsTaxLine other)
       {
-         // Only the base state is copied here. The category id is not copied by this method.
+         // The base state and the category id are copied here.
          base.Copy(other);
+         _PayrollCategoryId = other._PayrollCategoryId;
       }
       public override VALNEVIK.Huxley.Services.API.PayrollAU.Entities.ISAPIEmployeePayrollDetailsLineBase Clone()
       {
