@@ -112,7 +112,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
       }
       protected void Copy(EmployeePayrollDetailsUserDefinedEntitlementLine other)
       {
-         // Only the category id is copied, so the clone refers to the same category by key alone.
+         // The category is copied by id alone, so the clone refers to the same category by key.
+         Hours = other.Hours;
          EntitlementPayrollCategoryId = other.EntitlementPayrollCategoryId;
          base.Copy(other);
       }
