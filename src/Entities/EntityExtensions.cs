@@ -24,8 +24,9 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             {
                 // The copy keeps the pixels and size but not the metadata or the original format.
                 var img = new Bitmap(originalImg.Width, originalImg.Height);
-                // The Graphics object made here is never disposed.
-                Graphics.FromImage(img).DrawImage(originalImg, new Point());
+                // The Graphics object made here is disposed once the drawing is done.
+                using (var g = Graphics.FromImage(img))
+                    g.DrawImage(originalImg, new Point());
 
                 return img;
             }
@@ -47,8 +48,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                     img.Save(ms, img.RawFormat);
                 else
                 {
-                    var newImg = new Bitmap(img);
-                    newImg.Save(ms, System.Drawing.Imaging.ImageFormat.Gif);
+                    using (var newImg = new Bitmap(img))
+                        newImg.Save(ms, System.Drawing.Imaging.ImageFormat.Gif);
                 }
                 return ms.ToArray();
             }
