@@ -51,6 +51,8 @@ public class GeneralAccountingEventLineTemplate : BusinessEventLineTemplate, ISA
     protected void Copy(GeneralAccountingEventLineTemplate other)
     {
         base.Copy(other);
+        this._IsCredit = other._IsCredit;
+        this._UnitCount = other._UnitCount;
     }
 
     private bool _IsCredit;
