@@ -149,9 +149,9 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		protected void Copy(GeneralAccountingEventTemplate other)
 		{
 			base.Copy(other);
-			// Reads other._lines directly, so the source must have touched Lines or been loaded
-			// first, or this throws a NullReferenceException.
-			this._lines = other._lines.Clone();
+			// Reads other._lines directly; if the source list was never created, the copy stays
+			// null and Lines creates it on first access.
+			this._lines = other._lines?.Clone();
 		}
 		protected GeneralAccountingEventTemplate(GeneralAccountingEventTemplate other) : this()
 		{
