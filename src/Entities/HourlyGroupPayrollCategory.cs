@@ -95,12 +95,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		}
 		
 		/// <summary>
-		/// Adds nothing beyond the base copy because GroupCalculatorKey is the only field of this
-		/// class.
+		/// Copies the base fields and GroupCalculatorKey, the only field of this class.
 		/// </summary>
 		protected void Copy(HourlyGroupPayrollCategory other)
 		{
 			base.Copy(other);
+			_GroupCalculatorKey = other._GroupCalculatorKey;
 		}
 
 		public override PayrollCategoryType GetPayrollCategoryType()
