@@ -67,9 +67,9 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
             catch (SqlException e)
             {
-                // The result of CreateDataException is not thrown here, so a SqlException that
-                // reaches this handler returns normally from this method.
-                HuxleyDataException.CreateDataException(e);
+                // The result of CreateDataException is thrown here, so a SqlException that
+                // reaches this handler does not return normally from this method.
+                throw HuxleyDataException.CreateDataException(e);
             }
             catch (DbUpdateConcurrencyException)
             {
@@ -440,14 +440,13 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                 // Cancel new context being created if there was a database error, and rethrow exception
                 try
                 {
-                    // For an Azure wrapper connection the context is not disposed. The early
-                    // return inside this catch block means the exception is swallowed and not
-                    // rethrown on this path.
+                    // For an Azure wrapper connection the context is not disposed. The original
+                    // exception is still rethrown by the outer catch on this path.
                     if (_cxn != null && _cxn.IsSqlAzureConnection)
                     {
                         // AzureWrapperConnection doesn't support the AttachContext to a warapper. 
                         // If we Dispose we will shutdown the context. therefore we don't dipose and close the session
-                        return;
+                        throw;
                     }
                     Dispose();
                     // AfterDisposed runs only after Dispose succeeds; if either one throws, the
