@@ -483,6 +483,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
     	invoicePaymentSchedule._ReceivableAmount = schedule.ReceivableAmount;
     	invoicePaymentSchedule._ReceivedAmount = schedule.ReceivedAmount;
     	invoicePaymentSchedule._DueDate = schedule.DueDate;
+    	invoicePaymentSchedule._DueType = schedule.DueType;
     	invoicePaymentSchedule._Status = schedule.Status;
     	invoicePaymentSchedule._Description = schedule.Description;
     	invoicePaymentSchedule._SaleEvent = saleEvent;
