@@ -1132,7 +1132,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		/// <summary>
 		/// These bounds are indexer positions, not the numbers in the property names.
 		/// </summary>
-		private const int firstPeriod = 1;
+		private const int firstPeriod = 0;
 		private const int lastPeriod = 13;
 
 		#region Period
