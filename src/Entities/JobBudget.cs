@@ -526,9 +526,9 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
       // ones stop following this entity.
       _trackedJobId = new TrackingReference<int>(this.JobId);
       _trackedAccountId = new TrackingReference<int>(this.AccountId);
-      // Records the stored budget; FirstLoadedBudget uses it only when rebuilt, since an existing
-      // cached amount is not replaced here.
+      // Records the stored budget and rebuilds the cached FirstLoadedBudget from it.
       _firstLoadedAmountDecimal = this.Budget;
+      InitializeFirstLoadedBudget();
     }
 
     #endregion
