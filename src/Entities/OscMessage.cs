@@ -252,7 +252,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 				if (this._MessageTimestamp != value)
 				{
 					// check that the value being set is within the bounds of the SqlDateTime type.
-					if (value < global::System.Data.SqlTypes.SqlDateTime.MinValue || value > global::System.Data.SqlTypes.SqlDateTime.MaxValue)
+					if (value < global::System.Data.SqlTypes.SqlDateTime.MinValue.Value || value > global::System.Data.SqlTypes.SqlDateTime.MaxValue.Value)
 					{
 						// Throwing here happens before any event or write, so the entity keeps its
 						// old timestamp. Values outside the SQL datetime range, such as
