@@ -330,13 +330,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
         private void InitializeAmount()
         {
-            // The total is computed once here and captured by value, so Amount reflects the detail
-            // lines at the time of initialisation; later edits to the details are not seen until
-            // InitializeAmount runs again, for example after deserialization.
+            // The total is recomputed from the detail lines on each read, so Amount follows later
+            // edits to the details.
             var amount = GetAmount();
             var amountForeign = GetAmountForeign();
 
-            _amount = new Amount(() => amount);
+            _amount = new Amount(() => GetAmount());
         }
         
 
