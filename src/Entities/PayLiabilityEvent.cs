@@ -397,6 +397,10 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             base.Copy((BusinessEvent)other);
             this.ChequeAlreadyPrinted = other.ChequeAlreadyPrinted;
             this.Address = other.Address;
+            this.CardFirstName = other.CardFirstName;
+            this.CardLastName = other.CardLastName;
+            this.CardCompanyName = other.CardCompanyName;
+            this.IsElectronicallyProcessed = other.IsElectronicallyProcessed;
 
             // KeepEnclosed Begin: Custom Code Section PayLiabilityEvent_Copy_LineCollectionFacet
             this._lineCollectionFacet = new LineCollectionFacet<IPayLiabilityEventLineBase, ISAPIPayLiabilityEventLineBase, Entities.PayLiabilityEventLineBase>(
