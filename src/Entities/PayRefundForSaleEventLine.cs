@@ -286,13 +286,16 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         protected PayRefundForSaleEventLine(PayRefundForSaleEventLine source)
             : this()
         {
-            // Copy forwards to the base copy only. Nothing declared in this class is copied by it.
+            // Copy runs the base copy, then copies the sale link and gain/loss values declared here.
             Copy(source);
         }
 
         protected void Copy(PayRefundForSaleEventLine other)
         {
             base.Copy(other);
+            _SaleEventId = other._SaleEventId;
+            _GainLossAccountId = other._GainLossAccountId;
+            _GainLossAmount = other._GainLossAmount;
         }
 
         public ISAPIPayRefundForSaleEventLine CreateDuplicate()
