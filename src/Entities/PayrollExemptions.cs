@@ -47,17 +47,21 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		private void Copy(PayrollExemptions<T, TInterface, TEnum> other)
 		{
 			// The parent is assigned first because the ExemptPayrollCategoryMapSet setter writes
-			// through to it. Without a parent, that setter throws NullReferenceException.
+			// through to it. Without a parent there are no map rows to copy.
 			_parentPayrollCategory = other._parentPayrollCategory;
 			// Reading other.TrackingLines forces the source list to be built, so the clone always
 			// starts with its lines already materialised.
 			_lines = ((ICloneable<IEntityTrackingCollection<TInterface>>)other.TrackingLines).Clone();
 			// Replaces the parent's map collection with a fresh set before copying, so the
 			// original and the clone never share map rows.
-			ExemptPayrollCategoryMapSet = new NotifyingHashSet<ExemptPayrollCategoryMap>();
-			foreach (ExemptPayrollCategoryMap item in other.ExemptPayrollCategoryMapSet)
+			if (_parentPayrollCategory != null)
 			{
-				ExemptPayrollCategoryMapSet.Add((ExemptPayrollCategoryMap)(object)item.Clone());
+				List<ExemptPayrollCategoryMap> sourceMaps = other.ExemptPayrollCategoryMapSet.ToList();
+				ExemptPayrollCategoryMapSet = new NotifyingHashSet<ExemptPayrollCategoryMap>();
+				foreach (ExemptPayrollCategoryMap item in sourceMaps)
+				{
+					ExemptPayrollCategoryMapSet.Add((ExemptPayrollCategoryMap)(object)item.Clone());
+				}
 			}
 		}
 
