@@ -36,6 +36,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		private System.Nullable<decimal> _UnitAmountInclusiveForeign;
 		[NonSerialized()] 
 		private Location _Location;
+		[NonSerialized()]
 		private Item _Item;
 		[NonSerialized()]
 		private IMutableAmount _totalAmount;
