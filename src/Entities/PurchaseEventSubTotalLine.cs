@@ -140,7 +140,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
         private void InitializeTaxSubTotalAmount()
         {
             // Lines without a tax transaction contribute nothing to the tax subtotal.
-            this._taxSubTotalAmount = new Amount(() => GetLinesToSubTotal()
+            this._taxSubTotalAmount = new Amount(() => this._eventLines == null ? 0 : GetLinesToSubTotal()
                 .Where(line => line.TaxTransaction != null)
                 .Sum(line => line.TaxTransaction.EffectiveTaxAmount.Value));
         }
