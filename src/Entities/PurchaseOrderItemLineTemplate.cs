@@ -439,9 +439,9 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
         private void InitializeUnitAmount()
         {
-            // The mutable amount reads and writes the _UnitAmount field directly, so changes made
-            // through it skip the range check and change notifications of the UnitAmount property.
-            _unitAmount = new MutableAmount(() => _UnitAmount, NewVal => _UnitAmount = NewVal);
+            // The mutable amount reads the _UnitAmount field directly and writes through the
+            // UnitAmount property, so changes made through it get the range check and change notifications.
+            _unitAmount = new MutableAmount(() => _UnitAmount, NewVal => UnitAmount = NewVal);
         }
 
         /// <summary>
