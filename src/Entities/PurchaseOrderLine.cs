@@ -385,6 +385,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			result._UnitAmountInclusive = dynamicOrderLine.UnitAmountInclusive;
 			result._UnitAmountInclusiveForeign = dynamicOrderLine.UnitAmountInclusiveForeign;
 			result._PercentDiscount = dynamicOrderLine.PercentDiscount;
+			result._ActivityId = dynamicOrderLine.ActivityId;
 
 			return result;
 		}
