@@ -113,8 +113,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 		}
 
 		private void InitializeTaxSubTotalAmount() {
-			// Unlike the plain sub-total, this does not check for null lines first, so reading
-			// TaxSubTotal before SetLines throws once the amount is evaluated.
+			// Like the plain sub-total, the tax sub-total is zero before SetLines has been called.
+			if(_lines == null) {
+				_taxSubTotalAmount = new Amount(() => decimal.Zero);
+				return;
+			}
+
 			_taxSubTotalAmount = new Amount(() => GetLinesToSubTotal()
 							.Where(line => line.TaxTransaction != null)
 							.Sum(line => line.TaxTransaction.EffectiveTaxAmount.Value));
