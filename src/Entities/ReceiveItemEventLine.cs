@@ -715,10 +715,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         [System.Runtime.Serialization.OnDeserialized]
         private void OnDeserialized(System.Runtime.Serialization.StreamingContext streamingContext)
         {
-            // _amount and _unitAmount are [NonSerialized], so both wrappers are rebuilt here.
-            // InitializeAmount dereferences UnitAmount and UnitCount, so both must be non-null in
-            // the serialized state.
-            this.InitializeAmount();
+            // _amount and _unitAmount are [NonSerialized]. _unitAmount is rebuilt here; _amount is
+            // left to the Amount getter, which builds it once UnitAmount and UnitCount are set.
             this.InitializeUnitAmount();
             // Delegates are not serialized, so the facet needs its accessors injected again after
             // deserialization. This assumes _taxTransactionFacet itself came through serialization
