@@ -277,6 +277,9 @@ OnCreated();
 		protected void Copy(ReceivePaymentEventLineBase other)
 		{
 			base.Copy(other);
+			this._ParentBusinessEventId = other._ParentBusinessEventId;
+			this._GainLossAccountId = other._GainLossAccountId;
+			this._GainLossAmount = other._GainLossAmount;
 		}
 
 		#endregion //Copy
