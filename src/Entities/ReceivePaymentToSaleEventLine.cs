@@ -127,6 +127,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         protected void Copy (ReceivePaymentToSaleEventLine other)
         {
             base.Copy(other);
+            this._SaleEventId = other._SaleEventId;
         }
 
         public override ISAPIReceivePaymentEventLineBase CreateDuplicate()
