@@ -148,6 +148,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         protected void Copy (ReceivePaymentToSaleOrderLine other)
         {
             base.Copy(other);
+            this._SaleOrderId = other._SaleOrderId;
         }
 
         public override ISAPIReceivePaymentEventLineBase CreateDuplicate()
