@@ -52,8 +52,9 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             _lines = other.TrackingLines.Clone();
             // This writes a fresh set onto the shared parent field, so the source instance now
             // sees the cloned maps too.
+            var sourceMaps = other.ReportablePaymentSummaryFieldPayrollCategoryMapSet.ToList();
             ReportablePaymentSummaryFieldPayrollCategoryMapSet = new NotifyingHashSet<ReportablePaymentSummaryFieldPayrollCategoryMap>();
-            foreach( ReportablePaymentSummaryFieldPayrollCategoryMap m in other.ReportablePaymentSummaryFieldPayrollCategoryMapSet )
+            foreach( ReportablePaymentSummaryFieldPayrollCategoryMap m in sourceMaps )
             {
                 ReportablePaymentSummaryFieldPayrollCategoryMapSet.Add((ReportablePaymentSummaryFieldPayrollCategoryMap)m.Clone());
             }
