@@ -1661,11 +1661,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             // FirstLoadedAmount changes the source's value and not the copy's own decimals.
             _firstLoadedAmount = other._firstLoadedAmount;
             _firstLoadedInclusiveAmount = other._firstLoadedInclusiveAmount;
-            // Only the foreign inclusive decimal is copied. _firstLoadedAmountDecimal,
-            // _firstLoadedAmountForeignDecimal, _firstLoadedTaxAmountDecimal and
+            // Only the foreign inclusive and foreign amount decimals are copied.
+            // _firstLoadedAmountDecimal, _firstLoadedTaxAmountDecimal and
             // _firstLoadedTaxAmountForeignDecimal are left null, so the copy's lazy initializers
             // recompute them from its current lines.
             _firstLoadedInclusiveAmountForeignDecimal = other._firstLoadedInclusiveAmountForeignDecimal;
+            _firstLoadedAmountForeignDecimal = other._firstLoadedAmountForeignDecimal;
             FirstLoadedCategoryId = other.FirstLoadedCategoryId;
             _firstLoadedTaxAmount = other._firstLoadedTaxAmount;
             FirstLoadedFreightAmount = other.FirstLoadedFreightAmount;
