@@ -124,7 +124,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
         protected SaleEventLineTemplateBase(SaleEventLineTemplateBase source) : this()
         {
-            CopyEntity(source);
+            Copy(source);
         }
 
         /// <summary>
