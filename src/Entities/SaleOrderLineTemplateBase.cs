@@ -337,7 +337,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
         SaleOrderLineTemplateBase ICloneable<SaleOrderLineTemplateBase>.Clone()
         {
-            return new SaleOrderLineTemplateBase(this);
+            return (SaleOrderLineTemplateBase) Clone();
         }
 
         public override int Id
