@@ -131,8 +131,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         }
 
         /// <summary>
-        /// Replaces the order's property set with a new one holding every stored property, each
-        /// given a back-reference to the order.
+        /// Replaces the order's property set with a new one holding every stored property that has
+        /// a value, each given a back-reference to the order.
         /// </summary>
         protected void CreateOrderPropertiesForObject(SaleOrder order, int id, DbConnection connection)
         {
@@ -141,6 +141,10 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             foreach (var eventProperty in events)
             {
                 var createdEvent = (SaleOrderProperty) GetEventPropertyCorrectType(eventProperty, order);
+                if (createdEvent == null)
+                {
+                    continue;
+                }
                 createdEvent.InjectSaleOrder(order);
 
                 collectionEvents.Add(createdEvent);
@@ -156,7 +160,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             SaleOrderProperty soe = null;
             // These checks are not exclusive: when a row has more than one value column set, the
             // last matching type wins, in the order string, int, bool, float, date-time. When none
-            // is set, null reaches the attach call and the cast in the caller.
+            // is set, null is returned unattached and the caller skips the row.
             if (eventProperty.ValueString != null)
             {
                 soe = SaleOrderPropertyString.CreateFromDynamic(eventProperty, order);
@@ -182,7 +186,10 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                 soe = SaleOrderPropertyDateTime.CreateFromDynamic(eventProperty, order);
             }
             
-            TryAttachToContext(soe);
+            if (soe != null)
+            {
+                TryAttachToContext(soe);
+            }
             return soe;
         }
 
