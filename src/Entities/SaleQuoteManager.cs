@@ -125,6 +125,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             foreach (var item in queryCustomerProperties)
             {
                 SaleQuoteProperty prop = GetEventPropertyCorrectType(item);
+                if (prop == null) continue;
                 prop.InjectSaleQuote(quote);
                 newProperties.Add(prop);
                 TryAttachToContext<SaleQuoteProperty>(prop, false);
@@ -137,7 +138,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// <summary>
         /// Each non-null value column replaces the previous pick, so if several are set the last
         /// checked wins (DateTime over Float over Bool over Int over String); if none is set, null
-        /// is passed on to attach and returned.
+        /// is returned unattached.
         /// </summary>
         private SaleQuoteProperty GetEventPropertyCorrectType(dynamic eventProperty)
         {
@@ -157,7 +158,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             if (eventProperty.ValueDateTime != null)
                 prop = SaleQuotePropertyDateTime.CreateFromDynamic(eventProperty);
 
-            TryAttachToContext<SaleQuoteProperty>(prop, false);
+            if (prop != null)
+                TryAttachToContext<SaleQuoteProperty>(prop, false);
 
             return prop;
         }
