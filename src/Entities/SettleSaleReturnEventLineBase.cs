@@ -290,6 +290,9 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
     /// <param name="other">Other.</param>
     protected void Copy(SettleSaleReturnEventLineBase other) {
       base.Copy(other);
+      _ParentBusinessEventId = other._ParentBusinessEventId;
+      _GainLossAccountId = other._GainLossAccountId;
+      _GainLossAmount = other._GainLossAmount;
     }
 
     #region IAmountsLine
