@@ -27,8 +27,8 @@ using Microsoft.EntityFrameworkCore.ChangeTracking;
 namespace VALNEVIK.Huxley.BusinessLayer.Entities {
   /// <summary>
   /// Line that settles a sales return against a sale event. SaleEventId is the only mapped field
-  /// added to the base class, so copying, reversal and amounts all come from
-  /// SettleSaleReturnEventLineBase.
+  /// added to the base class, so reversal and amounts come from SettleSaleReturnEventLineBase,
+  /// and copying adds only SaleEventId to the base copy.
   /// </summary>
   [Serializable]
   public class SettleSaleReturnToSaleEventLine: SettleSaleReturnEventLineBase, ISAPISettleSaleReturnToSaleEventLine, ISettleSaleReturnToSaleEventLine, IBusinessEventLineToTransactionEvent {
@@ -153,8 +153,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
     /// </summary>
     /// <param name="source">Source.</param>
     protected SettleSaleReturnToSaleEventLine(SettleSaleReturnToSaleEventLine source): this() {
-      // Only the base fields are copied, because SaleEventId is not copied here. A write-version
-      // copy keeps the 0 set by the constructor.
+      // Copies the base fields and SaleEventId, replacing the 0 set by the constructor.
       Copy(source);
     }
 
@@ -165,6 +164,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
     /// <param name="other">Other.</param>
     protected void Copy(SettleSaleReturnToSaleEventLine other) {
       base.Copy(other);
+      SaleEventId = other.SaleEventId;
     }
 
     public override ISAPISettleSaleReturnEventLineBase Clone() {
