@@ -145,7 +145,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
     /// </summary>
     /// <param name="source">Source.</param>
     protected SettleSaleReturnToSaleOrderLine(SettleSaleReturnToSaleOrderLine source): this() {
-      // Only base fields are copied, so SaleOrderId stays at 0 in the copy.
+      // Base fields and SaleOrderId are copied.
       Copy(source);
     }
 
@@ -156,6 +156,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
     /// <param name="other">Other.</param>
     protected void Copy(SettleSaleReturnToSaleOrderLine other) {
       base.Copy(other);
+      SaleOrderId = other.SaleOrderId;
     }
 
     public override ISAPISettleSaleReturnEventLineBase Clone() {
