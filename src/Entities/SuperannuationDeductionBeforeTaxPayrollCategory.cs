@@ -104,11 +104,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         }
 
         /// <summary>
-        /// Holds no ContributionBasis assignment and only calls the base copy.
+        /// Calls the base copy and then copies ContributionBasis.
         /// </summary>
         protected void Copy(SuperannuationDeductionBeforeTaxPayrollCategory other)
         {
             base.Copy(other);
+            _ContributionBasis = other._ContributionBasis;
         }
 
         #endregion
