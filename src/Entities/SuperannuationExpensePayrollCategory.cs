@@ -171,11 +171,13 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         }
 
         /// <summary>
-        /// Holds no ExpenseAccountId or ContributionBasis assignment and only calls the base copy.
+        /// Calls the base copy, then copies ExpenseAccountId and ContributionBasis.
         /// </summary>
         protected void Copy(SuperannuationExpensePayrollCategory other)
         {
             base.Copy(other);
+            _ExpenseAccountId = other._ExpenseAccountId;
+            _ContributionBasis = other._ContributionBasis;
         }
 
         #endregion
