@@ -1219,7 +1219,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 				_VolumeDiscount = dynObj.SupplierBuyingDetailsVolumeDiscount,
 				_CostPerHour = dynObj.SupplierBuyingDetailsCostPerHour,
 				_PrintedForm = dynObj.SupplierBuyingDetailsPrintedForm,
-				_TaxablePaymentsReporting = dynObj._TaxablePaymentsReporting,
+				_TaxablePaymentsReporting = dynObj.SupplierBuyingDetailsTaxablePaymentsReporting,
 				_Term = Term.CreateFromDynamic(dynObj),
 			};
 			// The card is assigned to the field instead of the Card property, so the card's
