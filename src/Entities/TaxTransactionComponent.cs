@@ -811,8 +811,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		{
 			// Values are written straight to the fields, so this skips the precision checks, the
 			// Type guard and all change notifications. The dynamic source must supply values
-			// convertible to each field's type, or the runtime binder throws. ForeignCurrencyId is
-			// not copied and stays null.
+			// convertible to each field's type, or the runtime binder throws.
 			newtaxTransactionComponent._Type = taxTransactionComponent.Type;
 			newtaxTransactionComponent._RecordID = taxTransactionComponent.RecordID;
 			newtaxTransactionComponent._ChangeCtr = taxTransactionComponent.ChangeCtr;
@@ -820,6 +819,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			newtaxTransactionComponent._TaxCodeId = taxTransactionComponent.TaxCodeId;
 			newtaxTransactionComponent._Amount = taxTransactionComponent.Amount;
 			newtaxTransactionComponent._AmountForeign = taxTransactionComponent.AmountForeign;
+			newtaxTransactionComponent._ForeignCurrencyId = taxTransactionComponent.ForeignCurrencyId;
 			newtaxTransactionComponent._Rate = taxTransactionComponent.Rate;
 			newtaxTransactionComponent._Threshold = taxTransactionComponent.Threshold;
 			newtaxTransactionComponent._ThresholdForeign = taxTransactionComponent.ThresholdForeign;
