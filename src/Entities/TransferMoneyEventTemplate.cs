@@ -214,11 +214,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
     #region OnLoaded
 
     /// <summary>
-    /// Throws when Lines is empty, because TransferLine reads index 0.
+    /// Sets a missing destination amount to 0; does nothing when Lines is empty.
     /// </summary>
     private void InitializeAmount()
     {
-      TransferLine.Amount = 0;
+      if (Lines.Count > 0 && TransferLine.Amount == null)
+        TransferLine.Amount = 0;
     }
 
     public override void OnLoaded()
