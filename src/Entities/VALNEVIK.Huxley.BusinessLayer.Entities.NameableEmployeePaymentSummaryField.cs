@@ -77,12 +77,13 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         }
 
         /// <summary>
-        /// Only base.Copy is called, so Description is not copied and a clone starts with a null
-        /// Description.
+        /// base.Copy copies the base fields, then Description is copied so a clone keeps the
+        /// source's Description.
         /// </summary>
         protected void Copy(NameableEmployeePaymentSummaryField other)
         {
             base.Copy(other);
+            _Description = other._Description;
         }
 
         public override ISAPIReportableEmployeePaymentSummaryField Clone()
