@@ -62,11 +62,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         }
 
         /// <summary>
-        /// Description is not copied here, so Clone returns an object whose Description is null.
+        /// Description is copied here along with the base fields, so Clone keeps the Description.
         /// </summary>
         protected void Copy(NameablePaymentSummaryField other)
         {
             base.Copy(other);
+            _Description = other._Description;
         }
 
         public override ISAPIReportablePaymentSummaryField Clone()
