@@ -100,12 +100,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         #region Copy, Clone and Reset
 
         /// <summary>
-        /// Only the base class fields are copied. GroupCalculatorKey is not copied, so a clone
-        /// starts with a null key.
+        /// Copies the base class fields and GroupCalculatorKey, so a clone keeps the same key.
         /// </summary>
         protected void Copy(WagesGroupPayrollCategory other)
         {
             base.Copy(other);
+            this._GroupCalculatorKey = other._GroupCalculatorKey;
         }
 
         public override PayrollCategoryType GetPayrollCategoryType()
