@@ -145,9 +145,38 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
                 template.Lines.RemoveAt(0);
             }
 
-            // Unlike GetNewItem, this assigns the event's payment details object itself. No fresh
-            // copy is made and the cheque number is not cleared here.
-            template.PaymentBankingDetails = source.PaymentBankingDetails;
+            // As in GetNewItem, the template gets its own copy of the event's payment details and
+            // the cheque number is cleared on that copy.
+            template.PaymentBankingDetails = null;
+            if (source.PaymentBankingDetails != null)
+            {
+                template.PaymentBankingDetails = this.GetNewPaymentDetails();
+                if (source.PaymentBankingDetails is ISAPIBankPaymentDetails)
+                {
+                    InterfaceCopier.CopyReferenceAndValueType<ISAPIBankPaymentDetails>(
+                        template.PaymentBankingDetails,
+                        (ISAPIBankPaymentDetails)source.PaymentBankingDetails);
+                }
+
+                if (source.PaymentBankingDetails is ISAPICardPaymentDetails)
+                {
+                    InterfaceCopier.CopyReferenceAndValueType<ISAPICardPaymentDetails>(
+                        template.PaymentBankingDetails,
+                        (ISAPICardPaymentDetails)source.PaymentBankingDetails);
+                }
+                else
+                {
+                    InterfaceCopier.CopyReferenceAndValueType<ISAPIPaymentDetails>(
+                        template.PaymentBankingDetails,
+                        source.PaymentBankingDetails);
+                }
+
+                var bankDetails = template.PaymentBankingDetails as ISAPIBankPaymentDetails;
+                if (bankDetails != null)
+                {
+                    bankDetails.ChequeNumber = string.Empty;
+                }
+            }
 
             var entryIsTaxInclusive = false;
             if (source.Properties.ContainsKey(EventPropertyKeys.IsTaxInclusiveOnScreen))
