@@ -132,11 +132,18 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
             // coming from that order's template.
             target.SourceTemplateId = null;
             target.DocumentActionIntended = source.DocumentActionIntended;
-            // This stores whether the source has the IsTaxInclusiveOnScreen key at all, not the
-            // value held under it, so a source whose entry is false still yields true here.
+            // This stores the value held under the source's IsTaxInclusiveOnScreen key, or false
+            // when the source has no such key.
             // Properties.Add runs on a freshly created order, so a duplicate key can only arise if
             // GetNewItem() already sets this key.
-            target.Properties.Add(EventPropertyKeys.IsTaxInclusiveOnScreen, new PropertyObject(source.Properties.ContainsKey(EventPropertyKeys.IsTaxInclusiveOnScreen)));
+            if (source.Properties.ContainsKey(EventPropertyKeys.IsTaxInclusiveOnScreen))
+            {
+                target.Properties.Add(EventPropertyKeys.IsTaxInclusiveOnScreen, source.Properties[EventPropertyKeys.IsTaxInclusiveOnScreen]);
+            }
+            else
+            {
+                target.Properties.Add(EventPropertyKeys.IsTaxInclusiveOnScreen, new PropertyObject(false));
+            }
 
             foreach (ISAPIPurchaseOrderLineBase sourceOrderLine in source.Lines)
             {
