@@ -151,12 +151,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
             else if (type == typeof(SaleQuoteMiscellaneousLine))
             {
                 result = GetNewMiscellaneousLine();
-                InterfaceCopier.CopyReferenceAndValueType<ISaleQuoteMiscellaneousLine>(result, line);
+                InterfaceCopier.CopyReferenceAndValueType<ISaleQuoteMiscellaneousLineTemplate>(result, line);
             }
             else if (type == typeof(SaleQuoteProfessionalLine))
             {
                 result = GetNewProfessionalLine();
-                InterfaceCopier.CopyReferenceAndValueType<ISaleQuoteProfessionalLine>(result, line);
+                InterfaceCopier.CopyReferenceAndValueType<ISaleQuoteProfessionalLineTemplate>(result, line);
             }
             else if (type == typeof(SaleQuoteHeaderLine))
             {

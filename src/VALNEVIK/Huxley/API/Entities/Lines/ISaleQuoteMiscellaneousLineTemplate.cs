@@ -1,6 +1,6 @@
 namespace VALNEVIK.Huxley.API.Entities.Lines
 {
-    public interface ISaleQuoteMiscellaneousLineTemplate
+    public interface ISaleQuoteMiscellaneousLineTemplate : ISaleQuoteFinancialLineTemplate
     {
     }
 }

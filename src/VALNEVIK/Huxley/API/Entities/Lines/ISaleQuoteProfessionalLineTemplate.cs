@@ -1,6 +1,6 @@
 namespace VALNEVIK.Huxley.API.Entities.Lines
 {
-    public interface ISaleQuoteProfessionalLineTemplate
+    public interface ISaleQuoteProfessionalLineTemplate : ISaleQuoteFinancialLineTemplate
     {
     }
 }
