@@ -102,8 +102,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
             // this check, so an account with only 13th period amounts reports zero.
             var query = uow.GetTable<AccountRegister>(false)
                 .Where(item => item.AccountId == accountId)
-                .Sum(_ => _.Activity
-                          + _.Adjustment);
+                .Sum(_ => (decimal?)(_.Activity
+                          + _.Adjustment)) ?? 0;
 
             // An account with no register rows also sums to 0 and reports true.
             return query == 0;
