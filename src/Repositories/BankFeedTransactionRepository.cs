@@ -4,6 +4,7 @@ using VALNEVIK.Huxley.BusinessLayer.Extensions;
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.Services.API.Entities;
 using System.Linq;
+using VALNEVIK.Huxley.Utilities.Collections;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.API.Services.BankFeeds;
 
@@ -20,17 +21,20 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
         /// </summary>
         public void UpdateStatus(IUnitOfWork uow, int[] bankFeedTransactionId, FeedTransactionStatus status)
         {
-            // The query filters on the supplied ids, so the whole id array is sent as a single
-            // Contains filter rather than being split into blocks.
-            var transactions = (from t in uow.GetTable<BankFeedTransaction>()
-                                where bankFeedTransactionId.Contains(t.RecordID)
-                                select t);
-
-            foreach (var transaction in transactions)
+            // The query filters on the supplied ids, so the id array is split into blocks and each
+            // block is sent as its own Contains filter.
+            foreach (var block in bankFeedTransactionId.Split(uow.ParameterBlockSize))
             {
-                // The status is stored as its integer enum value. Nothing is saved here; the
-                // change only takes effect when the unit of work commits it.
-                transaction.Status = (int) status;
+                var transactions = (from t in uow.GetTable<BankFeedTransaction>()
+                                    where block.Contains(t.RecordID)
+                                    select t);
+
+                foreach (var transaction in transactions)
+                {
+                    // The status is stored as its integer enum value. Nothing is saved here; the
+                    // change only takes effect when the unit of work commits it.
+                    transaction.Status = (int) status;
+                }
             }
         }
 
