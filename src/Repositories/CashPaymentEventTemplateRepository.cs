@@ -81,7 +81,9 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 
             foreach (ICashPaymentEventLineTemplateBase lineTempl in other.Lines)
             {
-                ICashPaymentEventLineTemplateBase lineCopy = GetNewLine();
+                ICashPaymentEventLineTemplateBase lineCopy = lineTempl is ISAPICashPaymentEventFinanceChargeLineTemplate
+                    ? (ICashPaymentEventLineTemplateBase)GetNewFinanceChargeLine()
+                    : GetNewLine();
 
                 // Copies only value-type fields onto a fresh line, so the duplicate's lines get
                 // their own keys and the source template's lines stay with it.
