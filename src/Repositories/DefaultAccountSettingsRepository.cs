@@ -50,6 +50,11 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
             int settingTypeInInt = (int) defaultAccount.SettingType;
 
             CompanyDefaultAccount result = uow.GetTable<CompanyDefaultAccount>().Where(a => a.AccountIndex == settingTypeInInt).FirstOrDefault();
+            if (result == null)
+            {
+                UpdateOrInsertItem(uow, defaultAccount);
+                return;
+            }
             CopyToDataClasses(defaultAccount as DefaultAccountSetting, ref result);
         }
 
