@@ -535,7 +535,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
                     // Activity comes only from the summed pay events, never from the stored row. A
                     // month with no events gets 0.
                     reg.Activity = monthlyAmountsByCategory.FirstOrDefault(s => s.PayrollCategoryId == cr.PayrollCategoryId && s.Month == monthIndex)?.TotalAmount ?? 0.0M;
-                    reg.Adjustment = 0.0M;
                     calcMonth.Add(reg);
                 }
 
@@ -585,7 +584,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 			            OR (be.[DateOccurred] >= DATEADD(month,-4,@payrollyearstart) AND be.[DateOccurred] < DATEADD(month,-3,@payrollyearstart) AND epcr.[Month] = 8 )
 			            OR (be.[DateOccurred] >= DATEADD(month,-3,@payrollyearstart) AND be.[DateOccurred] < DATEADD(month,-2,@payrollyearstart) AND epcr.[Month] = 9 )
 			            OR (be.[DateOccurred] >= DATEADD(month,-2,@payrollyearstart) AND be.[DateOccurred] < DATEADD(month,-1,@payrollyearstart) AND epcr.[Month] = 10 )
-			            OR (be.[DateOccurred] >= DATEADD(month,-1,@payrollyearstart) AND be.[DateOccurred] < DATEADD(month,1,@payrollyearstart) AND epcr.[Month] = 11 )
+			            OR (be.[DateOccurred] >= DATEADD(month,-1,@payrollyearstart) AND be.[DateOccurred] < @payrollyearstart AND epcr.[Month] = 11 )
                     )
                     AND epcrs.Year                 = @PayrollYear
                     AND epcrs.[PayrollCategoryId] = epel.[PayrollCategoryId]
