@@ -244,8 +244,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
         {
             // Returns 0 when the table holds no transactions.
             var transaction = ((IDataContext) uow).GetTable<JournalTransaction>(false)
-                .Select(jt => jt)
-                .LastOrDefault();
+                .OrderByDescending(jt => jt.RecordID)
+                .FirstOrDefault();
 
             if (transaction != null)
             {
