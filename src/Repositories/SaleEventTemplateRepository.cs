@@ -290,10 +290,10 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
         /// <param name="taxCodePair"></param>
         public void CombineTaxCodes(IUnitOfWork unitOfWork, ITaxCodePair taxCodePair)
         {
-            // Only lines stored as SaleEventLineTemplate are matched here. The other line kinds
-            // keep their tax code.
-            var us = unitOfWork.UpdateSet<BusinessEventLineTemplate, SaleEventLineTemplate>(
-                x => x.TaxCodeId == taxCodePair.SecondaryTaxCodeId, new ColumnAssignment<SaleEventLineTemplate, int?>(_x => _x.TaxCodeId, taxCodePair.PrimaryTaxCodeId, unitOfWork.Connection));
+            // All lines stored as SaleEventFinancialLineTemplate are matched here, which covers
+            // every line kind that carries a tax code.
+            var us = unitOfWork.UpdateSet<BusinessEventLineTemplate, SaleEventFinancialLineTemplate>(
+                x => x.TaxCodeId == taxCodePair.SecondaryTaxCodeId, new ColumnAssignment<SaleEventFinancialLineTemplate, int?>(_x => _x.TaxCodeId, taxCodePair.PrimaryTaxCodeId, unitOfWork.Connection));
         }
 
         #endregion
