@@ -62,9 +62,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 
         /// <summary>
         /// Checks run in the order shown, so a line that implements more than one of these
-        /// interfaces gets the first match. An adjustment line, or any other kind, throws
-        /// NotImplementedException, which makes GetDuplicateItem fail for orders holding such
-        /// lines.
+        /// interfaces gets the first match. Any other kind throws NotImplementedException,
+        /// which makes GetDuplicateItem fail for orders holding such lines.
         /// </summary>
         private ISaleOrderLineBase GetLineType(ISaleOrderLineBase line)
         {
@@ -101,6 +100,10 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
             else if (line is ISaleOrderProfessionalLine)
             {
                 newLine = GetNewProfessionalLine();
+            }
+            else if (line is ISAPISaleOrderAdjustmentLine)
+            {
+                newLine = GetNewAdjustmentLine();
             }
             else
             {
