@@ -75,8 +75,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
         private ISaleQuoteLineBase GetLineType(ISaleQuoteLineBase line)
         {
             // The order of these checks matters if one line interface derives from another: a line
-            // matching several would be built as the first type that matches. Financial and
-            // adjustment lines have no case here, so copying a quote that holds one throws.
+            // matching several would be built as the first type that matches.
             if (line is ISaleQuoteLine)
             {
                 return GetNewLine();
@@ -108,6 +107,14 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
             else if (line is ISaleQuoteProfessionalLine)
             {
                 return GetNewProfessionalLine();
+            }
+            else if (line is ISAPISaleQuoteAdjustmentLine)
+            {
+                return GetNewAdjustmentLine();
+            }
+            else if (line is ISaleQuoteFinancialLine)
+            {
+                return GetNewFinancialLine();
             }
             else
             {
