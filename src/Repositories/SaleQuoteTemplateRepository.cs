@@ -204,9 +204,9 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 
 		public void CombineTaxCodes(IUnitOfWork unitOfWork, ITaxCodePair taxCodePair)
 		{
-			// Only rows of SaleQuoteLineTemplate are repointed to the primary tax code.
-			unitOfWork.UpdateSet<SaleQuoteLineTemplate, SaleQuoteLineTemplate>(_x =>
-				_x.TaxCodeId == taxCodePair.SecondaryTaxCodeId, new ColumnAssignment<SaleQuoteLineTemplate, int?>(_x =>
+			// Every financial line kind using the secondary tax code is repointed to the primary one.
+			unitOfWork.UpdateSet<SaleQuoteLineTemplateBase, SaleQuoteFinancialLineTemplate>(_x =>
+				_x.TaxCodeId == taxCodePair.SecondaryTaxCodeId, new ColumnAssignment<SaleQuoteFinancialLineTemplate, int?>(_x =>
 				_x.TaxCodeId, taxCodePair.PrimaryTaxCodeId, unitOfWork.Connection));
 		}
 	}
