@@ -22,10 +22,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
         #region Payroll Categories
 
         /// <summary>
-        /// Cached once per process and shared by every instance and session; a value that is still
-        /// new means it has not been looked up yet.
+        /// Cached for the data session it was last looked up in and shared by every instance; a value
+        /// that is still new means it has not been looked up yet.
         /// </summary>
         private static int _defaultPaygTaxPayrollCategoryId;
+
+        private static IDataSession _defaultPaygTaxPayrollCategorySession;
         
         #endregion
 
@@ -50,14 +52,15 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 
         public int DefaultPaygTaxPayrollCategory(IDataSession dataSession)
         {
-            // Only the first call that finds the cache still new queries the database; later calls
-            // return the cached id even if the data changes.
-            if (_defaultPaygTaxPayrollCategoryId.IsNew())
+            // Queries the database when the cache is still new or was filled from another data
+            // session; later calls with the same session return the cached id even if the data changes.
+            if (_defaultPaygTaxPayrollCategoryId.IsNew() || !ReferenceEquals(_defaultPaygTaxPayrollCategorySession, dataSession))
             {
                 var uow = (IUnitOfWork)dataSession;
                 // First() throws when no tax payroll category exists, and with no ordering the row
                 // chosen is whichever the database returns first.
                 _defaultPaygTaxPayrollCategoryId = uow.GetTable<PayrollCategoryBase>().OfType<TaxPayrollCategory>().First().RecordID;
+                _defaultPaygTaxPayrollCategorySession = dataSession;
             }
 
             return _defaultPaygTaxPayrollCategoryId;
