@@ -67,6 +67,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Utilities
             var taxTransactionComponents =
                 (from taxableLine in taxableLines
                  where taxableLine.TaxTransaction != null && taxableLine.TaxTransaction.Component.Any()
+                       && taxableLine.TaxTransaction.Component.First().Amount != null
                  select taxableLine.TaxTransaction.Component.FirstOrDefault()).ToList();
 
             if (!taxTransactionComponents.Any())
