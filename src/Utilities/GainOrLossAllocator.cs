@@ -196,6 +196,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Utilities
 
             if (businessEventLine != null)
             {
+                _gainLossAccountId = GetCurrencyGainLossAccountId();
                 SetBusinessEventLineGainLoss(businessEventLine, gainLossValue);
                 return;
             }
@@ -326,7 +327,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Utilities
             else
             {
                 // _gainLossAccountId is whatever the last lookup in this instance stored. It is
-                // assigned in ProcessEventVoucherGainOrLoss before the lines are processed.
+                // assigned in ProcessEventVoucherGainOrLoss and ProcessGainLossForNegativeEventVoucher
+                // before the lines are processed.
                 paymentLine.GainLossAccountId = _gainLossAccountId;
                 paymentLine.GainLossAmount = (paymentLine.GainLossAmount ?? 0) + gainLossAmount;
             }
