@@ -62,6 +62,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Utilities
             _parent = parent;
             _lines = lines;
             InjectFuncDelegates(entitySetAccessor, dirtyPropertyNamesAccessor);
+            SetupChangingEvent();
         } 
 
         public LineCollectionFacet(ILineCollection<TLine, TSAPILine, TLineImplementation> parent,
@@ -87,6 +88,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Utilities
             }
             _parent = parent;
             InjectFuncDelegates(entitySetAccessor, dirtyPropertyNames);
+            SetupChangingEvent();
         }
 
         public void InjectFuncDelegates(
