@@ -14,8 +14,9 @@ namespace VALNEVIK.Huxley.BusinessLayer.ValueObjects
     public DecimalRegisterVO(DecimalRegisterVO other)
     {
       _monthId = other._monthId;
-      _activityAmount = other._activityAmount;
-      _adjustmentAmount = other._adjustmentAmount;
+      _activity = other._activity;
+      _adjustment = other._adjustment;
+      SetupLambdas();
     }
 
     public DecimalRegisterVO(decimal activity, decimal adjustment) : this(-1, activity, adjustment)
