@@ -34,7 +34,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.ValueObjects
         public EmployeePaymentEventFinancialLineJobAllocationVO(EmployeePaymentEventFinancialLineJobAllocationVO other)
         {
             _jobId = other.JobId;
-            _amount = other._amount;
+            _amountValue = other._amountValue;
+            _amount = new MutableAmount(() => _amountValue, _v => _amountValue = _v);
             _isReimbursed = other.IsReimbursed;
         }
 
@@ -69,18 +70,17 @@ namespace VALNEVIK.Huxley.BusinessLayer.ValueObjects
         protected override int HashCode()
         {
             var hash = new HashGenerator();
-            // The casts to object select the object overload of Include for the amount wrapper and
+            // The casts to object select the object overload of Include for the stored amount and
             // the bool.
-            hash.Include(JobId).Include((object)Amount).Include((object)IsReimbursed);
+            hash.Include(JobId).Include((object)_amountValue).Include((object)IsReimbursed);
             return hash.GetHashCode();
         }
 
         protected override bool ValueEquals(EmployeePaymentEventFinancialLineJobAllocationVO other)
         {
-            // Amount is compared with == on the IMutableAmount reference. The result depends on
-            // the operators available for that type.
+            // Amount is compared by the stored decimal value that the wrapper reads and writes.
             return JobId == other.JobId &&
-                   Amount == other.Amount &&
+                   _amountValue == other._amountValue &&
                    IsReimbursed == other.IsReimbursed;
         }
 
