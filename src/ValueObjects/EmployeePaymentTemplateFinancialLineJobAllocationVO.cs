@@ -33,7 +33,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.ValueObjects
         public EmployeePaymentTemplateFinancialLineJobAllocationVO(EmployeePaymentTemplateFinancialLineJobAllocationVO other)
         {
             _jobId = other.JobId;
-            _amount = other._amount;
+            _amountValue = other._amountValue;
+            _amount = new MutableAmount(() => _amountValue, _v => _amountValue = _v);
         }
 
         #endregion
@@ -66,14 +67,14 @@ namespace VALNEVIK.Huxley.BusinessLayer.ValueObjects
         {
             var hash = new HashGenerator();
             // The hash matches the two values compared in ValueEquals.
-            hash.Include(JobId).Include((object)Amount);
+            hash.Include(JobId).Include((object)_amountValue);
             return hash.GetHashCode();
         }
 
         protected override bool ValueEquals(EmployeePaymentTemplateFinancialLineJobAllocationVO other)
         {
             return JobId == other.JobId &&
-                   Amount == other.Amount;
+                   _amountValue == other._amountValue;
         }
 
         #endregion
