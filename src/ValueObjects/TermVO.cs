@@ -229,7 +229,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.ValueObjects
                     // When the indicated day has already passed this month, it falls in the next
                     // month. For example, day 15 from 20 March gives 31 March + 15 = 15 April.
                     if (days < dateOccurred.Day)  //transaction occurred after days
-                        return lastDayOfThisMonth.AddDays(days);
+                        return lastDayOfThisMonth.AddDays(Math.Min(days, daysInNextMonth));
 
                     // The day is clamped to this month's length. For example, day 35 in a 30-day
                     // month gives the 30th.
