@@ -188,9 +188,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
       protected void Copy(TransferMoneyEventTemplate other)
       {
         base.Copy(other);
-        // Throws if the source's _lines is null, which holds until OnLoaded or Lines has run on
-        // it.
-        _lines = other._lines.Clone();
+        _lines = other._lines?.Clone();
       }
 
     public void Copy<T>(ISAPIBusinessEvent other) where T : IBusinessObject
