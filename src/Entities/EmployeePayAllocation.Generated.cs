@@ -96,7 +96,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		protected EmployeePayAllocation(EmployeePayAllocation other) : this()
 		{
             this.CopyEntity(other);
-            _bankingDetailsVO = ((BankingDetailsVO)other._bankingDetailsVO).Clone();
+            if (other._bankingDetailsVO != null)
+                _bankingDetailsVO = ((BankingDetailsVO)other._bankingDetailsVO).Clone();
 			if(other.BankingDetails != null)
 			{
                 this.BankingDetails = other.BankingDetails.Clone();
