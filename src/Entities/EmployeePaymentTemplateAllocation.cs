@@ -493,7 +493,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             // This cast assumes the source still holds a BankingDetailsVO; a different
             // IBankingDetails assigned through the interface makes the clone throw
             // InvalidCastException.
-            this._bankingDetailsVO = ((BankingDetailsVO)other._bankingDetailsVO).Clone();
+            if (other._bankingDetailsVO != null)
+                this._bankingDetailsVO = ((BankingDetailsVO)other._bankingDetailsVO).Clone();
             if (other.BankingDetails != null)
             {
                 // Reading other.BankingDetails can lazy-load it through the source's services. The
