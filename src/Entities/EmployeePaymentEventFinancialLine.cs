@@ -331,9 +331,10 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 			foreach (var entity in EmployeePaymentEventFinancialLineJobAllocation
 				.Where(jobAllocation => !JobAllocationList.Any(c => c.JobId == jobAllocation.JobId &&
 																	c.Amount.Value == jobAllocation.Amount &&
-																	c.IsReimbursed == jobAllocation.IsReimbursed)))
+																	c.IsReimbursed == jobAllocation.IsReimbursed)).ToList())
 			{
 				_oldJobsToDelete.Add(entity);
+				EmployeePaymentEventFinancialLineJobAllocation.Remove(entity);
 			}
 
 			// any job allocations in the VO list which are not in the entity collection
@@ -355,6 +356,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 		{
 			var added = new List<IPersistable>();
 			var deleted = new List<IPersistable>(_oldJobsToDelete);
+			_oldJobsToDelete.Clear();
 
 			// Insert only items which have not been inserted before. PrepareForInsert() does not check this
 			if (EmployeePaymentEventFinancialLineJobAllocation.Count > 0)
@@ -371,9 +373,11 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 		{
 			base.PrepareForInsert();
 
-			// Every VO entry becomes a new row; no existing rows are checked, so this assumes a
+			// Every VO entry becomes a new row in place of any rows held before, so this assumes a
 			// line that has not yet been saved.
-			foreach (var job in JobAllocationList)
+			var jobs = JobAllocationList;
+			EmployeePaymentEventFinancialLineJobAllocation.Clear();
+			foreach (var job in jobs)
 			{
 				var entity = new EmployeePaymentEventFinancialLineJobAllocation();
 				FillJobsEntityFromVO(entity, job);
