@@ -990,7 +990,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 		private void PrepareEmployeePaymentEventTimeAllocation()
 		{
 
-			foreach (EmployeePaymentEventTimeAllocation timeAllocation in this.EmployeePaymentEventTimeAllocation)
+			foreach (EmployeePaymentEventTimeAllocation timeAllocation in this.EmployeePaymentEventTimeAllocation.ToList())
 			{
 				// Existing time rows with no matching value object, compared on timesheet,
 				// activity slip and hours paid, are queued for deletion. Any change in hours
@@ -999,9 +999,10 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 				                               && c.ActivitySlipId == timeAllocation.ActivitySlipId 
 				                               && c.HoursPaid == timeAllocation.HoursPaid))
 				{
-					// This list is read later by GetChangeListForUpdate. It is never cleared here,
-					// so calling PrepareForUpdate again adds the same rows again.
+					// This list is read later by GetChangeListForUpdate, which then clears it; the
+					// row leaves the collection so a later PrepareForUpdate does not queue it again.
 					this._oldTimeAllocationsToDelete.Add(timeAllocation);
+					this.EmployeePaymentEventTimeAllocation.Remove(timeAllocation);
 				}
 			}
 			
@@ -1067,6 +1068,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 			}
 
 			deleteList.AddRange(this._oldTimeAllocationsToDelete);
+			this._oldTimeAllocationsToDelete.Clear();
 			
 			if (this.EmployeePaymentEventTimeAllocation.Count > 0)
 			{
