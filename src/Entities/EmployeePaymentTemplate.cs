@@ -921,7 +921,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
 		private void PrepareEmployeePaymentTemplateTimeAllocation()
 		{
-			foreach (var timeAllocation in EmployeePaymentTemplateTimeAllocation)
+			foreach (var timeAllocation in EmployeePaymentTemplateTimeAllocation.ToList())
 			{
 				// Rows are matched on timesheet, activity slip and hours paid together. A change
 				// in hours paid alone therefore shows up as one delete of the old row plus one
@@ -931,6 +931,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 					// These rows are only queued here; GetChangeListForUpdate adds them to its
 					// delete items.
 					oldTimeAllocationsToDelete.Add(timeAllocation);
+					EmployeePaymentTemplateTimeAllocation.Remove(timeAllocation);
 				}
 			}
 
@@ -1024,6 +1025,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
 
 			deleteItems.AddRange(oldTimeAllocationsToDelete);
+			oldTimeAllocationsToDelete.Clear();
 
 			if (EmployeePaymentTemplateTimeAllocation.Count > 0)
 			{
