@@ -747,7 +747,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 				{
 					// Null is allowed. A non-null date outside the SQL datetime range (1753-01-01
 					// to 9999-12-31) throws before any state changes.
-					if (value != null && (value.Value < SqlDateTime.MinValue || value.Value > SqlDateTime.MaxValue))
+					if (value != null && (value.Value < SqlDateTime.MinValue.Value || value.Value > SqlDateTime.MaxValue.Value))
 					{
 		                throw new HuxleyDataException(ExceptionCodes.DBConversionMappingErrorCode, "Invalid Date", value);
 					}
@@ -828,7 +828,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 				{
 					// DateTime.MinValue, the default, is below the SQL datetime range and would
 					// throw here.
-					if (value < SqlDateTime.MinValue || value > SqlDateTime.MaxValue)
+					if (value < SqlDateTime.MinValue.Value || value > SqlDateTime.MaxValue.Value)
 					{
 		                throw new HuxleyDataException(ExceptionCodes.DBConversionMappingErrorCode, "Invalid Date", value);
 					}
