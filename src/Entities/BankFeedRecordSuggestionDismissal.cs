@@ -151,7 +151,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 					// The range is checked only when the value changes, so a field already holding
 					// an out-of-range value, such as the DateTime.MinValue default, is never
 					// rejected by this check.
-					if (value < System.Data.SqlTypes.SqlDateTime.MinValue || value > System.Data.SqlTypes.SqlDateTime.MaxValue)
+					if (value < System.Data.SqlTypes.SqlDateTime.MinValue.Value || value > System.Data.SqlTypes.SqlDateTime.MaxValue.Value)
 					{
 						// The exception carries the rejected value. Field and events are left
 						// untouched, so the old date survives.
