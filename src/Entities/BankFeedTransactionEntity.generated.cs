@@ -212,7 +212,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                 // outside that range fails here rather than at save time. Because the equality
                 // check runs first, assigning default(DateTime) to a new entity returns early and
                 // does not throw.
-                if (value < SqlDateTime.MinValue || value > SqlDateTime.MaxValue)
+                if (value < SqlDateTime.MinValue.Value || value > SqlDateTime.MaxValue.Value)
                 {
                     throw new HuxleyDataException(ExceptionCodes.BR_SQLDTInvalid, "Invalid Date", value);
                 }
@@ -455,7 +455,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                 if (_LastModified == value) return;
                 // Same datetime range rule as Date, and likewise an unchanged value returns before
                 // the range is checked.
-                if (value < SqlDateTime.MinValue || value > SqlDateTime.MaxValue)
+                if (value < SqlDateTime.MinValue.Value || value > SqlDateTime.MaxValue.Value)
                 {
                     throw new HuxleyDataException(ExceptionCodes.BR_SQLDTInvalid, "Invalid Date", value);
                 }
@@ -479,7 +479,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                 {
                     // Null clears the value and always passes; only a non-null date is range
                     // checked.
-                    if (value.HasValue && (value.Value < SqlDateTime.MinValue || value.Value > SqlDateTime.MaxValue))
+                    if (value.HasValue && (value.Value < SqlDateTime.MinValue.Value || value.Value > SqlDateTime.MaxValue.Value))
                     {
                         throw new HuxleyDataException(ExceptionCodes.BR_SQLDTInvalid, "Invalid Date", value);
                     }
