@@ -205,7 +205,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                     // The column is SQL datetime, so values outside SqlDateTime's range, such as
                     // DateTime.MinValue, are rejected here rather than failing when the row is
                     // saved.
-                    if (value < SqlDateTime.MinValue || value > SqlDateTime.MaxValue)
+                    if (value < SqlDateTime.MinValue.Value || value > SqlDateTime.MaxValue.Value)
                     {
                         throw new HuxleyDataException(ExceptionCodes.Date_Invalid, "Invalid Date", value);
                     }
