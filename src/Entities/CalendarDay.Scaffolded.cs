@@ -101,7 +101,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                     // Range check against SQL Server datetime (1753 to 9999) so an out-of-range
                     // value fails here instead of at save time. A default DateTime (year 1) is
                     // rejected once assigned, but an untouched field keeps it.
-                    if (value < SqlDateTime.MinValue || value > SqlDateTime.MaxValue)
+                    if (value < SqlDateTime.MinValue.Value || value > SqlDateTime.MaxValue.Value)
                     {
                         throw new HuxleyDataException(ExceptionCodes.InvalidDate, "Invalid Date", value);
                     }
