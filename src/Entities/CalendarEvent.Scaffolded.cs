@@ -99,7 +99,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                     // any event fires, so a failed assignment leaves the old value and notifies
                     // nobody. Equal values skip the check, so a default DateTime already in the
                     // field stays until replaced.
-                    if (value < SqlDateTime.MinValue || value > SqlDateTime.MaxValue)
+                    if (value < SqlDateTime.MinValue.Value || value > SqlDateTime.MaxValue.Value)
                     {
                         throw new HuxleyDataException(ExceptionCodes.InvalidDate, "Invalid Date", value);
                     }
