@@ -470,7 +470,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 				{
 				    // Anything outside the SQL datetime range is rejected before any event. This
 				    // includes default(DateTime), which lies below SqlDateTime.MinValue.
-				    if (value < SqlDateTime.MinValue || value > SqlDateTime.MaxValue)
+				    if (value < SqlDateTime.MinValue.Value || value > SqlDateTime.MaxValue.Value)
 				        throw new HuxleyDataException(Huxley.API.ExceptionCodes.DataConflictException, "Invalid Date", value);
 				    this.SendPropertyChanging();
 					_LastModified = value;
