@@ -72,7 +72,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 				{
                     // Values outside the SQL datetime range, including default(DateTime), throw
                     // before any event is raised.
-                    if (value < SqlDateTime.MinValue || value > SqlDateTime.MaxValue)
+                    if (value < SqlDateTime.MinValue.Value || value > SqlDateTime.MaxValue.Value)
 						throw new HuxleyDataException(Huxley.API.ExceptionCodes.DataConflictException, "Invalid Date", value);
     				this.SendPropertyChanging();
 					_Timestamp = value;
