@@ -876,7 +876,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                 if (value != null && value.HasValue)
                 {
                     //SqlDateTime --the smallest value is January 1, 1753 through December 31, 9999
-                    if ((value.Value < SqlDateTime.MinValue) || (value.Value > SqlDateTime.MaxValue))
+                    if ((value.Value < SqlDateTime.MinValue.Value) || (value.Value > SqlDateTime.MaxValue.Value))
                         throw new HuxleyDataException(ExceptionCodes.InvalidData, "Invalid Date", value); 
                  }
                 SendPropertyChanging();
@@ -902,7 +902,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                 if (value != null && value.HasValue)
                 {
                     //SqlDateTime --the smallest value is January 1, 1753 through December 31, 9999
-                    if ((value.Value < SqlDateTime.MinValue) || (value.Value > SqlDateTime.MaxValue))
+                    if ((value.Value < SqlDateTime.MinValue.Value) || (value.Value > SqlDateTime.MaxValue.Value))
                         throw new HuxleyDataException(ExceptionCodes.InvalidData, "Invalid Date", value); 
                  }
                 SendPropertyChanging();
@@ -990,7 +990,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                 if (value != null && value.HasValue)
                 {
                     //SqlDateTime --the smallest value is January 1, 1753 through December 31, 9999
-                    if ((value.Value < SqlDateTime.MinValue) || (value.Value > SqlDateTime.MaxValue))
+                    if ((value.Value < SqlDateTime.MinValue.Value) || (value.Value > SqlDateTime.MaxValue.Value))
                         throw new HuxleyDataException(ExceptionCodes.InvalidData, "Invalid Date", value); 
                  }
                 SendPropertyChanging();
@@ -1325,7 +1325,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                 if (value != null && value.HasValue)
                 {
                     //SqlDateTime --the smallest value is January 1, 1753 through December 31, 9999
-                    if ((value.Value < SqlDateTime.MinValue) || (value.Value > SqlDateTime.MaxValue))
+                    if ((value.Value < SqlDateTime.MinValue.Value) || (value.Value > SqlDateTime.MaxValue.Value))
                         throw new HuxleyDataException(ExceptionCodes.InvalidData, "Invalid Date", value); 
                  }
                 SendPropertyChanging();
@@ -1351,7 +1351,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                 if (value != null && value.HasValue)
                 {
                     //SqlDateTime --the smallest value is January 1, 1753 through December 31, 9999
-                    if ((value.Value < SqlDateTime.MinValue) || (value.Value > SqlDateTime.MaxValue))
+                    if ((value.Value < SqlDateTime.MinValue.Value) || (value.Value > SqlDateTime.MaxValue.Value))
                         throw new HuxleyDataException(ExceptionCodes.InvalidData, "Invalid Date", value); 
                  }
                 SendPropertyChanging();
@@ -1377,7 +1377,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                 if (value != null && value.HasValue)
                 {
                     //SqlDateTime --the smallest value is January 1, 1753 through December 31, 9999
-                    if ((value.Value < SqlDateTime.MinValue) || (value.Value > SqlDateTime.MaxValue))
+                    if ((value.Value < SqlDateTime.MinValue.Value) || (value.Value > SqlDateTime.MaxValue.Value))
                         throw new HuxleyDataException(ExceptionCodes.InvalidData, "Invalid Date", value); 
                  }
                 SendPropertyChanging();
@@ -1403,7 +1403,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                 if (value != null && value.HasValue)
                 {
                     //SqlDateTime --the smallest value is January 1, 1753 through December 31, 9999
-                    if ((value.Value < SqlDateTime.MinValue) || (value.Value > SqlDateTime.MaxValue))
+                    if ((value.Value < SqlDateTime.MinValue.Value) || (value.Value > SqlDateTime.MaxValue.Value))
                         throw new HuxleyDataException(ExceptionCodes.InvalidData, "Invalid Date", value); 
                  }
                 SendPropertyChanging();
@@ -2060,7 +2060,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                 if (value != null && value.HasValue)
                 {
                     //SqlDateTime --the smallest value is January 1, 1753 through December 31, 9999
-                    if ((value.Value < SqlDateTime.MinValue) || (value.Value > SqlDateTime.MaxValue))
+                    if ((value.Value < SqlDateTime.MinValue.Value) || (value.Value > SqlDateTime.MaxValue.Value))
                         throw new HuxleyDataException(ExceptionCodes.InvalidData, "Invalid Date", value); 
                  }
                 SendPropertyChanging();
@@ -2146,7 +2146,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                 if (value != null && value.HasValue)
                 {
                     //SqlDateTime --the smallest value is January 1, 1753 through December 31, 9999
-                    if ((value.Value < SqlDateTime.MinValue) || (value.Value > SqlDateTime.MaxValue))
+                    if ((value.Value < SqlDateTime.MinValue.Value) || (value.Value > SqlDateTime.MaxValue.Value))
                         throw new HuxleyDataException(ExceptionCodes.InvalidData, "Invalid Date", value); 
                  }
                 SendPropertyChanging();
