@@ -210,7 +210,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 					if(value.HasValue) {
 						// SQL datetime only covers 1 Jan 1753 to 31 Dec 9999. Earlier .NET dates,
 						// including default(DateTime), are rejected here before any event fires.
-						if(value.Value < System.Data.SqlTypes.SqlDateTime.MinValue || value.Value > System.Data.SqlTypes.SqlDateTime.MaxValue) {
+						if(value.Value < System.Data.SqlTypes.SqlDateTime.MinValue.Value || value.Value > System.Data.SqlTypes.SqlDateTime.MaxValue.Value) {
 							throw new HuxleyDataException(ExceptionCodes.InvalidFieldValue, "Invalid Date", value);
 						}
 					}
@@ -245,7 +245,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 			set {
 				if(this._StartDate != value) {
 					if(value.HasValue) {
-						if(value.Value < System.Data.SqlTypes.SqlDateTime.MinValue || value.Value > System.Data.SqlTypes.SqlDateTime.MaxValue) {
+						if(value.Value < System.Data.SqlTypes.SqlDateTime.MinValue.Value || value.Value > System.Data.SqlTypes.SqlDateTime.MaxValue.Value) {
 							throw new HuxleyDataException(ExceptionCodes.InvalidFieldValue, "Invalid Date", value);
 						}
 					}
@@ -761,7 +761,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 				if(this._LastModified != value) {
 					// LastModified cannot be null, so an unset DateTime (year 1) always fails this
 					// check.
-					if(value < System.Data.SqlTypes.SqlDateTime.MinValue || value > System.Data.SqlTypes.SqlDateTime.MaxValue) {
+					if(value < System.Data.SqlTypes.SqlDateTime.MinValue.Value || value > System.Data.SqlTypes.SqlDateTime.MaxValue.Value) {
 						throw new HuxleyDataException(ExceptionCodes.InvalidFieldValue, "Invalid Date", value);
 					}
 
