@@ -586,7 +586,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 				{ 
 					// SQL datetime covers only 1753-01-01 to 9999-12-31. DateTime.MinValue, the
 					// default, is rejected with "Invalid Date".
-					if(value < System.Data.SqlTypes.SqlDateTime.MinValue || value > System.Data.SqlTypes.SqlDateTime.MaxValue) 
+					if(value < System.Data.SqlTypes.SqlDateTime.MinValue.Value || value > System.Data.SqlTypes.SqlDateTime.MaxValue.Value) 
 					{ 
 						throw new HuxleyDataException(ExceptionCodes.HuxleyDataException_Exceptions_LLBLException, "Invalid Date", value);
 					} 
