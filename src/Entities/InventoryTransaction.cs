@@ -156,7 +156,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
           // SqlDateTime accepts 1753-01-01 through 9999-12-31, so a default DateTime (year 1)
           // throws here, even though an unset field still holds it. The check runs only when the
           // value differs, so assigning the current value never throws.
-          if (value < SqlDateTime.MinValue || value > SqlDateTime.MaxValue)
+          if (value < SqlDateTime.MinValue.Value || value > SqlDateTime.MaxValue.Value)
           {
             throw new HuxleyDataException(ExceptionCodes.BusinessValidationMessages_Invalid_Date_Error, "Invalid Date", value);
           }
