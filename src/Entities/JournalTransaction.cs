@@ -224,7 +224,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                     // notification is raised. An out-of-range value throws and leaves the field
                     // unchanged. Null is allowed.
                     if (value != null)
-                        if (value.Value < SqlDateTime.MinValue || value.Value > SqlDateTime.MaxValue)
+                        if (value.Value < SqlDateTime.MinValue.Value || value.Value > SqlDateTime.MaxValue.Value)
                             throw new HuxleyDataException(ExceptionCodes.ED_MsgErrOutOfRange, "Invalid Date", value);
                     this.SendPropertyChanging();
                     this._DateOccurred = value;
@@ -268,7 +268,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                 if ((_DatePosted != value))
                 {
                     if (value != null)
-                        if (value.Value < SqlDateTime.MinValue || value.Value > SqlDateTime.MaxValue)
+                        if (value.Value < SqlDateTime.MinValue.Value || value.Value > SqlDateTime.MaxValue.Value)
                             throw new HuxleyDataException(ExceptionCodes.ED_MsgErrOutOfRange, "Invalid Date", value);
                     this.SendPropertyChanging();
                     this._DatePosted = value;
@@ -421,7 +421,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                 {
                     // This property is non-nullable, so default(DateTime) (year 1) would fail this
                     // check. It has to be set before it can be written here.
-                    if (value < SqlDateTime.MinValue || value > SqlDateTime.MaxValue)
+                    if (value < SqlDateTime.MinValue.Value || value > SqlDateTime.MaxValue.Value)
                         throw new HuxleyDataException(ExceptionCodes.ED_MsgErrOutOfRange, "Invalid Date", value);
                     this.SendPropertyChanging();
                     this._AuditDateOccurred = value;
@@ -528,7 +528,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             {
                 if ((_LastModified != value))
                 {
-                    if (value < SqlDateTime.MinValue || value > SqlDateTime.MaxValue)
+                    if (value < SqlDateTime.MinValue.Value || value > SqlDateTime.MaxValue.Value)
                         throw new HuxleyDataException(ExceptionCodes.ED_MsgErrOutOfRange, "Invalid Date", value);
                     this.SendPropertyChanging();
                     this._LastModified = value;
