@@ -130,7 +130,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
             {
                 if (_LastModified != value)
                 {
-	                if ((value < global::System.Data.SqlTypes.SqlDateTime.MinValue) || (value > global::System.Data.SqlTypes.SqlDateTime.MaxValue))
+	                if ((value < global::System.Data.SqlTypes.SqlDateTime.MinValue.Value) || (value > global::System.Data.SqlTypes.SqlDateTime.MaxValue.Value))
 	                    throw new VALNEVIK.Huxley.API.HuxleyDataException(VALNEVIK.Huxley.API.ExceptionCodes.InvalidDate, "Invalid Date", value);
 	                    
 	                SendPropertyChanging();
