@@ -159,7 +159,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                     // Values outside the range of the SQL Server datetime type are rejected here,
                     // before any change notification is raised, so an out-of-range date never
                     // reaches the field or the change tracker.
-                    if (value < System.Data.SqlTypes.SqlDateTime.MinValue || value > System.Data.SqlTypes.SqlDateTime.MaxValue)
+                    if (value < System.Data.SqlTypes.SqlDateTime.MinValue.Value || value > System.Data.SqlTypes.SqlDateTime.MaxValue.Value)
                     {
                         throw new HuxleyDataException(ExceptionCodes.SqlDateOutOfRange, "Invalid Date", value);
                     }
