@@ -155,7 +155,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 				if (this._LogTimestamp != value)
 				{
 					// check that the value being set is within the bounds of the SqlDateTime type.
-					if (value < global::System.Data.SqlTypes.SqlDateTime.MinValue || value > global::System.Data.SqlTypes.SqlDateTime.MaxValue)
+					if (value < global::System.Data.SqlTypes.SqlDateTime.MinValue.Value || value > global::System.Data.SqlTypes.SqlDateTime.MaxValue.Value)
 					{
 						// The exception is thrown before any event or field write, so a rejected
 						// date leaves the entity unchanged and no listener is notified. The column
