@@ -136,7 +136,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 						// 9999-12-31) before any change event fires. A default(DateTime), year 1,
 						// fails this check, so an unset date can't be assigned here, though the
 						// field itself starts at that value.
-						if (value < System.Data.SqlTypes.SqlDateTime.MinValue || value > System.Data.SqlTypes.SqlDateTime.MaxValue)
+						if (value < System.Data.SqlTypes.SqlDateTime.MinValue.Value || value > System.Data.SqlTypes.SqlDateTime.MaxValue.Value)
 						{
 							throw new HuxleyDataException(ExceptionCodes.GenericPropertyValidationError, "Invalid Date", new object[] {value});
 						}
@@ -159,7 +159,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 				{
 					if (_PayPeriodStart != value)
 					{
-						if (value < System.Data.SqlTypes.SqlDateTime.MinValue || value > System.Data.SqlTypes.SqlDateTime.MaxValue)
+						if (value < System.Data.SqlTypes.SqlDateTime.MinValue.Value || value > System.Data.SqlTypes.SqlDateTime.MaxValue.Value)
 						{
 							throw new HuxleyDataException(ExceptionCodes.GenericPropertyValidationError, "Invalid Date", new object[] {value});
 						}
@@ -182,7 +182,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 				{
 					if (_PayPeriodEnd != value)
 					{
-						if (value < System.Data.SqlTypes.SqlDateTime.MinValue || value > System.Data.SqlTypes.SqlDateTime.MaxValue)
+						if (value < System.Data.SqlTypes.SqlDateTime.MinValue.Value || value > System.Data.SqlTypes.SqlDateTime.MaxValue.Value)
 						{
 							throw new HuxleyDataException(ExceptionCodes.GenericPropertyValidationError, "Invalid Date", new object[] {value});
 						}
