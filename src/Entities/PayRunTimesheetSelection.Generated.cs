@@ -128,7 +128,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 				{
 					// The column is SQL datetime. Out-of-range values throw before any
 					// notification, so the entity is left unchanged.
-					if ((value < System.Data.SqlTypes.SqlDateTime.MinValue || value > System.Data.SqlTypes.SqlDateTime.MaxValue))
+					if ((value < System.Data.SqlTypes.SqlDateTime.MinValue.Value || value > System.Data.SqlTypes.SqlDateTime.MaxValue.Value))
 					{
 						throw new HuxleyDataException(ExceptionCodes.E10012_DataModel, "Invalid Date", value);
 					}
