@@ -208,8 +208,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                 {
                     // Dates must fall inside the SQL Server datetime range, from 1753-01-01 to
                     // 9999-12-31. Values outside it throw before any state changes.
-                    if ((((value < SqlDateTime.MinValue)
-                                || (value > SqlDateTime.MaxValue))))
+                    if ((((value < SqlDateTime.MinValue.Value)
+                                || (value > SqlDateTime.MaxValue.Value))))
                     {
                         throw new HuxleyDataException(ExceptionCodes.InvalidDate, "Invalid Date", value);
                     }
@@ -531,8 +531,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                 {
                     if ((value.HasValue == true))
                     {
-                        if ((((value.Value < SqlDateTime.MinValue)
-                                    || (value.Value > SqlDateTime.MaxValue))))
+                        if ((((value.Value < SqlDateTime.MinValue.Value)
+                                    || (value.Value > SqlDateTime.MaxValue.Value))))
                         {
                             throw new HuxleyDataException(ExceptionCodes.InvalidDate, "Invalid Date", value);
                         }
@@ -895,8 +895,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             {
                 if ((this._LastModified != value))
                 {
-                    if ((((value < SqlDateTime.MinValue)
-                                || (value > SqlDateTime.MaxValue))))
+                    if ((((value < SqlDateTime.MinValue.Value)
+                                || (value > SqlDateTime.MaxValue.Value))))
                     {
                         throw new HuxleyDataException(ExceptionCodes.InvalidDate, "Invalid Date", value);
                     }
