@@ -50,7 +50,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 				{
 					// The range check runs before change notification, so an out-of-range date
 					// throws without raising PropertyChanging or altering the stored value.
-					if (value < System.Data.SqlTypes.SqlDateTime.MinValue || value > System.Data.SqlTypes.SqlDateTime.MaxValue)
+					if (value < System.Data.SqlTypes.SqlDateTime.MinValue.Value || value > System.Data.SqlTypes.SqlDateTime.MaxValue.Value)
 						throw new HuxleyDataException(ExceptionCodes.HBPCommonInvalidDate, "Invalid Date", value);
 
 					SendPropertyChanging();
