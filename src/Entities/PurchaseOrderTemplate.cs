@@ -95,7 +95,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 				    // DateTime can hold dates a SQL datetime column cannot. The range check
 				    // rejects them here with a HuxleyDataException, instead of letting the save
 				    // fail later.
-				    if (value < SqlDateTime.MinValue || value > SqlDateTime.MaxValue)
+				    if (value < SqlDateTime.MinValue.Value || value > SqlDateTime.MaxValue.Value)
                     {
                         throw new HuxleyDataException(ExceptionCodes.ValidationDBDateOutsideSupportRange, "Invalid Date", value);
                     }
