@@ -194,7 +194,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                 {
                     // The datetime column accepts only the SqlDateTime range. Values outside it
                     // are rejected here, before the database sees them.
-                    if (value < System.Data.SqlTypes.SqlDateTime.MinValue || value > System.Data.SqlTypes.SqlDateTime.MaxValue)
+                    if (value < System.Data.SqlTypes.SqlDateTime.MinValue.Value || value > System.Data.SqlTypes.SqlDateTime.MaxValue.Value)
                     {
                         throw new HuxleyDataException(ExceptionCodes.InvalidDatabaseTypeException, "Invalid Date", value);
                     }
@@ -514,7 +514,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                     // range.
                     if (value != null)
                     {
-                        if (value.Value < System.Data.SqlTypes.SqlDateTime.MinValue || value.Value > System.Data.SqlTypes.SqlDateTime.MaxValue)
+                        if (value.Value < System.Data.SqlTypes.SqlDateTime.MinValue.Value || value.Value > System.Data.SqlTypes.SqlDateTime.MaxValue.Value)
                         {
                             throw new HuxleyDataException(ExceptionCodes.InvalidDatabaseTypeException, "Invalid Date", value);
                         }
@@ -819,7 +819,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			set {
                 if (_LastModified != value)
                 {
-                    if (value < System.Data.SqlTypes.SqlDateTime.MinValue || value > System.Data.SqlTypes.SqlDateTime.MaxValue)
+                    if (value < System.Data.SqlTypes.SqlDateTime.MinValue.Value || value > System.Data.SqlTypes.SqlDateTime.MaxValue.Value)
                     {
                         throw new HuxleyDataException(ExceptionCodes.InvalidDatabaseTypeException, "Invalid Date", value);
                     }
