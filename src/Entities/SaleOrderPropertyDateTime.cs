@@ -49,8 +49,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 					// SQL Server datetime only holds dates from 1753-01-01 to 9999-12-31, so
 					// values outside that range are rejected here rather than at save time;
 					// DateTime.MinValue is one of them.
-					if ((value < System.Data.SqlTypes.SqlDateTime.MinValue) 
-								|| (value > System.Data.SqlTypes.SqlDateTime.MaxValue)) {
+					if ((value < System.Data.SqlTypes.SqlDateTime.MinValue.Value) 
+								|| (value > System.Data.SqlTypes.SqlDateTime.MaxValue.Value)) {
 						throw new HuxleyDataException(ExceptionCodes.InvalidDate, "Invalid Date", value);
 					}
 					// Changing is raised before the field is written and Changed after, so
