@@ -213,7 +213,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                 {
                     // Values outside the SQL Server datetime range, such as DateTime.MinValue, are
                     // rejected here, before any change notification is raised.
-                    if ((value < System.Data.SqlTypes.SqlDateTime.MinValue || value > System.Data.SqlTypes.SqlDateTime.MaxValue))
+                    if ((value < System.Data.SqlTypes.SqlDateTime.MinValue.Value || value > System.Data.SqlTypes.SqlDateTime.MaxValue.Value))
                     {
                         throw new HuxleyDataException(ExceptionCodes.DataValidation,
                                                       "Invalid Date",
