@@ -101,7 +101,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                     // SQL datetime accepts only dates from 1753-01-01 to 9999-12-31. For example,
                     // DateTime.MinValue (year 1) throws here before any event fires and before the
                     // stored value changes. Null is always accepted.
-                    if (value.Value < System.Data.SqlTypes.SqlDateTime.MinValue || value.Value > System.Data.SqlTypes.SqlDateTime.MaxValue)
+                    if (value.Value < System.Data.SqlTypes.SqlDateTime.MinValue.Value || value.Value > System.Data.SqlTypes.SqlDateTime.MaxValue.Value)
                         throw new HuxleyDataException(ExceptionCodes.DataValidation_Invalid_Date, "Invalid Date", value);
                 }
 
