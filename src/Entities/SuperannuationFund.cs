@@ -344,8 +344,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                // The value must fit the SQL Server datetime range (1753-01-01 to 9999-12-31) that
                // the column type declares. An out-of-range value such as DateTime.MinValue throws
                // before any event is raised, and the field keeps its old value.
-               if (value < System.Data.SqlTypes.SqlDateTime.MinValue ||
-                   value > System.Data.SqlTypes.SqlDateTime.MaxValue)
+               if (value < System.Data.SqlTypes.SqlDateTime.MinValue.Value ||
+                   value > System.Data.SqlTypes.SqlDateTime.MaxValue.Value)
                   throw new HuxleyDataException(ExceptionCodes.InvalidDateValueWithThisInfo, "Invalid Date", value);
                SendPropertyChanging();
                _LastModified = value;
