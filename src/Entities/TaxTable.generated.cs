@@ -77,7 +77,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
     /// </summary>
     [MappedAttribute]
     [Column("RevisionDate", TypeName = "datetime")]
-    public DateTime RevisionDate { get { return this._RevisionDate; } set { if (this._RevisionDate != value) { if ((value < SqlDateTime.MinValue) || (value > SqlDateTime.MaxValue)) throw new HuxleyDataException(ExceptionCodes.Adm_Invalid_Date, "Invalid Date", value); SendPropertyChanging (); this._RevisionDate = value; SendPropertyChanged ("RevisionDate"); ((IEntityServices)this).ForceDetectChanges(); } } }
+    public DateTime RevisionDate { get { return this._RevisionDate; } set { if (this._RevisionDate != value) { if ((value < SqlDateTime.MinValue.Value) || (value > SqlDateTime.MaxValue.Value)) throw new HuxleyDataException(ExceptionCodes.Adm_Invalid_Date, "Invalid Date", value); SendPropertyChanging (); this._RevisionDate = value; SendPropertyChanged ("RevisionDate"); ((IEntityServices)this).ForceDetectChanges(); } } }
       private DateTime _RevisionDate;
 
     /// <summary>
@@ -93,7 +93,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
     /// </summary>
     [MappedAttribute]
     [Column("LastModified", TypeName = "datetime")]
-    public DateTime LastModified { get { return this._LastModified; } set { if (this._LastModified != value) { if ((value < SqlDateTime.MinValue) || (value > SqlDateTime.MaxValue)) throw new HuxleyDataException(ExceptionCodes.Adm_Invalid_Date, "Invalid Date", value); SendPropertyChanging (); this._LastModified = value; SendPropertyChanged ("LastModified"); ((IEntityServices)this).ForceDetectChanges(); } } }
+    public DateTime LastModified { get { return this._LastModified; } set { if (this._LastModified != value) { if ((value < SqlDateTime.MinValue.Value) || (value > SqlDateTime.MaxValue.Value)) throw new HuxleyDataException(ExceptionCodes.Adm_Invalid_Date, "Invalid Date", value); SendPropertyChanging (); this._LastModified = value; SendPropertyChanged ("LastModified"); ((IEntityServices)this).ForceDetectChanges(); } } }
       private DateTime _LastModified;
 
     /// <summary>
