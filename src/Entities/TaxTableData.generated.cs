@@ -88,7 +88,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
     /// </summary>
     [MappedAttribute]
     [Column("RevisionDate", TypeName = "datetime")]
-    public DateTime RevisionDate { get { return this._RevisionDate; } set { if (this._RevisionDate != value) { if ((value < SqlDateTime.MinValue) || (value > SqlDateTime.MaxValue)) throw new HuxleyDataException(ExceptionCodes.Adm_Invalid_Date, "Invalid Date", value); SendPropertyChanging (); this._RevisionDate = value; SendPropertyChanged ("RevisionDate"); ((IEntityServices)this).ForceDetectChanges(); } } }
+    public DateTime RevisionDate { get { return this._RevisionDate; } set { if (this._RevisionDate != value) { if ((value < SqlDateTime.MinValue.Value) || (value > SqlDateTime.MaxValue.Value)) throw new HuxleyDataException(ExceptionCodes.Adm_Invalid_Date, "Invalid Date", value); SendPropertyChanging (); this._RevisionDate = value; SendPropertyChanged ("RevisionDate"); ((IEntityServices)this).ForceDetectChanges(); } } }
       private DateTime _RevisionDate;
 
     /// <summary>
