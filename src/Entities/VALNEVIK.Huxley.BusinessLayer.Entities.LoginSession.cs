@@ -160,7 +160,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                 {
                     // Anything outside the SQL datetime range throws before any change event
                     // fires, so a rejected value leaves the entity and its listeners untouched.
-                    if (value < System.Data.SqlTypes.SqlDateTime.MinValue || value > System.Data.SqlTypes.SqlDateTime.MaxValue)
+                    if (value < System.Data.SqlTypes.SqlDateTime.MinValue.Value || value > System.Data.SqlTypes.SqlDateTime.MaxValue.Value)
                     {
                         throw new VALNEVIK.Huxley.API.HuxleyDataException(ExceptionCodes.InvalidDateId, "Invalid Date", new object[] {value});
                     }
@@ -190,7 +190,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                     // A null LastAccessed skips the range check and is always accepted.
                     if (value.HasValue)
                     {
-                        if (value.Value < System.Data.SqlTypes.SqlDateTime.MinValue || value.Value > System.Data.SqlTypes.SqlDateTime.MaxValue)
+                        if (value.Value < System.Data.SqlTypes.SqlDateTime.MinValue.Value || value.Value > System.Data.SqlTypes.SqlDateTime.MaxValue.Value)
                         {
                             throw new VALNEVIK.Huxley.API.HuxleyDataException(ExceptionCodes.InvalidDateId, "Invalid Date", new object[] {value});
                         }
