@@ -159,7 +159,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                 {
                     // The range check runs before SendPropertyChanging, so an out-of-range date
                     // throws without raising events or changing state.
-                    if (value < System.Data.SqlTypes.SqlDateTime.MinValue || value > System.Data.SqlTypes.SqlDateTime.MaxValue)
+                    if (value < System.Data.SqlTypes.SqlDateTime.MinValue.Value || value > System.Data.SqlTypes.SqlDateTime.MaxValue.Value)
                     {
                         throw new VALNEVIK.Huxley.API.HuxleyDataException(ExceptionCodes.InvalidDateId, "Invalid Date", new object[] {value});
                     }
