@@ -350,8 +350,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             PurchaseQuoteFinancialLine.CreateFromDynamic(newQuoteLine, dynamicQuoteLine);
 
             // Fields are assigned directly, so these values skip the precision check, the change
-            // notifications and ForceDetectChanges. ActivityId and Activity are not taken from the
-            // dynamic source and stay null.
+            // notifications and ForceDetectChanges. Activity is not taken from the dynamic source
+            // and stays null.
             newQuoteLine._UnitCount = dynamicQuoteLine.UnitCount;
             newQuoteLine._UnitOfMeasure = dynamicQuoteLine.UnitOfMeasure;
             newQuoteLine._UnitAmount = dynamicQuoteLine.UnitAmount;
@@ -359,6 +359,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             newQuoteLine._UnitAmountInclusive = dynamicQuoteLine.UnitAmountInclusive;
             newQuoteLine._UnitAmountInclusiveForeign = dynamicQuoteLine.UnitAmountInclusiveForeign;
             newQuoteLine._PercentDiscount = dynamicQuoteLine.PercentDiscount;
+            newQuoteLine._ActivityId = dynamicQuoteLine.ActivityId;
 
             return newQuoteLine;
         }
