@@ -173,6 +173,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             foreach (var property in properties)
             {
                 PurchaseOrderProperty correctTypeObject = GetEventPropertyCorrectType(property, order);
+                if (correctTypeObject == null)
+                    continue;
 
                 // Each property is linked to the order before it is added to the set and attached
                 // to the context.
@@ -209,7 +211,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             if (eventProperty.ValueDateTime != null)
                 eventPropertyReturnType = PurchaseOrderPropertyDateTime.CreateFromDynamic(eventProperty, order);
 
-            TryAttachToContext(eventPropertyReturnType, false);
+            if (eventPropertyReturnType != null)
+                TryAttachToContext(eventPropertyReturnType, false);
 
             return eventPropertyReturnType;
         }
