@@ -24,8 +24,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         /// </summary>
         private EventProperty GetEventPropertyCorrectType(dynamic eventProperty, bool attachToContext)
         {
-            // Stays null when every Value field is null, and null is then what gets attached and
-            // returned.
+            // Stays null when every Value field is null, and null is then returned unattached.
             EventProperty returnValue = null;
             // These checks are separate ifs, not else-ifs, so every matching branch runs and the
             // last one wins. With both ValueString and ValueDateTime set, the result is the date
@@ -60,7 +59,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             }
             // Attaching happens only after the final type is known, so only the winning instance
             // reaches the context.
-            if (attachToContext)
+            if (attachToContext && returnValue != null)
             {
                 TryAttachToContext(returnValue);
             }
