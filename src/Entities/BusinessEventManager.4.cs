@@ -55,6 +55,10 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                 // Each row is turned into its concrete EventProperty type; attachToContext is
                 // passed through so callers can skip context tracking.
                 EventProperty ep = GetEventPropertyCorrectType(epd, attachToContext);
+                if (ep == null)
+                {
+                    continue;
+                }
                 // The cast gives null when evt is not a BusinessEvent, leaving the back-reference
                 // empty.
                 ep.BusinessEvent = evt as BusinessEvent;
