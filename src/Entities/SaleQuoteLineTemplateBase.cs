@@ -379,7 +379,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		}
 		SaleQuoteLineTemplateBase VALNEVIK.Huxley.API.Core.ICloneable<SaleQuoteLineTemplateBase>.Clone()
 		{
-			return new SaleQuoteLineTemplateBase(this);
+			return (SaleQuoteLineTemplateBase)this.Clone();
 		}
 		public override int Id
 		{
