@@ -377,7 +377,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         #region Object Overrides
         PurchaseOrderLineTemplateBase ICloneable<PurchaseOrderLineTemplateBase>.Clone()
         {
-            return new PurchaseOrderLineTemplateBase(this);
+            return (PurchaseOrderLineTemplateBase)Clone();
         }
         #endregion Object Overrides
         #region API Methods
