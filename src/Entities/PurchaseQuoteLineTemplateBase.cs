@@ -350,7 +350,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		}
 		PurchaseQuoteLineTemplateBase ICloneable<PurchaseQuoteLineTemplateBase>.Clone()
 		{
-			return new PurchaseQuoteLineTemplateBase(this);
+			return (PurchaseQuoteLineTemplateBase)Clone();
 		}
 		#endregion
 
