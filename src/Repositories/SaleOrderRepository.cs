@@ -105,6 +105,10 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
             {
                 newLine = GetNewAdjustmentLine();
             }
+            else if (line is ISaleOrderFinancialLine)
+            {
+                newLine = _factory.GetNewFinancialLine();
+            }
             else
             {
                 throw new NotImplementedException();
