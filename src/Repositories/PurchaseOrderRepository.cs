@@ -115,8 +115,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 
         /// <summary>
         /// Maps a source line to a new empty line of the same kind. The order of checks decides the
-        /// result when a line implements more than one interface. Adjustment and financial lines
-        /// have no branch here, so duplicating an order holding one throws.
+        /// result when a line implements more than one interface.
         /// </summary>
         private IPurchaseOrderLineBase GetLineType(IPurchaseOrderLineBase line)
         {
@@ -149,6 +148,14 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
             if (line is IPurchaseOrderHeaderLine)
             {
                 return GetNewHeaderLine();
+            }
+            if (line is ISAPIPurchaseOrderAdjustmentLine)
+            {
+                return GetNewAdjustmentLine();
+            }
+            if (line is IPurchaseOrderFinancialLine)
+            {
+                return GetNewFinancialLine();
             }
 
             throw new NotImplementedException();
