@@ -156,8 +156,7 @@ public class PurchaseQuoteRepository : OrderQuoteRepository<ISAPIPurchaseQuote, 
         IPurchaseQuoteLineBase newItem;
 
         // Order matters here: the first interface that matches picks the factory method. Any line
-        // matching none of these, such as a financial or adjustment line, throws
-        // NotImplementedException and stops the whole duplication.
+        // matching none of these throws NotImplementedException and stops the whole duplication.
         if (line is IPurchaseQuoteLine)
             newItem = GetNewLine();
         else if (line is IPurchaseQuoteItemLine)
@@ -172,6 +171,10 @@ public class PurchaseQuoteRepository : OrderQuoteRepository<ISAPIPurchaseQuote, 
             newItem = GetNewSubTotalLine();
         else if (line is IPurchaseQuoteHeaderLine)
             newItem = GetNewHeaderLine();
+        else if (line is ISAPIPurchaseQuoteAdjustmentLine)
+            newItem = GetNewAdjustmentLine();
+        else if (line is IPurchaseQuoteFinancialLine)
+            newItem = GetNewFinancialLine();
         else
             throw new NotImplementedException();
 
