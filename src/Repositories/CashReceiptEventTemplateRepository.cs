@@ -122,7 +122,9 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 
             foreach (var line in other.Lines)
             {
-                var newLine = GetNewLine();
+                var newLine = line is ISAPICashReceiptEventFinanceChargeLineTemplate
+                    ? (ICashReceiptEventLineTemplateBase)GetNewFinanceChargeLine()
+                    : GetNewLine();
                 // Only value-type members are copied, so references on the source line are not
                 // carried onto the new line.
                 LinqEntityCopier.CopyValueTypes(newLine, line, false);
