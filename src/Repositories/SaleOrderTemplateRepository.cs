@@ -319,11 +319,10 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 
 		public void CombineTaxCodes(IUnitOfWork unitOfWork, ITaxCodePair taxCodePair)
 		{
-			// Only rows of the plain line template type are repointed here; other line kinds keep
-			// their tax code.
-			unitOfWork.UpdateSet<TSaleOrderLineTemplate, TSaleOrderLineTemplate>(
+			// Every financial line kind using the secondary tax code is repointed to the primary one.
+			unitOfWork.UpdateSet<TSaleOrderLineTemplateBase, TSaleOrderFinancialLineTemplate>(
 				_x => _x.TaxCodeId == taxCodePair.SecondaryTaxCodeId,
-				new ColumnAssignment<TSaleOrderLineTemplate, int?>(_x => _x.TaxCodeId, taxCodePair.PrimaryTaxCodeId, unitOfWork.Connection)
+				new ColumnAssignment<TSaleOrderFinancialLineTemplate, int?>(_x => _x.TaxCodeId, taxCodePair.PrimaryTaxCodeId, unitOfWork.Connection)
 			);
 		}
 	}
