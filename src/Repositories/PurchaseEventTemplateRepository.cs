@@ -174,11 +174,10 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 
         public void CombineTaxCodes(IUnitOfWork unitOfWork, ITaxCodePair taxCodePair)
         {
-            // Repoints only lines of type PurchaseEventLineTemplate; other purchase line kinds
-            // keep the secondary tax code.
-            unitOfWork.UpdateSet<BusinessEventLineTemplate, PurchaseEventLineTemplate>(
+            // Repoints every financial line kind; the other purchase line kinds carry no tax code.
+            unitOfWork.UpdateSet<BusinessEventLineTemplate, PurchaseEventFinancialLineTemplate>(
                 _x => _x.TaxCodeId == taxCodePair.SecondaryTaxCodeId,
-                new ColumnAssignment<PurchaseEventLineTemplate, int?>(_x => _x.TaxCodeId, taxCodePair.PrimaryTaxCodeId, unitOfWork.Connection));
+                new ColumnAssignment<PurchaseEventFinancialLineTemplate, int?>(_x => _x.TaxCodeId, taxCodePair.PrimaryTaxCodeId, unitOfWork.Connection));
         }
     }
 }
