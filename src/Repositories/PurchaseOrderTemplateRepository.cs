@@ -168,7 +168,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 		public void CombineTaxCodes(IUnitOfWork unitOfWork, ITaxCodePair taxCodePair)
 		{
 			// Repoints the tax code on template lines from the merged code to the kept one.
-			unitOfWork.UpdateSet<PurchaseOrderLineTemplate, PurchaseOrderLineTemplate>(x => x.TaxCodeId == taxCodePair.SecondaryTaxCodeId, new ColumnAssignment<PurchaseOrderLineTemplate, int?>(x => x.TaxCodeId, taxCodePair.PrimaryTaxCodeId, unitOfWork.Connection));
+			unitOfWork.UpdateSet<PurchaseOrderLineTemplateBase, PurchaseOrderFinancialLineTemplate>(x => x.TaxCodeId == taxCodePair.SecondaryTaxCodeId, new ColumnAssignment<PurchaseOrderFinancialLineTemplate, int?>(x => x.TaxCodeId, taxCodePair.PrimaryTaxCodeId, unitOfWork.Connection));
 		}
 	}
 }
