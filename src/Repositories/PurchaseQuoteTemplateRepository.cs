@@ -230,15 +230,15 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
         }
 
         /// <summary>
-        /// Tax codes are moved on PurchaseQuoteLineTemplate rows only. Lines whose tax code is not
-        /// the secondary one are left unchanged.
+        /// Tax codes are moved on every financial line kind. Lines whose tax code is not the
+        /// secondary one are left unchanged.
         /// </summary>
         public void CombineTaxCodes(IUnitOfWork unitOfWork, ITaxCodePair taxCodePair)
         {
 
 #pragma warning disable MYOBSQL006 // SQL driven database operations should be done in stored procedures
-            ((IDataContext)unitOfWork).UpdateSet<PurchaseQuoteLineTemplate, PurchaseQuoteLineTemplate>(_x => _x.TaxCodeId == taxCodePair.SecondaryTaxCodeId,
-                                                                                        new ColumnAssignment<PurchaseQuoteLineTemplate, int?>(_x => _x.TaxCodeId, taxCodePair.PrimaryTaxCodeId, ((IDataContext)unitOfWork).Connection)
+            ((IDataContext)unitOfWork).UpdateSet<PurchaseQuoteLineTemplateBase, PurchaseQuoteFinancialLineTemplate>(_x => _x.TaxCodeId == taxCodePair.SecondaryTaxCodeId,
+                                                                                        new ColumnAssignment<PurchaseQuoteFinancialLineTemplate, int?>(_x => _x.TaxCodeId, taxCodePair.PrimaryTaxCodeId, ((IDataContext)unitOfWork).Connection)
                                                                                         );
 #pragma warning restore MYOBSQL006 // SQL driven database operations should be done in stored procedures
         }
