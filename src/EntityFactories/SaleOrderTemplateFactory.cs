@@ -184,12 +184,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.EntityFactories
             else if(type == typeof(SaleOrderMiscellaneousLine))
             {
                 templateLine = GetNewMiscellaneousLine();
-                InterfaceCopier.CopyReferenceAndValueType<ISaleOrderMiscellaneousLine>(templateLine, line);
+                InterfaceCopier.CopyReferenceAndValueType<ISaleOrderMiscellaneousLineTemplate>(templateLine, line);
             }
             else if (type == typeof(SaleOrderProfessionalLine))
             {
                 templateLine = GetNewProfessionalLine();
-                InterfaceCopier.CopyReferenceAndValueType<ISaleOrderProfessionalLine>(templateLine, line);
+                InterfaceCopier.CopyReferenceAndValueType<ISaleOrderProfessionalLineTemplate>(templateLine, line);
             }
 
             // Any taxable line with a tax transaction also gets its tax code set here, whatever

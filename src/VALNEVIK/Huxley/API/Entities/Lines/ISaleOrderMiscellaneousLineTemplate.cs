@@ -1,6 +1,6 @@
 namespace VALNEVIK.Huxley.API.Entities.Lines
 {
-    public interface ISaleOrderMiscellaneousLineTemplate
+    public interface ISaleOrderMiscellaneousLineTemplate : ISaleOrderFinancialLineTemplate
     {
     }
 }
