@@ -193,5 +193,55 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
             }
             connection.RemoveCachedConnection();
         }
+
+        [Fact]
+        public void UserEntitlements_AfterLogoutAndAnotherUsersLogin_AreTheNewUsersOwn()
+        {
+            InNewFile(new Version(1, 0), (path, manager) =>
+            {
+                var connection = new SqlCeConnection(path);
+                var fileProfiles = new FileProfileRepository();
+                ISAPIFileProfile fileProfile;
+                using (var dataContext = DataContextFactory.GetDataContext(connection, false))
+                {
+                    fileProfiles.CreateCompanyFileKeyData(dataContext);
+                    fileProfile = fileProfiles.GetCompanyFileProfile(dataContext);
+                }
+                var serviceContext = new ExampleServiceContext("1.0");
+                var companyFile = new CompanyFile(new ExampleApplication(serviceContext), connection, serviceContext, null, fileProfile);
+                try
+                {
+                    using (var unitOfWork = companyFile.GetNewUnitOfWork(false))
+                    {
+                        var users = (IUserRepository)companyFile.RepositoryFactory.GetRepository<ISAPIUser>();
+                        foreach (var (name, entitlementId) in new[] { ("Anna", 12), ("Ben", 30) })
+                        {
+                            var role = new Role { Name = name + " role" };
+                            companyFile.RepositoryFactory.GetRepository<ISAPIRole>().Insert(unitOfWork, role);
+                            unitOfWork.SubmitChanges();
+                            unitOfWork.GetTable<RoleEntitlement>().InsertOnSubmit(new RoleEntitlement { RoleId = role.RecordID, EntitlementId = entitlementId, IsReadOnly = false });
+                            var user = (User)users.GetNewItem(name);
+                            user.RoleIds.Add(role.RecordID);
+                            users.Insert(unitOfWork, user);
+                            new UserSecurityManager((IUserDataRepository)companyFile.RepositoryFactory.GetRepository<ISAPIUserData>(), user).CreatePassword(unitOfWork, name + "-42");
+                            unitOfWork.SubmitChanges();
+                        }
+                    }
+
+                    Assert.True(companyFile.Login("Anna", "Anna-42"));
+                    Assert.Equal(12, (int)((Entitlement)Assert.Single(companyFile.UserEntitlements.Entitlements)).Id);
+                    companyFile.Logout();
+
+                    Assert.True(companyFile.Login("Ben", "Ben-42"));
+                    Assert.Equal(30, (int)((Entitlement)Assert.Single(companyFile.UserEntitlements.Entitlements)).Id);
+                    companyFile.Logout();
+                }
+                finally
+                {
+                    companyFile.Dispose();
+                }
+                connection.RemoveCachedConnection();
+            });
+        }
     }
 }

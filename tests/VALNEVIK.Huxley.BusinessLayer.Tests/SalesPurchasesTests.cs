@@ -753,5 +753,46 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
                 }
             }
         }
+
+        [Fact]
+        public void ReceiveMoney_SavedAgainWithAnotherTaxedLine_CachesTheNewTaxTotal()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var seed = SeedSetup(file);
+                var receipts = (ICashReceiptEventRepository)new RepositoryFactory(Profile).GetRepository<ISAPICashReceiptEvent>();
+                int receiptId;
+                using (var uow = Open(file))
+                {
+                    var receipt = (CashReceiptEvent)receipts.GetNewItem();
+                    receipt.AccountId = seed.Bank;
+                    receipt.DateOccurred = new DateTime(2026, 3, 1);
+                    foreach (var amount in new[] { 100m, 50m })
+                    {
+                        var line = receipts.GetNewLine();
+                        line.AccountId = seed.Income;
+                        line.Amount.Value = amount;
+                        ((ITaxableLine)line).TaxTransaction = Tax(seed, amount / 10);
+                        receipt.Lines.Add(line);
+                        if (receipt.IsNew)
+                        {
+                            receipts.Insert(uow, receipt);
+                        }
+                        else
+                        {
+                            receipts.Update(uow, receipt);
+                        }
+                        uow.SubmitChanges();
+                    }
+                    receiptId = receipt.RecordID;
+                }
+
+                using (var uow = Open(file))
+                {
+                    var receipt = (CashReceiptEvent)receipts.GetItemById(uow, receiptId);
+                    Assert.Equal((150m, 15m), (receipt.CachedAmount, receipt.CachedTaxAmount));
+                }
+            }
+        }
     }
 }

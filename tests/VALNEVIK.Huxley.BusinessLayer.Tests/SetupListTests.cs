@@ -14,6 +14,7 @@ using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.EntityFactories;
 using VALNEVIK.Huxley.BusinessLayer.Framework.Core;
 using VALNEVIK.Huxley.BusinessLayer.Repositories;
+using VALNEVIK.Huxley.BusinessLayer.ValueObjects;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
 using VALNEVIK.Huxley.Example;
 using VALNEVIK.Huxley.Services.API.Entities;
@@ -632,6 +633,78 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
             job.IsHeader = isHeader;
             job.ParentJobId = parentId;
             return job;
+        }
+
+        [Fact]
+        public void CardCustomFieldValues_AreFoundByTheCardTheyBelongTo()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var cards = (ICardRepository)_repositories.GetRepository<ISAPICard>();
+                int firstId, secondId;
+                using (var unitOfWork = DataContextFactory.GetDataContext(file.Connection, false))
+                {
+                    var first = (Card)cards.GetNewPersonal();
+                    first.Identifier = "P-1";
+                    first.Name = "First";
+                    var second = (Card)cards.GetNewPersonal();
+                    second.Identifier = "P-2";
+                    second.Name = "Second";
+                    cards.Insert(unitOfWork, first);
+                    cards.Insert(unitOfWork, second);
+                    unitOfWork.SubmitChanges();
+                    firstId = first.RecordID;
+                    secondId = second.RecordID;
+
+                    var values = ((IDataContext)unitOfWork).GetTable<CardCustomFieldValue>();
+                    values.InsertOnSubmit(new CardCustomFieldValue { CardRecordId = firstId, FieldIndex = 1, Value = "red" });
+                    unitOfWork.SubmitChanges();
+                    values.InsertOnSubmit(new CardCustomFieldValue { CardRecordId = secondId, FieldIndex = 1, Value = "blue" });
+                    unitOfWork.SubmitChanges();
+                    values.InsertOnSubmit(new CardCustomFieldValue { CardRecordId = secondId, FieldIndex = 2, Value = "large" });
+                    unitOfWork.SubmitChanges();
+                }
+
+                using (var unitOfWork = DataContextFactory.GetDataContext(file.Connection, true))
+                {
+                    var manager = ManagerFactory.GetCardCustomFieldValueManager(unitOfWork);
+                    Assert.Equal(new[] { "red" }, manager.GetCardCustomFieldValueTypes(firstId).Select(v => ((CardCustomFieldValue)v).Value).ToArray());
+                    Assert.Equal(new[] { "blue", "large" }, manager.GetCardCustomFieldValueTypes(secondId).Select(v => ((CardCustomFieldValue)v).Value).OrderBy(v => v).ToArray());
+                }
+            }
+        }
+
+        [Fact]
+        public void CustomerShippingAddress_WithoutAState_KeepsCityAndPostcodeApart()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var cards = (ICardRepository)_repositories.GetRepository<ISAPICard>();
+                int id;
+                using (var unitOfWork = DataContextFactory.GetDataContext(file.Connection, false))
+                {
+                    var taxCode = _factories.GetAggregateFactory<ISAPITaxCode>().GetNewItem();
+                    taxCode.Code = "GST";
+                    _repositories.GetRepository<ISAPITaxCode>().Insert(unitOfWork, taxCode);
+                    unitOfWork.SubmitChanges();
+
+                    var customer = cards.GetNewCustomer();
+                    customer.SellingDetails.TaxCodeId = taxCode.Id;
+                    customer.SellingDetails.FreightTaxCodeId = taxCode.Id;
+                    customer.Identifier = "C-1";
+                    customer.Name = "Harbour Cafe";
+                    customer.Addresses[1] = new AddressVO { Street = "1 Quay Street", City = "Auckland", State = "", PostalCode = "1010", Country = "" };
+                    cards.Insert(unitOfWork, customer);
+                    unitOfWork.SubmitChanges();
+                    id = customer.Id;
+                }
+
+                using (var unitOfWork = DataContextFactory.GetDataContext(file.Connection, true))
+                {
+                    var customer = (Card)cards.GetItemById(unitOfWork, id);
+                    Assert.Equal("1 Quay Street" + Environment.NewLine + "Auckland  1010", customer.ShippingAddress);
+                }
+            }
         }
     }
 }
