@@ -942,5 +942,41 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
                 }
             }
         }
+        [Fact]
+        public void ItemActivity_ReadBack_TotalsEveryPeriodFromTheFirst()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var repositories = new RepositoryFactory(Profile);
+                var items = (IItemRepository)repositories.GetRepository<ISAPIItem>();
+                var activities = (IItemActivityRepository)repositories.GetRepository<ISAPIItemActivity>();
+                int itemId;
+                using (var uow = NewUnitOfWork(file))
+                {
+                    var item = (Item)items.GetNewItem();
+                    item.ItemNumber = "WID-2";
+                    item.ItemName = "Gadget";
+                    items.Insert(uow, item);
+                    uow.SubmitChanges();
+                    itemId = item.RecordID;
+                    var activity = (ItemActivity)activities.GetNewItem();
+                    activity.ItemId = itemId;
+                    activity.YearIndex = 2026;
+                    activity.AddToActivityAmount(0, 40m);
+                    activity.AddToActivityQuantity(0, 4m);
+                    activity.AddToActivityAmount(12, 15m);
+                    activity.AddToActivityQuantity(12, 1m);
+                    activities.Insert(uow, activity);
+                    uow.SubmitChanges();
+                }
+
+                using (var uow = NewUnitOfWork(file, true))
+                {
+                    var activity = activities.GetItemActivityByYearIndexAndItemId(uow, itemId, 2026);
+                    Assert.Equal(55m, activity.TotalAmount);
+                    Assert.Equal(5m, activity.TotalQuantity);
+                }
+            }
+        }
     }
 }

@@ -754,5 +754,80 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
             }
             file.Connection.RemoveCachedConnection();
         }
+
+        [Fact]
+        public void StandardPay_SavedAgainAfterItsJobSplitChanges_KeepsOnlyTheNewSplit()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var jobs = _repositories.GetRepository<ISAPIJob>();
+                var templates = (IEmployeePaymentTemplateRepository)_repositories.GetRepository<ISAPIEmployeePaymentTemplate>();
+                var detailsRepository = (IEmployeePayrollDetailsRepository)_repositories.GetRepository<ISAPIEmployeePayrollDetails>();
+                var wagesRepository = (IWagesPayrollCategoryRepository)_repositories.GetRepository<ISAPIWagesPayrollCategory>();
+                var salaryCategory = wagesRepository.GetNewItem();
+                salaryCategory.Description = "Base Salary";
+                var employee = (Card)((ICardFactory)_factories.GetAggregateFactory<ISAPICard>()).GetNewEmployee();
+                employee.Name = "Smith";
+                var wagesExpense = NewAccount("Wages & Salaries", 61100);
+                int firstJobId = 0, secondJobId = 0, standardPayId = 0;
+                Save(file, uow =>
+                {
+                    _repositories.GetRepository<ISAPIAccount>().Insert(uow, wagesExpense);
+                    wagesRepository.Insert(uow, salaryCategory);
+                    _repositories.GetRepository<ISAPICard>().Insert(uow, employee);
+                    var first = (Job)jobs.GetNewItem();
+                    first.Identifier = "100";
+                    first.Name = "Job 100";
+                    jobs.Insert(uow, first);
+                    var second = (Job)jobs.GetNewItem();
+                    second.Identifier = "200";
+                    second.Name = "Job 200";
+                    jobs.Insert(uow, second);
+                    uow.SubmitChanges();
+                    var payRuns = (IPayRunRepository)_repositories.GetRepository<ISAPIPayRun>();
+                    var payRun = (PayRun)payRuns.GetNewItem();
+                    payRun.PayDate = new DateTime(2026, 3, 13);
+                    payRun.PayPeriodStart = new DateTime(2026, 3, 2);
+                    payRun.PayPeriodEnd = new DateTime(2026, 3, 8);
+                    payRun.EmployeeId = employee.RecordID;
+                    payRun.Filter = payRuns.GetNewProcessPayrollEmployeeFilter();
+                    payRuns.Insert(uow, payRun);
+                    uow.SubmitChanges();
+                    var details = (EmployeePayrollDetails)detailsRepository.GetNewItem();
+                    details.EmployeeId = employee.RecordID;
+                    var standardPay = (ISAPIEmployeePaymentTemplate)templates.GetNewItem(details);
+                    ((EmployeePaymentTemplate)standardPay).PayRunId = payRun.Id;
+                    var salary = templates.GetNewLine();
+                    salary.PayrollCategoryId = salaryCategory.Id;
+                    salary.Amount.Value = 2000m;
+                    ((EmployeePaymentTemplateFinancialLine)salary).AccountId = wagesExpense.RecordID;
+                    standardPay.Lines.Add(salary);
+                    templates.Insert(uow, standardPay);
+                    uow.SubmitChanges();
+                    firstJobId = first.Id;
+                    secondJobId = second.Id;
+                    standardPayId = standardPay.Id;
+                });
+
+                Save(file, uow =>
+                {
+                    var standardPay = templates.GetItemById(uow, standardPayId);
+                    var salary = (EmployeePaymentTemplateFinancialLine)standardPay.Lines.Single();
+                    salary.JobAllocationList.Add(new VALNEVIK.Huxley.BusinessLayer.ValueObjects.EmployeePaymentTemplateFinancialLineJobAllocationVO(firstJobId, 2000m));
+                    templates.Update(uow, standardPay);
+                    uow.SubmitChanges();
+                    salary.JobAllocationList.Clear();
+                    salary.JobAllocationList.Add(new VALNEVIK.Huxley.BusinessLayer.ValueObjects.EmployeePaymentTemplateFinancialLineJobAllocationVO(secondJobId, 2000m));
+                    templates.Update(uow, standardPay);
+                    uow.SubmitChanges();
+                    templates.Update(uow, standardPay);
+                });
+
+                using (var uow = DataContextFactory.GetDataContext(file.Connection, true))
+                {
+                    Assert.Equal(new[] { secondJobId }, ((VALNEVIK.Huxley.DataAccessLayer.Data.IDataContext)uow).GetTable<EmployeePaymentTemplateLineJobAllocation>().Select(j => j.JobId).ToArray());
+                }
+            }
+        }
     }
 }

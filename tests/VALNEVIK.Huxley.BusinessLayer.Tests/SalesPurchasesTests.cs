@@ -794,5 +794,31 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
                 }
             }
         }
+        [Fact]
+        public void SaleInvoice_ReadBack_KeepsTheDueTypeOfItsPaymentSchedule()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var seed = SeedSetup(file);
+                var factories = new AggregateFactoryFactory(Profile);
+                var repositories = new RepositoryFactory(Profile);
+                int saleId;
+                using (var uow = Open(file))
+                {
+                    saleId = AddSale(uow, factories, repositories, seed, "00000001", 200m);
+                    var schedule = new InvoicePaymentSchedule { BusinessEventId = saleId, InstallmentNumber = 1, ReceivableAmount = 220m, DueDate = new DateTime(2026, 3, 31), DueType = 2 };
+                    uow.GetTable(schedule).InsertOnSubmit(schedule);
+                    uow.SubmitChanges();
+                }
+
+                using (var uow = Open(file))
+                {
+                    var sale = (SaleEvent)repositories.GetRepository<ISAPISaleEvent>().GetItemById(uow, saleId);
+                    var schedule = sale.InvoicePaymentSchedule.Single();
+                    Assert.Equal(220m, schedule.ReceivableAmount);
+                    Assert.Equal(2, schedule.DueType);
+                }
+            }
+        }
     }
 }

@@ -706,5 +706,42 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
                 }
             }
         }
+
+        [Fact]
+        public void JobBudget_ReadBack_KeepsItsStoredBudgetAsTheFirstLoadedOne()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var jobs = (IJobRepository)_repositories.GetRepository<ISAPIJob>();
+                var accounts = _repositories.GetRepository<ISAPIAccount>();
+                var budgets = (IJobBudgetRepository)_repositories.GetRepository<ISAPIJobBudget>();
+                int jobId, accountId;
+                using (var unitOfWork = DataContextFactory.GetDataContext(file.Connection, false))
+                {
+                    var job = NewJob(jobs, "300", false, null);
+                    jobs.Insert(unitOfWork, job);
+                    var sales = accounts.GetNewItem();
+                    sales.AccountNumber = 41000; sales.Identifier = "4-1000"; sales.AccountName = "Sales"; sales.SubType = SubAccountType.Income;
+                    accounts.Insert(unitOfWork, sales);
+                    unitOfWork.SubmitChanges();
+                    jobId = job.Id;
+                    accountId = sales.Id;
+                    var budget = (JobBudget)_factories.GetAggregateFactory<ISAPIJobBudget>().GetNewItem();
+                    budget.JobId = jobId;
+                    budget.AccountId = accountId;
+                    budget.Budget = 1250m;
+                    budgets.Insert(unitOfWork, budget);
+                    unitOfWork.SubmitChanges();
+                }
+                file.Connection.RemoveCachedConnection();
+
+                using (var unitOfWork = DataContextFactory.GetDataContext(file.Connection, false))
+                {
+                    var budget = (JobBudget)budgets.GetJobBudgetByJobAndAccountId(unitOfWork, jobId, accountId);
+                    budget.Budget = 900m;
+                    Assert.Equal(1250m, budget.FirstLoadedBudget.Value);
+                }
+            }
+        }
     }
 }
