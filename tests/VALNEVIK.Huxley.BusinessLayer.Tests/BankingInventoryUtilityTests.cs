@@ -978,5 +978,14 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
                 }
             }
         }
+
+        [Fact]
+        public void MessageTimestampAndJournalDateBefore1753_AreRefusedWithTheDataException()
+        {
+            var message = new OscMessage();
+            Assert.Throws<VALNEVIK.Huxley.API.HuxleyDataException>(() => message.MessageTimestamp = new DateTime(1700, 1, 1));
+            var journal = new JournalTransaction();
+            Assert.Throws<VALNEVIK.Huxley.API.HuxleyDataException>(() => journal.DateOccurred = new DateTime(1700, 1, 1));
+        }
     }
 }

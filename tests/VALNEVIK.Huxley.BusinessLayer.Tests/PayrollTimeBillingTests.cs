@@ -829,5 +829,27 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
                 }
             }
         }
+
+        [Fact]
+        public void PayLiabilityDeductionLine_AmountFollowsItsDetailsAfterItWasRead()
+        {
+            var payments = (IEmployeePaymentEventRepository)_repositories.GetRepository<ISAPIEmployeePaymentEvent>();
+            Func<decimal, EmployeePaymentEvent> pay = amount =>
+            {
+                var payment = (EmployeePaymentEvent)payments.GetNewItem();
+                var line = (EmployeePaymentEventDeductionLine)payments.GetNewDeductionLine();
+                line.DeductionPayrollCategoryId = 21;
+                line.Amount = amount;
+                payment.Lines.Add(line);
+                return payment;
+            };
+            var liabilities = (IPayLiabilityEventRepository)_repositories.GetRepository<ISAPIPayLiabilityEvent>();
+            var liability = liabilities.GetNewDeductionLine(new VALNEVIK.Huxley.API.Entities.PayrollAU.IEmployeePaymentEvent[] { pay(12.5m), pay(12.75m) }, 21);
+            Assert.Equal(25.25m, ((VALNEVIK.Huxley.API.Entities.PayrollAU.IPayLiabilityEventLineBase)liability).Amount.Value);
+
+            liability.PayLiabilityDetails.RemoveAt(1);
+
+            Assert.Equal(12.5m, ((VALNEVIK.Huxley.API.Entities.PayrollAU.IPayLiabilityEventLineBase)liability).Amount.Value);
+        }
     }
 }

@@ -820,5 +820,49 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
                 }
             }
         }
+
+        [Fact]
+        public void BackOrder_ReadBackForItsBill_KeepsTheActivityOfItsLine()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var seed = SeedSetup(file);
+                var factories = new AggregateFactoryFactory(Profile);
+                var repositories = new RepositoryFactory(Profile);
+                int billId, activityId;
+                using (var uow = Open(file))
+                {
+                    billId = AddBill(uow, factories, repositories, seed, "00000001", 50m);
+                    var activity = (Activity)repositories.GetRepository<VALNEVIK.Huxley.Services.API.TimeBilling.ISAPIActivity>().GetNewItem();
+                    activity.Identifier = "CONSULT";
+                    activity.Name = "Consulting";
+                    activity.Rate = 120m;
+                    repositories.GetRepository<VALNEVIK.Huxley.Services.API.TimeBilling.ISAPIActivity>().Insert(uow, activity);
+                    uow.SubmitChanges();
+                    activityId = activity.RecordID;
+
+                    var orderFactory = (IPurchaseOrderFactory)factories.GetAggregateFactory<ISAPIPurchaseOrder>();
+                    var order = (PurchaseOrder)orderFactory.GetNewItem();
+                    order.CardId = seed.Supplier;
+                    order.DateOccurred = new DateTime(2026, 4, 1);
+                    order.EventId = "PO000001";
+                    order.BackOrderedPurchaseEventId = billId;
+                    var line = (PurchaseOrderLine)orderFactory.GetNewLine();
+                    line.AccountId = seed.Expense;
+                    line.Amount = 120m;
+                    line.ActivityId = activityId;
+                    ((ITaxableLine)line).TaxTransaction = Tax(seed, 12m);
+                    order.Lines.Add(line);
+                    repositories.GetRepository<ISAPIPurchaseOrder>().Insert(uow, order);
+                    uow.SubmitChanges();
+                }
+
+                using (var uow = Open(file))
+                {
+                    var order = ((IPurchaseOrderRepository)repositories.GetRepository<ISAPIPurchaseOrder>()).GetPurchaseOrdersByBackOrderPurchaseEventId(uow, billId);
+                    Assert.Equal(activityId, ((PurchaseOrderLine)order.Lines.Single()).ActivityId);
+                }
+            }
+        }
     }
 }
