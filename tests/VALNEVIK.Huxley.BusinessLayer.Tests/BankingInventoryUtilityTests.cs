@@ -14,9 +14,12 @@ using VALNEVIK.Huxley.BusinessLayer.Framework.Core;
 using VALNEVIK.Huxley.BusinessLayer.Repositories;
 using VALNEVIK.Huxley.BusinessLayer.Security.UserSecurity;
 using VALNEVIK.Huxley.BusinessLayer.Utilities.AuditHistory;
+using VALNEVIK.Huxley.BusinessLayer.ValueObjects;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Services.API.Events;
+using VALNEVIK.Huxley.Services.API.Templates;
+using VALNEVIK.Huxley.Services.API.ValueObjects;
 using Xunit;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Tests
@@ -986,6 +989,37 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
             Assert.Throws<VALNEVIK.Huxley.API.HuxleyDataException>(() => message.MessageTimestamp = new DateTime(1700, 1, 1));
             var journal = new JournalTransaction();
             Assert.Throws<VALNEVIK.Huxley.API.HuxleyDataException>(() => journal.DateOccurred = new DateTime(1700, 1, 1));
+        }
+
+        [Fact]
+        public void ReceiveMoney_SavedIntoAnExistingTemplate_TemplateGetsItsOwnDetailsWithoutTheChequeNumber()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var repositories = new RepositoryFactory(Profile);
+                var receipts = (ICashReceiptEventRepository)repositories.GetRepository<ISAPICashReceiptEvent>();
+                var templates = (ICashReceiptEventTemplateRepository)repositories.GetRepository<ISAPICashReceiptEventTemplate>();
+                using (var uow = NewUnitOfWork(file))
+                {
+                    var receipt = (CashReceiptEvent)receipts.GetNewItem();
+                    receipt.AccountId = SaveAccount(repositories, uow, "1-1110", "Cheque Account");
+                    receipt.DateOccurred = new DateTime(2026, 5, 1);
+                    receipt.PaymentBankingDetails = new PaymentDetailsVO { PaymentMethodId = 1, ChequeNumber = "000123", BankNumber = "062-000" };
+                    var line = receipts.GetNewLine();
+                    line.AccountId = SaveAccount(repositories, uow, "4-1000", "Interest Income");
+                    line.Amount.Value = 50m;
+                    receipt.Lines.Add(line);
+
+                    var template = templates.GetNewItem();
+                    templates.Save2Template(uow, receipt, template);
+
+                    Assert.NotSame(receipt.PaymentBankingDetails, template.PaymentBankingDetails);
+                    var details = (ISAPIBankPaymentDetails)template.PaymentBankingDetails;
+                    Assert.Equal("062-000", details.BankNumber);
+                    Assert.Equal(string.Empty, details.ChequeNumber);
+                    Assert.Equal("000123", ((ISAPIBankPaymentDetails)receipt.PaymentBankingDetails).ChequeNumber);
+                }
+            }
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using VALNEVIK.Huxley.API.Configuration;
+using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.ValueObjects;
 using VALNEVIK.Huxley.BusinessLayer.API;
@@ -861,6 +862,122 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
                 {
                     var order = ((IPurchaseOrderRepository)repositories.GetRepository<ISAPIPurchaseOrder>()).GetPurchaseOrdersByBackOrderPurchaseEventId(uow, billId);
                     Assert.Equal(activityId, ((PurchaseOrderLine)order.Lines.Single()).ActivityId);
+                }
+            }
+        }
+
+        private static void ClearStoredStringProperty(CompanyFileDatabase file, string table)
+        {
+            file.Connection.RemoveCachedConnection();
+            using (var connection = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + file.Path_))
+            {
+                connection.Open();
+                var command = connection.CreateCommand();
+                command.CommandText = "UPDATE \"" + table + "\" SET \"ValueString\" = NULL WHERE \"Name\" = 'Note'";
+                Assert.Equal(1, command.ExecuteNonQuery());
+            }
+            Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+        }
+
+        [Fact]
+        public void SaleOrderAndQuote_WithAStoredPropertyRowHoldingNoValue_AreReadBack()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var seed = SeedSetup(file);
+                var factories = new AggregateFactoryFactory(Profile);
+                var repositories = new RepositoryFactory(Profile);
+                int orderId, quoteId;
+                using (var uow = Open(file))
+                {
+                    var orderFactory = (ISaleOrderFactory)factories.GetAggregateFactory<ISAPISaleOrder>();
+                    var order = (SaleOrder)orderFactory.GetNewItem();
+                    order.CardId = seed.Customer;
+                    order.DateOccurred = new DateTime(2026, 4, 1);
+                    order.EventId = "00000008";
+                    var line = (SaleOrderLine)orderFactory.GetNewLine();
+                    line.AccountId = seed.Income;
+                    line.Amount = 80m;
+                    ((ITaxableLine)line).TaxTransaction = Tax(seed, 8m);
+                    order.Lines.Add(line);
+                    order.Properties["Note"] = new PropertyObject("left blank");
+                    order.Properties["Copies"] = new PropertyObject(2);
+                    repositories.GetRepository<ISAPISaleOrder>().Insert(uow, order);
+
+                    var quoteFactory = (ISaleQuoteFactory)factories.GetAggregateFactory<ISAPISaleQuote>();
+                    var quote = (SaleQuote)quoteFactory.GetNewItem();
+                    quote.CardId = seed.Customer;
+                    quote.DateOccurred = new DateTime(2026, 4, 1);
+                    quote.EventId = "Q0000008";
+                    var quoteLine = (SaleQuoteLine)quoteFactory.GetNewLine();
+                    quoteLine.AccountId = seed.Income;
+                    quoteLine.Amount = 40m;
+                    ((ITaxableLine)quoteLine).TaxTransaction = Tax(seed, 4m);
+                    quote.Lines.Add(quoteLine);
+                    quote.Properties["Note"] = new PropertyObject("left blank");
+                    quote.Properties["Copies"] = new PropertyObject(3);
+                    repositories.GetRepository<ISAPISaleQuote>().Insert(uow, quote);
+                    uow.SubmitChanges();
+                    orderId = order.Id;
+                    quoteId = quote.Id;
+                }
+                ClearStoredStringProperty(file, "SaleOrderProperty");
+                ClearStoredStringProperty(file, "SaleQuoteProperty");
+
+                using (var uow = Open(file))
+                {
+                    var order = (SaleOrder)repositories.GetRepository<ISAPISaleOrder>().GetItemById(uow, orderId);
+                    Assert.Equal(80m, order.CachedAmount);
+                    Assert.Equal(2, order.Properties["Copies"].ToInt());
+                    var quote = (SaleQuote)repositories.GetRepository<ISAPISaleQuote>().GetItemById(uow, quoteId);
+                    Assert.Equal(40m, quote.CachedAmount);
+                    Assert.Equal(3, quote.Properties["Copies"].ToInt());
+                }
+            }
+        }
+
+        [Fact]
+        public void SaleOrderItemLineTemplate_ClonedAsItsBaseType_KeepsItsKindAndUnits()
+        {
+            var line = new SaleOrderItemLineTemplate { UnitCount = 3m, UnitOfMeasure = "box" };
+            var copy = ((ICloneable<SaleOrderLineTemplateBase>)line).Clone();
+            var itemCopy = Assert.IsType<SaleOrderItemLineTemplate>(copy);
+            Assert.Equal(3m, itemCopy.UnitCount);
+            Assert.Equal("box", itemCopy.UnitOfMeasure);
+        }
+
+        [Fact]
+        public void PurchaseOrder_CopiedFromATaxExclusiveOrder_StaysTaxExclusive()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var seed = SeedSetup(file);
+                var factories = new AggregateFactoryFactory(Profile);
+                var repositories = new RepositoryFactory(Profile);
+                var orderFactory = (IPurchaseOrderFactory)factories.GetAggregateFactory<ISAPIPurchaseOrder>();
+                int orderId;
+                using (var uow = Open(file))
+                {
+                    var order = (PurchaseOrder)orderFactory.GetNewItem();
+                    order.CardId = seed.Supplier;
+                    order.DateOccurred = new DateTime(2026, 4, 1);
+                    order.EventId = "PO000009";
+                    var line = (PurchaseOrderLine)orderFactory.GetNewLine();
+                    line.AccountId = seed.Expense;
+                    line.Amount = 150m;
+                    ((ITaxableLine)line).TaxTransaction = Tax(seed, 15m);
+                    order.Lines.Add(line);
+                    order.Properties[EventPropertyKeys.IsTaxInclusiveOnScreen] = new PropertyObject(false);
+                    repositories.GetRepository<ISAPIPurchaseOrder>().Insert(uow, order);
+                    uow.SubmitChanges();
+                    orderId = order.Id;
+                }
+
+                using (var uow = Open(file))
+                {
+                    var order = repositories.GetRepository<ISAPIPurchaseOrder>().GetItemById(uow, orderId);
+                    var copy = (PurchaseOrder)orderFactory.GetNewItem(order);
+                    Assert.False(copy.Properties[EventPropertyKeys.IsTaxInclusiveOnScreen].ToBool());
                 }
             }
         }
