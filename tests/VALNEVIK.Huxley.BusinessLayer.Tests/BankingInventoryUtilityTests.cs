@@ -1021,5 +1021,30 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
                 }
             }
         }
+
+        [Fact]
+        public void JournalTransactions_LastItemIdIsTheNewestJournal()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var repositories = new RepositoryFactory(Profile);
+                int lastId;
+                var date = new DateTime(2026, 2, 1);
+                using (var uow = NewUnitOfWork(file))
+                {
+                    var bankId = SaveAccount(repositories, uow, "1-1110", "Cheque Account");
+                    var expenseId = SaveAccount(repositories, uow, "6-1000", "Office Supplies");
+                    var userId = SaveUser(repositories, uow, "Administrator", "secret");
+                    SaveJournal(repositories, uow, userId, null, date, bankId, expenseId, 40m);
+                    lastId = SaveJournal(repositories, uow, userId, null, date, bankId, expenseId, 60m);
+                }
+
+                using (var uow = NewUnitOfWork(file, true))
+                {
+                    var journals = (IJournalTransactionRepository)repositories.GetRepository<ISAPIJournalTransaction>();
+                    Assert.Equal(lastId, journals.GetLastItemId(uow));
+                }
+            }
+        }
     }
 }

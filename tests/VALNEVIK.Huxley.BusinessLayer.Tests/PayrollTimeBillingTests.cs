@@ -851,5 +851,55 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
 
             Assert.Equal(12.5m, ((VALNEVIK.Huxley.API.Entities.PayrollAU.IPayLiabilityEventLineBase)liability).Amount.Value);
         }
+
+        [Fact]
+        public void PayHistory_LeavesAPayOfTheNextPayrollYearOutOfItsLastMonth()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var wagesRepository = (IWagesPayrollCategoryRepository)_repositories.GetRepository<ISAPIWagesPayrollCategory>();
+                var salary = wagesRepository.GetNewItem();
+                salary.Description = "Base Salary";
+                var employee = (Card)((ICardFactory)_factories.GetAggregateFactory<ISAPICard>()).GetNewEmployee();
+                employee.Name = "Smith";
+                var wagesExpense = NewAccount("Wages & Salaries", 61100);
+                Save(file, uow =>
+                {
+                    _repositories.GetRepository<ISAPIAccount>().Insert(uow, wagesExpense);
+                    wagesRepository.Insert(uow, salary);
+                    _repositories.GetRepository<ISAPICard>().Insert(uow, employee);
+                });
+                var detailsRepository = (IEmployeePayrollDetailsRepository)_repositories.GetRepository<ISAPIEmployeePayrollDetails>();
+                var details = (EmployeePayrollDetails)detailsRepository.GetNewItem();
+                details.EmployeeId = employee.RecordID;
+                details.WagesExpenseAccountId = wagesExpense.RecordID;
+                Save(file, uow => detailsRepository.Insert(uow, details));
+                var registers = (IEmployeePayrollCategoryRegistersRepository)_repositories.GetRepository<ISAPIEmployeePayrollCategoryRegisters>();
+                var payments = (IEmployeePaymentEventRepository)_repositories.GetRepository<ISAPIEmployeePaymentEvent>();
+                Save(file, uow =>
+                {
+                    registers.Insert(uow, registers.GetNewItem(new VALNEVIK.Huxley.API.Core.EmployeePayrollCategoryRegistersKey(2026, details.RecordID, salary.Id, VALNEVIK.Huxley.API.Entities.PayrollAU.PayrollCategoryType.WagesPayrollCategory)));
+                    foreach (var (date, amount) in new[] { (new DateTime(2026, 6, 12), 2000m), (new DateTime(2026, 7, 3), 500m) })
+                    {
+                        var pay = (EmployeePaymentEvent)payments.GetNewItem();
+                        pay.CardId = employee.RecordID;
+                        pay.DateOccurred = date;
+                        var line = (EmployeePaymentEventLine)payments.GetNewLine();
+                        line.PayrollCategoryId = salary.Id;
+                        line.AccountId = wagesExpense.RecordID;
+                        line.Amount = amount;
+                        pay.Lines.Add(line);
+                        payments.Insert(uow, pay);
+                    }
+                });
+
+                using (var uow = DataContextFactory.GetDataContext(file.Connection, true))
+                {
+                    // June is the last month (11) of the payroll year 2026; July starts the year 2027.
+                    var history = Assert.Single(detailsRepository.CalculatePayHistory(uow, employee.RecordID, 2026, new DateTime(2026, 7, 1)));
+                    Assert.Equal(2000m, history.EmployeePayrollCategoryRegister.Single(m => m.Month == 11).Activity);
+                }
+            }
+        }
     }
 }

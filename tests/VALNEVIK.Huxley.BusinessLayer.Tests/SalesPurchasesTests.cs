@@ -7,6 +7,7 @@ using VALNEVIK.Huxley.API.ValueObjects;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
 using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
+using VALNEVIK.Huxley.BusinessLayer.Aspects;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.EntityFactories;
@@ -16,6 +17,7 @@ using VALNEVIK.Huxley.Example;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Services.API.Events;
 using VALNEVIK.Huxley.Services.API.OrderQuotes;
+using VALNEVIK.Huxley.Services.API.Templates;
 using Xunit;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Tests
@@ -978,6 +980,79 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
                     var order = repositories.GetRepository<ISAPIPurchaseOrder>().GetItemById(uow, orderId);
                     var copy = (PurchaseOrder)orderFactory.GetNewItem(order);
                     Assert.False(copy.Properties[EventPropertyKeys.IsTaxInclusiveOnScreen].ToBool());
+                }
+            }
+        }
+
+        [Fact]
+        public void SaleQuoteAndOrder_AreDuplicated_WithTheirFinancialAndAdjustmentLines()
+        {
+            var repositories = new RepositoryFactory(Profile);
+            var quotes = (ISaleQuoteRepository)repositories.GetRepository<ISAPISaleQuote>();
+            var quote = quotes.GetNewItem();
+            quote.Lines.Add(quotes.GetNewFinancialLine());
+            quote.Lines.Add(quotes.GetNewAdjustmentLine());
+            Assert.Equal(new[] { typeof(SaleQuoteFinancialLine), typeof(SaleQuoteAdjustmentLine) },
+                quotes.GetDuplicateItem(quote).Lines.Select(l => l.GetType()).ToArray());
+
+            var orderFactory = (ISaleOrderFactory)new AggregateFactoryFactory(Profile).GetAggregateFactory<ISAPISaleOrder>();
+            var orders = (ISaleOrderRepository)repositories.GetRepository<ISAPISaleOrder>();
+            var order = orders.GetNewItem();
+            order.Lines.Add(orderFactory.GetNewFinancialLine());
+            order.Lines.Add(orders.GetNewAdjustmentLine());
+            Assert.Equal(new[] { typeof(SaleOrderFinancialLine), typeof(SaleOrderAdjustmentLine) },
+                orders.GetDuplicateItem(order).Lines.Select(l => l.GetType()).ToArray());
+        }
+
+        [Fact]
+        public void CombineTaxCodes_RepointsTheItemLinesOfSaleTemplates()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var seed = SeedSetup(file);
+                var factories = new AggregateFactoryFactory(Profile);
+                var repositories = new RepositoryFactory(Profile);
+                int oldTaxCode;
+                using (var uow = Open(file))
+                {
+                    var taxCode = (TaxCode)factories.GetAggregateFactory<ISAPITaxCode>().GetNewItem();
+                    taxCode.Code = "GS2";
+                    taxCode.Description = "Goods & Services Tax (old)";
+                    taxCode.Rate = 10;
+                    taxCode.CollectedAccountId = seed.TaxCollected;
+                    taxCode.PaidAccountId = seed.TaxPaid;
+                    repositories.GetRepository<ISAPITaxCode>().Insert(uow, taxCode);
+                    uow.SubmitChanges();
+                    oldTaxCode = taxCode.RecordID;
+
+                    var quoteTemplates = (ISaleQuoteTemplateRepository)repositories.GetRepository<ISAPISaleQuoteTemplate>();
+                    var quoteTemplate = (SaleQuoteTemplate)quoteTemplates.GetNewItem();
+                    quoteTemplate.Description = "Monthly quote";
+                    quoteTemplate.CardId = seed.Customer;
+                    var quoteLine = (SaleQuoteItemLineTemplate)quoteTemplates.GetNewItemLine();
+                    quoteLine.TaxCodeId = oldTaxCode;
+                    quoteTemplate.Lines.Add(quoteLine);
+                    quoteTemplates.Insert(uow, quoteTemplate);
+
+                    var saleTemplates = (ISaleEventTemplateRepository)repositories.GetRepository<ISAPISaleEventTemplate>();
+                    var saleTemplate = (SaleEventTemplate)saleTemplates.GetNewItem();
+                    saleTemplate.Description = "Monthly invoice";
+                    saleTemplate.CardId = seed.Customer;
+                    var saleLine = (SaleEventItemLineTemplate)saleTemplates.GetNewItemLine();
+                    saleLine.TaxCodeId = oldTaxCode;
+                    saleTemplate.Lines.Add(saleLine);
+                    saleTemplates.Insert(uow, saleTemplate);
+                    uow.SubmitChanges();
+
+                    var pair = new TaxCodePair { PrimaryTaxCodeId = seed.TaxCode, SecondaryTaxCodeId = oldTaxCode };
+                    RepositoryFactory.ProcessAspect<ICombineTaxCodes>(Profile, uow, (aspect, u, args) => aspect.CombineTaxCodes(u, (ITaxCodePair)args[0]), pair);
+                    uow.SubmitChanges();
+                }
+
+                using (var uow = Open(file))
+                {
+                    Assert.Equal(seed.TaxCode, uow.GetTable<SaleQuoteLineTemplateBase>().OfType<SaleQuoteItemLineTemplate>().Single().TaxCodeId);
+                    Assert.Equal(seed.TaxCode, uow.GetTable<BusinessEventLineTemplate>().OfType<SaleEventItemLineTemplate>().Single().TaxCodeId);
                 }
             }
         }
