@@ -1794,11 +1794,9 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             CreditTermsInternal = other.CreditTermsInternal.Clone();
             Term = other.Term.Clone();
             NotInvolveReceiveItem = other.NotInvolveReceiveItem;
-            // The amount wrappers are the source's instances, not new ones built for this copy.
-            _amount = other._amount;
+            // The totals are built for this copy on first read, from its own lines.
             _inclusiveAmount = other._inclusiveAmount;
             _paidToDateAmount = other._paidToDateAmount;
-            _effectiveTaxAmount = other._effectiveTaxAmount;
             _discountAmount = other._discountAmount;
             ViaBackOrder = other.ViaBackOrder;
         }
