@@ -139,7 +139,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
         SaleEventLineTemplateBase ICloneable<SaleEventLineTemplateBase>.Clone()
         {
-            return new SaleEventLineTemplateBase(this);
+            return (SaleEventLineTemplateBase)Clone();
         }
 
         public virtual ISAPISaleEventLineTemplateBase Clone()
