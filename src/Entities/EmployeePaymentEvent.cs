@@ -806,9 +806,11 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 
 			foreach (KeyValuePair<int, IEmployeePaymentEventAllocation> epeaPair in ((IEmployeePaymentEvent)other).EmployeePaymentEventAllocations)
 			{
-				// Allocation value objects are added by reference, so the source and the duplicate
-				// share these instances.
-				_employeePaymentEventAllocations.Add(epeaPair.Key, epeaPair.Value);
+				// Allocations are copied one by one with RecordID 0, so the duplicate saves its own
+				// rows and never shares the source's instances.
+				EmployeePaymentEventAllocation epeaCopy = (EmployeePaymentEventAllocation) ((EmployeePaymentEventAllocation) epeaPair.Value).Clone();
+				epeaCopy.RecordID = 0;
+				_employeePaymentEventAllocations.Add(epeaPair.Key, epeaCopy);
 			}
 			
 			if (other.TimeAllocationData != null)
@@ -988,7 +990,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 		private void PrepareEmployeePaymentEventTimeAllocation()
 		{
 
-			foreach (EmployeePaymentEventTimeAllocation timeAllocation in this.EmployeePaymentEventTimeAllocation)
+			foreach (EmployeePaymentEventTimeAllocation timeAllocation in this.EmployeePaymentEventTimeAllocation.ToList())
 			{
 				// Existing time rows with no matching value object, compared on timesheet,
 				// activity slip and hours paid, are queued for deletion. Any change in hours
@@ -997,9 +999,10 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 				                               && c.ActivitySlipId == timeAllocation.ActivitySlipId 
 				                               && c.HoursPaid == timeAllocation.HoursPaid))
 				{
-					// This list is read later by GetChangeListForUpdate. It is never cleared here,
-					// so calling PrepareForUpdate again adds the same rows again.
+					// This list is read later by GetChangeListForUpdate, which then clears it; the
+					// row leaves the collection so a later PrepareForUpdate does not queue it again.
 					this._oldTimeAllocationsToDelete.Add(timeAllocation);
+					this.EmployeePaymentEventTimeAllocation.Remove(timeAllocation);
 				}
 			}
 			
@@ -1065,6 +1068,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 			}
 
 			deleteList.AddRange(this._oldTimeAllocationsToDelete);
+			this._oldTimeAllocationsToDelete.Clear();
 			
 			if (this.EmployeePaymentEventTimeAllocation.Count > 0)
 			{

@@ -208,8 +208,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                 {
                     // Dates must fall inside the SQL Server datetime range, from 1753-01-01 to
                     // 9999-12-31. Values outside it throw before any state changes.
-                    if ((((value < SqlDateTime.MinValue)
-                                || (value > SqlDateTime.MaxValue))))
+                    if ((((value < SqlDateTime.MinValue.Value)
+                                || (value > SqlDateTime.MaxValue.Value))))
                     {
                         throw new HuxleyDataException(ExceptionCodes.InvalidDate, "Invalid Date", value);
                     }
@@ -531,8 +531,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                 {
                     if ((value.HasValue == true))
                     {
-                        if ((((value.Value < SqlDateTime.MinValue)
-                                    || (value.Value > SqlDateTime.MaxValue))))
+                        if ((((value.Value < SqlDateTime.MinValue.Value)
+                                    || (value.Value > SqlDateTime.MaxValue.Value))))
                         {
                             throw new HuxleyDataException(ExceptionCodes.InvalidDate, "Invalid Date", value);
                         }
@@ -895,8 +895,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             {
                 if ((this._LastModified != value))
                 {
-                    if ((((value < SqlDateTime.MinValue)
-                                || (value > SqlDateTime.MaxValue))))
+                    if ((((value < SqlDateTime.MinValue.Value)
+                                || (value > SqlDateTime.MaxValue.Value))))
                     {
                         throw new HuxleyDataException(ExceptionCodes.InvalidDate, "Invalid Date", value);
                     }
@@ -1794,11 +1794,9 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             CreditTermsInternal = other.CreditTermsInternal.Clone();
             Term = other.Term.Clone();
             NotInvolveReceiveItem = other.NotInvolveReceiveItem;
-            // The amount wrappers are the source's instances, not new ones built for this copy.
-            _amount = other._amount;
+            // The totals are built for this copy on first read, from its own lines.
             _inclusiveAmount = other._inclusiveAmount;
             _paidToDateAmount = other._paidToDateAmount;
-            _effectiveTaxAmount = other._effectiveTaxAmount;
             _discountAmount = other._discountAmount;
             ViaBackOrder = other.ViaBackOrder;
         }

@@ -188,9 +188,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
       protected void Copy(TransferMoneyEventTemplate other)
       {
         base.Copy(other);
-        // Throws if the source's _lines is null, which holds until OnLoaded or Lines has run on
-        // it.
-        _lines = other._lines.Clone();
+        _lines = other._lines?.Clone();
       }
 
     public void Copy<T>(ISAPIBusinessEvent other) where T : IBusinessObject
@@ -214,11 +212,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
     #region OnLoaded
 
     /// <summary>
-    /// Throws when Lines is empty, because TransferLine reads index 0.
+    /// Sets a missing destination amount to 0; does nothing when Lines is empty.
     /// </summary>
     private void InitializeAmount()
     {
-      TransferLine.Amount = 0;
+      if (Lines.Count > 0 && TransferLine.Amount == null)
+        TransferLine.Amount = 0;
     }
 
     public override void OnLoaded()

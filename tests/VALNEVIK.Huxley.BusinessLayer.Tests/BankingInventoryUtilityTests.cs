@@ -14,9 +14,12 @@ using VALNEVIK.Huxley.BusinessLayer.Framework.Core;
 using VALNEVIK.Huxley.BusinessLayer.Repositories;
 using VALNEVIK.Huxley.BusinessLayer.Security.UserSecurity;
 using VALNEVIK.Huxley.BusinessLayer.Utilities.AuditHistory;
+using VALNEVIK.Huxley.BusinessLayer.ValueObjects;
 using VALNEVIK.Huxley.DataAccessLayer.Data;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Services.API.Events;
+using VALNEVIK.Huxley.Services.API.Templates;
+using VALNEVIK.Huxley.Services.API.ValueObjects;
 using Xunit;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Tests
@@ -939,6 +942,107 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
                     var kitStock = ((Item)items.GetItemById(uow, kitId)).InventoriedItem.Single();
                     Assert.Same(autoBuild, Assert.Single(kitStock.ItemAutoBuild));
                     Assert.Single(kitStock.ItemAutoBuild.Single().ItemAutoBuildLine);
+                }
+            }
+        }
+        [Fact]
+        public void ItemActivity_ReadBack_TotalsEveryPeriodFromTheFirst()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var repositories = new RepositoryFactory(Profile);
+                var items = (IItemRepository)repositories.GetRepository<ISAPIItem>();
+                var activities = (IItemActivityRepository)repositories.GetRepository<ISAPIItemActivity>();
+                int itemId;
+                using (var uow = NewUnitOfWork(file))
+                {
+                    var item = (Item)items.GetNewItem();
+                    item.ItemNumber = "WID-2";
+                    item.ItemName = "Gadget";
+                    items.Insert(uow, item);
+                    uow.SubmitChanges();
+                    itemId = item.RecordID;
+                    var activity = (ItemActivity)activities.GetNewItem();
+                    activity.ItemId = itemId;
+                    activity.YearIndex = 2026;
+                    activity.AddToActivityAmount(0, 40m);
+                    activity.AddToActivityQuantity(0, 4m);
+                    activity.AddToActivityAmount(12, 15m);
+                    activity.AddToActivityQuantity(12, 1m);
+                    activities.Insert(uow, activity);
+                    uow.SubmitChanges();
+                }
+
+                using (var uow = NewUnitOfWork(file, true))
+                {
+                    var activity = activities.GetItemActivityByYearIndexAndItemId(uow, itemId, 2026);
+                    Assert.Equal(55m, activity.TotalAmount);
+                    Assert.Equal(5m, activity.TotalQuantity);
+                }
+            }
+        }
+
+        [Fact]
+        public void MessageTimestampAndJournalDateBefore1753_AreRefusedWithTheDataException()
+        {
+            var message = new OscMessage();
+            Assert.Throws<VALNEVIK.Huxley.API.HuxleyDataException>(() => message.MessageTimestamp = new DateTime(1700, 1, 1));
+            var journal = new JournalTransaction();
+            Assert.Throws<VALNEVIK.Huxley.API.HuxleyDataException>(() => journal.DateOccurred = new DateTime(1700, 1, 1));
+        }
+
+        [Fact]
+        public void ReceiveMoney_SavedIntoAnExistingTemplate_TemplateGetsItsOwnDetailsWithoutTheChequeNumber()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var repositories = new RepositoryFactory(Profile);
+                var receipts = (ICashReceiptEventRepository)repositories.GetRepository<ISAPICashReceiptEvent>();
+                var templates = (ICashReceiptEventTemplateRepository)repositories.GetRepository<ISAPICashReceiptEventTemplate>();
+                using (var uow = NewUnitOfWork(file))
+                {
+                    var receipt = (CashReceiptEvent)receipts.GetNewItem();
+                    receipt.AccountId = SaveAccount(repositories, uow, "1-1110", "Cheque Account");
+                    receipt.DateOccurred = new DateTime(2026, 5, 1);
+                    receipt.PaymentBankingDetails = new PaymentDetailsVO { PaymentMethodId = 1, ChequeNumber = "000123", BankNumber = "062-000" };
+                    var line = receipts.GetNewLine();
+                    line.AccountId = SaveAccount(repositories, uow, "4-1000", "Interest Income");
+                    line.Amount.Value = 50m;
+                    receipt.Lines.Add(line);
+
+                    var template = templates.GetNewItem();
+                    templates.Save2Template(uow, receipt, template);
+
+                    Assert.NotSame(receipt.PaymentBankingDetails, template.PaymentBankingDetails);
+                    var details = (ISAPIBankPaymentDetails)template.PaymentBankingDetails;
+                    Assert.Equal("062-000", details.BankNumber);
+                    Assert.Equal(string.Empty, details.ChequeNumber);
+                    Assert.Equal("000123", ((ISAPIBankPaymentDetails)receipt.PaymentBankingDetails).ChequeNumber);
+                }
+            }
+        }
+
+        [Fact]
+        public void JournalTransactions_LastItemIdIsTheNewestJournal()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var repositories = new RepositoryFactory(Profile);
+                int lastId;
+                var date = new DateTime(2026, 2, 1);
+                using (var uow = NewUnitOfWork(file))
+                {
+                    var bankId = SaveAccount(repositories, uow, "1-1110", "Cheque Account");
+                    var expenseId = SaveAccount(repositories, uow, "6-1000", "Office Supplies");
+                    var userId = SaveUser(repositories, uow, "Administrator", "secret");
+                    SaveJournal(repositories, uow, userId, null, date, bankId, expenseId, 40m);
+                    lastId = SaveJournal(repositories, uow, userId, null, date, bankId, expenseId, 60m);
+                }
+
+                using (var uow = NewUnitOfWork(file, true))
+                {
+                    var journals = (IJournalTransactionRepository)repositories.GetRepository<ISAPIJournalTransaction>();
+                    Assert.Equal(lastId, journals.GetLastItemId(uow));
                 }
             }
         }

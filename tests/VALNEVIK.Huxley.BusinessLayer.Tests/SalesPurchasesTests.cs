@@ -1,11 +1,13 @@
 using System;
 using System.Linq;
 using VALNEVIK.Huxley.API.Configuration;
+using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.ValueObjects;
 using VALNEVIK.Huxley.BusinessLayer.API;
 using VALNEVIK.Huxley.BusinessLayer.API.EntityFactories;
 using VALNEVIK.Huxley.BusinessLayer.API.Repositories;
+using VALNEVIK.Huxley.BusinessLayer.Aspects;
 using VALNEVIK.Huxley.BusinessLayer.Core;
 using VALNEVIK.Huxley.BusinessLayer.Entities;
 using VALNEVIK.Huxley.BusinessLayer.EntityFactories;
@@ -15,6 +17,7 @@ using VALNEVIK.Huxley.Example;
 using VALNEVIK.Huxley.Services.API.Entities;
 using VALNEVIK.Huxley.Services.API.Events;
 using VALNEVIK.Huxley.Services.API.OrderQuotes;
+using VALNEVIK.Huxley.Services.API.Templates;
 using Xunit;
 
 namespace VALNEVIK.Huxley.BusinessLayer.Tests
@@ -750,6 +753,306 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
                     new RepositoryFactory(Profile).GetRepository<ISAPIDraftSaleEvent>().Insert(uow, draft);
                     uow.SubmitChanges();
                     Assert.Equal(70m, draft.CachedAmount);
+                }
+            }
+        }
+
+        [Fact]
+        public void ReceiveMoney_SavedAgainWithAnotherTaxedLine_CachesTheNewTaxTotal()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var seed = SeedSetup(file);
+                var receipts = (ICashReceiptEventRepository)new RepositoryFactory(Profile).GetRepository<ISAPICashReceiptEvent>();
+                int receiptId;
+                using (var uow = Open(file))
+                {
+                    var receipt = (CashReceiptEvent)receipts.GetNewItem();
+                    receipt.AccountId = seed.Bank;
+                    receipt.DateOccurred = new DateTime(2026, 3, 1);
+                    foreach (var amount in new[] { 100m, 50m })
+                    {
+                        var line = receipts.GetNewLine();
+                        line.AccountId = seed.Income;
+                        line.Amount.Value = amount;
+                        ((ITaxableLine)line).TaxTransaction = Tax(seed, amount / 10);
+                        receipt.Lines.Add(line);
+                        if (receipt.IsNew)
+                        {
+                            receipts.Insert(uow, receipt);
+                        }
+                        else
+                        {
+                            receipts.Update(uow, receipt);
+                        }
+                        uow.SubmitChanges();
+                    }
+                    receiptId = receipt.RecordID;
+                }
+
+                using (var uow = Open(file))
+                {
+                    var receipt = (CashReceiptEvent)receipts.GetItemById(uow, receiptId);
+                    Assert.Equal((150m, 15m), (receipt.CachedAmount, receipt.CachedTaxAmount));
+                }
+            }
+        }
+        [Fact]
+        public void SaleInvoice_ReadBack_KeepsTheDueTypeOfItsPaymentSchedule()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var seed = SeedSetup(file);
+                var factories = new AggregateFactoryFactory(Profile);
+                var repositories = new RepositoryFactory(Profile);
+                int saleId;
+                using (var uow = Open(file))
+                {
+                    saleId = AddSale(uow, factories, repositories, seed, "00000001", 200m);
+                    var schedule = new InvoicePaymentSchedule { BusinessEventId = saleId, InstallmentNumber = 1, ReceivableAmount = 220m, DueDate = new DateTime(2026, 3, 31), DueType = 2 };
+                    uow.GetTable(schedule).InsertOnSubmit(schedule);
+                    uow.SubmitChanges();
+                }
+
+                using (var uow = Open(file))
+                {
+                    var sale = (SaleEvent)repositories.GetRepository<ISAPISaleEvent>().GetItemById(uow, saleId);
+                    var schedule = sale.InvoicePaymentSchedule.Single();
+                    Assert.Equal(220m, schedule.ReceivableAmount);
+                    Assert.Equal(2, schedule.DueType);
+                }
+            }
+        }
+
+        [Fact]
+        public void BackOrder_ReadBackForItsBill_KeepsTheActivityOfItsLine()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var seed = SeedSetup(file);
+                var factories = new AggregateFactoryFactory(Profile);
+                var repositories = new RepositoryFactory(Profile);
+                int billId, activityId;
+                using (var uow = Open(file))
+                {
+                    billId = AddBill(uow, factories, repositories, seed, "00000001", 50m);
+                    var activity = (Activity)repositories.GetRepository<VALNEVIK.Huxley.Services.API.TimeBilling.ISAPIActivity>().GetNewItem();
+                    activity.Identifier = "CONSULT";
+                    activity.Name = "Consulting";
+                    activity.Rate = 120m;
+                    repositories.GetRepository<VALNEVIK.Huxley.Services.API.TimeBilling.ISAPIActivity>().Insert(uow, activity);
+                    uow.SubmitChanges();
+                    activityId = activity.RecordID;
+
+                    var orderFactory = (IPurchaseOrderFactory)factories.GetAggregateFactory<ISAPIPurchaseOrder>();
+                    var order = (PurchaseOrder)orderFactory.GetNewItem();
+                    order.CardId = seed.Supplier;
+                    order.DateOccurred = new DateTime(2026, 4, 1);
+                    order.EventId = "PO000001";
+                    order.BackOrderedPurchaseEventId = billId;
+                    var line = (PurchaseOrderLine)orderFactory.GetNewLine();
+                    line.AccountId = seed.Expense;
+                    line.Amount = 120m;
+                    line.ActivityId = activityId;
+                    ((ITaxableLine)line).TaxTransaction = Tax(seed, 12m);
+                    order.Lines.Add(line);
+                    repositories.GetRepository<ISAPIPurchaseOrder>().Insert(uow, order);
+                    uow.SubmitChanges();
+                }
+
+                using (var uow = Open(file))
+                {
+                    var order = ((IPurchaseOrderRepository)repositories.GetRepository<ISAPIPurchaseOrder>()).GetPurchaseOrdersByBackOrderPurchaseEventId(uow, billId);
+                    Assert.Equal(activityId, ((PurchaseOrderLine)order.Lines.Single()).ActivityId);
+                }
+            }
+        }
+
+        private static void ClearStoredStringProperty(CompanyFileDatabase file, string table)
+        {
+            file.Connection.RemoveCachedConnection();
+            using (var connection = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + file.Path_))
+            {
+                connection.Open();
+                var command = connection.CreateCommand();
+                command.CommandText = "UPDATE \"" + table + "\" SET \"ValueString\" = NULL WHERE \"Name\" = 'Note'";
+                Assert.Equal(1, command.ExecuteNonQuery());
+            }
+            Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+        }
+
+        [Fact]
+        public void SaleOrderAndQuote_WithAStoredPropertyRowHoldingNoValue_AreReadBack()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var seed = SeedSetup(file);
+                var factories = new AggregateFactoryFactory(Profile);
+                var repositories = new RepositoryFactory(Profile);
+                int orderId, quoteId;
+                using (var uow = Open(file))
+                {
+                    var orderFactory = (ISaleOrderFactory)factories.GetAggregateFactory<ISAPISaleOrder>();
+                    var order = (SaleOrder)orderFactory.GetNewItem();
+                    order.CardId = seed.Customer;
+                    order.DateOccurred = new DateTime(2026, 4, 1);
+                    order.EventId = "00000008";
+                    var line = (SaleOrderLine)orderFactory.GetNewLine();
+                    line.AccountId = seed.Income;
+                    line.Amount = 80m;
+                    ((ITaxableLine)line).TaxTransaction = Tax(seed, 8m);
+                    order.Lines.Add(line);
+                    order.Properties["Note"] = new PropertyObject("left blank");
+                    order.Properties["Copies"] = new PropertyObject(2);
+                    repositories.GetRepository<ISAPISaleOrder>().Insert(uow, order);
+
+                    var quoteFactory = (ISaleQuoteFactory)factories.GetAggregateFactory<ISAPISaleQuote>();
+                    var quote = (SaleQuote)quoteFactory.GetNewItem();
+                    quote.CardId = seed.Customer;
+                    quote.DateOccurred = new DateTime(2026, 4, 1);
+                    quote.EventId = "Q0000008";
+                    var quoteLine = (SaleQuoteLine)quoteFactory.GetNewLine();
+                    quoteLine.AccountId = seed.Income;
+                    quoteLine.Amount = 40m;
+                    ((ITaxableLine)quoteLine).TaxTransaction = Tax(seed, 4m);
+                    quote.Lines.Add(quoteLine);
+                    quote.Properties["Note"] = new PropertyObject("left blank");
+                    quote.Properties["Copies"] = new PropertyObject(3);
+                    repositories.GetRepository<ISAPISaleQuote>().Insert(uow, quote);
+                    uow.SubmitChanges();
+                    orderId = order.Id;
+                    quoteId = quote.Id;
+                }
+                ClearStoredStringProperty(file, "SaleOrderProperty");
+                ClearStoredStringProperty(file, "SaleQuoteProperty");
+
+                using (var uow = Open(file))
+                {
+                    var order = (SaleOrder)repositories.GetRepository<ISAPISaleOrder>().GetItemById(uow, orderId);
+                    Assert.Equal(80m, order.CachedAmount);
+                    Assert.Equal(2, order.Properties["Copies"].ToInt());
+                    var quote = (SaleQuote)repositories.GetRepository<ISAPISaleQuote>().GetItemById(uow, quoteId);
+                    Assert.Equal(40m, quote.CachedAmount);
+                    Assert.Equal(3, quote.Properties["Copies"].ToInt());
+                }
+            }
+        }
+
+        [Fact]
+        public void SaleOrderItemLineTemplate_ClonedAsItsBaseType_KeepsItsKindAndUnits()
+        {
+            var line = new SaleOrderItemLineTemplate { UnitCount = 3m, UnitOfMeasure = "box" };
+            var copy = ((ICloneable<SaleOrderLineTemplateBase>)line).Clone();
+            var itemCopy = Assert.IsType<SaleOrderItemLineTemplate>(copy);
+            Assert.Equal(3m, itemCopy.UnitCount);
+            Assert.Equal("box", itemCopy.UnitOfMeasure);
+        }
+
+        [Fact]
+        public void PurchaseOrder_CopiedFromATaxExclusiveOrder_StaysTaxExclusive()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var seed = SeedSetup(file);
+                var factories = new AggregateFactoryFactory(Profile);
+                var repositories = new RepositoryFactory(Profile);
+                var orderFactory = (IPurchaseOrderFactory)factories.GetAggregateFactory<ISAPIPurchaseOrder>();
+                int orderId;
+                using (var uow = Open(file))
+                {
+                    var order = (PurchaseOrder)orderFactory.GetNewItem();
+                    order.CardId = seed.Supplier;
+                    order.DateOccurred = new DateTime(2026, 4, 1);
+                    order.EventId = "PO000009";
+                    var line = (PurchaseOrderLine)orderFactory.GetNewLine();
+                    line.AccountId = seed.Expense;
+                    line.Amount = 150m;
+                    ((ITaxableLine)line).TaxTransaction = Tax(seed, 15m);
+                    order.Lines.Add(line);
+                    order.Properties[EventPropertyKeys.IsTaxInclusiveOnScreen] = new PropertyObject(false);
+                    repositories.GetRepository<ISAPIPurchaseOrder>().Insert(uow, order);
+                    uow.SubmitChanges();
+                    orderId = order.Id;
+                }
+
+                using (var uow = Open(file))
+                {
+                    var order = repositories.GetRepository<ISAPIPurchaseOrder>().GetItemById(uow, orderId);
+                    var copy = (PurchaseOrder)orderFactory.GetNewItem(order);
+                    Assert.False(copy.Properties[EventPropertyKeys.IsTaxInclusiveOnScreen].ToBool());
+                }
+            }
+        }
+
+        [Fact]
+        public void SaleQuoteAndOrder_AreDuplicated_WithTheirFinancialAndAdjustmentLines()
+        {
+            var repositories = new RepositoryFactory(Profile);
+            var quotes = (ISaleQuoteRepository)repositories.GetRepository<ISAPISaleQuote>();
+            var quote = quotes.GetNewItem();
+            quote.Lines.Add(quotes.GetNewFinancialLine());
+            quote.Lines.Add(quotes.GetNewAdjustmentLine());
+            Assert.Equal(new[] { typeof(SaleQuoteFinancialLine), typeof(SaleQuoteAdjustmentLine) },
+                quotes.GetDuplicateItem(quote).Lines.Select(l => l.GetType()).ToArray());
+
+            var orderFactory = (ISaleOrderFactory)new AggregateFactoryFactory(Profile).GetAggregateFactory<ISAPISaleOrder>();
+            var orders = (ISaleOrderRepository)repositories.GetRepository<ISAPISaleOrder>();
+            var order = orders.GetNewItem();
+            order.Lines.Add(orderFactory.GetNewFinancialLine());
+            order.Lines.Add(orders.GetNewAdjustmentLine());
+            Assert.Equal(new[] { typeof(SaleOrderFinancialLine), typeof(SaleOrderAdjustmentLine) },
+                orders.GetDuplicateItem(order).Lines.Select(l => l.GetType()).ToArray());
+        }
+
+        [Fact]
+        public void CombineTaxCodes_RepointsTheItemLinesOfSaleTemplates()
+        {
+            using (var file = new CompanyFileDatabase())
+            {
+                var seed = SeedSetup(file);
+                var factories = new AggregateFactoryFactory(Profile);
+                var repositories = new RepositoryFactory(Profile);
+                int oldTaxCode;
+                using (var uow = Open(file))
+                {
+                    var taxCode = (TaxCode)factories.GetAggregateFactory<ISAPITaxCode>().GetNewItem();
+                    taxCode.Code = "GS2";
+                    taxCode.Description = "Goods & Services Tax (old)";
+                    taxCode.Rate = 10;
+                    taxCode.CollectedAccountId = seed.TaxCollected;
+                    taxCode.PaidAccountId = seed.TaxPaid;
+                    repositories.GetRepository<ISAPITaxCode>().Insert(uow, taxCode);
+                    uow.SubmitChanges();
+                    oldTaxCode = taxCode.RecordID;
+
+                    var quoteTemplates = (ISaleQuoteTemplateRepository)repositories.GetRepository<ISAPISaleQuoteTemplate>();
+                    var quoteTemplate = (SaleQuoteTemplate)quoteTemplates.GetNewItem();
+                    quoteTemplate.Description = "Monthly quote";
+                    quoteTemplate.CardId = seed.Customer;
+                    var quoteLine = (SaleQuoteItemLineTemplate)quoteTemplates.GetNewItemLine();
+                    quoteLine.TaxCodeId = oldTaxCode;
+                    quoteTemplate.Lines.Add(quoteLine);
+                    quoteTemplates.Insert(uow, quoteTemplate);
+
+                    var saleTemplates = (ISaleEventTemplateRepository)repositories.GetRepository<ISAPISaleEventTemplate>();
+                    var saleTemplate = (SaleEventTemplate)saleTemplates.GetNewItem();
+                    saleTemplate.Description = "Monthly invoice";
+                    saleTemplate.CardId = seed.Customer;
+                    var saleLine = (SaleEventItemLineTemplate)saleTemplates.GetNewItemLine();
+                    saleLine.TaxCodeId = oldTaxCode;
+                    saleTemplate.Lines.Add(saleLine);
+                    saleTemplates.Insert(uow, saleTemplate);
+                    uow.SubmitChanges();
+
+                    var pair = new TaxCodePair { PrimaryTaxCodeId = seed.TaxCode, SecondaryTaxCodeId = oldTaxCode };
+                    RepositoryFactory.ProcessAspect<ICombineTaxCodes>(Profile, uow, (aspect, u, args) => aspect.CombineTaxCodes(u, (ITaxCodePair)args[0]), pair);
+                    uow.SubmitChanges();
+                }
+
+                using (var uow = Open(file))
+                {
+                    Assert.Equal(seed.TaxCode, uow.GetTable<SaleQuoteLineTemplateBase>().OfType<SaleQuoteItemLineTemplate>().Single().TaxCodeId);
+                    Assert.Equal(seed.TaxCode, uow.GetTable<BusinessEventLineTemplate>().OfType<SaleEventItemLineTemplate>().Single().TaxCodeId);
                 }
             }
         }
