@@ -33,15 +33,15 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         {
             var connection = ((IDataContext)UnitOfWork).Connection;
 
-            var bobby = connection.Query<dynamic>(SqlQueries.Init(connection).SaleOrder_Select, new { id }).FirstOrDefault();
-            if (bobby == null)
+            var record = connection.Query<dynamic>(SqlQueries.Init(connection).SaleOrder_Select, new { id }).FirstOrDefault();
+            if (record == null)
             {
                 return null;
             }
            
             // The stored row's change counter, read as bytes and turned into a number; the cached
             // copy is reused only when it was stored under this same counter.
-            var ctr = ((byte[])bobby.ChangeCtr).ToUlong();
+            var ctr = ((byte[])record.ChangeCtr).ToUlong();
 
             var result = ((ICacheableBusinessObjectContext)UnitOfWork).GetFromCache<SaleOrder>(id, ctr);
             if (result != null)
@@ -54,14 +54,14 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             // instance.
             orderLines = CreateSaleOrderLines(id, connection, orderLines);
 
-            int termsId = bobby.TermsId;
+            int termsId = record.TermsId;
             // Only the first matching terms row is used; when none is found, null is passed to the
             // terms factory.
             dynamic terms = connection.Query<dynamic>(SqlQueries.Init(connection).Term_Select, new { id = termsId }).FirstOrDefault();
             
             var orderTerms = Term.CreateFromDynamic(terms);
 
-            result = SaleOrder.CreateFromDynamic(bobby, new NotifyingHashSet<SaleOrderLineBase>(orderLines), orderTerms);
+            result = SaleOrder.CreateFromDynamic(record, new NotifyingHashSet<SaleOrderLineBase>(orderLines), orderTerms);
 
             CreateOrderPropertiesForObject(result, id, connection);
             
