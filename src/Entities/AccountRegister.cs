@@ -445,7 +445,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                     {
                         // Detaching the account resets the foreign key to 0 instead of keeping the
                         // old id.
-                        _AccountId = (int)0;
+                        _AccountId = 0;
                     }
                     this.SendPropertyChanged("Account");
                     ((IEntityServices)this).ForceDetectChanges();

@@ -71,7 +71,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 					// Changing is raised before the field is written and Changed after, so
 					// listeners see the old value first and the new one second.
 					SendPropertyChanging();
-					this._UnitCount = (Decimal?)value;
+					this._UnitCount = value;
 					this.SendPropertyChanged("UnitCount");
 
                     (this as IEntityServices).ForceDetectChanges();
@@ -101,7 +101,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 						throw new HuxleyDataException(ExceptionCodes.T10012,e);
 					}
 					SendPropertyChanging();
-					this._UnitAmount = (Decimal?)value;
+					this._UnitAmount = value;
 					this.SendPropertyChanged("UnitAmount");
 
                     (this as IEntityServices).ForceDetectChanges();
@@ -131,7 +131,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 						throw new HuxleyDataException(ExceptionCodes.T10012,e);
 					}
 					SendPropertyChanging();
-					this._UnitAmountForeign = (Decimal?)value;
+					this._UnitAmountForeign = value;
 					this.SendPropertyChanged("UnitAmountForeign");
 
                     (this as IEntityServices).ForceDetectChanges();
@@ -152,7 +152,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 				if (_ItemId != value)
 				{
 					SendPropertyChanging();
-					this._ItemId = (Int32?)value;
+					this._ItemId = value;
 					this.SendPropertyChanged("ItemId");
 
                     (this as IEntityServices).ForceDetectChanges();
@@ -173,7 +173,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 				if (_LocationId != value)
 				{
 					SendPropertyChanging();
-					this._LocationId = (Int32?)value;
+					this._LocationId = value;
 					this.SendPropertyChanged("LocationId");
 
                     (this as IEntityServices).ForceDetectChanges();
@@ -207,11 +207,11 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 						// Setting the navigation also rewrites the foreign key from the target's
 						// RealId, so LocationId and Location stay consistent. Assigning null
 						// clears the key.
-						this._LocationId = (Int32?)((IEntityServices)value).RealId;
+						this._LocationId = ((IEntityServices)value).RealId;
 					}
 					else
 					{
-						this._LocationId = (Int32?)null;
+						this._LocationId = null;
 					}
 					
 
@@ -241,11 +241,11 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 					{
 						// Same pairing as Location: ItemId follows the assigned Item, or becomes
 						// null with it.
-						this._ItemId = (Int32?)((IEntityServices)value).RealId;
+						this._ItemId = ((IEntityServices)value).RealId;
 					}
 					else
 					{
-						this._ItemId = (Int32?)null;
+						this._ItemId = null;
 					}
 					
 

@@ -91,7 +91,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 				if (_ChangeCtr != value)
 				{
 					SendPropertyChanging();
-					this._ChangeCtr = (Byte[])value;
+					this._ChangeCtr = value;
 					this.SendPropertyChanged("ChangeCtr");
 
                     (this as IEntityServices).ForceDetectChanges();
@@ -112,7 +112,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 				if (_ImpDatesAlphaFileRecordId != value)
 				{
 					SendPropertyChanging();
-					this._ImpDatesAlphaFileRecordId = (Int32?)value;
+					this._ImpDatesAlphaFileRecordId = value;
 					this.SendPropertyChanged("ImpDatesAlphaFileRecordId");
 
                     (this as IEntityServices).ForceDetectChanges();
@@ -156,7 +156,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 				if (_Holidays != value)
 				{
 					SendPropertyChanging();
-					this._Holidays = (Byte[])value;
+					this._Holidays = value;
 					this.SendPropertyChanged("Holidays");
 
                     (this as IEntityServices).ForceDetectChanges();

@@ -391,7 +391,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 					// The foreign key field is written directly, so no AccountId change
 					// notification is raised. A null navigation clears the key, and a non-null one
 					// copies the related entity's RecordID through RealId.
-					_AccountId = value != null ? (int?)((IEntityServices)value).RealId : null;
+					_AccountId = value != null ? ((IEntityServices)value).RealId : null;
 					((IEntityServices)this).ForceDetectChanges();
 				}
 			}
@@ -414,7 +414,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 					SendPropertyChanging();
 					_Job = value;
 					SendPropertyChanged("Job");
-					_JobId = value != null ? (int?)((IEntityServices)value).RealId : null;
+					_JobId = value != null ? ((IEntityServices)value).RealId : null;
 					((IEntityServices)this).ForceDetectChanges();
 				}
 			}
@@ -441,7 +441,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 					SendPropertyChanging();
 					_TaxCode = value;
 					SendPropertyChanged("TaxCode");
-					_TaxCodeId = value != null ? (int?)((IEntityServices)value).RealId : null;
+					_TaxCodeId = value != null ? ((IEntityServices)value).RealId : null;
 					((IEntityServices)this).ForceDetectChanges();
 				}
 			}

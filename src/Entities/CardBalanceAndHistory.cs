@@ -93,7 +93,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 				{
 					// Rounds half away from zero, e.g. 25 days over 2 payments gives 12.5,
 					// reported as 13.
-					averageDaysToPay = Math.Round(((decimal)HistoryTotalDaysToPay / (decimal)HistoryTotalNumberPaid), 0, MidpointRounding.AwayFromZero);
+					averageDaysToPay = Math.Round((HistoryTotalDaysToPay / (decimal)HistoryTotalNumberPaid), 0, MidpointRounding.AwayFromZero);
 				}
 				return Convert.ToInt32(averageDaysToPay);
 			}

@@ -85,7 +85,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
                     // Keeps the foreign key in step with the navigation; clearing the event clears
                     // the id as well.
-                    _OriginalEventId = value == null ? null : (int?)((IEntityServices)value).RealId;
+                    _OriginalEventId = value == null ? null : ((IEntityServices)value).RealId;
                     ((IEntityServices)this).ForceDetectChanges();
                 }
             }

@@ -110,7 +110,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		public override void Reverse()
 		{
 			base.Reverse();
-			UnitCount = (UnitCount == null) ? (decimal?)null : -UnitCount;
+			UnitCount = (UnitCount == null) ? null : -UnitCount;
 		}
 
 		#endregion

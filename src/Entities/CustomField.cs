@@ -309,7 +309,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
         public int Index
         {
-            get { return (int)FieldIndex; }
+            get { return FieldIndex; }
         }
 
         /// <summary>

@@ -344,7 +344,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		            {
 		                // The key is the other user's RealId; a user not yet saved may give 0
 		                // here.
-		                this._CreatedBy = (int) ((IEntityServices) value).RealId;
+		                this._CreatedBy = ((IEntityServices)value).RealId;
 		            }
 		            else
 		            {
@@ -385,7 +385,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		            // Keeps ModifiedBy in step with this link, the same way User keeps CreatedBy.
 		            if (value != null)
 		            {
-		                this._ModifiedBy = (int) ((IEntityServices) value).RealId;
+		                this._ModifiedBy = ((IEntityServices)value).RealId;
 		            }
 		            else
 		            {

@@ -274,7 +274,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 					}
 					else
 					{
-						_EmployeePayrollDetailsId = (int)0;
+						_EmployeePayrollDetailsId = 0;
 					}
 					SendPropertyChanged("EmployeePayrollDetails");
 					(this as global::VALNEVIK.Huxley.Utilities.Context.IEntityServices).ForceDetectChanges();
@@ -346,7 +346,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 					}
 					else
 					{
-						_PaymentSummarySessionId = (int)0;
+						_PaymentSummarySessionId = 0;
 					}
 					SendPropertyChanged("PaymentSummarySession");
 					(this as global::VALNEVIK.Huxley.Utilities.Context.IEntityServices).ForceDetectChanges();

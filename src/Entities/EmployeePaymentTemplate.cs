@@ -1114,7 +1114,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			{
 				// A null reason is stored as a null column; otherwise the enum's int value is
 				// stored.
-				EtpReason = value == null ? (int?)null : (int)value;
+				EtpReason = value == null ? null : (int)value;
 			}
 		}
 

@@ -1763,7 +1763,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities {
 		// Convenience method to use LLBLGen's EmployeeTerminationDetails entity within TerminationDetails VO
 		public DateTime? TerminationDate
 		{
-			get { return TerminationDetails == null ? (DateTime?)null : TerminationDetails.TerminationDate; }
+			get { return TerminationDetails == null ? null : TerminationDetails.TerminationDate; }
 			// Null clears the whole value object, not just the date. A date on an empty value
 			// object creates a new one with only that date set. The change events are raised even
 			// when the value is unchanged, and change detection is not forced.

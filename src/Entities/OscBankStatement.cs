@@ -155,7 +155,7 @@ public class OscBankStatement : IBusinessEntity, IEntity, INotifyPropertyChangin
 			    // decimal places are rounded by the conversion rather than rejected, and only the
 			    // original value is stored. Any failure is wrapped as HuxleyDataException before
 			    // any event fires.
-			    try { SqlDecimal.ConvertToPrecScale(new SqlDecimal((decimal) value), /* Precision - */ 19, /* Scale - */ 6); }
+			    try { SqlDecimal.ConvertToPrecScale(new SqlDecimal(value), /* Precision - */ 19, /* Scale - */ 6); }
 			    catch (Exception e) { throw new HuxleyDataException(ExceptionCodes.InvalidDatabaseField, e); }
 				SendPropertyChanging();
 				_OpeningBalance = value;
@@ -171,7 +171,7 @@ public class OscBankStatement : IBusinessEntity, IEntity, INotifyPropertyChangin
 		set
 		{
 			if (_ClosingBalance != value) {
-			    try { SqlDecimal.ConvertToPrecScale(new SqlDecimal((decimal) value), /* Precision - */ 19, /* Scale - */ 6); }
+			    try { SqlDecimal.ConvertToPrecScale(new SqlDecimal(value), /* Precision - */ 19, /* Scale - */ 6); }
 			    catch (Exception e) { throw new HuxleyDataException(ExceptionCodes.InvalidDatabaseField, e); }
 				SendPropertyChanging();
 				_ClosingBalance = value;
@@ -187,7 +187,7 @@ public class OscBankStatement : IBusinessEntity, IEntity, INotifyPropertyChangin
 		set
 		{
 			if (_TotalCredits != value) {
-			    try { SqlDecimal.ConvertToPrecScale(new SqlDecimal((decimal) value), /* Precision - */ 19, /* Scale - */ 6); }
+			    try { SqlDecimal.ConvertToPrecScale(new SqlDecimal(value), /* Precision - */ 19, /* Scale - */ 6); }
 			    catch (Exception e) { throw new HuxleyDataException(ExceptionCodes.InvalidDatabaseField, e); }
 				SendPropertyChanging();
 				_TotalCredits = value;
@@ -220,7 +220,7 @@ public class OscBankStatement : IBusinessEntity, IEntity, INotifyPropertyChangin
 		set
 		{
 			if (_TotalDebits != value) {
-			    try { SqlDecimal.ConvertToPrecScale(new SqlDecimal((decimal) value), /* Precision - */ 19, /* Scale - */ 6); }
+			    try { SqlDecimal.ConvertToPrecScale(new SqlDecimal(value), /* Precision - */ 19, /* Scale - */ 6); }
 			    catch (Exception e) { throw new HuxleyDataException(ExceptionCodes.InvalidDatabaseField, e); }
 				SendPropertyChanging();
 				_TotalDebits = value;
@@ -250,7 +250,7 @@ public class OscBankStatement : IBusinessEntity, IEntity, INotifyPropertyChangin
 		set
 		{
 			if (_AccruedCreditInterest != value) {
-			    try { SqlDecimal.ConvertToPrecScale(new SqlDecimal((decimal) value), /* Precision - */ 19, /* Scale - */ 6); }
+			    try { SqlDecimal.ConvertToPrecScale(new SqlDecimal(value), /* Precision - */ 19, /* Scale - */ 6); }
 			    catch (Exception e) { throw new HuxleyDataException(ExceptionCodes.InvalidDatabaseField, e); }
 				SendPropertyChanging();
 				_AccruedCreditInterest = value;
@@ -266,7 +266,7 @@ public class OscBankStatement : IBusinessEntity, IEntity, INotifyPropertyChangin
 		set
 		{
 			if (_AccruedDebitInterest != value) {
-			    try { SqlDecimal.ConvertToPrecScale(new SqlDecimal((decimal) value), /* Precision - */ 19, /* Scale - */ 6); }
+			    try { SqlDecimal.ConvertToPrecScale(new SqlDecimal(value), /* Precision - */ 19, /* Scale - */ 6); }
 			    catch (Exception e) { throw new HuxleyDataException(ExceptionCodes.InvalidDatabaseField, e); }
 				SendPropertyChanging();
 				_AccruedDebitInterest = value;
@@ -282,7 +282,7 @@ public class OscBankStatement : IBusinessEntity, IEntity, INotifyPropertyChangin
 		set
 		{
 			if (_AccruedStateGovernmentDuty != value) {
-			    try { SqlDecimal.ConvertToPrecScale(new SqlDecimal((decimal) value), /* Precision - */ 19, /* Scale - */ 6); }
+			    try { SqlDecimal.ConvertToPrecScale(new SqlDecimal(value), /* Precision - */ 19, /* Scale - */ 6); }
 			    catch (Exception e) { throw new HuxleyDataException(ExceptionCodes.InvalidDatabaseField, e); }
 				SendPropertyChanging();
 				_AccruedStateGovernmentDuty = value;
@@ -298,7 +298,7 @@ public class OscBankStatement : IBusinessEntity, IEntity, INotifyPropertyChangin
 		set
 		{
 			if (_AccruedGovernmentCreditTax != value) {
-			    try { SqlDecimal.ConvertToPrecScale(new SqlDecimal((decimal) value), /* Precision - */ 19, /* Scale - */ 6); }
+			    try { SqlDecimal.ConvertToPrecScale(new SqlDecimal(value), /* Precision - */ 19, /* Scale - */ 6); }
 			    catch (Exception e) { throw new HuxleyDataException(ExceptionCodes.InvalidDatabaseField, e); }
 				SendPropertyChanging();
 				_AccruedGovernmentCreditTax = value;
@@ -314,7 +314,7 @@ public class OscBankStatement : IBusinessEntity, IEntity, INotifyPropertyChangin
 		set
 		{
 			if (_AccruedGovernmentDebitTax != value) {
-			    try { SqlDecimal.ConvertToPrecScale(new SqlDecimal((decimal) value), /* Precision - */ 19, /* Scale - */ 6); }
+			    try { SqlDecimal.ConvertToPrecScale(new SqlDecimal(value), /* Precision - */ 19, /* Scale - */ 6); }
 			    catch (Exception e) { throw new HuxleyDataException(ExceptionCodes.InvalidDatabaseField, e); }
 				SendPropertyChanging();
 				_AccruedGovernmentDebitTax = value;

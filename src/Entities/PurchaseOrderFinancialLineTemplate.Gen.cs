@@ -253,7 +253,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 					}
 					else
 					{
-						_AccountId = (int?)null;
+						_AccountId = null;
 					}
 
 					((IEntityServices)this).ForceDetectChanges();
@@ -288,7 +288,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 					}
 					else
 					{
-						_JobId = (int?)null;
+						_JobId = null;
 					}
 
 					((IEntityServices)this).ForceDetectChanges();
@@ -324,7 +324,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 					}
 					else
 					{
-						_TaxCodeId = (int?)null;
+						_TaxCodeId = null;
 					}
 
 					((IEntityServices)this).ForceDetectChanges();

@@ -106,7 +106,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                             // digits and 6 decimals, before any change event is raised. For
                             // example, 1.2345678 throws because it has 7 decimal places, while
                             // 1234567890123.5 passes.
-                            SqlDecimal.ConvertToPrecScale(new SqlDecimal(((decimal)(value.Value))), 19, 6);
+                            SqlDecimal.ConvertToPrecScale(new SqlDecimal(value.Value), 19, 6);
                         }
                         catch (Exception e)
                         {
@@ -165,7 +165,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                         // Validate range and scale for value.
                         try
                         {
-                            SqlDecimal.ConvertToPrecScale(new SqlDecimal(((decimal)(value.Value))), 19, 6);
+                            SqlDecimal.ConvertToPrecScale(new SqlDecimal(value.Value), 19, 6);
                         }
                         catch (Exception e)
                         {
@@ -200,7 +200,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                         // Validate range and scale for value.
                         try
                         {
-                            SqlDecimal.ConvertToPrecScale(new SqlDecimal(((decimal)(value.Value))), 19, 6);
+                            SqlDecimal.ConvertToPrecScale(new SqlDecimal(value.Value), 19, 6);
                         }
                         catch (Exception e)
                         {
@@ -235,7 +235,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                     {
                         // PercentDiscount is not nullable, so this check always runs on a change;
                         // the range is not limited to 0–100 here, only to the column precision.
-                        SqlDecimal.ConvertToPrecScale(new SqlDecimal(((decimal)(value))), 19, 6);
+                        SqlDecimal.ConvertToPrecScale(new SqlDecimal(value), 19, 6);
                     }
                     catch (Exception e)
                     {
@@ -292,7 +292,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                         // Validate range and scale for value.
                         try
                         {
-                            SqlDecimal.ConvertToPrecScale(new SqlDecimal(((decimal)(value.Value))), 19, 6);
+                            SqlDecimal.ConvertToPrecScale(new SqlDecimal(value.Value), 19, 6);
                         }
                         catch (Exception e)
                         {
@@ -327,7 +327,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                         // Validate range and scale for value.
                         try
                         {
-                            SqlDecimal.ConvertToPrecScale(new SqlDecimal(((decimal)(value.Value))), 19, 6);
+                            SqlDecimal.ConvertToPrecScale(new SqlDecimal(value.Value), 19, 6);
                         }
                         catch (Exception e)
                         {

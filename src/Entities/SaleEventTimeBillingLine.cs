@@ -358,7 +358,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                     // Setting the activity to null clears the id.
                     _ActivityId = value != null
                         ? ((IEntityServices) value).RealId
-                        : (int?) null;
+                        : null;
 
                     ((IEntityServices) this).ForceDetectChanges();
                 }

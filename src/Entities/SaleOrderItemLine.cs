@@ -357,7 +357,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                     SendPropertyChanged("Location");
                     // The foreign key field is written directly, so setting Location never raises
                     // a separate LocationId change. A null location clears the id.
-                    _LocationId = value != null ? ((IEntityServices)value).RealId : (int?)null;
+                    _LocationId = value != null ? ((IEntityServices)value).RealId : null;
                     ((IEntityServices)this).ForceDetectChanges();
                 }
             }

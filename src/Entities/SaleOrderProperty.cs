@@ -79,7 +79,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			this._SaleOrder = default(SaleOrder);
 			// Type only changes in constructors, because the Type setter throws on any different
 			// value.
-			this._Type = (int)SaleOrderPropertyType.SaleOrderProperty;
+			this._Type = SaleOrderPropertyType.SaleOrderProperty;
 			
 		}
 

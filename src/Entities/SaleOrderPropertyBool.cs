@@ -27,7 +27,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		#region Fields
 
 		[NonSerialized]
-		public static int SaleOrderPropertyBool_TypeId = (int)SaleOrderPropertyType.SaleOrderPropertyBool;
+		public static int SaleOrderPropertyBool_TypeId = SaleOrderPropertyType.SaleOrderPropertyBool;
 
 		private bool _ValueBool;
 		#endregion
@@ -36,7 +36,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 
 		public SaleOrderPropertyBool()
 		{
-			this._Type = (int)SaleOrderPropertyType.SaleOrderPropertyBool;
+			this._Type = SaleOrderPropertyType.SaleOrderPropertyBool;
 			
 		}
 

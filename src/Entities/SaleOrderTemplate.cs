@@ -172,7 +172,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             {
                 // Convert.ToInt16 throws OverflowException for an enum value outside the short
                 // range.
-                this.DeliveryIntention = (int)Convert.ToInt16(value);
+                this.DeliveryIntention = Convert.ToInt16(value);
             }
         }
 		DocumentAction IShipping.DocumentActionIntended

@@ -315,9 +315,9 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         {
             // Flips the sign of all three amounts, so a line of 100 with a gain of 5 becomes -100
             // and -5; null amounts stay null.
-            Amount = Amount.HasValue ? -Amount.Value : (decimal?)null;
-            AmountForeign = AmountForeign.HasValue ? -AmountForeign.Value : (decimal?)null;
-            GainLossAmount = GainLossAmount.HasValue ? -GainLossAmount.Value : (decimal?)null;
+            Amount = Amount.HasValue ? -Amount.Value : null;
+            AmountForeign = AmountForeign.HasValue ? -AmountForeign.Value : null;
+            GainLossAmount = GainLossAmount.HasValue ? -GainLossAmount.Value : null;
         }
 
         #endregion

@@ -170,7 +170,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         protected override decimal GetAmountForeign()
         {
             // Lines with no foreign amount count as 0, so lines of 3 and null give 3.
-            return Lines.Sum(l => (decimal)(l.AmountForeign ?? 0));
+            return Lines.Sum(l => l.AmountForeign ?? 0);
         }
         #endregion
 

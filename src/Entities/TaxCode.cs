@@ -1141,10 +1141,10 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             // For example, a Duty code maps to a collected behaviour of None, so any collected
             // account is cleared before update.
             if (!IsTaxCollectedAccountAllowed(((ITaxCode)this).CollectedBehaviour))
-                CollectedAccountId = (int?)null;
+                CollectedAccountId = null;
 
             if (!IsTaxPaidAccountAllowed(((ITaxCode)this).PayedBehaviour))
-                PaidAccountId = (int?)null;
+                PaidAccountId = null;
         }
 
         public override IChangeList<IPersistable> GetChangeListForUpdate()

@@ -151,7 +151,7 @@ set
 			// Checks that the value fits a SQL decimal with 19 digits and 6 decimal places. For
 			// example, 7.5 passes, while a value that needs more than 13 whole digits fails. The
 			// stored value is not rounded, since the converted result is discarded.
-			System.Data.SqlTypes.SqlDecimal.ConvertToPrecScale(new System.Data.SqlTypes.SqlDecimal((decimal)value), 19, 6);
+			System.Data.SqlTypes.SqlDecimal.ConvertToPrecScale(new System.Data.SqlTypes.SqlDecimal(value), 19, 6);
 
 		}
 		catch (Exception e)
@@ -214,7 +214,7 @@ set
 		{
 			// Hours paid has the same 19,6 range check as Hours, so the two can be copied between
 			// each other without a new failure.
-			System.Data.SqlTypes.SqlDecimal.ConvertToPrecScale(new System.Data.SqlTypes.SqlDecimal((decimal)value), 19, 6);
+			System.Data.SqlTypes.SqlDecimal.ConvertToPrecScale(new System.Data.SqlTypes.SqlDecimal(value), 19, 6);
 
 		}
 		catch (Exception e)

@@ -53,7 +53,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         {
           this.SendPropertyChanging();
           _AccountId = value;
-          this.SendPropertyChanged((string)nameof(this.AccountId));
+          this.SendPropertyChanged(nameof(this.AccountId));
           ((IEntityServices) this).ForceDetectChanges();
         }
       }
