@@ -495,7 +495,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
                           .Select(i => new { i.IsHeader, i.PostingDisabled })
                           .SingleOrDefault();
 
-            return accountDetails == null ? (bool?)null : !accountDetails.IsHeader && !accountDetails.PostingDisabled;
+            return accountDetails == null ? null : !accountDetails.IsHeader && !accountDetails.PostingDisabled;
         }
 
         /// <summary>
@@ -509,7 +509,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
                           .Select(i => new { i.IsHeader })
                           .SingleOrDefault();
 
-            return isHeaderAccount == null ? (bool?)null : isHeaderAccount.IsHeader;
+            return isHeaderAccount == null ? null : isHeaderAccount.IsHeader;
         }
 
         /// <summary>
@@ -573,7 +573,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
             var accountId = uow.GetTable<Account>(true).Where(account => account.Identifier == identifier && account.AccountName == accountName).Select(account => account.RecordID).FirstOrDefault();
             // FirstOrDefault on an int gives 0 when nothing matches. Any id of 0 or below is
             // reported as null.
-            return accountId <= 0 ? (int?)null : accountId;
+            return accountId <= 0 ? null : accountId;
         }
     }
 }

@@ -110,7 +110,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
                     // A category id with no wage category row gives null rather than a default
                     // wage type. For example, categories 5 and 9 where only 5 is a wage category
                     // give 9 a null.
-                    registera.WageType = !payrollcategorylist.Any(x => x.RecordID == payrollCategoryId) ? (int?)null : payrollcategorylist.First(x => x.RecordID == payrollCategoryId).WageType;
+                    registera.WageType = !payrollcategorylist.Any(x => x.RecordID == payrollCategoryId) ? null : payrollcategorylist.First(x => x.RecordID == payrollCategoryId).WageType;
                 }
             }
             // An empty result returns the empty list without querying the category table.
@@ -144,7 +144,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
                     // Null means the category is not a wage category or no longer exists.
                     register.WageType =
                         !payrollcategorylist.Any(x => x.RecordID == payrollCategoryId)
-                        ? (int?)null
+                        ? null
                         : payrollcategorylist.First(x => x.RecordID == payrollCategoryId).WageType;
                 }
             }

@@ -250,7 +250,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 		{
 			var location = uow.GetTable<Location>().Where(i => i.RecordID == locationId)
 				.Select(i => new { i.CanSell }).SingleOrDefault();
-			return location == null ? null : (bool?)location.CanSell;
+			return location == null ? null : location.CanSell;
 		}
 	}
 }

@@ -119,7 +119,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
                 return;
             // The search is on the reference, not the id: this finds the event that reverses the
             // given one and clears its link, and only the first such event is changed.
-            ReceiveItemEvent receiveItemEvent = uow.GetTable<BusinessEvent>(false).OfType<ReceiveItemEvent>().FirstOrDefault<ReceiveItemEvent>(r => r.ReversalBusinessEventId == (int?)receiveEventId);
+            ReceiveItemEvent receiveItemEvent = uow.GetTable<BusinessEvent>(false).OfType<ReceiveItemEvent>().FirstOrDefault<ReceiveItemEvent>(r => r.ReversalBusinessEventId == receiveEventId);
             if (receiveItemEvent == null)
                 return;
             receiveItemEvent.ReversalBusinessEventId = new int?();
@@ -137,7 +137,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
             List<ReceiveItemEventLine> list = uow.GetTable<BusinessEventLine>(false).OfType<ReceiveItemEventLine>().Where<ReceiveItemEventLine>(r => r.ParentBusinessEventId == receiveEventId).ToList<ReceiveItemEventLine>();
             if (!((IEnumerable<ReceiveItemEventLine>)list).Any<ReceiveItemEventLine>())
                 return;
-            list.ForEach((Action<ReceiveItemEventLine>)(l => l.PurchaseOrderItemLineId = new int?()));
+            list.ForEach(l => l.PurchaseOrderItemLineId = new int?());
             uow.SubmitChanges();
         }
 
@@ -152,7 +152,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
         {
             // A single set-based update moves every receipt from the secondary card to the primary
             // card without loading the events.
-            unitOfWork.UpdateSet<BusinessEvent, ReceiveItemEvent>((System.Linq.Expressions.Expression<Func<ReceiveItemEvent, bool>>)(_x => ((int?)_x.CardId) == (int?)cardPair.SecondaryCardId), new ColumnAssignment<ReceiveItemEvent, int?>((System.Linq.Expressions.Expression<Func<ReceiveItemEvent, int?>>)(_x => _x.CardId), (int?)cardPair.PrimaryCardId, unitOfWork.Connection));
+            unitOfWork.UpdateSet<BusinessEvent, ReceiveItemEvent>(_x => _x.CardId == cardPair.SecondaryCardId, new ColumnAssignment<ReceiveItemEvent, int?>(_x => _x.CardId, cardPair.PrimaryCardId, unitOfWork.Connection));
         }
 
         void IStartNewFinancialYear.StartNewFinancialYear(
@@ -168,7 +168,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
                 return 0;
             // Returns 0 when the order id is new or no receipt exists; if several receipts share
             // the order, only the first id is returned.
-            return uow.GetTable<BusinessEvent>(false).OfType<ReceiveItemEvent>().Where<ReceiveItemEvent>(r => r.SourcePurchaseOrderId == (int?)orderId).Select<ReceiveItemEvent, int>(l => l.RecordID).FirstOrDefault<int>();
+            return uow.GetTable<BusinessEvent>(false).OfType<ReceiveItemEvent>().Where<ReceiveItemEvent>(r => r.SourcePurchaseOrderId == orderId).Select<ReceiveItemEvent, int>(l => l.RecordID).FirstOrDefault<int>();
         }
 
         public IReceiveItemEvent GetItemByOrderId(IUnitOfWork uow, int orderId)
@@ -184,25 +184,25 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
                 return new int?();
             // A missing match yields 0 from FirstOrDefault, so this returns 0 rather than null
             // when no reversal exists; callers must treat 0 as "none", not as a found id.
-            return new int?(uow.GetTable<BusinessEvent>(false).OfType<ReceiveItemEvent>().Where<ReceiveItemEvent>(r => r.ReversalBusinessEventId == (int?)receiveItemId).Select<ReceiveItemEvent, int>(l => l.RecordID).FirstOrDefault<int>());
+            return new int?(uow.GetTable<BusinessEvent>(false).OfType<ReceiveItemEvent>().Where<ReceiveItemEvent>(r => r.ReversalBusinessEventId == receiveItemId).Select<ReceiveItemEvent, int>(l => l.RecordID).FirstOrDefault<int>());
         }
 
         public bool IsReceiveItemHasReversalByReceiveItemId(IUnitOfWork uow, int receiveItemId)
         {
             if (receiveItemId.IsNew())
                 return false;
-            return uow.GetTable<BusinessEvent>(false).OfType<ReceiveItemEvent>().Any<ReceiveItemEvent>(r => r.ReversalBusinessEventId == (int?)receiveItemId);
+            return uow.GetTable<BusinessEvent>(false).OfType<ReceiveItemEvent>().Any<ReceiveItemEvent>(r => r.ReversalBusinessEventId == receiveItemId);
         }
 
         public bool IsReceiveItemHasReversalByOrderId(IUnitOfWork uow, int orderId)
         {
             if (orderId.IsNew())
                 return false;
-            ReceiveItemEvent receiveItemEvent = uow.GetTable<BusinessEvent>(false).OfType<ReceiveItemEvent>().FirstOrDefault<ReceiveItemEvent>(r => r.SourcePurchaseOrderId == (int?)orderId);
+            ReceiveItemEvent receiveItemEvent = uow.GetTable<BusinessEvent>(false).OfType<ReceiveItemEvent>().FirstOrDefault<ReceiveItemEvent>(r => r.SourcePurchaseOrderId == orderId);
             // The reversal points back at the original through ReversalBusinessEventId, so the
             // check needs the original's RecordID first; only the first receipt found for the
             // order is checked.
-            return receiveItemEvent != null && uow.GetTable<BusinessEvent>(false).OfType<ReceiveItemEvent>().Any<ReceiveItemEvent>(r2 => r2.ReversalBusinessEventId == (int?)receiveItemEvent.RecordID);
+            return receiveItemEvent != null && uow.GetTable<BusinessEvent>(false).OfType<ReceiveItemEvent>().Any<ReceiveItemEvent>(r2 => r2.ReversalBusinessEventId == receiveItemEvent.RecordID);
         }
 
         public bool IsReceiveItemReversalByReceiveItemId(IUnitOfWork uow, int receiveItemId)
@@ -218,7 +218,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
         {
             if (orderId.IsNew())
                 return false;
-            return uow.GetTable<BusinessEvent>(false).OfType<ReceiveItemEvent>().Any<ReceiveItemEvent>(r => r.SourcePurchaseOrderId == (int?)orderId && r.ReversalBusinessEventId.HasValue);
+            return uow.GetTable<BusinessEvent>(false).OfType<ReceiveItemEvent>().Any<ReceiveItemEvent>(r => r.SourcePurchaseOrderId == orderId && r.ReversalBusinessEventId.HasValue);
         }
     }
 }

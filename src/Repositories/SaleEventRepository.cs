@@ -441,7 +441,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 			// a line whose ActivityId matches no activity.
 			var lines =
 				from line in uow.GetTable<BusinessEventLine>().OfType<SaleEventTimeBillingLine>()
-				join act in uow.GetTable<Activity>() on line.ActivityId equals (int?)act.RecordID
+				join act in uow.GetTable<Activity>() on line.ActivityId equals act.RecordID
 				where line.ParentBusinessEventId == templateId
 				select new SaleLineProjection { Activity = act };
 

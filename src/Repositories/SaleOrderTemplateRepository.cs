@@ -271,7 +271,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Repositories
 			// The id is the template's. Only time billing lines are returned, and the inner join
 			// drops a line whose ActivityId matches no activity.
 			return (from line in uow.GetTable<TSaleOrderLineTemplateBase>().OfType<SaleOrderTimeBillingLineTemplate>()
-					join act in uow.GetTable<Activity>() on line.ActivityId equals (int?)act.RecordID
+					join act in uow.GetTable<Activity>() on line.ActivityId equals act.RecordID
 					where line.ParentSaleOrderTemplateId == saleEventId
 					select new SaleLineProjection { Activity = act }).ToList();
 		}

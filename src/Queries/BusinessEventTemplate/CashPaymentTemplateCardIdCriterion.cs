@@ -11,7 +11,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
         {
             // The id is lifted to int? so it can be compared with the nullable CardId. A template
             // with no card has a null CardId, which never equals any id, so it is never matched.
-            this._expression = (Expression<Func<CashPaymentEventTemplate, bool>>)(c => c.CardId == (int?)id);
+            this._expression = c => c.CardId == id;
         }
     }
 }

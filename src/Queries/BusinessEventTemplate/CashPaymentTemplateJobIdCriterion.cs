@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
         {
             // Any over the base line type tests every payment line for the job. Lines with a null
             // JobId never match, so jobless templates are excluded.
-            this._expression = (Expression<Func<CashPaymentEventTemplate, bool>>)(c => c.BusinessEventLineTemplate.Any<CashPaymentEventLineTemplateBase>(l => l.JobId == (int?)id));
+            this._expression = c => c.BusinessEventLineTemplate.Any<CashPaymentEventLineTemplateBase>(l => l.JobId == id);
         }
     }
 }

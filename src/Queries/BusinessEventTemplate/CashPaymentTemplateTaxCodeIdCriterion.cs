@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
         {
             // Every payment line is tested for the tax code through the base type. A null
             // TaxCodeId on a line never equals the id.
-            this._expression = (Expression<Func<CashPaymentEventTemplate, bool>>)(c => c.BusinessEventLineTemplate.Any<CashPaymentEventLineTemplateBase>(l => l.TaxCodeId == (int?)id));
+            this._expression = c => c.BusinessEventLineTemplate.Any<CashPaymentEventLineTemplateBase>(l => l.TaxCodeId == id);
         }
     }
 }

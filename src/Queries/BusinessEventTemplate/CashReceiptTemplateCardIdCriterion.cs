@@ -11,7 +11,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
         {
             // The id is lifted to int? to match the nullable CardId. A receipt template without a
             // card never passes this filter, whatever id is given.
-            this._expression = (Expression<Func<CashReceiptEventTemplate, bool>>)(c => c.CardId == (int?)id);
+            this._expression = c => c.CardId == id;
         }
     }
 }

@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
         {
             // Every receipt line is checked through the base type. A null JobId on a line never
             // equals the id, and an empty line set gives false.
-            this._expression = (Expression<Func<CashReceiptEventTemplate, bool>>)(c => c.BusinessEventLineTemplate.Any<CashReceiptEventLineTemplateBase>(l => l.JobId == (int?)id));
+            this._expression = c => c.BusinessEventLineTemplate.Any<CashReceiptEventLineTemplateBase>(l => l.JobId == id);
         }
     }
 }

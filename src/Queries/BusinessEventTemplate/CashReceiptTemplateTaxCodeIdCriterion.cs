@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
         {
             // All receipt lines are checked for the tax code. An empty line set gives false, so
             // the template is not returned.
-            this._expression = (Expression<Func<CashReceiptEventTemplate, bool>>)(c => c.BusinessEventLineTemplate.Any<CashReceiptEventLineTemplateBase>(l => l.TaxCodeId == (int?)id));
+            this._expression = c => c.BusinessEventLineTemplate.Any<CashReceiptEventLineTemplateBase>(l => l.TaxCodeId == id);
         }
     }
 }

@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
         {
             // The filter checks only the lines, not the template header. A template with no lines
             // fails Any and is never returned. One matching line is enough for a match.
-            this._expression = (Expression<Func<GeneralAccountingEventTemplate, bool>>)(c => c.BusinessEventLineTemplate.Any<GeneralAccountingEventLineTemplate>(l => l.AccountId == (int?)id));
+            this._expression = c => c.BusinessEventLineTemplate.Any<GeneralAccountingEventLineTemplate>(l => l.AccountId == id);
         }
     }
 }

@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
         {
             // The job is looked for on the lines only. One line with that JobId is enough, and a
             // template without lines never matches.
-            this._expression = (Expression<Func<GeneralAccountingEventTemplate, bool>>)(c => c.BusinessEventLineTemplate.Any<GeneralAccountingEventLineTemplate>(l => l.JobId == (int?)id));
+            this._expression = c => c.BusinessEventLineTemplate.Any<GeneralAccountingEventLineTemplate>(l => l.JobId == id);
         }
     }
 }

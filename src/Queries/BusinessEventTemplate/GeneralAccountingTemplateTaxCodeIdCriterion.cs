@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
         {
             // The tax code is sought on the lines only. One line with that code is enough, and a
             // template without lines never matches.
-            this._expression = (Expression<Func<GeneralAccountingEventTemplate, bool>>)(c => c.BusinessEventLineTemplate.Any<GeneralAccountingEventLineTemplate>(l => l.TaxCodeId == (int?)id));
+            this._expression = c => c.BusinessEventLineTemplate.Any<GeneralAccountingEventLineTemplate>(l => l.TaxCodeId == id);
         }
     }
 }

@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
         {
             // Every purchase line is tested through the base type, with no OfType step. A null
             // AccountId on a line never equals the id, so such lines cannot cause a match.
-            this._expression = (Expression<Func<PurchaseEventTemplate, bool>>)(c => c.BusinessEventLineTemplate.Any<PurchaseEventLineTemplateBase>(l => l.AccountId == (int?)id));
+            this._expression = c => c.BusinessEventLineTemplate.Any<PurchaseEventLineTemplateBase>(l => l.AccountId == id);
         }
     }
 }

@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
         {
             // OfType narrows to item lines before testing ItemId. Purchases made only of other
             // line kinds fail Any and are never returned.
-            this._expression = (Expression<Func<PurchaseEventTemplate, bool>>)(c => c.BusinessEventLineTemplate.OfType<PurchaseEventItemLineTemplate>().Any<PurchaseEventItemLineTemplate>(l => l.ItemId == (int?)id));
+            this._expression = c => c.BusinessEventLineTemplate.OfType<PurchaseEventItemLineTemplate>().Any<PurchaseEventItemLineTemplate>(l => l.ItemId == id);
         }
     }
 }

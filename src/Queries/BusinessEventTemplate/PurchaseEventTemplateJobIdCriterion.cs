@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
         {
             // The base line type lets every purchase line be tested for the job. A null JobId on a
             // line never matches the given id.
-            this._expression = (Expression<Func<PurchaseEventTemplate, bool>>)(c => c.BusinessEventLineTemplate.Any<PurchaseEventLineTemplateBase>(l => l.JobId == (int?)id));
+            this._expression = c => c.BusinessEventLineTemplate.Any<PurchaseEventLineTemplateBase>(l => l.JobId == id);
         }
     }
 }

@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
         {
             // Every purchase line is tested through the base type. Lines whose TaxCodeId is null
             // never match, and a purchase without lines is excluded.
-            this._expression = (Expression<Func<PurchaseEventTemplate, bool>>)(c => c.BusinessEventLineTemplate.Any<PurchaseEventLineTemplateBase>(l => l.TaxCodeId == (int?)id));
+            this._expression = c => c.BusinessEventLineTemplate.Any<PurchaseEventLineTemplateBase>(l => l.TaxCodeId == id);
         }
     }
 }

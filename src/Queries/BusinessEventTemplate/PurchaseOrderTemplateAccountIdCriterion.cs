@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
         {
             // OfType limits the test to financial order lines, so lines of other kinds never
             // count. With no financial lines, Any is false and the template is excluded.
-            this._expression = (Expression<Func<PurchaseOrderTemplate, bool>>)(c => c.PurchaseOrderLineTemplate.OfType<PurchaseOrderFinancialLineTemplate>().Any<PurchaseOrderFinancialLineTemplate>(l => l.AccountId == (int?)id));
+            this._expression = c => c.PurchaseOrderLineTemplate.OfType<PurchaseOrderFinancialLineTemplate>().Any<PurchaseOrderFinancialLineTemplate>(l => l.AccountId == id);
         }
     }
 }

@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
         {
             // Item order lines alone are checked for the item. An empty set of item lines makes
             // Any false, so the template does not match.
-            this._expression = (Expression<Func<PurchaseOrderTemplate, bool>>)(c => c.PurchaseOrderLineTemplate.OfType<PurchaseOrderItemLineTemplate>().Any<PurchaseOrderItemLineTemplate>(l => l.ItemId == (int?)id));
+            this._expression = c => c.PurchaseOrderLineTemplate.OfType<PurchaseOrderItemLineTemplate>().Any<PurchaseOrderItemLineTemplate>(l => l.ItemId == id);
         }
     }
 }

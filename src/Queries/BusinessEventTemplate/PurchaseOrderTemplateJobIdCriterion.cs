@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
         {
             // The job is compared only on financial order lines. With none present, Any is false,
             // so the template is left out of the result.
-            this._expression = (Expression<Func<PurchaseOrderTemplate, bool>>)(c => c.PurchaseOrderLineTemplate.OfType<PurchaseOrderFinancialLineTemplate>().Any<PurchaseOrderFinancialLineTemplate>(l => l.JobId == (int?)id));
+            this._expression = c => c.PurchaseOrderLineTemplate.OfType<PurchaseOrderFinancialLineTemplate>().Any<PurchaseOrderFinancialLineTemplate>(l => l.JobId == id);
         }
     }
 }

@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
         {
             // Only financial quote lines take part. The lifted comparison means a line whose
             // AccountId is null never matches, and a template with none of these lines is skipped.
-            this._expression = (Expression<Func<PurchaseQuoteTemplate, bool>>)(c => c.PurchaseQuoteLineTemplate.OfType<PurchaseQuoteFinancialLineTemplate>().Any<PurchaseQuoteFinancialLineTemplate>(l => l.AccountId == (int?)id));
+            this._expression = c => c.PurchaseQuoteLineTemplate.OfType<PurchaseQuoteFinancialLineTemplate>().Any<PurchaseQuoteFinancialLineTemplate>(l => l.AccountId == id);
         }
     }
 }

@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
         {
             // The item test runs only on item quote lines. Other kinds are removed by OfType, and
             // a null ItemId never matches any id.
-            this._expression = (Expression<Func<PurchaseQuoteTemplate, bool>>)(c => c.PurchaseQuoteLineTemplate.OfType<PurchaseQuoteItemLineTemplate>().Any<PurchaseQuoteItemLineTemplate>(l => l.ItemId == (int?)id));
+            this._expression = c => c.PurchaseQuoteLineTemplate.OfType<PurchaseQuoteItemLineTemplate>().Any<PurchaseQuoteItemLineTemplate>(l => l.ItemId == id);
         }
     }
 }

@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
         {
             // Only financial quote lines are tested for the job. Lines of any other kind are
             // removed by OfType before the comparison runs.
-            this._expression = (Expression<Func<PurchaseQuoteTemplate, bool>>)(c => c.PurchaseQuoteLineTemplate.OfType<PurchaseQuoteFinancialLineTemplate>().Any<PurchaseQuoteFinancialLineTemplate>(l => l.JobId == (int?)id));
+            this._expression = c => c.PurchaseQuoteLineTemplate.OfType<PurchaseQuoteFinancialLineTemplate>().Any<PurchaseQuoteFinancialLineTemplate>(l => l.JobId == id);
         }
     }
 }

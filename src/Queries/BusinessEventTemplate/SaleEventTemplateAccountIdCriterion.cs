@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
         {
             // Any runs over the base line type, so every kind of sale line is tested for the
             // account. Lines with a null AccountId never match.
-            this._expression = (Expression<Func<SaleEventTemplate, bool>>)(c => c.BusinessEventLineTemplate.Any<SaleEventLineTemplateBase>(l => l.AccountId == (int?)id));
+            this._expression = c => c.BusinessEventLineTemplate.Any<SaleEventLineTemplateBase>(l => l.AccountId == id);
         }
     }
 }

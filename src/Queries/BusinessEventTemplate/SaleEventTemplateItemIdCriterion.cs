@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
         {
             // OfType keeps only item lines, since ItemId is compared on that type. Templates whose
             // lines are all non-item lines never match.
-            this._expression = (Expression<Func<SaleEventTemplate, bool>>)(c => c.BusinessEventLineTemplate.OfType<SaleEventItemLineTemplate>().Any<SaleEventItemLineTemplate>(l => l.ItemId == (int?)id));
+            this._expression = c => c.BusinessEventLineTemplate.OfType<SaleEventItemLineTemplate>().Any<SaleEventItemLineTemplate>(l => l.ItemId == id);
         }
     }
 }

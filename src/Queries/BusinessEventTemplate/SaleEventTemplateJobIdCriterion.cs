@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
         {
             // All sale line kinds are searched for the job, not the header. A single matching line
             // is enough to return the template.
-            this._expression = (Expression<Func<SaleEventTemplate, bool>>)(c => c.BusinessEventLineTemplate.Any<SaleEventLineTemplateBase>(l => l.JobId == (int?)id));
+            this._expression = c => c.BusinessEventLineTemplate.Any<SaleEventLineTemplateBase>(l => l.JobId == id);
         }
     }
 }

@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
         {
             // The base line type means every kind of sale line is tested for the tax code, unlike
             // the order and quote filters.
-            this._expression = (Expression<Func<SaleEventTemplate, bool>>)(c => c.BusinessEventLineTemplate.Any<SaleEventLineTemplateBase>(l => l.TaxCodeId == (int?)id));
+            this._expression = c => c.BusinessEventLineTemplate.Any<SaleEventLineTemplateBase>(l => l.TaxCodeId == id);
         }
     }
 }

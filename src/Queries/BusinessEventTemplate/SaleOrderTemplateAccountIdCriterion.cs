@@ -13,7 +13,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
             // OfType keeps only financial lines; the account is tested on those alone. A template
             // whose lines are all of other kinds never matches, even if it holds the account
             // elsewhere.
-            this._expression = (Expression<Func<SaleOrderTemplate, bool>>)(c => c.SaleOrderLineTemplate.OfType<SaleOrderFinancialLineTemplate>().Any<SaleOrderFinancialLineTemplate>(l => l.AccountId == (int?)id));
+            this._expression = c => c.SaleOrderLineTemplate.OfType<SaleOrderFinancialLineTemplate>().Any<SaleOrderFinancialLineTemplate>(l => l.AccountId == id);
         }
     }
 }

@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
         {
             // The item is searched for on item order lines alone. Financial lines are dropped
             // first, so an order with only those never matches.
-            this._expression = (Expression<Func<SaleOrderTemplate, bool>>)(c => c.SaleOrderLineTemplate.OfType<SaleOrderItemLineTemplate>().Any<SaleOrderItemLineTemplate>(l => l.ItemId == (int?)id));
+            this._expression = c => c.SaleOrderLineTemplate.OfType<SaleOrderItemLineTemplate>().Any<SaleOrderItemLineTemplate>(l => l.ItemId == id);
         }
     }
 }

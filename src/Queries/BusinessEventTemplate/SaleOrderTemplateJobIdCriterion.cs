@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
         {
             // Only financial order lines are searched for the job, after OfType drops the others.
             // A template with no such lines is never returned.
-            this._expression = (Expression<Func<SaleOrderTemplate, bool>>)(c => c.SaleOrderLineTemplate.OfType<SaleOrderFinancialLineTemplate>().Any<SaleOrderFinancialLineTemplate>(l => l.JobId == (int?)id));
+            this._expression = c => c.SaleOrderLineTemplate.OfType<SaleOrderFinancialLineTemplate>().Any<SaleOrderFinancialLineTemplate>(l => l.JobId == id);
         }
     }
 }

@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
         {
             // Only financial order lines are tested for the tax code. Item lines are dropped by
             // OfType, so a code found only on them does not count.
-            this._expression = (Expression<Func<SaleOrderTemplate, bool>>)(c => c.SaleOrderLineTemplate.OfType<SaleOrderFinancialLineTemplate>().Any<SaleOrderFinancialLineTemplate>(l => l.TaxCodeId == (int?)id));
+            this._expression = c => c.SaleOrderLineTemplate.OfType<SaleOrderFinancialLineTemplate>().Any<SaleOrderFinancialLineTemplate>(l => l.TaxCodeId == id);
         }
     }
 }

@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
         {
             // Only financial quote lines are checked for the account. Other line kinds are dropped
             // by OfType first, and an empty line set makes Any false.
-            this._expression = (Expression<Func<SaleQuoteTemplate, bool>>)(c => c.SaleQuoteLineTemplate.OfType<SaleQuoteFinancialLineTemplate>().Any<SaleQuoteFinancialLineTemplate>(l => l.AccountId == (int?)id));
+            this._expression = c => c.SaleQuoteLineTemplate.OfType<SaleQuoteFinancialLineTemplate>().Any<SaleQuoteFinancialLineTemplate>(l => l.AccountId == id);
         }
     }
 }

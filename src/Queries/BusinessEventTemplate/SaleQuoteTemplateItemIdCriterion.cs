@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
         {
             // Only item quote lines carry the ItemId compared here. A null ItemId never equals the
             // id, and a quote with no item lines is excluded.
-            this._expression = (Expression<Func<SaleQuoteTemplate, bool>>)(c => c.SaleQuoteLineTemplate.OfType<SaleQuoteItemLineTemplate>().Any<SaleQuoteItemLineTemplate>(l => l.ItemId == (int?)id));
+            this._expression = c => c.SaleQuoteLineTemplate.OfType<SaleQuoteItemLineTemplate>().Any<SaleQuoteItemLineTemplate>(l => l.ItemId == id);
         }
     }
 }

@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
         {
             // OfType restricts the job test to financial quote lines. Item lines and other kinds
             // are ignored even if they hold the same job.
-            this._expression = (Expression<Func<SaleQuoteTemplate, bool>>)(c => c.SaleQuoteLineTemplate.OfType<SaleQuoteFinancialLineTemplate>().Any<SaleQuoteFinancialLineTemplate>(l => l.JobId == (int?)id));
+            this._expression = c => c.SaleQuoteLineTemplate.OfType<SaleQuoteFinancialLineTemplate>().Any<SaleQuoteFinancialLineTemplate>(l => l.JobId == id);
         }
     }
 }

@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
         {
             // OfType limits the tax code check to financial quote lines. A quote with none of
             // these lines never matches.
-            this._expression = (Expression<Func<SaleQuoteTemplate, bool>>)(c => c.SaleQuoteLineTemplate.OfType<SaleQuoteFinancialLineTemplate>().Any<SaleQuoteFinancialLineTemplate>(l => l.TaxCodeId == (int?)id));
+            this._expression = c => c.SaleQuoteLineTemplate.OfType<SaleQuoteFinancialLineTemplate>().Any<SaleQuoteFinancialLineTemplate>(l => l.TaxCodeId == id);
         }
     }
 }

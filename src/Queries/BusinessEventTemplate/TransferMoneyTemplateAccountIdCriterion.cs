@@ -12,7 +12,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Queries.BusinessEventTemplate
         {
             // A transfer matches on either its own AccountId or any line's account. The header is
             // tested first, so a template with no lines can still match through the header.
-            this._expression = (Expression<Func<TransferMoneyEventTemplate, bool>>)(c => c.AccountId == (int?)id || c.BusinessEventLineTemplate.OfType<TransferMoneyEventLineTemplate>().Any<TransferMoneyEventLineTemplate>(l => l.AccountId == (int?)id));
+            this._expression = c => c.AccountId == id || c.BusinessEventLineTemplate.OfType<TransferMoneyEventLineTemplate>().Any<TransferMoneyEventLineTemplate>(l => l.AccountId == id);
         }
     }
 }
