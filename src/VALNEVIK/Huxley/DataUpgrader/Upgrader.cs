@@ -65,7 +65,7 @@ namespace VALNEVIK.Huxley.DataUpgrader
 
                     command.CommandText = "SELECT MAX(SchemaMajorVersion) FROM DbVersionInfo";
                     var value = command.ExecuteScalar();
-                    return value == null || value is DBNull ? (int?)null : Convert.ToInt32(value);
+                    return value == null || value is DBNull ? null : Convert.ToInt32(value);
                 }
             }
         }
