@@ -57,7 +57,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 			var connection = ((IDataContext)UnitOfWork).Connection;
 			// This is the event type code for build item events, sent with the id so the query
 			// does not match another kind of business event that shares the record id.
-			var eventType = 9;
+			var eventType = BuildItemEvent.BuildItemEvent_TypeId;
 
 			// Only the header row is read at this point. The lines and properties are loaded
 			// further down, and only when the cache does not already hold a current copy.
