@@ -159,17 +159,17 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             // of work that is also an IDataContext.
             var sqlConnection = ((IDataContext)UnitOfWork).Connection;
             var accessLevel = 7;
-            var changeCter = sqlConnection.Query(SqlQueries.Init(sqlConnection).PurchaseEvent_SelectById, new { id, accessLevel }).FirstOrDefault();
+            var record = sqlConnection.Query(SqlQueries.Init(sqlConnection).PurchaseEvent_SelectById, new { id, accessLevel }).FirstOrDefault();
 
             // No row for this id at this access level means the event is not returned at all;
             // null, not an exception, signals absence.
-            if (changeCter == null)
+            if (record == null)
                 return null;
 
             // The change counter column arrives as a byte array; its unsigned integer form is the
             // version the cache compares against, so a cached copy is reused only while the stored
             // counter still matches.
-            ulong changeVersion = ((byte[])changeCter.ChangeCtr).ToUlong();
+            ulong changeVersion = ((byte[])record.ChangeCtr).ToUlong();
 
             // A cache hit returns before any line, tax, property or e-invoice loading, so every
             // later step runs only for a freshly built event.
@@ -183,7 +183,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
             // them as its line collection.
             eventLines = (System.Collections.Generic.List<PurchaseEventLineBase>)CreateBusinessEventLines(id, sqlConnection, eventLines);
 
-            ret = PurchaseEvent.CreateFromDynamic(changeCter, new NotifyingHashSet<PurchaseEventLineBase>(eventLines));
+            ret = PurchaseEvent.CreateFromDynamic(record, new NotifyingHashSet<PurchaseEventLineBase>(eventLines));
 
             // When the event itself is attached, the lines are not attached one by one here; when
             // it is not, each line is still attached individually so the lines are tracked even
