@@ -618,7 +618,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
                 Save(file, uow =>
                 {
                     registers.Insert(uow, registers.GetNewItem(new VALNEVIK.Huxley.API.Core.EmployeePayrollCategoryRegistersKey(2026, details.RecordID, salary.Id, VALNEVIK.Huxley.API.Entities.PayrollAU.PayrollCategoryType.WagesPayrollCategory)));
-                    foreach (var (date, amount) in new[] { (new DateTime(2026, 3, 13), 3000m), (new DateTime(2026, 4, 1), 1000m) })
+                    foreach (var (date, amount) in new[] { (new DateTime(2026, 3, 13), 3000m), (new DateTime(2026, 4, 1), 1000m), (new DateTime(2026, 6, 12), 2000m), (new DateTime(2026, 7, 3), 500m) })
                     {
                         var pay = (EmployeePaymentEvent)payments.GetNewItem();
                         pay.CardId = employee.RecordID;
@@ -634,9 +634,10 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
 
                 using (var uow = DataContextFactory.GetDataContext(file.Connection, true))
                 {
-                    // The payroll year 2026 runs from July 2025: March is its month 8, April month 9.
+                    // The payroll year 2026 runs from July 2025: March is its month 8, April month 9,
+                    // June its last month 11; a pay in July 2026 belongs to the year 2027.
                     var history = Assert.Single(detailsRepository.CalculatePayHistory(uow, employee.RecordID, 2026, new DateTime(2026, 7, 1)));
-                    Assert.Equal(new[] { 0m, 0m, 0m, 0m, 0m, 0m, 0m, 0m, 3000m, 1000m, 0m, 0m }, history.EmployeePayrollCategoryRegister.OrderBy(m => m.Month).Select(m => m.Activity).ToArray());
+                    Assert.Equal(new[] { 0m, 0m, 0m, 0m, 0m, 0m, 0m, 0m, 3000m, 1000m, 0m, 2000m }, history.EmployeePayrollCategoryRegister.OrderBy(m => m.Month).Select(m => m.Activity).ToArray());
                 }
             }
         }
@@ -850,56 +851,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
             liability.PayLiabilityDetails.RemoveAt(1);
 
             Assert.Equal(12.5m, ((VALNEVIK.Huxley.API.Entities.PayrollAU.IPayLiabilityEventLineBase)liability).Amount.Value);
-        }
-
-        [Fact]
-        public void PayHistory_LeavesAPayOfTheNextPayrollYearOutOfItsLastMonth()
-        {
-            using (var file = new CompanyFileDatabase())
-            {
-                var wagesRepository = (IWagesPayrollCategoryRepository)_repositories.GetRepository<ISAPIWagesPayrollCategory>();
-                var salary = wagesRepository.GetNewItem();
-                salary.Description = "Base Salary";
-                var employee = (Card)((ICardFactory)_factories.GetAggregateFactory<ISAPICard>()).GetNewEmployee();
-                employee.Name = "Smith";
-                var wagesExpense = NewAccount("Wages & Salaries", 61100);
-                Save(file, uow =>
-                {
-                    _repositories.GetRepository<ISAPIAccount>().Insert(uow, wagesExpense);
-                    wagesRepository.Insert(uow, salary);
-                    _repositories.GetRepository<ISAPICard>().Insert(uow, employee);
-                });
-                var detailsRepository = (IEmployeePayrollDetailsRepository)_repositories.GetRepository<ISAPIEmployeePayrollDetails>();
-                var details = (EmployeePayrollDetails)detailsRepository.GetNewItem();
-                details.EmployeeId = employee.RecordID;
-                details.WagesExpenseAccountId = wagesExpense.RecordID;
-                Save(file, uow => detailsRepository.Insert(uow, details));
-                var registers = (IEmployeePayrollCategoryRegistersRepository)_repositories.GetRepository<ISAPIEmployeePayrollCategoryRegisters>();
-                var payments = (IEmployeePaymentEventRepository)_repositories.GetRepository<ISAPIEmployeePaymentEvent>();
-                Save(file, uow =>
-                {
-                    registers.Insert(uow, registers.GetNewItem(new VALNEVIK.Huxley.API.Core.EmployeePayrollCategoryRegistersKey(2026, details.RecordID, salary.Id, VALNEVIK.Huxley.API.Entities.PayrollAU.PayrollCategoryType.WagesPayrollCategory)));
-                    foreach (var (date, amount) in new[] { (new DateTime(2026, 6, 12), 2000m), (new DateTime(2026, 7, 3), 500m) })
-                    {
-                        var pay = (EmployeePaymentEvent)payments.GetNewItem();
-                        pay.CardId = employee.RecordID;
-                        pay.DateOccurred = date;
-                        var line = (EmployeePaymentEventLine)payments.GetNewLine();
-                        line.PayrollCategoryId = salary.Id;
-                        line.AccountId = wagesExpense.RecordID;
-                        line.Amount = amount;
-                        pay.Lines.Add(line);
-                        payments.Insert(uow, pay);
-                    }
-                });
-
-                using (var uow = DataContextFactory.GetDataContext(file.Connection, true))
-                {
-                    // June is the last month (11) of the payroll year 2026; July starts the year 2027.
-                    var history = Assert.Single(detailsRepository.CalculatePayHistory(uow, employee.RecordID, 2026, new DateTime(2026, 7, 1)));
-                    Assert.Equal(2000m, history.EmployeePayrollCategoryRegister.Single(m => m.Month == 11).Activity);
-                }
-            }
         }
     }
 }
