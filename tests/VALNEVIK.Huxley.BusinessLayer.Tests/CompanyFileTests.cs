@@ -105,50 +105,6 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
             });
         }
 
-        [Fact]
-        public void UserEntitlements_OfALoggedInUser_AreTheirRolesEntitlements()
-        {
-            InNewFile(new Version(1, 0), (path, manager) =>
-            {
-                var connection = new SqlCeConnection(path);
-                var fileProfiles = new FileProfileRepository();
-                ISAPIFileProfile fileProfile;
-                using (var dataContext = DataContextFactory.GetDataContext(connection, false))
-                {
-                    fileProfiles.CreateCompanyFileKeyData(dataContext);
-                    fileProfile = fileProfiles.GetCompanyFileProfile(dataContext);
-                }
-                var serviceContext = new ExampleServiceContext("1.0");
-                var companyFile = new CompanyFile(new ExampleApplication(serviceContext), connection, serviceContext, null, fileProfile);
-                try
-                {
-                    using (var unitOfWork = companyFile.GetNewUnitOfWork(false))
-                    {
-                        var role = new Role { Name = "Clerk" };
-                        companyFile.RepositoryFactory.GetRepository<ISAPIRole>().Insert(unitOfWork, role);
-                        unitOfWork.SubmitChanges();
-                        unitOfWork.GetTable<RoleEntitlement>().InsertOnSubmit(new RoleEntitlement { RoleId = role.RecordID, EntitlementId = 12, IsReadOnly = true });
-                        var users = (IUserRepository)companyFile.RepositoryFactory.GetRepository<ISAPIUser>();
-                        var user = (User)users.GetNewItem("Anna");
-                        user.RoleIds.Add(role.RecordID);
-                        users.Insert(unitOfWork, user);
-                        new UserSecurityManager((IUserDataRepository)companyFile.RepositoryFactory.GetRepository<ISAPIUserData>(), user).CreatePassword(unitOfWork, "Opal-42");
-                        unitOfWork.SubmitChanges();
-                    }
-
-                    Assert.True(companyFile.Login("Anna", "Opal-42"));
-                    var entitlement = (Entitlement)Assert.Single(companyFile.UserEntitlements.Entitlements);
-                    Assert.Equal((12, true), ((int)entitlement.Id, entitlement.IsReadOnly));
-                    companyFile.Logout();
-                }
-                finally
-                {
-                    companyFile.Dispose();
-                }
-                connection.RemoveCachedConnection();
-            });
-        }
-
         /// <summary>
         /// Runs a test on a new company file made by the program's company-file manager in a temp folder.
         /// </summary>
@@ -195,7 +151,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
         }
 
         [Fact]
-        public void UserEntitlements_AfterLogoutAndAnotherUsersLogin_AreTheNewUsersOwn()
+        public void UserEntitlements_OfALoggedInUser_AreTheirRolesEntitlements_AndTheNextUsersAfterALogout()
         {
             InNewFile(new Version(1, 0), (path, manager) =>
             {
@@ -214,12 +170,12 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
                     using (var unitOfWork = companyFile.GetNewUnitOfWork(false))
                     {
                         var users = (IUserRepository)companyFile.RepositoryFactory.GetRepository<ISAPIUser>();
-                        foreach (var (name, entitlementId) in new[] { ("Anna", 12), ("Ben", 30) })
+                        foreach (var (name, entitlementId, readOnly) in new[] { ("Anna", 12, true), ("Ben", 30, false) })
                         {
                             var role = new Role { Name = name + " role" };
                             companyFile.RepositoryFactory.GetRepository<ISAPIRole>().Insert(unitOfWork, role);
                             unitOfWork.SubmitChanges();
-                            unitOfWork.GetTable<RoleEntitlement>().InsertOnSubmit(new RoleEntitlement { RoleId = role.RecordID, EntitlementId = entitlementId, IsReadOnly = false });
+                            unitOfWork.GetTable<RoleEntitlement>().InsertOnSubmit(new RoleEntitlement { RoleId = role.RecordID, EntitlementId = entitlementId, IsReadOnly = readOnly });
                             var user = (User)users.GetNewItem(name);
                             user.RoleIds.Add(role.RecordID);
                             users.Insert(unitOfWork, user);
@@ -229,7 +185,8 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
                     }
 
                     Assert.True(companyFile.Login("Anna", "Anna-42"));
-                    Assert.Equal(12, (int)((Entitlement)Assert.Single(companyFile.UserEntitlements.Entitlements)).Id);
+                    var entitlement = (Entitlement)Assert.Single(companyFile.UserEntitlements.Entitlements);
+                    Assert.Equal((12, true), ((int)entitlement.Id, entitlement.IsReadOnly));
                     companyFile.Logout();
 
                     Assert.True(companyFile.Login("Ben", "Ben-42"));
