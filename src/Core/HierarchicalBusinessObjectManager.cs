@@ -227,9 +227,28 @@ namespace VALNEVIK.Huxley.BusinessLayer.Core
         /// </returns>
         public bool Delete(TInterface itemToDelete, WarningsConfirmationDelegate warningsConfirmationCallback)
         {
-            // Only queues the delete; the callback and the validation and delete hooks are never
-            // called here.
+            // Errors block the delete; warnings block it unless the callback sets Proceed.
+            var validationResults = new List<IValidationResult>();
+            this.OnDeleteValidation(itemToDelete, validationResults);
+            if (validationResults.Any(v => v.Severity == Severity.Error))
+            {
+                return false;
+            }
+
+            var warnings = validationResults.Where(v => v.Severity == Severity.Warning).ToList();
+            if (warningsConfirmationCallback != null && warnings.Any())
+            {
+                var eventArgs = new WarningsConfirmationEventArgs(warnings);
+                warningsConfirmationCallback(eventArgs);
+                if (!eventArgs.Proceed)
+                {
+                    return false;
+                }
+            }
+
+            this.OnBeforeItemDelete(itemToDelete);
             this.Table.DeleteOnSubmit(itemToDelete);
+            this.OnAfterItemDelete(itemToDelete);
             return true;
         }
 
