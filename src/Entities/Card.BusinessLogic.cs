@@ -88,10 +88,9 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
                 // convert it to Chameleon's current Id.
                 string realDefaultId = Languages.DefaultCardId;
                 string newId = value;
-                // An identifier equal to the default id except for letter case is replaced by the
-                // exact default. An exact match, any other text, null and empty are stored as
-                // given.
-                bool isOldDefaultId = !String.IsNullOrEmpty(newId) && (newId.ToUpper() == realDefaultId.ToUpper()) && (newId != realDefaultId);
+                // The old default "M", in either letter case, is replaced by the current default.
+                // The current default, any other text, null and empty are stored as given.
+                bool isOldDefaultId = !String.IsNullOrEmpty(newId) && (newId.ToUpper() == "M") && (newId != realDefaultId);
                 this.CardIdentifier = isOldDefaultId ? realDefaultId : newId;
             }
         }

@@ -6,8 +6,7 @@ namespace VALNEVIK.Huxley.Core
     public static class Languages
     {
         /// <summary>
-        /// Identifier of a new card. Old files hold "M"; the card maps any other letter case of
-        /// it to this one.
+        /// Identifier of a new card. Old files hold "M"; the card maps it to this one.
         /// </summary>
         public static string DefaultCardId
         {
