@@ -23,7 +23,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 	/// </summary>
 	[Serializable]
 	[Table("CompanyPreferences")]
-	public class CompanyPreferences : BusinessObject, IBusinessEntity, INotifyPropertyChanging, INotifyPropertyChanged, IEntityServices, ISAPICompanyPreferences
+	public class CompanyPreferences : BusinessObject, IBusinessEntity, INotifyPropertyChanging, INotifyPropertyChanged, IEntityServices, ISAPICompanyPreferences, ILoadable
 	{
 		/// <summary>
 		/// Every mapped setter follows one order: skip if the value is equal, raise
@@ -2987,15 +2987,13 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		/// </summary>
 		public void OnLoaded()
 		{
-			// To be able to check against loaded database values
-			_trackedPreferences.Value = (IIntCompanyPreferences)this.Clone();
-
 			// Load up the terms for customers and suppliers
 			SetUpCustomerTermVO();
-			// The snapshot is taken before the term objects are rebuilt from the columns. Its own
-			// term objects are cloned from whatever this instance held before this call. The
-			// customer and supplier column values reach the snapshot through CopyEntity.
 			SetUpSupplierTermVO();
+
+			// To be able to check against loaded database values; the snapshot is taken after the
+			// term objects are rebuilt from the columns, so it holds the loaded terms.
+			_trackedPreferences.Value = (IIntCompanyPreferences)this.Clone();
 		}
 
 		#region ISAPICompanyPreferences

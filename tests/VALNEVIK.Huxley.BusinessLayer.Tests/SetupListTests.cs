@@ -560,7 +560,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
         }
 
         [Fact]
-        public void CompanyPreferences_OnceSaved_AreTheOneItemTheGenericRepositoryLists()
+        public void CompanyPreferences_OnceSaved_AreTheOneItemTheGenericRepositoryLists_AndTheirLoadedSnapshotHasTheSavedTerms()
         {
             using (var file = new CompanyFileDatabase())
             {
@@ -581,10 +581,21 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
                     unitOfWork.SubmitChanges();
                 }
                 file.Connection.RemoveCachedConnection();
+                using (var unitOfWork = DataContextFactory.GetDataContext(file.Connection, false))
+                {
+                    var preferences = (CompanyPreferences)repository.GetPreferences(unitOfWork);
+                    preferences.CustomerCreditTerms = new TermVO { NumberOfDaysForBalanceDue = 14 };
+                    repository.Update(unitOfWork, preferences);
+                    unitOfWork.SubmitChanges();
+                }
+                file.Connection.RemoveCachedConnection();
 
                 using (var unitOfWork = DataContextFactory.GetDataContext(file.Connection, true))
                 {
-                    Assert.Equal(30, ((CompanyPreferences)Assert.Single(repository.GetAllItemsE(unitOfWork))).DaysInFirstAgePeriod);
+                    var loaded = (CompanyPreferences)Assert.Single(repository.GetAllItemsE(unitOfWork));
+                    Assert.Equal(30, loaded.DaysInFirstAgePeriod);
+                    Assert.Equal(14, loaded.CustomerCreditTerms.NumberOfDaysForBalanceDue);
+                    Assert.Equal(14, ((CompanyPreferences)loaded.TrackCompanyPreferences.Value).CustomerCreditTerms.NumberOfDaysForBalanceDue);
                 }
             }
         }

@@ -35,7 +35,18 @@ namespace VALNEVIK.Huxley.DataAccessLayer.Utilities
                 if (setter == null)
                     continue;
 
-                setter.Invoke(target, new[] { sourceProperty.GetValue(source) });
+                object value;
+                try
+                {
+                    value = sourceProperty.GetValue(source);
+                }
+                catch (TargetInvocationException e) when (e.InnerException is NotImplementedException)
+                {
+                    // A member the entity leaves unimplemented holds no value to copy.
+                    continue;
+                }
+
+                setter.Invoke(target, new[] { value });
             }
         }
 
