@@ -25,7 +25,7 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
     /// </summary>
     [Table("ActivitySlipTransaction")]
     [Serializable]
-    public class ActivitySlipTransaction : BusinessObject, IBusinessEntity, ISAPIActivitySlipTransaction
+    public class ActivitySlipTransaction : BusinessObject, IBusinessEntity, ISAPIActivitySlipTransaction, ILoadable
     {
         #region Primitive Properties
 
@@ -464,9 +464,9 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
         protected void Copy(ActivitySlipTransaction other)
         {
             this.CopyEntity(other);
-            // Shares the source's tracking list rather than copying it, so the clone and the
-            // source record the same added and removed lines.
-            this._lines = other._lines;
+            // The tracking list is cloned, so lines added to or removed from the clone leave the
+            // source as it was.
+            this._lines = other._lines.Clone();
         }
 
         /// <summary>

@@ -297,9 +297,9 @@ namespace VALNEVIK.Huxley.BusinessLayer.Entities
 		protected void Copy(ActivityTransaction other)
 		{
 			CopyEntity(other);
-			// The clone shares the source's _lines instance, so edits to Lines on either object
-			// show on the other.
-			_lines = other._lines;
+			// The clone gets its own copy of _lines, so edits to Lines on one object do not show
+			// on the other.
+			_lines = other._lines.Clone();
 		}
 
 		#endregion

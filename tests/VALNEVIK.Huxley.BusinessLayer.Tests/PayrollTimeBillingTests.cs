@@ -301,7 +301,38 @@ namespace VALNEVIK.Huxley.BusinessLayer.Tests
                     Assert.True(repository.HasReferenceToEmployee(uow, employee.RecordID));
                     Assert.False(repository.HasReferenceToEmployee(uow, customer.RecordID));
                 }
+
+                var transactions = (IActivitySlipTransactionRepository)_repositories.GetRepository<ISAPIActivitySlipTransaction>();
+                var transaction = (ActivitySlipTransaction)transactions.GetNewItem();
+                transaction.CustomerId = customer.RecordID;
+                transaction.Lines.Add(transactions.GetNewLine(first.RecordID, 240m, 2m));
+                Save(file, uow => transactions.Insert(uow, transaction));
+                using (var uow = DataContextFactory.GetDataContext(file.Connection, true))
+                {
+                    var line = (ActivitySlipTransactionLine)Assert.Single(transactions.GetItemById(uow, transaction.RecordID).Lines);
+                    Assert.Equal(240m, line.Amount);
+                }
             }
+        }
+
+        [Fact]
+        public void ActivityTransactions_Cloned_KeepTheirLinesWhenTheCloneGetsAnotherLine()
+        {
+            var slipFactory = (IActivitySlipTransactionFactory)_factories.GetAggregateFactory<ISAPIActivitySlipTransaction>();
+            var slipTransaction = (ActivitySlipTransaction)slipFactory.GetNewItem();
+            slipTransaction.Lines.Add(slipFactory.GetNewLine());
+            var slipClone = slipTransaction.Clone();
+            slipClone.Lines.Add(slipFactory.GetNewLine());
+            Assert.Single(slipTransaction.Lines);
+            Assert.Equal(2, slipClone.Lines.Count);
+
+            var activityFactory = (IActivityTransactionFactory)_factories.GetAggregateFactory<ISAPIActivityTransaction>();
+            var activityTransaction = (ActivityTransaction)activityFactory.GetNewItem();
+            activityTransaction.Lines.Add(activityFactory.GetNewLine());
+            var activityClone = (ActivityTransaction)activityTransaction.Clone();
+            activityClone.Lines.Add(activityFactory.GetNewLine());
+            Assert.Single(activityTransaction.Lines);
+            Assert.Equal(2, activityClone.Lines.Count);
         }
 
         [Fact]
